@@ -1,0 +1,167 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using System.Collections.Generic;
+using Android.Widget;
+using System;
+
+[Obsolete]
+class ItemActionsFragment : Fragment
+{
+    private const int LayoutSearch = 2131492925;
+    private const int IdCancel = 2131296377;
+    private const int IdTitle = 2131296558;
+    private const int IdList = 2131296603;
+    private const int IdSearchLabel = 2131296284;
+    private const int IdReturn = 2131296375;
+    private const int IdLoad = 2131296374;
+    private const int IdChangeStatus = 2131296373;
+    private const int IdClone = 2131296361;
+    private const int IdPhoto = 2131296371;
+    private const int IdExit = 2131296360;
+
+    public RefreshCallback Refresh;
+    private MainActivity activity;
+    private View rootView;
+    private List<Int16> unitIds = new List<Int16>();
+    //CONSTRUCTORS
+    public ItemActionsFragment(List<Int16> ids) { unitIds = ids; }
+
+    //FRAGMENT EVENTS
+    [Obsolete]
+    public override void OnCreate(Bundle p0)
+    {
+        base.OnCreate(p0);
+        activity = (MainActivity)Activity;
+    }
+
+    [Obsolete]
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    [Obsolete]
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        rootView = inflater.Inflate(LayoutSearch, container, false);
+
+        TextView titolo = rootView.FindViewById<TextView>(IdTitle);
+
+        Button cncv = rootView.FindViewById<Button>(IdCancel);
+        Button btn_rientra = rootView.FindViewById<Button>(IdReturn);
+        Button btn_carica = rootView.FindViewById<Button>(IdLoad);
+        Button btn_cambia_stato = rootView.FindViewById<Button>(IdChangeStatus);
+        Button btn_clona = rootView.FindViewById<Button>(IdClone);
+        Button btn_foto = rootView.FindViewById<Button>(IdPhoto);
+        Button btn_esci = rootView.FindViewById<Button>(IdExit);
+
+        // Every branch below indexes unitIds[0], so the list must hold at least one id; an empty
+        // list throws here before any button is wired.
+        if (unitIds.Count == 1) titolo.Text = Dialogs.FormatUnitTitle(AppFlow.FindUnit(unitIds[0]));
+        else titolo.Text = Dialogs.FormatUnitsTitle(AppFlow.FindUnit(unitIds[0]).Label, unitIds.Count);
+
+        ListView list_view = rootView.FindViewById<ListView>(IdList);
+        // One unit gets its order lines, several get pick lines; both use the same adapter sizes,
+        // 140 and 108.
+        if (unitIds.Count == 1) list_view.Adapter = new TableAdapter(activity, LabelReportBuilder.BuildOrderLines(unitIds[0], LabelReportBuilder.ReportKind.None, null, "", "", 0, 0, "", 0, "", "", 0, "", "", 0, "", "", 0, "", "", 0, ""), 140, 108);
+        else list_view.Adapter = new TableAdapter(activity, LabelReportBuilder.BuildPickLines(unitIds, LabelReportBuilder.ReportKind.None, "", "", "", ""), 140, 108);
+
+        //Abilitazione pulsante
+        bool Abilitazione_Foto = false;
+        // The photo button stays enabled only if at least one menu entry of kind Other exists; an
+        // empty menu list disables it.
+        foreach (SessionState.MenuEntry _r in SessionState.MenuEntries) if (_r.Kind == SessionState.Category.Other) { Abilitazione_Foto = true; break; }
+        if (!Abilitazione_Foto) btn_foto.Enabled = false;
+        bool Abilitazione_Uscita = false;
+        // The exit button follows the same rule, keyed on a Fuel menu entry.
+        foreach (SessionState.MenuEntry _r in SessionState.MenuEntries) if (_r.Kind == SessionState.Category.Fuel) { Abilitazione_Uscita = true; break; }
+        if (!Abilitazione_Uscita) btn_esci.Enabled = false;
+
+        //Clausole di blocco
+        if (unitIds.Count > 1) btn_clona.Enabled = false;
+        else
+        {
+            // Cloning needs exactly one selected unit that carries at least one code, since the
+            // clone screen receives only unitIds[0].
+            if (AppFlow.FindUnit(unitIds[0]).Codes.Count == 0) btn_clona.Enabled = false;
+        }
+
+        //Funzioni
+        cncv.Click += new EventHandler(this._cncv);
+        // Handlers are attached on every OnCreateView, but each inflate produces fresh buttons, so
+        // they never stack on one view.
+        btn_rientra.Click += new EventHandler(this._btnRientra);
+        btn_carica.Click += new EventHandler(this._btnCarica);
+        btn_cambia_stato.Click += new EventHandler(_btnCambiaStato);
+        btn_clona.Click += new EventHandler(this._btnClona);
+        btn_foto.Click += new EventHandler(this._btnFoto);
+        btn_esci.Click += new EventHandler(this._btnEsci);
+
+        rootView.FindViewById<TextView>(IdSearchLabel).Text = LocalizedText.GetTranslation(StringResolver.Get(42442));
+
+        // Button texts are set after inflation because __refresh reads them through rootView,
+        // which is null before line 51.
+        __refresh();
+
+        return rootView;
+    }
+
+    private void _cncv(object sender, EventArgs e) { FragmentNavigator.PopFragment(); }
+
+    private void _btnRientra(object sender, EventArgs e)
+    {
+        // When the switch is On, the action goes through PageEditor and no fragment is shown;
+        // otherwise the dedicated screen opens with the same ids.
+        if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
+        {
+            new PageEditor().BeginLoad(unitIds);
+            return;
+        }
+        FragmentNavigator.ShowFragment(new UnitReturnFragment(unitIds));
+    }
+
+    private void _btnCarica(object s, EventArgs e)
+    {
+        if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
+        {
+            new PageEditor().BeginLoadExtended(unitIds);
+            return;
+        }
+        FragmentNavigator.ShowFragment(new UnitLoadFragment(unitIds));
+    }
+
+    private void _btnCambiaStato(object s, EventArgs e)
+    {
+        if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
+        {
+            new PageEditor().BeginLoadAlternate(unitIds);
+            return;
+        }
+        FragmentNavigator.ShowFragment(new UnitStatusFragment(unitIds));
+    }
+
+    private void _btnClona(object s, EventArgs e) { FragmentNavigator.ShowFragment(new CodeListFragment(unitIds[0])); }
+    private void _btnEsci(object sender, EventArgs e) { FragmentNavigator.ShowFragment(new UnitExitFragment()); }
+    /// <summary>
+    /// Photos attach to the first selected unit only, even when several are selected.
+    /// </summary>
+    private void _btnFoto(object sender, EventArgs e) { FragmentNavigator.ShowFragment(new ImageAttachFragment(unitIds[0])); }
+
+    //PRIVATE SUB
+    private void __refresh()
+    {
+        //Testi
+        LocalizedText.SetButtonText(rootView, IdReturn, StringResolver.Get(43834));
+        LocalizedText.SetButtonText(rootView, IdLoad, StringResolver.Get(43735));
+        LocalizedText.SetButtonText(rootView, IdChangeStatus, StringResolver.Get(43891));
+        LocalizedText.SetButtonText(rootView, IdClone, StringResolver.Get(43867));
+        LocalizedText.SetButtonText(rootView, IdPhoto, StringResolver.Get(43773));
+        LocalizedText.SetButtonText(rootView, IdExit, StringResolver.Get(43850));
+    }
+
+    /// <summary>
+    /// Refresh is declared with this type but never invoked here.
+    /// </summary>
+    public delegate void RefreshCallback();
+}

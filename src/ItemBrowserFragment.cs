@@ -1,0 +1,104 @@
+using Android.App;
+using Android.OS;
+using Android.Views;
+using System.Collections.Generic;
+using Android.Widget;
+
+[System.Obsolete]
+class ItemBrowserFragment : Fragment
+{
+    private const int LayoutBrowser = 2131492956;
+    private const int IdCancel = 2131296377;
+    private const int IdList = 2131296595;
+
+    private MainActivity activity;
+    private View rootView;
+    private List<ShortRecord> items = new List<ShortRecord>() { };
+
+    //FRAGMENT EVENTS
+    [System.Obsolete]
+    public override void OnCreate(Bundle p0)
+    {
+        base.OnCreate(p0);
+        activity = (MainActivity)Activity;
+        // The list loads on a pool thread while the view is still being inflated; __refresh
+        // reaches rootView only inside RunOnUiThread, which runs after OnCreateView has returned.
+        System.Threading.ThreadPool.QueueUserWorkItem(_getListViewData);
+    }
+
+    [System.Obsolete]
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    [System.Obsolete]
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        rootView = inflater.Inflate(LayoutBrowser, container, false);
+        Button btnReturn = rootView.FindViewById<Button>(IdCancel);
+        ListView list_view = rootView.FindViewById<ListView>(IdList);
+
+        btnReturn.Click += new System.EventHandler(this.Toolbar_Back);
+        list_view.ItemClick += List_view_ItemClick;
+
+        return rootView;
+    }
+
+    private void Toolbar_Back(object sender, System.EventArgs e) { FragmentNavigator.PopFragment(); }
+
+    private void List_view_ItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
+    {
+        // Guards taps that arrive before the loaded list has been stored in items.
+        if (items.Count == 0) return;
+        ShortRecord itm = items[e.Position];
+
+        // Session and unit state are cleared before copying, so nothing from a previous selection
+        // survives.
+        SessionState.ResetState();
+        AppFlow.Units.Clear();
+
+        // Several session fields deliberately take the same record field, for example Code fills
+        // Attempts, Email and Flags.
+        SessionState.Attempts = itm.Code;
+        SessionState.Email = itm.Code;
+        SessionState.Flags = itm.Code;
+        SessionState.Server = itm.SecondLabel;
+        SessionState.Port = itm.SecondLabel;
+        SessionState.Username = itm.ThirdLabel;
+        SessionState.Password = itm.FourthLabel;
+        SessionState.Endpoint = itm.FifthLabel;
+        SessionState.Signature = itm.SixthLabel;
+        SessionState.Hash = itm.SeventhLabel;
+        SessionState.Salt = itm.EighthLabel;
+        SessionState.Header = itm.NinthLabel;
+        SessionState.Footer = itm.TenthLabel;
+        SessionState.Version = itm.FifthLabel;
+        SessionState.Build = itm.ThirdLabel;
+        SessionState.Limit = itm.FourthLabel;
+
+        // The detail screen opens only after every session field has been assigned from the chosen
+        // record.
+        FragmentNavigator.ShowFragment(new ItemDetailFragment(false));
+    }
+
+    //PRIVATE SUB
+    private void __refresh()
+    {
+        LocationListLoader rs = new LocationListLoader();
+        // On a failed load, items stays empty and the list gets no adapter, so taps are ignored.
+        if (!rs.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowLoadError(activity); });
+        else
+        {
+            // The adapter is set on the UI thread, yet items is assigned from the worker thread,
+            // so a tap can briefly see the old empty list.
+            activity.RunOnUiThread(() => { rootView.FindViewById<ListView>(IdList).Adapter = new DetailItemAdapter(activity, rs.Locations); });
+            items = rs.Locations;
+        }
+    }
+
+    private void _getListViewData(object _)
+    {
+        __refresh();
+    }
+}

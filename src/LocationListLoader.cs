@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Loads the location list for the current session and level.
+/// </summary>
+internal class LocationListLoader
+{
+    public List<ShortRecord> Locations { get; } = new List<ShortRecord>();
+
+    public bool LoadLocations()
+    {
+        var r = new RecordWriter();
+        r.DeclareText(StringResolver.Get(50900), StringResolver.Get(50892));
+        r.DeclareText(StringResolver.Get(50912), SessionState.Index);
+        r.DeclareText(StringResolver.Get(50712), SessionState.Offset);
+        r.DeclareText(StringResolver.Get(50704), SessionState.Code);
+        r.DeclareInt32(StringResolver.Get(50711), SessionState.Level);
+
+        var json = new byte[0];
+        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+
+        // Cleared only after a successful exchange, so a failed call keeps the previous list.
+        Locations.Clear();
+
+        if (json.Length != 0)
+        {
+            var reader = new RecordReader2(json);
+            while (reader.MoveNext())
+            {
+                var location = new ShortRecord();
+                location.Number = reader.GetInt32(StringResolver.Get(50747));
+                location.Code = reader.GetText(StringResolver.Get(50239));
+                location.Kind = reader.GetInt16(StringResolver.Get(51644));
+                location.SecondLabel = reader.GetText(StringResolver.Get(51696));
+                location.SecondNumber = reader.GetInt32(StringResolver.Get(50692));
+                location.ThirdLabel = reader.GetText(StringResolver.Get(50207));
+                location.FourthLabel = reader.GetText(StringResolver.Get(50750));
+                location.FifthLabel = reader.GetText(StringResolver.Get(51604));
+                location.SixthLabel = reader.GetText(StringResolver.Get(51633));
+                location.SeventhLabel = reader.GetText(StringResolver.Get(50772));
+                location.EighthLabel = reader.GetText(StringResolver.Get(51487));
+                location.NinthLabel = reader.GetText(StringResolver.Get(51596));
+                location.TenthLabel = reader.GetText(StringResolver.Get(50703));
+                location.ThirdNumber = reader.GetInt32(StringResolver.Get(51672));
+                location.FourthNumber = reader.GetInt32(StringResolver.Get(50730));
+                location.FifthNumber = reader.GetInt32(StringResolver.Get(52009));
+                Locations.Add(location);
+            }
+        }
+
+        return true;
+    }
+}

@@ -1,0 +1,144 @@
+using Android.App;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+using DalveRa.Classi;
+using System.Collections.Generic;
+
+/// <summary>
+/// Adapter over TextRecord items that shows three row kinds: header, item and footer. Each kind
+/// inflates its own layout, so recycled views are only handed back for the same kind.
+/// </summary>
+class MixedItemAdapter : BaseAdapter<TextRecord>
+{
+    List<TextRecord> items;
+    Activity context;
+    public const int ViewTypeHeader = 0;
+    public const int ViewTypeItem = 1;
+    public const int ViewTypeFooter = 2;
+
+ 
+
+    public MixedItemAdapter(Activity context, List<TextRecord> items) : base()
+	{
+		this.context = context;
+		this.items = items;
+	}
+	public override long GetItemId(int position)
+	{
+		return position;
+	}
+	public override TextRecord this[int position]
+	{
+		get { return items[position]; }
+	}
+	public override int Count
+	{
+		get { return items.Count; }
+	}
+    public override int GetItemViewType(int position)
+    {
+        // The footer test runs before IsHeader, so a record whose FirstText is "-1" is always
+        // shown as a footer, even when it is also flagged as a header.
+        if (items[position].FirstText == "-1")
+            return ViewTypeFooter;
+        if (items[position].IsHeader)
+            return ViewTypeHeader;
+        return ViewTypeItem;
+    }
+    /// <summary>
+    /// Must equal the number of distinct values GetItemViewType can return (0, 1, 2). Otherwise the
+    /// list may recycle a view into a row of a different kind.
+    /// </summary>
+    public override int ViewTypeCount
+    {
+        get { return 3; }
+    }
+    public override View GetView(int position, View convertView, ViewGroup parent)
+	{
+        // re-use an existing view, if one is available
+        // otherwise create a new one
+        View view = convertView;
+        // The initial value is always overwritten on the next lines by GetItemViewType.
+        int TipoElemento = ViewTypeHeader;
+        TextRecord vo = items[position];
+        TipoElemento = GetItemViewType(position);
+
+        // A recycled convertView already matches this row's kind because ViewTypeCount and
+        // GetItemViewType keep the kinds apart, so only a null view needs inflating.
+        if (view == null)
+        {
+            if (TipoElemento == ViewTypeFooter)
+            {
+                view = context.LayoutInflater.Inflate(2131492969, null);
+            }
+            else
+            if (TipoElemento == ViewTypeHeader)
+                view = context.LayoutInflater.Inflate(2131492967, null);
+            else
+                view = context.LayoutInflater.Inflate(2131492968, null);
+        }
+
+        // Every caption, value and visibility below is set on each call, even for recycled views.
+        // Any field left unset here would keep whatever the previous row showed.
+        if (TipoElemento == ViewTypeFooter)
+        {
+            LocalizedText.SetText(view, 2131296510, StringResolver.Get(32768));
+            LocalizedText.SetText(view, 2131296560, StringResolver.Get(32833));
+            LocalizedText.SetText(view, 2131296557, StringResolver.Get(32854));
+            LocalizedText.SetText(view, 2131296507, StringResolver.Get(32890));
+            LocalizedText.SetText(view, 2131296530, StringResolver.Get(34737));
+            LocalizedText.SetText(view, 2131296496, StringResolver.Get(34693));
+            LocalizedText.SetText(view, 2131296527, StringResolver.Get(34775));
+            LocalizedText.SetText(view, 2131296551, StringResolver.Get(34755));
+
+            Dialogs.SetViewText(view, 2131296535, vo.SecondText);
+            Dialogs.SetViewText(view, 2131296545, vo.FirstCount.ToString());
+            Dialogs.SetViewText(view, 2131296544, vo.SecondCount.ToString());
+            Dialogs.SetViewText(view, 2131296534, vo.ThirdCount.ToString());
+            Dialogs.SetViewText(view, 2131296532, vo.ThirdText);
+            Dialogs.SetViewText(view, 2131296539, vo.FourthText);
+            Dialogs.SetViewText(view, 2131296543, vo.FifthText);
+            Dialogs.SetViewText(view, 2131296540, LocalizedText.GetTranslation(StringResolver.Get(34730)));
+
+            // Each group is shown only when its value is present, so an empty text or an unset
+            // count hides the whole group instead of showing a blank or a zero.
+            Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(vo.SecondText));
+            Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.SecondCount));
+            Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.ThirdCount));
+            Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(vo.FirstCount));
+            // SixthText only controls visibility here; no text field in this row is filled from
+            // it.
+            Dialogs.SetViewVisible(view, 2131296488, Extensions_Stringhe.IsValorizzato(vo.SixthText));
+            Dialogs.SetViewVisible(view, 2131296477, Extensions_Stringhe.IsValorizzato(vo.ThirdText));
+            Dialogs.SetViewVisible(view, 2131296487, Extensions_Stringhe.IsValorizzata(vo.FourthText));
+            Dialogs.SetViewVisible(view, 2131296490, Extensions_Stringhe.IsValorizzata(vo.FifthText));
+        }
+        else
+        {
+            // Header and item rows share this branch and the same fields; only their inflated
+            // layouts differ.
+            LocalizedText.SetText(view, 2131296549, StringResolver.Get(34801));
+            LocalizedText.SetText(view, 2131296518, StringResolver.Get(34617));
+            LocalizedText.SetText(view, 2131296523, StringResolver.Get(34628));
+            LocalizedText.SetText(view, 2131296522, StringResolver.Get(34637));
+            LocalizedText.SetText(view, 2131296557, StringResolver.Get(32854));
+            LocalizedText.SetText(view, 2131296507, StringResolver.Get(32890));
+
+            Dialogs.SetViewText(view, 2131296542, vo.SeventhCount.ToString());
+            Dialogs.SetViewText(view, 2131296536, vo.EighthText);
+            Dialogs.SetViewText(view, 2131296538, vo.NinthText);
+            Dialogs.SetViewText(view, 2131296537, vo.FourthCount.ToString());
+            Dialogs.SetViewText(view, 2131296544, vo.FifthCount.ToString());
+            Dialogs.SetViewText(view, 2131296534, vo.SixthCount.ToString());
+
+            // Unlike the footer, the header/item branch sets no visibility for EighthText or
+            // NinthText, so those rows stay in whatever state the layout or the recycled view left
+            // them.
+            Dialogs.SetViewVisible(view, 2131296485, Extensions_Int.IsValorizzato(vo.FourthCount));
+            Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.FifthCount));
+            Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.SixthCount));
+        }
+        return view;
+	}
+}

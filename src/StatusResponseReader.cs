@@ -1,0 +1,78 @@
+using System;
+
+/// <summary>
+/// Sends the status request and keeps the values from the reply for the properties below.
+/// </summary>
+class StatusResponseReader
+{
+    public bool SendStatusRequest(string localita, string pass, string sede, string identifier)
+    {
+        RecordWriter f = new RecordWriter();
+
+        f.DeclareText(StringResolver.Get(43745), StringResolver.Get(43542));
+        f.DeclareText(StringResolver.Get(43523), localita);
+        f.DeclareText(StringResolver.Get(43575), pass);
+        // The value is upper-cased before hex encoding, so "abc" and "ABC" send the same text.
+        f.DeclareText(StringResolver.Get(43566), Dialogs.StringToHex(sede.ToUpper()));
+        f.DeclareText(StringResolver.Get(43641), identifier);
+
+        byte[] d = new byte[0];
+
+        // Returns false only when the exchange fails. An empty reply still returns true, with the
+        // fields left at 0 and "".
+        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+            return false;
+
+        if (d.Length > 0)
+        {
+            RecordReader2 pd = new RecordReader2(d);
+
+            // Each row overwrites every field, so when there are several rows the last one wins.
+            while (pd.MoveNext())
+            {
+                codiceUtente = pd.GetInt32(StringResolver.Get(43626));
+                codiceAzienda = pd.GetInt16(StringResolver.Get(43618));
+                codiceSessione = pd.GetInt32(StringResolver.Get(43418));
+
+                messaggio = pd.GetText(StringResolver.Get(43288));
+                dettaglio = pd.GetText(StringResolver.Get(43506));
+                token = pd.GetText(StringResolver.Get(43286));
+            }
+        }
+
+        return true;
+    }
+
+    public int UserCode
+    {
+        get { return codiceUtente; }
+    }
+    public Int16 CompanyCode
+    {
+        get { return codiceAzienda; }
+    }
+    public int SessionCode
+    {
+        get { return codiceSessione; }
+    }
+    public String Message
+    {
+        get { return messaggio; }
+    }
+    public String Detail
+    {
+        get { return dettaglio; }
+    }
+    public String Token
+    {
+        get { return token; }
+    }
+
+
+    private int codiceUtente;
+    private Int16 codiceAzienda;
+    private int codiceSessione;
+    private string messaggio = "";
+    private string dettaglio = "";
+    private string token = "";
+}

@@ -1,0 +1,528 @@
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Android.Graphics;
+using Android.Content;
+using Android.Content.PM;
+using Android.Runtime;
+using DalveRa;
+using DalveRa.Classi;
+
+internal class ImageAttachFragment : Fragment
+{
+    #region Oggetti, Variabili, Costanti
+
+    private MainActivity mainActivity;
+    private View view;
+    private Android.Net.Uri uri;
+    private Java.IO.File cache;
+
+    private short _idLocazione;
+    private Bitmap _firmaBmp;
+    private string _firmaBtm = "";
+    private System.Drawing.PointF[] _puntiFirma = { };
+    private string _ubicazione = "";
+    private string _motivoStaffa = "";
+    private List<Structs.Immagine> _immaginiStaffa = new List<Structs.Immagine> { };
+
+    #endregion
+
+    /// <summary>
+    /// The short is the location id; both the header text and the submitted record use it.
+    /// </summary>
+    public ImageAttachFragment(short incomingSongIndex)
+    {
+        _idLocazione = incomingSongIndex;
+    }
+
+    public override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        // Create your fragment here
+        mainActivity = (MainActivity)Activity;
+    }
+
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        view = inflater.Inflate(Resource.Layout.appCalata, container, false);
+
+        TextView txtStr;
+
+        txtStr = view.FindViewById<TextView>(Resource.Id.txtLocationName);
+        ListView lstViewStaffa = view.FindViewById<ListView>(Resource.Id.lstFotoStaffa);
+        Button btnBack = view.FindViewById<Button>(Resource.Id.btnBackTabellaCalate);
+        Button btnInvia = view.FindViewById<Button>(Resource.Id.btnInviaStaffa);
+        Button btnUbicazione = view.FindViewById<Button>(Resource.Id.btnUbicazioneStaffa);
+        Button btnPhotoStaffa = view.FindViewById<Button>(Resource.Id.btnPhotoStaffa);
+        Button btnMotivazione = view.FindViewById<Button>(Resource.Id.btnMotivazioneStaffa);
+        Button btnSign = view.FindViewById<Button>(Resource.Id.btnSign);
+
+        txtStr.Text = Dialogs.i(AppFlow.a(_idLocazione));
+
+        btnBack.Click += new EventHandler(btnBack_Click);
+        btnInvia.Click += new EventHandler(btnInvia_Click);
+        btnUbicazione.Click += new EventHandler(btnUbicazioneStaffa_Click);
+        btnPhotoStaffa.Click += btnPhotoCalata_Click;
+        btnMotivazione.Click += new EventHandler(btnMotivazioneStaffa_Click);
+        btnSign.Click += btnSign_Click;
+        // OnClick per la lista delle foto
+        lstViewStaffa.ItemClick += LstViewStaffa_ItemClick;
+
+        LinearLayout lnlPulsanti1 = view.FindViewById<LinearLayout>(Resource.Id.lnlPulsanti1);
+        LinearLayout lnlPulsanti2 = view.FindViewById<LinearLayout>(Resource.Id.lnlPulsanti2);
+        GridLayoutHelper.DistributeChildren(lnlPulsanti1, lnlPulsanti2, null);
+
+        AggiornaUbicazioneStaffa();
+        AggiornaFotoStaffa();
+
+        // Abilita o disabilita i pulsanti Firma, Foto e Motivazione   17-09-2024
+        AbilitaPulsanti();
+
+        view.FindViewById<TextView>(Resource.Id.txtTitolo).Text = LocalizedText.GetTranslation(StringResolver.Get(45595));
+
+        ImpostaTestiPulsanti();
+
+        return view;
+    }
+
+    public override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
+    {
+        base.OnActivityResult(requestCode, resultCode, data);
+
+        // The request code is not checked, so any non-canceled result is treated as a camera
+        // capture. The photo is read back from the uri field because ExtraOutput makes the camera
+        // write the full image there rather than into data.
+        if (resultCode != Result.Canceled)
+        {
+            // Keeps a record only when a readable bitmap exists at uri, so a capture that returned
+            // OK but wrote no file adds nothing.
+            if (BitmapHelpers.GetBitmap(uri) != null)
+            {
+                //Carica la foto nella lista
+                Structs.Immagine img = new Structs.Immagine();
+                // The random Key names the list entry and is separate from the GUID used for the
+                // file name.
+                img.Key = Guid.NewGuid().ToString();
+                img.FileReferenceType = "Staffa";
+                img.FileUri = uri;
+                // A 96x96 thumbnail is kept in memory for the list, while the full image stays at
+                // FileUri.
+                img.BmpThumbNail = BitmapHelpers.GetThumbnail(uri, 96, 96);
+                _immaginiStaffa.Add(img);
+
+                // The views are refreshed after the add so that the Photo button colour and the
+                // list reflect the new count.
+                AggiornaUbicazioneStaffa();
+
+                //Abilita il Pulsante del motivo     19-09-2024
+                AbilitaPulsanti();
+
+                //Aggiorna la lista delle foto per l'utente
+                AggiornaFotoStaffa();
+            }
+        }
+    }
+
+    private void btnBack_Click(object sender, EventArgs e)
+    {
+        FragmentNavigator.PopFragment();
+    }
+
+    private void btnSign_Click(object sender, EventArgs e)
+    {
+        // The current name and points are passed in, so reopening the signature screen starts from
+        // the existing signature. The handler replaces all three signature fields together.
+        FragmentNavigator.ShowFragment(new SignatureFragment(view.FindViewById<TextView>(Resource.Id.txtLocationName).Text, _firmaBtm, _puntiFirma)
+        {
+            sk = new SignatureFragment.SignatureSavedHandler(set_Staffa_gestioneFirma)
+        });
+    }
+
+    private void btnPhotoCalata_Click(object sender, EventArgs e)
+    {
+        //Ritorna TRUE se c'erano permessi per fotografare e memorizzare le immagini
+        if (!Dialogs.y(mainActivity))
+        {
+            return;
+        }
+
+        // In pictures dell' App
+        cache = new Java.IO.File(Android.App.Application.Context.GetExternalFilesDir(null), Android.OS.Environment.DirectoryPictures);
+
+        //Ritorna TRUE se il percorso passato nel File esiste
+        //se quella dir non esiste viene creata
+        if (!cache.Exists()) cache.Mkdirs();
+
+        //Istanzia un nuovo file aggiungendo al percorso un Guid che rappresenta il nome univoco del file da scattare,
+        //in seguito sarà aggiunto il suffisso jpg.
+        Java.IO.File file = new Java.IO.File(cache, string.Format("{0}.jpg", System.Guid.NewGuid()));
+
+        //Richiede l'URI del file appena creato
+        try
+        {
+            // The authority string must match the FileProvider declared for the app. If the call
+            // throws, uri keeps whatever value it had before this click.
+            uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, "it.quavavo", file);
+        }
+        catch (Java.Lang.IllegalArgumentException caught)
+        {
+            string msgCatch = caught.Message + StringResolver.Get(47022) + caught.StackTrace;
+        }
+
+        if (!Dialogs.aw(mainActivity))
+        {
+            return;
+        }
+
+        try
+        {
+            LaunchCamera();
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    public void LaunchCamera()
+    {
+        Intent intent = new Intent(Android.Provider.MediaStore.ActionImageCapture);
+
+        // With ExtraOutput set, the full-size image goes to the prepared file, and
+        // OnActivityResult reads it from uri instead of from the returned Intent.
+        intent.PutExtra(Android.Provider.MediaStore.ExtraOutput, uri);
+
+        // The 22 is the request code for this capture; OnActivityResult does not compare it.
+        this.StartActivityForResult(intent, 22);
+    }
+
+    public void OnRequestPermissionsResult(int requestCode, string[] permissions, int[] grantResults)
+    {
+        if (requestCode == 110)
+        {
+            // Launches the camera only when both of the first two requested permissions were
+            // granted. The result for request code 110 is assumed to carry at least two entries.
+            if (grantResults.Length > 0 && grantResults[0] == (int)Permission.Granted && grantResults[1] == (int)Permission.Granted)
+            {
+                LaunchCamera();
+            }
+        }
+    }
+
+    private void btnUbicazioneStaffa_Click(object sender, EventArgs e)
+    {
+        new CodeSelectionDialog(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(45446)), Dialogs.aj(SessionState.Category.Other))
+        {
+            ItemSelected = new CodeSelectionDialog.ItemSelectedHandler(set_Staffa_gestioneUbicazione)
+        }.Show(FragmentManager, StringResolver.Get(45566));
+    }
+
+    private void set_Staffa_gestioneUbicazione(string codice)
+    {
+        _ubicazione = codice;
+
+        AggiornaUbicazioneStaffa();
+        AbilitaPulsanti();
+    }
+
+    private void btnMotivazioneStaffa_Click(object sender, EventArgs e)
+    {
+        // The current notes are passed so they can be edited, and the handler replaces them
+        // entirely.
+        FragmentNavigator.ShowFragment(new NotesFragment(_motivoStaffa)
+        {
+            sq = new NotesFragment.NotesChangedHandler(set_Staffa_gestioneNote)
+        });
+    }
+
+    private void set_Staffa_gestioneNote(string nota)
+    {
+        _motivoStaffa = nota;
+
+        AggiornaUbicazioneStaffa();
+        AbilitaPulsanti();
+    }
+
+    private void btnInvia_Click(object sender, EventArgs e)
+    {
+        PhotoSubmitter datiStaffa = new PhotoSubmitter();
+
+        // Checks run in a fixed order and stop at the first missing item: location, then photos,
+        // then signature.
+        if (!_ubicazione.IsValorizzato())
+        {
+            Dialogs.k(mainActivity, "motivo staffa non valorizzato");
+            return;
+        }
+
+        if (ConfigStore.FindModeI() == ConfigStore.OptionLevel.Secondary)
+            if (_immaginiStaffa.Count == 0)
+            {
+                Dialogs.k(mainActivity, LocalizedText.GetTranslation("foto non valorizzate"));
+                return;
+            }
+
+        // A signature counts as present when it has at least one point; the name and bitmap are
+        // not checked.
+        if (ConfigStore.FindModeH() == ConfigStore.OptionLevel.Secondary)
+            if (_puntiFirma.Length == 0)
+            {
+                Dialogs.k(mainActivity, LocalizedText.GetTranslation("firma non valorizzata"));
+                return;
+            }
+
+        // On failure the fragment stays open with all entered data kept, so the operator can
+        // retry. Only a successful submit leaves the screen.
+        if (!datiStaffa.SubmitPhoto(mainActivity, _idLocazione, _ubicazione, _motivoStaffa, _firmaBtm, _puntiFirma, _firmaBmp, _immaginiStaffa))
+        {
+            Dialogs.n(mainActivity);
+        }
+        else
+        {
+            FragmentNavigator.PopFragment();
+        }
+    }
+
+    /// <summary>
+    /// Builds the two-line summary: the location code with its description, then the state of the
+    /// notes. The description stays empty when the code is not in the list returned by Dialogs.aj.
+    /// </summary>
+    private void AggiornaUbicazioneStaffa()
+    {
+        string descrizione = "";
+
+        //Raccoglie l'elenco delle ubicazioni e lo scorre alla ricerca dell'ubicazione testata
+        var UbicazioniStaffe = Dialogs.aj(SessionState.Category.Other);
+
+        foreach (var ubicazione in UbicazioniStaffe)
+        {
+            if (ubicazione.Codice == _ubicazione)
+            {
+                //Aggiorna la variabile che contiene la descrizione dell'ubicazione
+                descrizione = ubicazione.Descrizione;
+
+                //Esce dal loop
+                break;
+            }
+        }
+
+        //Aggiorna la variabile che contiene l'ubicazione
+        string ubicazione2 = "";
+
+        if (_ubicazione.IsValorizzato())
+        {
+            // Only whether notes exist is shown, not their text.
+            ubicazione2 = LocalizedText.GetTranslation(StringResolver.Get(46967)) + StringResolver.Get(46749) + _ubicazione + StringResolver.Get(46736) + descrizione;
+        }
+        else
+        {
+            ubicazione2 = LocalizedText.GetTranslation("Ubicazione non rilevata");
+        }
+
+        //Aggiorna il motivo
+        if (_motivoStaffa.IsValorizzato())
+        {
+            ubicazione2 = ubicazione2 + System.Environment.NewLine + LocalizedText.GetTranslation(StringResolver.Get(46783));
+        }
+        else
+        {
+            ubicazione2 = ubicazione2 + System.Environment.NewLine + LocalizedText.GetTranslation("Motivo non rilevato");
+        }
+
+        //Aggiorna la TextView del layout
+        view.FindViewById<TextView>(Resource.Id.txtStaffe).Text = ubicazione2;
+    }
+
+    /// <summary>
+    /// Each button turns bottoneok once its item is present and bottone while it is missing. A
+    /// button whose mode is None is hidden and gets no colour.
+    /// </summary>
+    private void AbilitaPulsanti()
+    {
+        Button btnUbicazione = view.FindViewById<Button>(Resource.Id.btnUbicazioneStaffa);
+        Button btnPhoto = view.FindViewById<Button>(Resource.Id.btnPhotoStaffa);
+        Button btnMotivo = view.FindViewById<Button>(Resource.Id.btnMotivazioneStaffa);
+        Button btnFirma = view.FindViewById<Button>(Resource.Id.btnSign);
+
+        //Se è previsto lasciare Firmare
+        if (ConfigStore.FindModeH() == ConfigStore.OptionLevel.None)
+        {
+            btnFirma.Visibility = ViewStates.Gone;
+        }
+        else
+        {
+            //Controlla se la firma dell'utente esiste, la variabile _puntiFirma è struttura di punti firma dell'autografo
+            //Se l'array non è vuoto allora setta il drawable verde se vuoto il drawable giallo
+            if (_puntiFirma.Length == 0)
+            {
+                btnFirma.SetBackgroundResource(Resource.Drawable.bottone);
+            }
+            else
+            {
+                btnFirma.SetBackgroundResource(Resource.Drawable.bottoneok);
+            }
+        }
+
+        if (ConfigStore.FindModeI() == ConfigStore.OptionLevel.None)
+        {
+            btnPhoto.Visibility = ViewStates.Gone;
+        }
+        else
+        {
+            //Controlla se sono presenti le FOTO, la variabile _immaginiStaffa è struttura di immagini delle foto
+            if (_immaginiStaffa.Count == 0)
+            {
+                btnPhoto.SetBackgroundResource(Resource.Drawable.bottone);
+            }
+            else
+            {
+                btnPhoto.SetBackgroundResource(Resource.Drawable.bottoneok);
+            }
+        }
+
+        if (!_motivoStaffa.IsValorizzata())
+        {
+            btnMotivo.SetBackgroundResource(Resource.Drawable.bottone);
+        }
+        else
+        {
+            btnMotivo.SetBackgroundResource(Resource.Drawable.bottoneok);
+        }
+
+        if (!_ubicazione.IsValorizzata())
+        {
+            btnUbicazione.SetBackgroundResource(Resource.Drawable.bottone);
+        }
+        else
+        {
+            btnUbicazione.SetBackgroundResource(Resource.Drawable.bottoneok);
+        }
+    }
+
+    private void ImpostaTestiPulsanti()
+    {
+        LocalizedText.SetButtonText(view, Resource.Id.btnUbicazioneStaffa, StringResolver.Get(46638));
+        LocalizedText.SetButtonText(view, Resource.Id.btnPhotoStaffa, StringResolver.Get(46122));
+        LocalizedText.SetButtonText(view, Resource.Id.btnMotivazioneStaffa, StringResolver.Get(46146));
+        LocalizedText.SetButtonText(view, Resource.Id.btnSign, StringResolver.Get(46714));
+        LocalizedText.SetButtonText(view, Resource.Id.btnInviaStaffa, StringResolver.Get(46115));
+    }
+
+    private void set_Staffa_gestioneFirma(string nome, System.Drawing.PointF[] puntiFirma, Bitmap bitmap)
+    {
+        _firmaBtm = nome;
+        _puntiFirma = puntiFirma;
+        _firmaBmp = bitmap;
+
+        AggiornaUbicazioneStaffa();
+        AbilitaPulsanti();
+    }
+
+    void LstViewStaffa_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+    {
+    }
+
+    private void AggiornaFotoStaffa()
+    {
+        ListView listViewFoto = view.FindViewById<ListView>(Resource.Id.lstFotoStaffa);
+
+        List<ImageEntry> fotostaffa = new List<ImageEntry>();
+
+        foreach (var foto in _immaginiStaffa)
+        {
+            ImageEntry staffafoto = new ImageEntry();
+            staffafoto.bitmap = foto.BmpThumbNail;
+            staffafoto.nome = foto.Key;
+
+            fotostaffa.Add(staffafoto);
+        }
+
+        // The adapter is rebuilt from scratch on every refresh, so the list always mirrors
+        // _immaginiStaffa in insertion order.
+        mainActivity.RunOnUiThread(() =>
+        {
+            listViewFoto.Adapter = new RemovableItemAdapter(mainActivity, fotostaffa);
+        });
+    }
+}
+
+// STAFFA
+
+internal class CodeListFragment : Fragment
+{
+    private MainActivity mainActivity;
+    private View view;
+    private short _idLocazione;
+
+    public CodeListFragment(short incomingSongIndex)
+    {
+        _idLocazione = incomingSongIndex;
+    }
+
+    public override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        // Create your fragment here
+        mainActivity = (MainActivity)Activity;
+    }
+
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        view = inflater.Inflate(Resource.Layout.appTabellaCalate, container, false);
+
+        TextView txtStr = view.FindViewById<TextView>(Resource.Id.txtLocationName);
+        Button btnBack = view.FindViewById<Button>(Resource.Id.btnBackTabellaCalate);
+
+        txtStr.Text = Dialogs.i(AppFlow.a(_idLocazione));
+        btnBack.Click += new EventHandler(btnBack_Click);
+
+        //Carica elenco Calate
+        System.Threading.ThreadPool.QueueUserWorkItem(ElencaStaffe);
+
+        return view;
+    }
+
+    private void btnBack_Click(object sender, EventArgs e)
+    {
+        FragmentNavigator.PopFragment();
+    }
+
+    private void ElencaStaffe(Object state)
+    {
+        var listaStaffa = new List<CodeListItem>();
+
+        foreach (var FileStaffa in AppFlow.a(_idLocazione).ai)
+        {
+            CodeListItem staffa = new CodeListItem();
+
+            staffa.a = FileStaffa.b;
+            staffa.b = FileStaffa.c;
+            // The third line is field d, then a separator, then the timestamp in day-month-year
+            // 24-hour form, for example "05-03-2024 14:30".
+            staffa.c = FileStaffa.d + StringResolver.Get(37906) + FileStaffa.e.ToString("dd-MM-yyyy HH:mm");
+
+            listaStaffa.Add(staffa);
+        }
+
+        // Adapters may only be set on the UI thread, so the list built on the pool thread is
+        // handed over here.
+        mainActivity.RunOnUiThread(
+           () =>
+           {
+               view.FindViewById<ListView>(Resource.Id.lstFotoStaffa).Adapter = new TwoLineAdapter(mainActivity, listaStaffa);
+           }
+        );
+    }
+}
