@@ -229,6 +229,18 @@ internal class RecordWriter
         this.SetInt16(name, value);
         this.hasPendingRow = true;
     }
+    public void DeclareText(string name, int value)
+    {
+        this.DeclareInt32(name, value);
+    }
+    public void DeclareInt32(string name, string value)
+    {
+        this.DeclareText(name, value);
+    }
+    public void DeclareInt16(string name, int value)
+    {
+        this.DeclareInt32(name, value);
+    }
     public void DeclareBoolean(string name, bool value)
     {
         names.Add(name.ToUpper());
@@ -288,6 +300,7 @@ internal class RecordWriter
         if (hasPendingRow)
         {
             this.Pack();
+            this.hasPendingRow = false;
         }
 
         TextBuilder textBuilder = new TextBuilder();
