@@ -318,7 +318,7 @@ internal sealed class DeflateCompression
             int extraIndex = 0;
             // Literals and end of block take one entry each. A match takes four entries (length
             // code, extra value, distance code, extra value) and two bit counts in extras.
-            while (codeIndex < block.codes.a)
+            while (codeIndex < block.codes.Count)
             {
                 int code = block.codes[codeIndex];
                 if (code > 256)
@@ -344,7 +344,7 @@ internal sealed class DeflateCompression
             {
                 writer.WriteBits(StoredBlockHeader, HeaderBits);
                 writer.FlushBits();
-                writer.WriteBits(0, 16);
+                writer.WriteBits(StoredLengthMask, 16);
             }
             else
             {
@@ -396,7 +396,7 @@ internal sealed class DeflateCompression
             }
 
             int dynamicCost = gi.a(literalLengths, literalFrequencies) + gi.a(distanceLengths, distanceFrequencies) + extraBits;
-            int fixedCost = gi.b(literalLengths, distanceLengths) + extraBits;
+            int fixedCost = gi.b(literalFrequencies, distanceFrequencies) + extraBits;
             // Fixed or stored at no more cost than the dynamic data alone rules out dynamic
             // without computing its trees. Otherwise the tree cost is added, and dynamic wins only
             // when it is strictly cheaper than both.
@@ -457,7 +457,7 @@ internal sealed class DeflateCompression
         {
             int codeIndex = 0;
             int extraIndex = 0;
-            while (codeIndex < block.codes.a)
+            while (codeIndex < block.codes.Count)
             {
                 int code = block.codes[codeIndex];
                 if (code <= 256)
