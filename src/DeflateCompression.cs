@@ -742,7 +742,7 @@ internal sealed class DeflateCompression
             while (i < length - 2)
             {
                 HashChain.MatchCursor cursor = hashChain.FindMatch(data, start + i);
-                if (cursor != null)
+                if (cursor != null || pending != null)
                 {
                     MatchInfo match;
                     if (pending != null)

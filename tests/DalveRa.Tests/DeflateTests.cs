@@ -219,4 +219,18 @@ public class DeflateTests
 		Assert.Equal(data, Inflate(compressed));
 		Assert.True(compressed.Length < data.Length - text.Length);
 	}
+
+	[Fact]
+	public void DeferredMatchWhoseCandidateLeavesTheWindowIsStillUsedAtItsPlace()
+	{
+		// The match deferred from 'Q' to the '0' after it starts exactly 32768 bytes after the
+		// second "2012...", so the next pass finds no chain head there.
+		string alphabet = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOP";
+		StringBuilder text = new StringBuilder("2" + alphabet + new string('z', 100));
+		int head = text.Length;
+		text.Append("2" + alphabet + new string('y', 800) + "Q01R");
+		text.Append('y', head + 32768 - text.Length).Append("Q" + alphabet + "!!!!!!");
+		byte[] data = Encoding.ASCII.GetBytes(text.ToString());
+		Assert.Equal(data, Inflate(Compress(data)));
+	}
 }
