@@ -1,0 +1,456 @@
+// Stand-in for the Android host: the host itself (settings, the UI thread, the activity stack, services, resources, device parts) and its control API.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidHost
+{
+	public class HostSettings
+	{
+		public bool Connected { get; set; } = true;
+		public bool PlayServicesAvailable { get; set; } = true;
+		public int SdkInt { get; set; } = 34;
+		public int ScreenWidth { get; set; } = 1080;
+		public int ScreenHeight { get; set; } = 2340;
+		public float Density { get; set; } = 2.75f;
+		public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
+		public string DataDir { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "device");
+	}
+
+	public static class Host
+	{
+		static readonly object sync = new object();
+		static readonly List<Activity> stack = new List<Activity>();
+		static readonly Dictionary<Type, (Service service, IBinder binder)> services = new Dictionary<Type, (Service, IBinder)>();
+		static readonly List<(IServiceConnection, Type)> bindings = new List<(IServiceConnection, Type)>();
+		static readonly List<string> output = new List<string>();
+		static readonly Queue<string> scans = new Queue<string>(), phrases = new Queue<string>();
+		static TaskCompletionSource<ZXing.Result> pendingScan;
+		static Action<string> pendingSpeech;
+		static Looper main;
+		static int startId;
+		static Assembly appAssembly;
+		static Type resourceType;
+
+		internal static Application App;
+		internal static Android.Locations.LocationManager Locations;
+		internal static Android.Gms.Location.FusedLocationProviderClient Fused;
+		internal static AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager LocalBroadcasts;
+		internal static ISharedPreferences Preferences;
+		internal static readonly List<(BroadcastReceiver, IntentFilter)> GlobalReceivers = new List<(BroadcastReceiver, IntentFilter)>();
+		internal static readonly List<Looper> Loopers = new List<Looper>();
+		internal static Type LauncherType;
+
+		static Host() => Reset();
+
+		public static HostSettings Settings { get; private set; }
+		public static bool ProcessEnded { get; private set; }
+		public static IReadOnlyList<string> Output { get { lock (output) return output.ToList(); } }
+		public static Activity CurrentActivity { get { lock (stack) return stack.LastOrDefault(); } }
+
+		public static void Reset()
+		{
+			lock (sync)
+			{
+				main?.Quit();
+				lock (Loopers) { Loopers.ForEach(l => l.Quit()); Loopers.Clear(); }
+				lock (stack) stack.Clear();
+				services.Clear();
+				bindings.Clear();
+				GlobalReceivers.Clear();
+				lock (output) output.Clear();
+				scans.Clear();
+				phrases.Clear();
+				pendingScan = null;
+				pendingSpeech = null;
+				ProcessEnded = false;
+				Settings = new HostSettings();
+				App = new Application();
+				Locations = new Android.Locations.LocationManager();
+				Fused = new Android.Gms.Location.FusedLocationProviderClient();
+				LocalBroadcasts = new AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager();
+				Preferences = new SharedPreferences();
+				main = Looper.StartMain();
+			}
+		}
+
+		public static void StartLauncher(Assembly app)
+		{
+			appAssembly = app;
+			var launcher = app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+				?? throw new InvalidOperationException("no [Activity(MainLauncher = true)] class in " + app.GetName().Name);
+			Start(launcher);
+		}
+
+		public static void Start(Type activity)
+		{
+			appAssembly ??= activity.Assembly;
+			LauncherType ??= activity;
+			Run(() => Launch(activity, new Intent(App, activity) { Action = "android.intent.action.MAIN" }, default));
+		}
+
+		public static void Run(Action action)
+		{
+			if (Looper.MyLooper() == main) { action(); return; }
+			ExceptionDispatchInfo error = null;
+			new Handler(main).Post(() => { try { action(); } catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); } });
+			WaitIdle();
+			error?.Throw();
+		}
+
+		public static void WaitIdle()
+		{
+			main.WaitIdle(30000);
+			var e = main.Error;
+			main.Error = null;
+			if (e != null) ExceptionDispatchInfo.Capture(e).Throw();
+		}
+
+		public static string Describe()
+		{
+			string text = null;
+			Run(() => text = DescribeScreen());
+			return text;
+		}
+
+		public static void Tap(int id) => Run(() => { var v = Shown(id); if (!v.Enabled) throw new InvalidOperationException(IdName(id) + " is disabled"); v.PerformClick(); });
+
+		public static void TypeText(int id, string text) => Run(() =>
+		{
+			var tv = Shown(id) as TextView ?? throw new InvalidOperationException(IdName(id) + " is not a text field");
+			tv.Text = text;
+		});
+
+		public static void TapRow(int listViewId, int position) => Run(() =>
+		{
+			var list = Shown(listViewId) as AdapterView ?? throw new InvalidOperationException(IdName(listViewId) + " is not a list");
+			if (list.Adapter == null || position < 0 || position >= list.Adapter.Count) throw new ArgumentOutOfRangeException(nameof(position));
+			list.PerformItemClick(list is ListView ? list.GetChildAt(position) : null, position, list.Adapter.GetItemId(position));
+		});
+
+		public static void Back() => Run(() =>
+		{
+			if (pendingScan != null) { var p = pendingScan; pendingScan = null; p.TrySetResult(null); return; }
+			if (pendingSpeech != null) { var p = pendingSpeech; pendingSpeech = null; p(null); return; }
+			var act = CurrentActivity;
+			if (act == null) return;
+			var dialog = act.Dialogs.LastOrDefault();
+			if (dialog != null) { if (dialog.Cancelable) dialog.Dismiss(); return; }
+			act.OnBackPressed();
+		});
+
+		public static void FeedLocation(double lat, double lon, float? speed = null, float? bearing = null)
+		{
+			var loc = new Android.Locations.Location(Android.Locations.LocationManager.GpsProvider)
+			{
+				Latitude = lat, Longitude = lon, Speed = speed ?? 0, HasSpeed = speed.HasValue, Bearing = bearing ?? 0, HasBearing = bearing.HasValue,
+				Accuracy = 5, Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+			};
+			Locations.Deliver(loc);
+			Fused.Deliver(loc);
+			WaitIdle();
+		}
+
+		public static void FeedScan(string code)
+		{
+			TaskCompletionSource<ZXing.Result> p;
+			lock (sync) { p = pendingScan; pendingScan = null; if (p == null) scans.Enqueue(code); }
+			p?.TrySetResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128));
+			WaitIdle();
+		}
+
+		public static void FeedSpeech(string phrase)
+		{
+			Action<string> p;
+			lock (sync) { p = pendingSpeech; pendingSpeech = null; if (p == null) phrases.Enqueue(phrase); }
+			if (p != null) Run(() => p(phrase));
+		}
+
+		internal static Task<ZXing.Result> NextScan()
+		{
+			lock (sync)
+			{
+				if (scans.Count > 0) { string code = scans.Dequeue(); return Task.FromResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128)); }
+				pendingScan = new TaskCompletionSource<ZXing.Result>(TaskCreationOptions.RunContinuationsAsynchronously);
+				return pendingScan.Task;
+			}
+		}
+
+		internal static void Emit(string line)
+		{
+			lock (output) output.Add(line);
+			Console.WriteLine(line);
+		}
+
+		internal static void Crash(Exception e) => Console.Error.WriteLine("[crash] " + e);
+
+		internal static void EndProcess()
+		{
+			ProcessEnded = true;
+			Emit("[process] killed");
+			main.Quit();
+		}
+
+		static void Post(Action action) => new Handler(main).Post(action);
+
+		// activities
+
+		static void Launch(Type type, Intent intent, (Activity, Fragment, int) resultTo)
+		{
+			var prev = CurrentActivity;
+			var act = (Activity)Activator.CreateInstance(type, true);
+			act.Intent = intent;
+			act.ResultTo = resultTo;
+			if (prev != null && prev.State == 2) prev.Pause();
+			lock (stack) stack.Add(act);
+			act.Create();
+			act.Start();
+			act.Resume();
+			if (prev != null) prev.Stop();
+		}
+
+		internal static void StartActivity(Context from, Intent intent, Fragment fragment, int requestCode)
+		{
+			var caller = from as Activity;
+			var type = intent.Component?.Type;
+			if (type != null && typeof(Activity).IsAssignableFrom(type)) { Post(() => Launch(type, intent, (caller, fragment, requestCode))); return; }
+			if (requestCode >= 0 && intent.Action == Android.Provider.MediaStore.ActionImageCapture)
+			{
+				string path = (intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri)?.FilePath;
+				Emit("[camera] photo" + (path != null ? " -> " + path : ""));
+				if (path != null) WritePlaceholderJpeg(path);
+				DeviceResult(caller, fragment, requestCode, r => r(Result.Ok, null));
+				return;
+			}
+			if (requestCode >= 0 && intent.Action == Android.Speech.RecognizerIntent.ActionRecognizeSpeech)
+			{
+				Emit("[speech] listening");
+				DeviceResult(caller, fragment, requestCode, r =>
+				{
+					void answer(string phrase) => r(phrase == null ? Result.Canceled : Result.Ok,
+						phrase == null ? null : new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults, new List<string> { phrase }));
+					lock (sync) { if (phrases.Count > 0) { answer(phrases.Dequeue()); return; } pendingSpeech = answer; }
+				});
+				return;
+			}
+			if (requestCode < 0 && intent.Component == null && intent.Action != null) { Emit("[intent] " + intent.Action + " " + intent.Data); return; }
+			throw new ActivityNotFoundException("No Activity found to handle " + (intent.Action ?? intent.Component?.ClassName));
+		}
+
+		static void DeviceResult(Activity caller, Fragment fragment, int requestCode, Action<Action<Result, Intent>> device)
+		{
+			Post(() =>
+			{
+				caller.Pause();
+				caller.Stop();
+				device((result, data) => Post(() =>
+				{
+					if (fragment != null) fragment.OnActivityResult(requestCode, result, data);
+					else caller.Result(requestCode, result, data);
+					caller.Start();
+					caller.Resume();
+				}));
+			});
+		}
+
+		static void WritePlaceholderJpeg(string path)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			using var bmp = new SkiaSharp.SKBitmap(640, 480);
+			bmp.Erase(SkiaSharp.SKColors.White);
+			using var data = bmp.Encode(SkiaSharp.SKEncodedImageFormat.Jpeg, 80);
+			using var f = File.Create(path);
+			data.SaveTo(f);
+		}
+
+		internal static void Finish(Activity act)
+		{
+			act.IsFinishing = true;
+			Post(() =>
+			{
+				bool top;
+				lock (stack) { if (!stack.Contains(act)) return; top = stack.Last() == act; stack.Remove(act); }
+				if (act.State == 2) act.Pause();
+				var below = CurrentActivity;
+				if (top && below != null) { if (below.State < 1) below.Start(); below.Resume(); }
+				if (act.State == 1) act.Stop();
+				act.Destroy();
+			});
+		}
+
+		// services and broadcasts
+
+		static Service Obtain(Type type)
+		{
+			if (services.TryGetValue(type, out var s)) return s.service;
+			var service = (Service)Activator.CreateInstance(type, true);
+			services[type] = (service, null);
+			service.OnCreate();
+			return service;
+		}
+
+		internal static ComponentName StartService(Intent intent)
+		{
+			var type = intent.Component?.Type;
+			if (type == null || !typeof(Service).IsAssignableFrom(type)) return null;
+			Post(() => Obtain(type).OnStartCommand(intent, 0, ++startId));
+			return intent.Component;
+		}
+
+		internal static bool BindService(Intent intent, IServiceConnection conn)
+		{
+			var type = intent.Component?.Type;
+			if (type == null || !typeof(Service).IsAssignableFrom(type)) return false;
+			Post(() =>
+			{
+				var service = Obtain(type);
+				var binder = services[type].binder ?? service.OnBind(intent);
+				services[type] = (service, binder);
+				bindings.Add((conn, type));
+				if (binder != null) conn.OnServiceConnected(intent.Component, binder);
+			});
+			return true;
+		}
+
+		internal static void UnbindService(IServiceConnection conn)
+		{
+			Post(() =>
+			{
+				if (bindings.RemoveAll(b => b.Item1 == conn) == 0) throw new Java.Lang.IllegalArgumentException("Service not registered");
+			});
+		}
+
+		internal static void StopService(Service service)
+		{
+			Post(() =>
+			{
+				if (!services.TryGetValue(service.GetType(), out var s) || s.service != service) return;
+				services.Remove(service.GetType());
+				service.OnDestroy();
+			});
+		}
+
+		internal static bool Broadcast(List<(BroadcastReceiver, IntentFilter)> receivers, Intent intent)
+		{
+			List<BroadcastReceiver> matched;
+			lock (receivers) matched = receivers.Where(r => r.Item2.Actions.Contains(intent.Action)).Select(r => r.Item1).ToList();
+			foreach (var r in matched) Post(() => r.OnReceive(App, intent));
+			return matched.Count > 0;
+		}
+
+		// app resources
+
+		internal static string PackageName => Manifest()?.Attribute("package")?.Value ?? AppAssembly?.GetName().Name.ToLowerInvariant();
+		internal static string VersionName => Manifest()?.Attribute(LayoutInflater.AndroidNs + "versionName")?.Value ?? AppAssembly?.GetName().Version?.ToString();
+
+		static XElement Manifest()
+		{
+			foreach (var p in new[] { "AndroidManifest.xml", "Properties/AndroidManifest.xml" })
+			{
+				string path = Path.Combine(AppContext.BaseDirectory, p);
+				if (File.Exists(path)) return XDocument.Load(path).Root;
+			}
+			return null;
+		}
+
+		static Assembly AppAssembly => appAssembly ??= ResourceClass?.Assembly;
+
+		static Type ResourceClass => resourceType ??= (appAssembly != null ? new[] { appAssembly } : AppDomain.CurrentDomain.GetAssemblies())
+			.Where(a => a != typeof(Host).Assembly && !a.IsDynamic)
+			.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+			.FirstOrDefault(t => t.Name == "Resource" && t.GetNestedType("Id") != null);
+
+		static IEnumerable<FieldInfo> Fields(string kind) => ResourceClass?.GetNestedType(kind)?.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int))
+			?? throw new Android.Content.Res.Resources.NotFoundException("the app has no Resource." + kind);
+
+		internal static string ResourceName(string kind, int id) => Fields(kind).FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name
+			?? throw new Android.Content.Res.Resources.NotFoundException("Resource ID #0x" + id.ToString("x") + " is not in Resource." + kind);
+
+		internal static int ResourceId(string kind, string name) => (int?)Fields(kind).FirstOrDefault(f => f.Name == name)?.GetValue(null)
+			?? throw new Android.Content.Res.Resources.NotFoundException("Resource." + kind + "." + name + " does not exist");
+
+		public static string IdName(int id)
+		{
+			try { return ResourceName("Id", id); }
+			catch (Android.Content.Res.Resources.NotFoundException) { return "0x" + id.ToString("x"); }
+		}
+
+		static string Value(string element, string name)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
+			var value = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements(element)).FirstOrDefault(e => (string)e.Attribute("name") == name)?.Value : null;
+			return value ?? throw new Android.Content.Res.Resources.NotFoundException("Resources/values has no <" + element + " name=\"" + name + "\">");
+		}
+
+		internal static string StringValue(string name) => Value("string", name);
+		internal static Android.Graphics.Color ColorValue(int id) => Android.Graphics.Color.ParseColor(Value("color", ResourceName("Color", id)));
+
+		internal static string StoragePath(string area, string type)
+		{
+			string path = Path.Combine(Settings.DataDir, area, type ?? "");
+			if (area != "storage") Directory.CreateDirectory(path);
+			return path;
+		}
+
+		// the screen
+
+		static View Shown(int id)
+		{
+			var act = CurrentActivity ?? throw new InvalidOperationException("no activity is shown");
+			var dialog = act.Dialogs.LastOrDefault();
+			return FindShown(dialog != null ? dialog.Content : act.ContentView, id)
+				?? throw new InvalidOperationException("no view " + IdName(id) + " (" + id + ") is shown" + (dialog != null ? " in the dialog on top" : ""));
+		}
+
+		static View FindShown(View v, int id)
+		{
+			if (v.Visibility != ViewStates.Visible) return null;
+			if (v.Id == id && id != -1) return v;
+			return v is ViewGroup g ? g.Children.Select(c => FindShown(c, id)).FirstOrDefault(c => c != null) : null;
+		}
+
+		static string DescribeScreen()
+		{
+			var sb = new StringBuilder();
+			var act = CurrentActivity;
+			if (act == null) return ProcessEnded ? "(process ended)\n" : "(no activity)\n";
+			sb.AppendLine("activity " + act.GetType().Name);
+			DescribeView(sb, act.ContentView, 1);
+			foreach (var d in act.Dialogs.ToList())
+			{
+				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? ""));
+				DescribeView(sb, d.Content, 1);
+			}
+			if (pendingScan != null) sb.AppendLine("scanner open (scan CODE, or back)");
+			if (pendingSpeech != null) sb.AppendLine("speech input open (say PHRASE, or back)");
+			return sb.ToString();
+		}
+
+		static void DescribeView(StringBuilder sb, View v, int depth)
+		{
+			if (v.Visibility != ViewStates.Visible) return;
+			string text = v.Describe();
+			bool show = v.Id != -1 || text != null;
+			if (show)
+				sb.Append(' ', depth * 2).Append(v.GetType().Name).Append(v.Id != -1 ? " #" + IdName(v.Id) + " (" + v.Id + ")" : "").Append(v.Enabled ? "" : " disabled").AppendLine(text != null ? " " + text : "");
+			if (v is Spinner || !(v is ViewGroup g)) return;
+			for (int i = 0; i < g.ChildCount; i++)
+			{
+				if (v is ListView) sb.Append(' ', (depth + 1) * 2).AppendLine("row " + i);
+				DescribeView(sb, g.GetChildAt(i), depth + (show ? 1 : 0) + (v is ListView ? 1 : 0));
+			}
+		}
+	}
+}
