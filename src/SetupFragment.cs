@@ -5,6 +5,7 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using DalveRa;
 using DalveRa.Classi;
 
 [Obsolete]
@@ -167,7 +168,7 @@ class SetupFragment : Android.App.Fragment
                 Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296458, new SecondaryFragment()).Commit());
                 break;
 
-            case SessionState.SyncMode.Partial:
+            case SessionState.SyncMode.Pending:
                 Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296458, new TertiaryFragment()).Commit());
                 break;
 
@@ -193,9 +194,9 @@ class SetupFragment : Android.App.Fragment
             return false;
         }
 
-        // A zero Result means the server refused the login, even though the request itself
+        // A zero UserCode means the server refused the login, even though the request itself
         // succeeded.
-        if (risposta.Result == 0)
+        if (risposta.UserCode == 0)
         {
             Activity.RunOnUiThread(() => Dialogs.ShowMessage(Activity, LocalizedText.GetTranslation(StringResolver.Get(44604))));
             return false;
@@ -206,9 +207,9 @@ class SetupFragment : Android.App.Fragment
         var_2file(SessionState.Prefix, __et_user.Text, __et_codice.Text);
 
         SessionState.Code = __et_codice.Text;
-        SessionState.Index = risposta.Result;
-        SessionState.Offset = risposta.Result;
-        SessionState.Level = risposta.Detail;
+        SessionState.Index = risposta.UserCode;
+        SessionState.Offset = risposta.CompanyCode;
+        SessionState.Level = risposta.SessionCode;
         SessionState.Token = risposta.Detail;
         SessionState.IsEnabled = false;
 
@@ -216,7 +217,7 @@ class SetupFragment : Android.App.Fragment
         if (Extensions_Stringhe.IsValorizzato(risposta.Detail))
             SessionState.SyncState = SessionState.SyncMode.Ready;
         else if (risposta.Message == StringResolver.Get(41386))
-            SessionState.SyncState = SessionState.SyncMode.Partial;
+            SessionState.SyncState = SessionState.SyncMode.Pending;
         else
             SessionState.SyncState = SessionState.SyncMode.Idle;
 
@@ -259,7 +260,7 @@ class SetupFragment : Android.App.Fragment
                 return verifica_stato_pronto();
             case SessionState.SyncMode.Idle:
                 return verifica_stato_attesa();
-            case SessionState.SyncMode.Partial:
+            case SessionState.SyncMode.Pending:
                 return verifica_stato_parziale();
             default:
                 return true;
@@ -344,12 +345,12 @@ class SetupFragment : Android.App.Fragment
     private void salva_dettaglio(ProductDetailsLoader dettaglio)
     {
         SessionState.Revision = dettaglio.Flags;
-        SessionState.Author = dettaglio.Flags;
-        SessionState.Status = dettaglio.Flags;
+        SessionState.Author = dettaglio.Code;
+        SessionState.Status = dettaglio.Kind;
         SessionState.Location = dettaglio.Description;
-        SessionState.Position = dettaglio.Description;
-        SessionState.Plate = dettaglio.Count;
-        SessionState.Vehicle = dettaglio.Sequence;
+        SessionState.Position = dettaglio.SecondNumber;
+        SessionState.Plate = dettaglio.Label;
+        SessionState.Vehicle = dettaglio.Unit;
         SessionState.Driver = dettaglio.Barcode;
         SessionState.Route = dettaglio.Location;
         SessionState.Origin = dettaglio.Batch;

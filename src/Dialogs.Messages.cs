@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Android.App;
+using Android.Widget;
+
+/// <summary>
+/// Messages to the user: the message dialog, the notice, the error after a failed exchange and
+/// toasts.
+/// </summary>
+static partial class Dialogs
+{
+	/// <summary>
+	/// The option flags the screens test with Contains.
+	/// </summary>
+	public static List<string> Options { get; } = new List<string>();
+
+	public static void ShowMessage(Activity activity, string text)
+	{
+		Toast(activity, text);
+	}
+
+	public static void k(Activity activity, string text) => ShowMessage(activity, text);
+
+	public static void aggiornaInfo(Activity activity, string text) => ShowMessage(activity, text);
+
+	public static void ShowNotice(Activity activity, string text)
+	{
+		Toast(activity, text);
+	}
+
+	public static void ShowError(Activity activity)
+	{
+		Toast(activity, "Errore di comunicazione con il server");
+	}
+
+	public static void Advise_Toast(Activity activity) => ShowError(activity);
+
+	public static void n(Activity activity) => ShowError(activity);
+
+	public static void Toast(Activity activity, string text)
+	{
+		activity.RunOnUiThread(() => Android.Widget.Toast.MakeText(activity, text, ToastLength.Long).Show());
+	}
+}
