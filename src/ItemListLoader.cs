@@ -32,12 +32,12 @@ internal class ItemListLoader
                 // Each row becomes a new record; fields the reader does not fill keep the record's
                 // defaults.
                 var item = new MappedRecord();
-                item.Number = reader.GetInt32(StringResolver.Get(47277));
-                item.SecondNumber = reader.GetInt32(StringResolver.Get(47264));
+                item.ArticleId = reader.GetInt32(StringResolver.Get(47277));
+                item.CustomerArticleId = reader.GetInt32(StringResolver.Get(47264));
                 item.Code = reader.GetText(StringResolver.Get(47541));
-                item.Kind = reader.GetInt16(StringResolver.Get(47420));
+                item.ArticleType = reader.GetInt16(StringResolver.Get(47420));
                 item.SecondLabel = reader.GetText(StringResolver.Get(47285));
-                item.ThirdNumber = reader.GetInt32(StringResolver.Get(47486));
+                item.LocationId = reader.GetInt32(StringResolver.Get(47486));
                 item.ThirdLabel = reader.GetText(StringResolver.Get(47389));
                 item.FourthLabel = reader.GetText(StringResolver.Get(47553));
                 item.FifthLabel = reader.GetText(StringResolver.Get(47364));
@@ -47,9 +47,9 @@ internal class ItemListLoader
                 item.NinthLabel = reader.GetText(StringResolver.Get(47613));
                 item.TenthLabel = reader.GetText(StringResolver.Get(47597));
                 item.FourteenthLabel = reader.GetText(StringResolver.Get(46873));
-                item.FourthNumber = reader.GetInt32(StringResolver.Get(47380));
-                item.FifthNumber = reader.GetInt32(StringResolver.Get(47409));
-                item.SixthNumber = reader.GetInt32(StringResolver.Get(47250));
+                item.SpcId = reader.GetInt32(StringResolver.Get(47380));
+                item.PartId = reader.GetInt32(StringResolver.Get(47409));
+                item.NodeColorMode = reader.GetInt32(StringResolver.Get(47250));
                 items.Add(item);
             }
         }

@@ -28,11 +28,11 @@ internal class LocationListLoader
             while (reader.MoveNext())
             {
                 var location = new ShortRecord();
-                location.Number = reader.GetInt32(StringResolver.Get(50747));
+                location.LocationId = reader.GetInt32(StringResolver.Get(50747));
                 location.Code = reader.GetText(StringResolver.Get(50239));
-                location.Kind = reader.GetInt16(StringResolver.Get(51644));
+                location.TypeId = reader.GetInt16(StringResolver.Get(51644));
                 location.SecondLabel = reader.GetText(StringResolver.Get(51696));
-                location.SecondNumber = reader.GetInt32(StringResolver.Get(50692));
+                location.MatchLocationId = reader.GetInt32(StringResolver.Get(50692));
                 location.ThirdLabel = reader.GetText(StringResolver.Get(50207));
                 location.FourthLabel = reader.GetText(StringResolver.Get(50750));
                 location.FifthLabel = reader.GetText(StringResolver.Get(51604));
@@ -41,8 +41,8 @@ internal class LocationListLoader
                 location.EighthLabel = reader.GetText(StringResolver.Get(51487));
                 location.NinthLabel = reader.GetText(StringResolver.Get(51596));
                 location.TenthLabel = reader.GetText(StringResolver.Get(50703));
-                location.ThirdNumber = reader.GetInt32(StringResolver.Get(51672));
-                location.FourthNumber = reader.GetInt32(StringResolver.Get(50730));
+                location.MatchCondition = reader.GetInt32(StringResolver.Get(51672));
+                location.NodeColorMode = reader.GetInt32(StringResolver.Get(50730));
                 location.FifthNumber = reader.GetInt32(StringResolver.Get(52009));
                 Locations.Add(location);
             }

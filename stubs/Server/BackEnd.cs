@@ -9,7 +9,7 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading;
 
-namespace ServerStandIn
+namespace DalveRaServer
 {
 	public class BackEnd
 	{
@@ -58,7 +58,7 @@ namespace ServerStandIn
 				{
 					context = listener.GetContext();
 				}
-				catch (Exception) when (!listener.IsListening)
+				catch (Exception)
 				{
 					return;
 				}

@@ -2,7 +2,7 @@
 // saves each request under DATADIR/requests/ and answers from DATADIR/<action>.json.
 using System;
 
-namespace ServerStandIn
+namespace DalveRaServer
 {
 	public static class Program
 	{

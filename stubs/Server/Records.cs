@@ -1,17 +1,18 @@
 // Stand-in for the app's back-end: the record layout of the exchange. Requests come as the app's
 // RecordWriter writes them (row count, header length, header of name/kind pairs joined by the
-// app's separator, then length-prefixed rows of length-prefixed UTF-8 values); replies go out as
+// separator its text builder puts around the app's hidden string 55692, then length-prefixed rows of length-prefixed UTF-8 values); replies go out as
 // the app's RecordReader2 reads them (the same layout, with '#' between header parts).
 using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace ServerStandIn
+namespace DalveRaServer
 {
 	public static class Records
 	{
 		private const int BytesKind = 8;
 		private const int TextKind = 1;
+		private static readonly string RequestSeparator = StringResolver.Get(55785) + StringResolver.Get(55692) + StringResolver.Get(55785);
 
 		public static List<Dictionary<string, object>> Read(byte[] data)
 		{
@@ -20,7 +21,7 @@ namespace ServerStandIn
 				return rows;
 			int rowCount = BitConverter.ToInt32(data, 0);
 			int headerLength = BitConverter.ToInt32(data, 4);
-			string[] parts = Encoding.UTF8.GetString(data, 8, headerLength).Split(StringResolver.Get(55692));
+			string[] parts = Encoding.UTF8.GetString(data, 8, headerLength).Split(RequestSeparator);
 			int position = 8 + headerLength;
 			for (int row = 0; row < rowCount; row++)
 			{
