@@ -3,7 +3,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 
-public static partial class Dialogs
+static partial class Dialogs
 {
 	private static readonly HttpClient exchangeClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
