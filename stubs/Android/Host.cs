@@ -120,8 +120,8 @@ namespace AndroidHost
 
 		public static string Describe()
 		{
-			string text = null;
-			Run(() => text = DescribeScreen());
+			string text = "(process ended)\n";
+			if (!ProcessEnded) Run(() => text = DescribeScreen());
 			return text;
 		}
 
@@ -381,6 +381,8 @@ namespace AndroidHost
 		internal static int ResourceId(string kind, string name) => (int?)Fields(kind).FirstOrDefault(f => f.Name == name)?.GetValue(null)
 			?? throw new Android.Content.Res.Resources.NotFoundException("Resource." + kind + "." + name + " does not exist");
 
+		public static int IdNumber(string name) => ResourceId("Id", name);
+
 		public static string IdName(int id)
 		{
 			try { return ResourceName("Id", id); }
@@ -427,7 +429,7 @@ namespace AndroidHost
 			var act = CurrentActivity;
 			if (act == null) return ProcessEnded ? "(process ended)\n" : "(no activity)\n";
 			sb.AppendLine("activity " + act.GetType().Name);
-			DescribeView(sb, act.ContentView, 1);
+			foreach (var v in act.ContentView.Children) DescribeView(sb, v, 1);
 			foreach (var d in act.Dialogs.ToList())
 			{
 				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? ""));

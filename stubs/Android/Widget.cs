@@ -113,6 +113,7 @@ namespace Android.Widget
 	public abstract class AdapterView : ViewGroup
 	{
 		BaseAdapter adapter;
+		int firedPosition = -1;
 
 		protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
@@ -127,8 +128,9 @@ namespace Android.Widget
 				adapter?.Observers.Remove(this);
 				adapter = value;
 				adapter?.Observers.Add(this);
-				SelectedItemPosition = adapter != null && adapter.Count > 0 && this is Spinner ? 0 : -1;
-				Refresh();
+				SelectedItemPosition = -1;
+				if (this is Spinner && adapter != null && adapter.Count > 0) SetSelection(0);
+				else Refresh();
 			}
 		}
 
@@ -139,11 +141,13 @@ namespace Android.Widget
 		{
 			SelectedItemPosition = position;
 			Refresh();
-			if (adapter != null && position >= 0 && position < adapter.Count)
+			new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
 			{
-				var row = this is Spinner ? GetChildAt(0) : GetChildAt(position);
-				new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() => ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, row, position, adapter.GetItemId(position))));
-			}
+				int p = SelectedItemPosition;
+				if (p == firedPosition || adapter == null || p < 0 || p >= adapter.Count) return;
+				firedPosition = p;
+				ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, this is Spinner ? GetChildAt(0) : GetChildAt(p), p, adapter.GetItemId(p)));
+			});
 		}
 
 		public bool PerformItemClick(View view, int position, long id)
@@ -203,7 +207,7 @@ namespace Android.Widget
 			if (Adapter != null && SelectedItemPosition >= 0 && SelectedItemPosition < Adapter.Count) AddView(Adapter.GetView(SelectedItemPosition, null, this));
 		}
 
-		internal override string Describe() => Adapter == null ? null : "options: " + string.Join(" | ", Enumerable.Range(0, Adapter.Count).Select(i => Adapter.GetItem(i)?.ToString()));
+		internal override string Describe() => Adapter == null ? null : "\"" + SelectedItem + "\" of " + string.Join(" | ", Enumerable.Range(0, Adapter.Count).Select(i => Adapter.GetItem(i)?.ToString()));
 	}
 
 	public abstract class BaseAdapter : Java.Lang.Object
