@@ -24,6 +24,15 @@ namespace Android
 
 	public static class Resource
 	{
+		public static class Id
+		{
+			public const int Content = 16908290;
+			public const int Message = 16908299;
+			public const int Button1 = 16908313;
+			public const int Button2 = 16908314;
+			public const int Button3 = 16908315;
+		}
+
 		public static class Layout
 		{
 			public const int SimpleSpinnerItem = 17367048;

@@ -79,6 +79,7 @@ namespace Android.App
 		public Intent Intent { get; set; }
 		public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
 		public bool IsFinishing { get; internal set; }
+		public View CurrentFocus { get; internal set; }
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 		protected virtual void OnStart() { }
@@ -232,6 +233,7 @@ namespace Android.App
 	{
 		readonly Activity activity;
 		internal readonly FrameLayout Content;
+		internal Context Context => activity;
 		internal DialogFragment Owner;
 		internal bool Cancelable = true;
 
@@ -265,6 +267,64 @@ namespace Android.App
 		{
 			if (Owner != null) Owner.Dismiss();
 			else Hide();
+		}
+	}
+
+	public class AlertDialog : Dialog
+	{
+		readonly LinearLayout root;
+
+		AlertDialog(Context context) : base(context)
+		{
+			root = new LinearLayout(context);
+			SetContentView(root);
+		}
+
+		TextView Text(int id, string text)
+		{
+			var tv = new TextView(Context) { Id = id, Text = text };
+			root.AddView(tv);
+			return tv;
+		}
+
+		void Button(int id, int which, string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			var b = new Button(Context) { Id = id, Text = text };
+			b.Click += (s, e) => { handler?.Invoke(this, new DialogClickEventArgs(which)); Dismiss(); };
+			root.AddView(b);
+		}
+
+		public class Builder : Java.Lang.Object
+		{
+			readonly Context context;
+			readonly List<Action<AlertDialog>> parts = new List<Action<AlertDialog>>();
+			bool cancelable = true;
+
+			public Builder(Context context) { this.context = context; }
+
+			public Builder SetTitle(string title) => Part(d => d.Text(-1, title));
+			public Builder SetMessage(string message) => Part(d => d.Text(Android.Resource.Id.Message, message));
+			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button1, -1, text, handler));
+			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button2, -2, text, handler));
+			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button3, -3, text, handler));
+			public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
+
+			public AlertDialog Create()
+			{
+				var d = new AlertDialog(context);
+				d.SetCancelable(cancelable);
+				parts.ForEach(p => p(d));
+				return d;
+			}
+
+			public AlertDialog Show()
+			{
+				var d = Create();
+				d.Show();
+				return d;
+			}
+
+			Builder Part(Action<AlertDialog> part) { parts.Add(part); return this; }
 		}
 	}
 

@@ -13,6 +13,8 @@ namespace Android.Content
 		public const string LocationService = "location";
 		public const string NotificationService = "notification";
 		public const string ConnectivityService = "connectivity";
+		public const string VibratorService = "vibrator";
+		public const string InputMethodService = "input_method";
 
 		public virtual Context ApplicationContext => Android.App.Application.Context;
 		public ContentResolver ContentResolver { get; } = new ContentResolver();
@@ -30,6 +32,8 @@ namespace Android.Content
 			LocationService => Android.Locations.LocationManager.Instance,
 			NotificationService => new Android.App.NotificationManager(),
 			ConnectivityService => new Android.Net.ConnectivityManager(),
+			VibratorService => new Android.OS.Vibrator(),
+			InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
 			_ => null,
 		};
 

@@ -25,6 +25,7 @@ namespace AndroidHost
 		public int ScreenWidth { get; set; } = 1080;
 		public int ScreenHeight { get; set; } = 2340;
 		public float Density { get; set; } = 2.75f;
+		public string Language { get; set; } = "en";
 		public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
 		public string DataDir { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "device");
 	}
@@ -131,6 +132,7 @@ namespace AndroidHost
 		{
 			var tv = Shown(id) as TextView ?? throw new InvalidOperationException(IdName(id) + " is not a text field");
 			tv.Text = text;
+			CurrentActivity.CurrentFocus = tv;
 		});
 
 		public static void TapRow(int listViewId, int position) => Run(() =>
@@ -381,12 +383,16 @@ namespace AndroidHost
 		internal static int ResourceId(string kind, string name) => (int?)Fields(kind).FirstOrDefault(f => f.Name == name)?.GetValue(null)
 			?? throw new Android.Content.Res.Resources.NotFoundException("Resource." + kind + "." + name + " does not exist");
 
-		public static int IdNumber(string name) => ResourceId("Id", name);
+		static readonly FieldInfo[] frameworkIds = typeof(Android.Resource.Id).GetFields();
 
-		public static string IdName(int id)
+		public static int IdNumber(string name) => (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) ?? ResourceId("Id", name);
+
+		public static string IdName(int id) => frameworkIds.FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name.ToLowerInvariant() ?? TryName("Id", id) ?? "0x" + id.ToString("x");
+
+		internal static string TryName(string kind, int id)
 		{
-			try { return ResourceName("Id", id); }
-			catch (Android.Content.Res.Resources.NotFoundException) { return "0x" + id.ToString("x"); }
+			try { return ResourceName(kind, id); }
+			catch (Android.Content.Res.Resources.NotFoundException) { return null; }
 		}
 
 		static string Value(string element, string name)
@@ -432,7 +438,7 @@ namespace AndroidHost
 			foreach (var v in act.ContentView.Children) DescribeView(sb, v, 1);
 			foreach (var d in act.Dialogs.ToList())
 			{
-				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? ""));
+				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? d.GetType().Name));
 				DescribeView(sb, d.Content, 1);
 			}
 			if (pendingScan != null) sb.AppendLine("scanner open (scan CODE, or back)");

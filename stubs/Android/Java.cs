@@ -70,7 +70,7 @@ namespace Java.Util
 {
 	public class Locale : Java.Lang.Object
 	{
-		public static Locale Default => new Locale { Language = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName };
+		public static Locale Default => new Locale { Language = AndroidHost.Host.Settings.Language };
 		public string Language { get; private set; }
 		public override string ToString() => Language;
 	}

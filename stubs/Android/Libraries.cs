@@ -14,7 +14,7 @@ namespace AndroidHUD
 	public class AndHUD
 	{
 		public static AndHUD Shared { get; } = new AndHUD();
-		public void Show(Context context, string status = null) => Host.Emit("[hud] " + status);
+		public void Show(Context context, string status = null, int progress = -1, Enum maskType = null, TimeSpan? timeout = null) => Host.Emit("[hud] " + status);
 		public void Dismiss(Context context = null) => Host.Emit("[hud] dismissed");
 	}
 }

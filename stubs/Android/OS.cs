@@ -23,7 +23,11 @@ namespace Android.OS
 			current = new Looper { Thread = Thread.CurrentThread };
 			lock (Host.Loopers) Host.Loopers.Add(current);
 		}
-		public static void Loop() => current.Run();
+		public static void Loop()
+		{
+			try { current.Run(); }
+			finally { current = null; }
+		}
 
 		internal static Looper StartMain()
 		{
@@ -198,5 +202,22 @@ namespace Android.OS
 				public VmPolicy Build() => new VmPolicy();
 			}
 		}
+	}
+}
+
+namespace Android.OS
+{
+	public class Vibrator : Java.Lang.Object
+	{
+		public bool HasVibrator => true;
+		public void Vibrate(long milliseconds) => Host.Emit("[vibrate] " + milliseconds + " ms");
+		public void Vibrate(VibrationEffect effect) => Vibrate(effect.Milliseconds);
+	}
+
+	public class VibrationEffect : Java.Lang.Object
+	{
+		public const int DefaultAmplitude = -1;
+		internal long Milliseconds;
+		public static VibrationEffect CreateOneShot(long milliseconds, int amplitude) => new VibrationEffect { Milliseconds = milliseconds };
 	}
 }

@@ -38,6 +38,7 @@ namespace Android.Views
 		public bool FocusableInTouchMode { get; set; }
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
 		public ViewGroup Parent { get; internal set; }
+		public Android.OS.IBinder WindowToken => Attached ? new Android.OS.Binder() : null;
 		internal Color? Background;
 		internal int BackgroundResource;
 
@@ -255,5 +256,16 @@ namespace Android.Views
 		public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
 		public void SetLayout(int width, int height) { Width = width; Height = height; }
 		public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) => BackgroundDrawable = drawable;
+	}
+}
+
+namespace Android.Views.InputMethods
+{
+	[Flags]
+	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+
+	public class InputMethodManager : Java.Lang.Object
+	{
+		public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => windowToken != null;
 	}
 }

@@ -62,7 +62,7 @@ namespace Android.Widget
 		public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 		public void SetImageResource(int resId) => ImageResource = resId;
 		public void SetImageBitmap(Bitmap bm) => Image = bm;
-		internal override string Describe() => ImageResource != 0 ? "image " + Host.ResourceName("Drawable", ImageResource) : null;
+		internal override string Describe() => ImageResource != 0 ? "image " + (Host.TryName("Drawable", ImageResource) ?? ImageResource.ToString()) : null;
 	}
 
 	public class ImageButton : ImageView
