@@ -2,6 +2,9 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Net;
 
 public static partial class Dialogs
 {
@@ -43,6 +46,35 @@ public static partial class Dialogs
 	public static bool a(byte[] request, ref byte[] reply)
 	{
 		return SendReceiveData(request, ref reply);
+	}
+
+	/// <summary>
+	/// Whether the device has a connected network.
+	/// </summary>
+	public static bool CheckConnection(Activity activity)
+	{
+		NetworkInfo network = ((ConnectivityManager)activity.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo;
+		return network != null && network.IsConnected;
+	}
+
+	public static bool IsNetworkAvailable(Activity activity)
+	{
+		return CheckConnection(activity);
+	}
+
+	public static bool HasNetwork(Activity activity)
+	{
+		return CheckConnection(activity);
+	}
+
+	public static bool IsOnline(Activity activity)
+	{
+		return CheckConnection(activity);
+	}
+
+	public static bool ag(Activity activity)
+	{
+		return CheckConnection(activity);
 	}
 
 	public static string StringToHex(string text)

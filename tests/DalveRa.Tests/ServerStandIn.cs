@@ -29,6 +29,12 @@ internal sealed class ServerStandIn : IDisposable
 		Dialogs.ServerAddress = backEnd.Address;
 	}
 
+	public string DataFolder
+	{
+		get { return backEnd.DataFolder; }
+	}
+
+
 	/// <summary>Rows for an action: each row is pairs of hidden-string id and value.</summary>
 	public void Answer(int action, params object[][] rows)
 	{
@@ -52,6 +58,11 @@ internal sealed class ServerStandIn : IDisposable
 	public static List<Dictionary<string, JsonElement>> Decode(byte[] request)
 	{
 		return JsonSerializer.Deserialize<List<Dictionary<string, JsonElement>>>(JsonSerializer.Serialize(server::DalveRaServer.Records.Read(request)));
+	}
+
+	public void Stop()
+	{
+		backEnd.Stop();
 	}
 
 	public void Dispose()
