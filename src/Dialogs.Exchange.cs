@@ -6,7 +6,7 @@ using Android.App;
 using Android.Content;
 using Android.Net;
 
-public static partial class Dialogs
+static partial class Dialogs
 {
 	private static readonly HttpClient exchangeClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
