@@ -9,6 +9,35 @@ public partial class Resource
 	}
 	public partial class Id
 	{
+		public const int b_esci = 2131296377;
+		public const int b_ok = 2131296358;
+		public const int btn_dialog_no = 2131296396;
+		public const int btn_dialog_yes = 2131296406;
+		public const int btn_home_actions = 2131299585;
+		public const int btn_home_browse = 2131299584;
+		public const int btn_home_logout = 2131299588;
+		public const int btn_home_scan = 2131299586;
+		public const int btn_home_voice = 2131299587;
+		public const int et_codice = 2131296726;
+		public const int et_pass = 2131296719;
+		public const int et_user = 2131296709;
+		public const int ib_prefisso1 = 2131296387;
+		public const int ib_prefisso2 = 2131296386;
+		public const int ib_prefisso3 = 2131296388;
+		public const int linear11 = 2131296589;
+		public const int linear12 = 2131296590;
+		public const int linear13 = 2131296591;
+		public const int linear14 = 2131296592;
+		public const int linearH1 = 2131296588;
+		public const int lv_home_units = 2131299589;
+		public const int message_text = 2131296562;
+		public const int message_title = 2131296568;
+		public const int tv_home_message = 2131299590;
+		public const int tv_setup_label1 = 2131296512;
+		public const int tv_setup_label2 = 2131296571;
+		public const int tv_setup_label3 = 2131296547;
+		public const int tv_setup_title = 2131296563;
+		public const int tv_setup_version = 2131296573;
 		public const int AlreadyRideEditExtra = 2131298304;
 		public const int AlreadyRideExtra = 2131298305;
 		public const int AltroRide = 2131298306;
@@ -99,6 +128,11 @@ public partial class Resource
 	}
 	public partial class Layout
 	{
+		public const int message_dialog = 2131492899;
+		public const int primary_fragment = 2131493888;
+		public const int secondary_fragment = 2131493889;
+		public const int setup_fragment = 2131492936;
+		public const int tertiary_fragment = 2131493890;
 		public const int appCalata = 2131493376;
 		public const int appTabellaCalate = 2131493377;
 		public const int cu_fragment = 2131493378;
