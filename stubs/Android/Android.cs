@@ -55,6 +55,11 @@ namespace Android.Util
 
 	public interface IAttributeSet { }
 
+	public class AndroidException : System.Exception
+	{
+		public AndroidException(string message) : base(message) { }
+	}
+
 	public class DisplayMetrics : Java.Lang.Object
 	{
 		public float Density { get; set; }
@@ -143,11 +148,11 @@ namespace Android.Animation
 {
 	public class ValueAnimator : Java.Lang.Object
 	{
-		int from, to;
+		int to;
 		long duration;
 		public object AnimatedValue { get; private set; }
 		public event EventHandler<AnimatorUpdateEventArgs> Update;
-		public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { from = values[0], to = values[values.Length - 1], AnimatedValue = values[0] };
+		public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { to = values[values.Length - 1], AnimatedValue = values[0] };
 		public ValueAnimator SetDuration(long duration) { this.duration = duration; return this; }
 		public void Start()
 		{

@@ -63,7 +63,7 @@ namespace Android.App
 	{
 		internal readonly FrameLayout ContentView;
 		internal readonly List<Dialog> Dialogs = new List<Dialog>();
-		internal int State;
+		internal int State = -1;
 		internal (Activity, Fragment, int) ResultTo;
 
 		public Activity()
@@ -92,12 +92,31 @@ namespace Android.App
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
-		internal void Create() => OnCreate(null);
-		internal void Start() { OnStart(); State = 1; FragmentManager.MoveAll(1); }
-		internal void Resume() { OnResume(); State = 2; FragmentManager.MoveAll(2); }
-		internal void Pause() { FragmentManager.MoveAll(1); OnPause(); State = 1; }
-		internal void Stop() { FragmentManager.MoveAll(0); OnStop(); State = 0; }
-		internal void Destroy() { FragmentManager.MoveAll(-1); OnDestroy(); State = -1; }
+		internal void Create()
+		{
+			OnCreate(null);
+			State = 0;
+			FragmentManager.MoveAll(0);
+		}
+
+		internal void MoveTo(int target)
+		{
+			while (State < target)
+			{
+				if (++State == 1) OnStart();
+				else OnResume();
+				FragmentManager.MoveAll(State);
+			}
+			while (State > target && State >= 0)
+			{
+				FragmentManager.MoveAll(State - 1);
+				if (State == 2) OnPause();
+				else if (State == 1) OnStop();
+				else OnDestroy();
+				State--;
+			}
+		}
+
 		internal void Result(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
 		public void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));

@@ -37,9 +37,8 @@ namespace AndroidHost
 		static readonly Dictionary<Type, (Service service, IBinder binder)> services = new Dictionary<Type, (Service, IBinder)>();
 		static readonly List<(IServiceConnection, Type)> bindings = new List<(IServiceConnection, Type)>();
 		static readonly List<string> output = new List<string>();
-		static readonly Queue<string> scans = new Queue<string>(), phrases = new Queue<string>();
-		static TaskCompletionSource<ZXing.Result> pendingScan;
-		static Action<string> pendingSpeech;
+		static readonly Dictionary<string, Queue<string>> fed = new Dictionary<string, Queue<string>> { ["scan"] = new Queue<string>(), ["speech"] = new Queue<string>() };
+		static (string kind, Action<string> answer) pending;
 		static Looper main;
 		static int startId;
 		static Assembly appAssembly;
@@ -72,10 +71,8 @@ namespace AndroidHost
 				bindings.Clear();
 				GlobalReceivers.Clear();
 				lock (output) output.Clear();
-				scans.Clear();
-				phrases.Clear();
-				pendingScan = null;
-				pendingSpeech = null;
+				foreach (var q in fed.Values) q.Clear();
+				pending = default;
 				ProcessEnded = false;
 				Settings = new HostSettings();
 				App = new Application();
@@ -144,8 +141,9 @@ namespace AndroidHost
 
 		public static void Back() => Run(() =>
 		{
-			if (pendingScan != null) { var p = pendingScan; pendingScan = null; p.TrySetResult(null); return; }
-			if (pendingSpeech != null) { var p = pendingSpeech; pendingSpeech = null; p(null); return; }
+			var p = pending.answer;
+			pending = default;
+			if (p != null) { p(null); return; }
 			var act = CurrentActivity;
 			if (act == null) return;
 			var dialog = act.Dialogs.LastOrDefault();
@@ -165,29 +163,28 @@ namespace AndroidHost
 			WaitIdle();
 		}
 
-		public static void FeedScan(string code)
-		{
-			TaskCompletionSource<ZXing.Result> p;
-			lock (sync) { p = pendingScan; pendingScan = null; if (p == null) scans.Enqueue(code); }
-			p?.TrySetResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128));
-			WaitIdle();
-		}
+		public static void FeedScan(string code) => Feed("scan", code);
 
-		public static void FeedSpeech(string phrase)
+		public static void FeedSpeech(string phrase) => Feed("speech", phrase);
+
+		static void Feed(string kind, string value)
 		{
-			Action<string> p;
-			lock (sync) { p = pendingSpeech; pendingSpeech = null; if (p == null) phrases.Enqueue(phrase); }
-			if (p != null) Run(() => p(phrase));
+			Action<string> p = null;
+			lock (sync)
+			{
+				if (pending.kind == kind) { p = pending.answer; pending = default; }
+				else fed[kind].Enqueue(value);
+			}
+			if (p != null) Run(() => p(value));
+			else WaitIdle();
 		}
 
 		internal static Task<ZXing.Result> NextScan()
 		{
-			lock (sync)
-			{
-				if (scans.Count > 0) { string code = scans.Dequeue(); return Task.FromResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128)); }
-				pendingScan = new TaskCompletionSource<ZXing.Result>(TaskCreationOptions.RunContinuationsAsynchronously);
-				return pendingScan.Task;
-			}
+			var result = new TaskCompletionSource<ZXing.Result>(TaskCreationOptions.RunContinuationsAsynchronously);
+			var caller = CurrentActivity;
+			Post(() => Device("scan", caller, code => result.TrySetResult(code == null ? null : new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128))));
+			return result.Task;
 		}
 
 		internal static void Emit(string line)
@@ -215,12 +212,11 @@ namespace AndroidHost
 			var act = (Activity)Activator.CreateInstance(type, true);
 			act.Intent = intent;
 			act.ResultTo = resultTo;
-			if (prev != null && prev.State == 2) prev.Pause();
+			prev?.MoveTo(1);
 			lock (stack) stack.Add(act);
 			act.Create();
-			act.Start();
-			act.Resume();
-			if (prev != null) prev.Stop();
+			act.MoveTo(2);
+			prev?.MoveTo(0);
 		}
 
 		internal static void StartActivity(Context from, Intent intent, Fragment fragment, int requestCode)
@@ -233,38 +229,35 @@ namespace AndroidHost
 				string path = (intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri)?.FilePath;
 				Emit("[camera] photo" + (path != null ? " -> " + path : ""));
 				if (path != null) WritePlaceholderJpeg(path);
-				DeviceResult(caller, fragment, requestCode, r => r(Result.Ok, null));
+				Post(() => Device(null, caller, v => Deliver(caller, fragment, requestCode, Result.Ok, null)));
 				return;
 			}
 			if (requestCode >= 0 && intent.Action == Android.Speech.RecognizerIntent.ActionRecognizeSpeech)
 			{
 				Emit("[speech] listening");
-				DeviceResult(caller, fragment, requestCode, r =>
-				{
-					void answer(string phrase) => r(phrase == null ? Result.Canceled : Result.Ok,
-						phrase == null ? null : new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults, new List<string> { phrase }));
-					lock (sync) { if (phrases.Count > 0) { answer(phrases.Dequeue()); return; } pendingSpeech = answer; }
-				});
+				Post(() => Device("speech", caller, phrase => Deliver(caller, fragment, requestCode, phrase == null ? Result.Canceled : Result.Ok,
+					phrase == null ? null : new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults, new List<string> { phrase }))));
 				return;
 			}
 			if (requestCode < 0 && intent.Component == null && intent.Action != null) { Emit("[intent] " + intent.Action + " " + intent.Data); return; }
 			throw new ActivityNotFoundException("No Activity found to handle " + (intent.Action ?? intent.Component?.ClassName));
 		}
 
-		static void DeviceResult(Activity caller, Fragment fragment, int requestCode, Action<Action<Result, Intent>> device)
+		static void Deliver(Activity caller, Fragment fragment, int requestCode, Result result, Intent data)
 		{
-			Post(() =>
+			if (fragment != null) fragment.OnActivityResult(requestCode, result, data);
+			else caller.Result(requestCode, result, data);
+		}
+
+		internal static void Device(string kind, Activity caller, Action<string> answer)
+		{
+			caller?.MoveTo(0);
+			void done(string value) { answer(value); caller?.MoveTo(2); }
+			lock (sync)
 			{
-				caller.Pause();
-				caller.Stop();
-				device((result, data) => Post(() =>
-				{
-					if (fragment != null) fragment.OnActivityResult(requestCode, result, data);
-					else caller.Result(requestCode, result, data);
-					caller.Start();
-					caller.Resume();
-				}));
-			});
+				if (kind == null || fed[kind].Count > 0) { string v = kind == null ? "" : fed[kind].Dequeue(); Post(() => done(v)); return; }
+				pending = (kind, done);
+			}
 		}
 
 		static void WritePlaceholderJpeg(string path)
@@ -284,11 +277,9 @@ namespace AndroidHost
 			{
 				bool top;
 				lock (stack) { if (!stack.Contains(act)) return; top = stack.Last() == act; stack.Remove(act); }
-				if (act.State == 2) act.Pause();
-				var below = CurrentActivity;
-				if (top && below != null) { if (below.State < 1) below.Start(); below.Resume(); }
-				if (act.State == 1) act.Stop();
-				act.Destroy();
+				act.MoveTo(1);
+				if (top) CurrentActivity?.MoveTo(2);
+				act.MoveTo(-1);
 			});
 		}
 
@@ -441,8 +432,7 @@ namespace AndroidHost
 				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? d.GetType().Name));
 				DescribeView(sb, d.Content, 1);
 			}
-			if (pendingScan != null) sb.AppendLine("scanner open (scan CODE, or back)");
-			if (pendingSpeech != null) sb.AppendLine("speech input open (say PHRASE, or back)");
+			if (pending.kind != null) sb.AppendLine(pending.kind + " input open (" + (pending.kind == "scan" ? "scan CODE" : "say PHRASE") + ", or back)");
 			return sb.ToString();
 		}
 

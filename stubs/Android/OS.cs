@@ -162,10 +162,17 @@ namespace Android.OS
 
 	public sealed class Messenger : Java.Lang.Object
 	{
-		readonly IBinder binder;
-		public Messenger(IBinder target) { binder = target; }
-		public void Send(Message message) => (binder as MessengerBinder)?.Handler.SendMessage(message);
-		internal class MessengerBinder : Binder { internal Handler Handler; }
+		readonly Handler target;
+		public Messenger(Handler target) { this.target = target; }
+		public Messenger(IBinder target) { this.target = (target as HandlerBinder)?.Target; }
+		public IBinder Binder => new HandlerBinder { Target = target };
+		public void Send(Message message) { if (target == null) throw new RemoteException("the target is gone"); target.SendMessage(message); }
+		class HandlerBinder : Android.OS.Binder { internal Handler Target; }
+	}
+
+	public class RemoteException : Android.Util.AndroidException
+	{
+		public RemoteException(string message) : base(message) { }
 	}
 
 	public enum BuildVersionCodes { Honeycomb = 11, Lollipop = 21, M = 23, P = 28, Q = 29, R = 30, UpsideDownCake = 34 }
