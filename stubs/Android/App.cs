@@ -216,7 +216,6 @@ namespace Android.App
 	public class DialogFragment : Fragment
 	{
 		public Dialog Dialog { get; private set; }
-		public bool Cancelable { get; set; } = true;
 
 		public void SetStyle(DialogFragmentStyle style, int theme) { }
 		public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();

@@ -386,7 +386,7 @@ namespace AndroidHost
 			catch (Android.Content.Res.Resources.NotFoundException) { return null; }
 		}
 
-		static string Value(string element, string name)
+		internal static string Value(string element, string name)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
 			var value = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements(element)).FirstOrDefault(e => (string)e.Attribute("name") == name)?.Value : null;

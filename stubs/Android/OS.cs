@@ -122,7 +122,7 @@ namespace Android.OS
 	public class Handler : Java.Lang.Object
 	{
 		readonly Looper looper;
-		public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper) { }
+		public Handler() : this(Looper.MyLooper() ?? throw new Java.Lang.RuntimeException("Can't create handler inside thread that has not called Looper.prepare()")) { }
 		public Handler(Looper looper) { this.looper = looper; }
 		public virtual void HandleMessage(Message msg) { }
 		public bool Post(Action action) => PostDelayed(action, 0);

@@ -186,7 +186,7 @@ namespace Android.Views
 			try { view = (View)ctor.Invoke(new object[] { context, attrs }); }
 			catch (TargetInvocationException ex) { throw ex.InnerException; }
 			string a(string n) => e.Attribute(AndroidNs + n)?.Value;
-			if (a("id") != null) view.Id = Host.ResourceId("Id", Ref(a("id"), "id"));
+			if (a("id") != null) view.Id = a("id").StartsWith("@android:id/") ? Host.IdNumber(a("id").Substring(12)) : Host.ResourceId("Id", Ref(a("id"), "id"));
 			view.LayoutParameters = new Android.Widget.LinearLayout.LayoutParams(Size(a("layout_width")), Size(a("layout_height")));
 			view.Visibility = a("visibility") switch { "gone" => ViewStates.Gone, "invisible" => ViewStates.Invisible, _ => ViewStates.Visible };
 			if (a("enabled") == "false") view.Enabled = false;
@@ -214,7 +214,9 @@ namespace Android.Views
 		{
 			if (value == null || value == "wrap_content") return ViewGroup.LayoutParams.WrapContent;
 			if (value == "match_parent" || value == "fill_parent") return ViewGroup.LayoutParams.MatchParent;
+			if (value.StartsWith("@dimen/")) value = Host.Value("dimen", value.Substring(7));
 			string digits = new string(value.TakeWhile(c => char.IsDigit(c) || c == '.').ToArray());
+			if (digits.Length == 0) throw new InflateException("unsupported size: " + value);
 			float n = float.Parse(digits, System.Globalization.CultureInfo.InvariantCulture);
 			return (int)(value.EndsWith("px") ? n : n * Host.Settings.Density);
 		}
