@@ -1,5 +1,6 @@
 // The start: runs the app's launcher activity in the Android host stand-in and plays a user's hand from standard input.
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Reflection;
 using AndroidHost;
@@ -23,6 +24,7 @@ class Program
 					case "type": Host.TypeText(Id(w[1]), w.Length > 2 ? w[2] : ""); break;
 					case "row": Host.TapRow(Id(w[1]), int.Parse(w[2])); break;
 					case "back": Host.Back(); break;
+					case "sign": Host.Draw(Id(w[1]), new PointF(20, 60), new PointF(60, 20), new PointF(100, 70), new PointF(140, 30)); break;
 					case "gps":
 						string[] g = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 						Host.FeedLocation(D(g[1]), D(g[2]), g.Length > 3 ? (float?)D(g[3]) : null, g.Length > 4 ? (float?)D(g[4]) : null);
@@ -31,7 +33,7 @@ class Program
 					case "say": Host.FeedSpeech(line.Trim().Substring(4)); break;
 					case "show": Host.WaitIdle(); break;
 					case "quit": return;
-					default: Console.WriteLine("commands: tap ID | type ID TEXT | row LISTID N | back | gps LAT LON [SPEED BEARING] | scan CODE | say PHRASE | show | quit"); continue;
+					default: Console.WriteLine("commands: tap ID | type ID TEXT | row LISTID N | back | sign PADID | gps LAT LON [SPEED BEARING] | scan CODE | say PHRASE | show | quit"); continue;
 				}
 			}
 			catch (Exception e)

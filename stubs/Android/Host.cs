@@ -139,6 +139,9 @@ namespace AndroidHost
 			list.PerformItemClick(list is ListView ? list.GetChildAt(position) : null, position, list.Adapter.GetItemId(position));
 		});
 
+		public static void Draw(int padId, params System.Drawing.PointF[] stroke) => Run(() =>
+			(Shown(padId) as SignaturePad.SignaturePadView ?? throw new InvalidOperationException(IdName(padId) + " is not a signature pad")).AddStroke(stroke));
+
 		public static void Back() => Run(() =>
 		{
 			var p = pending.answer;

@@ -39,10 +39,17 @@ namespace SignaturePad
 		public Android.Graphics.Color StrokeColor { get; set; } = Android.Graphics.Color.Black;
 		public float StrokeWidth { get; set; } = 2;
 		public bool IsBlank => points.Count == 0;
+		internal override string Describe() => IsBlank ? "blank" : points.Count(p => !p.IsEmpty) + " points";
 		public PointF[] Points => points.ToArray();
 
 		public void LoadPoints(PointF[] loadedPoints) { points.Clear(); if (loadedPoints != null) points.AddRange(loadedPoints); }
 		public void Clear() => points.Clear();
+
+		internal void AddStroke(PointF[] stroke)
+		{
+			if (points.Count > 0) points.Add(PointF.Empty);
+			points.AddRange(stroke);
+		}
 
 		public Android.Graphics.Bitmap GetImage(Android.Graphics.Color strokeColor, Android.Graphics.Color fillColor, bool shouldCrop, bool keepAspectRatio)
 		{

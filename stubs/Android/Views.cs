@@ -229,10 +229,8 @@ namespace Android.Views
 			{
 				if (types.TryGetValue(tag, out var t)) return t;
 				var own = typeof(View).Assembly;
-				if (!tag.Contains('.'))
-					t = own.GetType("Android.Widget." + tag) ?? own.GetType("Android.Views." + tag);
-				else
-					t = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(tag)).FirstOrDefault(x => x != null);
+				t = own.GetType("Android.Widget." + tag) ?? own.GetType("Android.Views." + tag)
+					?? AppDomain.CurrentDomain.GetAssemblies().Where(x => !x.IsDynamic).Select(x => x.GetType(tag, false, true)).FirstOrDefault(x => x != null);
 				if (t != null && !typeof(View).IsAssignableFrom(t)) t = null;
 				return types[tag] = t;
 			}
