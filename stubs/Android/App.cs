@@ -64,7 +64,6 @@ namespace Android.App
 		internal readonly FrameLayout ContentView;
 		internal readonly List<Dialog> Dialogs = new List<Dialog>();
 		internal int State = -1;
-		internal (Activity, Fragment, int) ResultTo;
 
 		public Activity()
 		{
@@ -180,7 +179,7 @@ namespace Android.App
 			View = OnCreateView(Activity.LayoutInflater, container, null);
 			if (View != null)
 			{
-				if (View.Parent == null) container.AddView(View);
+				container.AddView(View);
 				if (Hidden) View.Visibility = ViewStates.Gone;
 			}
 		}

@@ -96,7 +96,7 @@ namespace AndroidHost
 		{
 			appAssembly ??= activity.Assembly;
 			LauncherType ??= activity;
-			Run(() => Launch(activity, new Intent(App, activity) { Action = "android.intent.action.MAIN" }, default));
+			Run(() => Launch(activity, new Intent(App, activity) { Action = "android.intent.action.MAIN" }));
 		}
 
 		public static void Run(Action action)
@@ -209,12 +209,11 @@ namespace AndroidHost
 
 		// activities
 
-		static void Launch(Type type, Intent intent, (Activity, Fragment, int) resultTo)
+		static void Launch(Type type, Intent intent)
 		{
 			var prev = CurrentActivity;
 			var act = (Activity)Activator.CreateInstance(type, true);
 			act.Intent = intent;
-			act.ResultTo = resultTo;
 			prev?.MoveTo(1);
 			lock (stack) stack.Add(act);
 			act.Create();
@@ -226,7 +225,7 @@ namespace AndroidHost
 		{
 			var caller = from as Activity;
 			var type = intent.Component?.Type;
-			if (type != null && typeof(Activity).IsAssignableFrom(type)) { Post(() => Launch(type, intent, (caller, fragment, requestCode))); return; }
+			if (type != null && typeof(Activity).IsAssignableFrom(type)) { Post(() => Launch(type, intent)); return; }
 			if (requestCode >= 0 && intent.Action == Android.Provider.MediaStore.ActionImageCapture)
 			{
 				string path = (intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri)?.FilePath;
