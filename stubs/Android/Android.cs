@@ -24,6 +24,15 @@ namespace Android
 
 	public static class Resource
 	{
+		public static class Id
+		{
+			public const int Content = 16908290;
+			public const int Message = 16908299;
+			public const int Button1 = 16908313;
+			public const int Button2 = 16908314;
+			public const int Button3 = 16908315;
+		}
+
 		public static class Layout
 		{
 			public const int SimpleSpinnerItem = 17367048;
@@ -45,6 +54,11 @@ namespace Android.Util
 	public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
 
 	public interface IAttributeSet { }
+
+	public class AndroidException : System.Exception
+	{
+		public AndroidException(string message) : base(message) { }
+	}
 
 	public class DisplayMetrics : Java.Lang.Object
 	{
@@ -134,11 +148,11 @@ namespace Android.Animation
 {
 	public class ValueAnimator : Java.Lang.Object
 	{
-		int from, to;
+		int to;
 		long duration;
 		public object AnimatedValue { get; private set; }
 		public event EventHandler<AnimatorUpdateEventArgs> Update;
-		public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { from = values[0], to = values[values.Length - 1], AnimatedValue = values[0] };
+		public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { to = values[values.Length - 1], AnimatedValue = values[0] };
 		public ValueAnimator SetDuration(long duration) { this.duration = duration; return this; }
 		public void Start()
 		{

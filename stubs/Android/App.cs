@@ -63,8 +63,7 @@ namespace Android.App
 	{
 		internal readonly FrameLayout ContentView;
 		internal readonly List<Dialog> Dialogs = new List<Dialog>();
-		internal int State;
-		internal (Activity, Fragment, int) ResultTo;
+		internal int State = -1;
 
 		public Activity()
 		{
@@ -79,6 +78,7 @@ namespace Android.App
 		public Intent Intent { get; set; }
 		public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
 		public bool IsFinishing { get; internal set; }
+		public View CurrentFocus { get; internal set; }
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 		protected virtual void OnStart() { }
@@ -91,12 +91,31 @@ namespace Android.App
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 		public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
-		internal void Create() => OnCreate(null);
-		internal void Start() { OnStart(); State = 1; FragmentManager.MoveAll(1); }
-		internal void Resume() { OnResume(); State = 2; FragmentManager.MoveAll(2); }
-		internal void Pause() { FragmentManager.MoveAll(1); OnPause(); State = 1; }
-		internal void Stop() { FragmentManager.MoveAll(0); OnStop(); State = 0; }
-		internal void Destroy() { FragmentManager.MoveAll(-1); OnDestroy(); State = -1; }
+		internal void Create()
+		{
+			OnCreate(null);
+			State = 0;
+			FragmentManager.MoveAll(0);
+		}
+
+		internal void MoveTo(int target)
+		{
+			while (State < target)
+			{
+				if (++State == 1) OnStart();
+				else OnResume();
+				FragmentManager.MoveAll(State);
+			}
+			while (State > target && State >= 0)
+			{
+				FragmentManager.MoveAll(State - 1);
+				if (State == 2) OnPause();
+				else if (State == 1) OnStop();
+				else OnDestroy();
+				State--;
+			}
+		}
+
 		internal void Result(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
 		public void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
@@ -160,7 +179,7 @@ namespace Android.App
 			View = OnCreateView(Activity.LayoutInflater, container, null);
 			if (View != null)
 			{
-				if (View.Parent == null) container.AddView(View);
+				container.AddView(View);
 				if (Hidden) View.Visibility = ViewStates.Gone;
 			}
 		}
@@ -196,7 +215,6 @@ namespace Android.App
 	public class DialogFragment : Fragment
 	{
 		public Dialog Dialog { get; private set; }
-		public bool Cancelable { get; set; } = true;
 
 		public void SetStyle(DialogFragmentStyle style, int theme) { }
 		public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
@@ -232,6 +250,7 @@ namespace Android.App
 	{
 		readonly Activity activity;
 		internal readonly FrameLayout Content;
+		internal Context Context => activity;
 		internal DialogFragment Owner;
 		internal bool Cancelable = true;
 
@@ -265,6 +284,64 @@ namespace Android.App
 		{
 			if (Owner != null) Owner.Dismiss();
 			else Hide();
+		}
+	}
+
+	public class AlertDialog : Dialog
+	{
+		readonly LinearLayout root;
+
+		AlertDialog(Context context) : base(context)
+		{
+			root = new LinearLayout(context);
+			SetContentView(root);
+		}
+
+		TextView Text(int id, string text)
+		{
+			var tv = new TextView(Context) { Id = id, Text = text };
+			root.AddView(tv);
+			return tv;
+		}
+
+		void Button(int id, int which, string text, EventHandler<DialogClickEventArgs> handler)
+		{
+			var b = new Button(Context) { Id = id, Text = text };
+			b.Click += (s, e) => { handler?.Invoke(this, new DialogClickEventArgs(which)); Dismiss(); };
+			root.AddView(b);
+		}
+
+		public class Builder : Java.Lang.Object
+		{
+			readonly Context context;
+			readonly List<Action<AlertDialog>> parts = new List<Action<AlertDialog>>();
+			bool cancelable = true;
+
+			public Builder(Context context) { this.context = context; }
+
+			public Builder SetTitle(string title) => Part(d => d.Text(-1, title));
+			public Builder SetMessage(string message) => Part(d => d.Text(Android.Resource.Id.Message, message));
+			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button1, -1, text, handler));
+			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button2, -2, text, handler));
+			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button3, -3, text, handler));
+			public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
+
+			public AlertDialog Create()
+			{
+				var d = new AlertDialog(context);
+				d.SetCancelable(cancelable);
+				parts.ForEach(p => p(d));
+				return d;
+			}
+
+			public AlertDialog Show()
+			{
+				var d = Create();
+				d.Show();
+				return d;
+			}
+
+			Builder Part(Action<AlertDialog> part) { parts.Add(part); return this; }
 		}
 	}
 
