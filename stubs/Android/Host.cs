@@ -27,7 +27,21 @@ namespace AndroidHost
 		public float Density { get; set; } = 2.75f;
 		public string Language { get; set; } = "en";
 		public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
-		public string DataDir { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "device");
+		string dataDir;
+		// The app's private files (Environment.SpecialFolder.Personal) live under DataDir/files.
+		public string DataDir
+		{
+			get { return dataDir; }
+			set
+			{
+				dataDir = value;
+				string home = Path.Combine(value, "files");
+				Directory.CreateDirectory(Path.Combine(home, "Documents"));
+				Environment.SetEnvironmentVariable("HOME", home);
+			}
+		}
+
+		public HostSettings() { DataDir = Path.Combine(Directory.GetCurrentDirectory(), "device"); }
 	}
 
 	public static class Host
