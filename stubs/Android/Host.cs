@@ -37,7 +37,7 @@ namespace AndroidHost
 				dataDir = value;
 				string home = Path.Combine(value, "files");
 				Directory.CreateDirectory(Path.Combine(home, "Documents"));
-				Environment.SetEnvironmentVariable("HOME", home);
+				System.Environment.SetEnvironmentVariable("HOME", home);
 			}
 		}
 
