@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
+using DalveRa.Classi;
 
 /// <summary>
 /// The trip held in memory: its stops (Groups, Optimized) and their units (Units).
@@ -80,15 +82,29 @@ static class AppFlow
 	public static List<OrderGroup> Optimized { get; set; } = new List<OrderGroup>();
 	public static List<ItemInfo> Units { get; set; } = new List<ItemInfo>();
 
+	internal static byte[] Received = new byte[0];
+
 	public static bool IsOraValorizzata(this TimeSpan Valore) { return Valore != TimeSpan.Zero; }
 
 	public static ItemInfo GetItem(short number) { return Units.Find(u => u.Number == number); }
 
 	public static OrderGroup GetGroup(short number) { return Groups.Find(g => g.Items.Exists(u => u.Number == number)); }
 
-	public static bool CheckReady() { return true; }
+	/// <summary>
+	/// Reads the trip the server sent into memory; false when the reply cannot be read.
+	/// </summary>
+	public static bool CheckReady() { return Read(Received); }
 
-	public static bool Commit(bool all) { return true; }
+	/// <summary>
+	/// Stores the trip the server sent as the device's trip and reads it back. Unless keepState,
+	/// the progress saved on the device is dropped and the server's is taken.
+	/// </summary>
+	public static bool Commit(bool keepState)
+	{
+		if (!FileRW.WriteAllBytes(StringResolver.Get(45993), Received)) return false;
+		if (!keepState) FileRW.Delete(StringResolver.Get(43612));
+		return Load();
+	}
 
 	public static void Reset()
 	{
@@ -97,13 +113,18 @@ static class AppFlow
 		Units.Clear();
 	}
 
-	public static bool Initialize() { return true; }
+	public static bool Initialize() { return WriteState(); }
 
-	public static bool PreparaViaggio() { return true; }
+	public static bool PreparaViaggio() { return Load(); }
 
-	public static bool VerificaViaggio() { return true; }
+	public static bool VerificaViaggio() { return Load(); }
 
-	public static void AzzeraViaggio() { Reset(); }
+	public static void AzzeraViaggio()
+	{
+		FileRW.Delete(StringResolver.Get(45993));
+		FileRW.Delete(StringResolver.Get(43612));
+		Reset();
+	}
 
 	public static void Close(int number)
 	{
@@ -111,7 +132,140 @@ static class AppFlow
 		if (item != null) item.Checked = true;
 	}
 
-	public static void Save() { }
+	public static void Save() { WriteState(); }
 
-	public static void Refresh() { }
+	/// <summary>
+	/// Optimized holds the stops, in trip order, that still have a unit to do.
+	/// </summary>
+	public static void Refresh() { Optimized = Groups.FindAll(g => g.Items.Exists(u => !u.Checked)); }
+
+	private static bool Load()
+	{
+		byte[] trip = new byte[0];
+		if (!FileRW.ReadAllBytes(StringResolver.Get(45993), ref trip) || !Read(trip)) return false;
+
+		string state = "";
+		if (FileRW.ReadAllText(StringResolver.Get(43612), ref state))
+		{
+			foreach (string line in state.Split('\n'))
+			{
+				string[] parts = line.Split(';');
+				ItemInfo item = parts.Length == 3 ? GetItem(parts[0].ToShort()) : null;
+				if (item == null) continue;
+				item.Checked = parts[1].ToBool();
+				item.Status = parts[2];
+			}
+		}
+		Refresh();
+		return true;
+	}
+
+	private static bool WriteState()
+	{
+		StringBuilder state = new StringBuilder();
+		foreach (ItemInfo item in Units) state.Append(item.Number).Append(';').Append(item.Checked ? "1" : "0").Append(';').Append(item.Status).Append('\n');
+		return FileRW.WriteAllText(StringResolver.Get(43612), state.ToString());
+	}
+
+	/// <summary>
+	/// One row per unit, with its stop's fields; further rows of the same unit add a code to scan
+	/// (Codice) or a bracket record (Staffa).
+	/// </summary>
+	private static bool Read(byte[] trip)
+	{
+		List<OrderGroup> groups = new List<OrderGroup>();
+		List<ItemInfo> units = new List<ItemInfo>();
+		try
+		{
+			RecordReader2 reader = new RecordReader2(trip);
+			while (reader.MoveNext())
+			{
+				string key = reader.GetText("Key");
+				OrderGroup group = groups.Find(g => g.Key == key);
+				if (group == null)
+				{
+					group = new OrderGroup
+					{
+						Key = key,
+						TripNumber = reader.GetText("TripNumber"),
+						DepotCode = reader.GetText("DepotCode"),
+						DepotDescription = reader.GetText("DepotDescription"),
+						Kind = reader.GetText("Kind"),
+						OperationKind = reader.GetText("OperationKind"),
+						StartTime = reader.GetText("StartTime"),
+						EndTime = reader.GetText("EndTime"),
+						Indirizzo = reader.GetText("Indirizzo"),
+						Localita = reader.GetText("Localita"),
+						CAP = reader.GetText("CAP"),
+						Riferimento = reader.GetText("Riferimento"),
+						DataConsegna = reader.GetText("DataConsegna"),
+						OraConsegna = reader.GetText("OraConsegna"),
+						NumAC = reader.GetInt32("NumAC"),
+						Presenza = reader.GetInt32("Presenza"),
+					};
+					groups.Add(group);
+				}
+
+				short number = reader.GetInt16("Number");
+				ItemInfo item = units.Find(u => u.Number == number);
+				if (item == null)
+				{
+					item = new ItemInfo
+					{
+						Number = number,
+						Code = reader.GetText("Code"),
+						Description = reader.GetText("Description"),
+						Checked = reader.GetFlag("Checked"),
+						OperationType = reader.GetText("OperationType"),
+						ServiceCode = reader.GetText("ServiceCode"),
+						Reference = reader.GetText("Reference"),
+						StartTime = reader.GetTimeSpan("OraInizio"),
+						EndTime = reader.GetTimeSpan("OraFine"),
+						PackageCount = reader.GetInt32("PackageCount"),
+						PieceCount = reader.GetInt32("PieceCount"),
+						Volume = reader.GetDecimal("Volume"),
+						LinearMeters = reader.GetDecimal("LinearMeters"),
+						Weight = reader.GetDecimal("Weight"),
+						ExtraWeight = reader.GetDecimal("ExtraWeight"),
+						FirstFeature = reader.GetFlag("FirstFeature"),
+						SecondFeature = reader.GetFlag("SecondFeature"),
+						ThirdFeature = reader.GetFlag("ThirdFeature"),
+						Vehicle = reader.GetText("Vehicle"),
+						Status = reader.GetText("Status"),
+						IsCancelled = reader.GetFlag("IsCancelled"),
+						j = reader.GetFlag("Contanti"),
+						k = reader.GetFlag("AltriPagamenti"),
+						l = reader.GetFlag("Sconto"),
+						m = reader.GetText("Tariffa"),
+						n = reader.GetDecimal("Contrassegno"),
+						o = reader.GetDecimal("Contributo"),
+						x = reader.GetText("Codice1"),
+						y = reader.GetInt16("Quantita1"),
+						z = reader.GetText("Codice2"),
+						aa = reader.GetInt16("Quantita2"),
+						ab = reader.GetText("Codice3"),
+						ac = reader.GetInt16("Quantita3"),
+						ad = reader.GetText("Codice4"),
+						ae = reader.GetInt16("Quantita4"),
+					};
+					units.Add(item);
+					group.Items.Add(item);
+				}
+
+				if (reader.GetText("Codice").IsValorizzato()) item.ah.Add(reader.GetText("Codice"));
+				if (reader.GetText("Staffa").IsValorizzato())
+				{
+					item.Codes.Add(new CodeInfo { b = reader.GetText("Staffa"), c = reader.GetText("StaffaDescrizione"), d = reader.GetText("StaffaOperatore"), e = reader.GetDateTime("StaffaData") });
+				}
+			}
+		}
+		catch (Exception)
+		{
+			return false;
+		}
+		Groups = groups;
+		Units = units;
+		Refresh();
+		return true;
+	}
 }

@@ -1,0 +1,56 @@
+/// <summary>
+/// Loads the option table of every user profile into ConfigStore, one entry per row.
+/// </summary>
+internal class DetailsLoader
+{
+	public bool LoadDetails()
+	{
+		var r = new RecordWriter();
+		r.DeclareText("Action", "DettagliOpzioni");
+		r.DeclareInt32("IDSessione", SessionState.Index);
+		r.DeclareInt32("Utente", SessionState.Offset);
+		r.DeclareText("Password", SessionState.Code);
+
+		var json = new byte[0];
+		if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+
+		ConfigStore.Items.Clear();
+		var reader = new RecordReader2(json);
+		while (reader.MoveNext())
+		{
+			var entry = new ConfigStore.ConfigEntry();
+			entry.Key = reader.GetText("Key");
+			entry.FirstMode = (ConfigStore.OptionLevel)reader.GetInt32("FirstMode");
+			entry.SecondMode = (ConfigStore.OptionLevel)reader.GetInt32("SecondMode");
+			entry.ThirdMode = (ConfigStore.OptionLevel)reader.GetInt32("ThirdMode");
+			entry.FourthMode = (ConfigStore.OptionLevel)reader.GetInt32("FourthMode");
+			entry.FifthMode = (ConfigStore.OptionLevel)reader.GetInt32("FifthMode");
+			entry.SixthMode = (ConfigStore.OptionLevel)reader.GetInt32("SixthMode");
+			entry.SeventhMode = (ConfigStore.OptionLevel)reader.GetInt32("SeventhMode");
+			entry.EighthMode = (ConfigStore.OptionLevel)reader.GetInt32("EighthMode");
+			entry.IsEnabled = reader.GetFlag("IsEnabled");
+			entry.IsVisible = reader.GetFlag("IsVisible");
+			entry.IsActive = reader.GetFlag("IsActive");
+			entry.IsLocked = reader.GetFlag("IsLocked");
+			entry.Display = (ConfigStore.DisplayMode)reader.GetInt32("Display");
+			entry.Switch = (ConfigStore.SwitchState)reader.GetInt32("Switch");
+			entry.FlagP = reader.GetFlag("FlagP");
+			entry.FlagQ = reader.GetFlag("FlagQ");
+			entry.ShortR = reader.GetInt16("ShortR");
+			entry.ShortS = reader.GetInt16("ShortS");
+			entry.ShortT = reader.GetInt16("ShortT");
+			entry.ShortU = reader.GetInt16("ShortU");
+			entry.ShortV = reader.GetInt16("ShortV");
+			entry.FlagW = reader.GetFlag("FlagW");
+			entry.FlagX = reader.GetFlag("FlagX");
+			entry.FlagY = reader.GetFlag("FlagY");
+			entry.ModeZ = (ConfigStore.OptionLevel)reader.GetInt32("ModeZ");
+			entry.ShortAa = reader.GetInt16("ShortAa");
+			entry.DecimalValue = reader.GetDecimal("DecimalValue");
+			entry.IntValue = reader.GetInt32("IntValue");
+			ConfigStore.Items.Add(entry);
+		}
+
+		return true;
+	}
+}
