@@ -115,9 +115,9 @@ internal class ReportExporter2
             {
                 // The same three AppFlow calls follow a successful send below. Keep both paths in
                 // step.
-                AppFlow.a((int)stepId);
-                AppFlow.ain();
-                AppFlow.d();
+                AppFlow.Close((int)stepId);
+                AppFlow.Save();
+                AppFlow.Refresh();
                 result = true;
             }
             return result;
@@ -128,9 +128,9 @@ internal class ReportExporter2
             result = false;
             return result;
         }
-        AppFlow.a((int)stepId);
-        AppFlow.ain();
-        AppFlow.d();
+        AppFlow.Close((int)stepId);
+        AppFlow.Save();
+        AppFlow.Refresh();
         result = true;
         return result;
     }
@@ -312,9 +312,9 @@ internal class ShipmentExporter
             // Images are deleted only after the request holding them is safely written to a file.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.a((int)stepId);
-            AppFlow.ain();
-            AppFlow.d();
+            AppFlow.Close((int)stepId);
+            AppFlow.Save();
+            AppFlow.Refresh();
             return true;
         }
         else
@@ -329,9 +329,9 @@ internal class ShipmentExporter
             // After a successful send the local image files are no longer needed.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.a((int)stepId);
-            AppFlow.ain();
-            AppFlow.d();
+            AppFlow.Close((int)stepId);
+            AppFlow.Save();
+            AppFlow.Refresh();
             return true;
         }
     }
@@ -374,14 +374,14 @@ internal class ProductListReader
                 }
 
                 var item = new DatedRecord();
-                item.summary = dataReader.GetText(StringResolver.Get(53571));
-                item.remarks = dataReader.GetInt32("PalmareCenario");
+                item.ScannedValue = dataReader.GetText(StringResolver.Get(53571));
+                item.FormType = dataReader.GetInt32("PalmareCenario");
                 item.CreatedAt = dataReader.GetDateTime("TimeStamp");
                 item.Remarks = dataReader.GetText("DigitatoDa");
                 item.Summary = note;
-                // isActive reflects whether the Latitudine text is null, not its value.
-                item.isActive = dataReader.IsNullText("Latitudine");
-                item.updatedAt = dataReader.GetDateTime(StringResolver.Get(53608));
+                // IsCharging reflects whether the Latitudine text is null, not its value.
+                item.IsCharging = dataReader.IsNullText("Latitudine");
+                item.AccuracyTimeStamp = dataReader.GetDateTime(StringResolver.Get(53608));
                 item.Category = shortNote;
                 item.Owner = dataReader.GetText("Longitudine");
                 products.Add(item);
@@ -512,14 +512,14 @@ internal class NoteListReader
                 }
 
                 var item = new VisibleRecord();
-                item.notes = dataReader.GetInt32("PalmareOperazione");
+                item.Count = dataReader.GetInt32("PalmareOperazione");
                 // Date and time come from the same field and are joined with a space into one
                 // display string.
                 item.Alias = dataReader.GetDateTime("DataOraMessaggio").ToShortDateString() + " " + dataReader.GetDateTime("DataOraMessaggio").ToShortTimeString();
                 item.Description = LocalizedText.GetTranslation("Terminale: ") + ", " + dataReader.GetText("Username");
-                // isVisible reflects whether the IstifMessaggio text is null.
-                item.isVisible = dataReader.IsNullText("IstifMessaggio");
-                item.expiresAt = dataReader.GetDateTime(StringResolver.Get(50821));
+                // IsEditMode reflects whether the IstifMessaggio text is null.
+                item.IsEditMode = dataReader.IsNullText("IstifMessaggio");
+                item.CreatedTime = dataReader.GetDateTime(StringResolver.Get(50821));
                 item.Notes = message;
                 item.Location = shortMessage;
                 this.notes.Add(item);
