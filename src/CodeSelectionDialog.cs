@@ -107,3 +107,46 @@ internal class CodeSelectionDialog : DialogFragment
         }
     }
 }
+
+internal class NoteEntry
+{
+    public string Codice;
+    public string Descrizione;
+}
+
+/// <summary>
+/// One text a row: the entry's Descrizione.
+/// </summary>
+internal class SingleTextAdapter : BaseAdapter<NoteEntry>
+{
+    private Activity _Activity;
+    private List<NoteEntry> _lista;
+
+    public SingleTextAdapter(Activity activity, List<NoteEntry> lista)
+    {
+        _Activity = activity;
+        _lista = lista;
+    }
+
+    public override long GetItemId(int position)
+    {
+        return position;
+    }
+
+    public override NoteEntry this[int position]
+    {
+        get { return _lista[position]; }
+    }
+
+    public override int Count
+    {
+        get { return _lista.Count; }
+    }
+
+    public override View GetView(int position, View convertView, ViewGroup parent)
+    {
+        TextView view = convertView as TextView ?? new TextView(_Activity);
+        view.Text = _lista[position].Descrizione;
+        return view;
+    }
+}

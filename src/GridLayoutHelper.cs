@@ -138,9 +138,9 @@ class GridLayoutHelper
             }
         }
 
-        // Rows numbered from positlayout + 1 up to horBtnCount - 1 are hidden. The numbers match
-        // the switch cases, so 1 is linearH1.
-        for (int row = positlayout + 1; row < horBtnCount; row++)
+        // The rows after the horBtnCount filled ones are hidden. The numbers match the switch
+        // cases, so 1 is linearH1.
+        for (int row = horBtnCount + 1; row <= 5; row++)
         {
             switch (row)
             {
@@ -316,7 +316,7 @@ class GridLayoutHelper
             }
         }
 
-        for (int row = positlayout + 1; row < horBtnCount; row++)
+        for (int row = horBtnCount + 1; row <= 5; row++)
         {
             switch (row)
             {

@@ -139,7 +139,7 @@ class TitleAdapter : BaseAdapter<NoteEntry>
 		View view = convertView;
 		if (view == null) // no view to re-use, create new
 			view = context.LayoutInflater.Inflate(Resource.Layout.ListItemMenuNormale, null);
-		view.FindViewById<TextView>(Resource.Id.menu_title).Text = item.Nome;
+		view.FindViewById<TextView>(Resource.Id.menu_title).Text = item.Codice;
 		view.FindViewById<TextView>(Resource.Id.menu_description).Text = item.Descrizione;
 		return view;
 	}

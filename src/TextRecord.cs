@@ -2,7 +2,7 @@ using Android.Content;
 using AndroidX.LocalBroadcastManager.Content;
 
 /// <summary>
-/// Plain holder with no validation. Strings start as null, ints at zero and AllowEdit at false
+/// Plain holder with no validation. Strings start as null, ints at zero and IsHeader at false
 /// until a caller sets them.
 /// </summary>
 internal class TextRecord
@@ -25,35 +25,35 @@ internal class TextRecord
 		private int _txnTimes;
 		private bool _allowEdit = false;
 
-		public string FirstName
+		public string FirstText
 		{
 				get { return this._firstName; }
 				set { this._firstName = value; }
 		}
 
-		public string AdminUsername
+		public string SecondText
 		{
 				get { return this._adminUsername; }
 				set { this._adminUsername = value; }
 		}
 
-		public string AdminEmail
+		public string ThirdText
 		{
 				get { return this._adminEmail; }
 				set { this._adminEmail = value; }
 		}
 
-		public string TechTeam
+		public string FourthText
 		{
 				get { return this._techTeam; }
 				set { this._techTeam = value; }
 		}
-		public string SerialNumber
+		public string FifthText
 		{
 				get { return this._sn; }
 				set { this._sn = value; }
 		}
-		public string ServiceControl
+		public string SixthText
 		{
 				get { return this._serviceControl; }
 				set { this._serviceControl = value; }
@@ -154,7 +154,7 @@ internal class TextRecord
 				set { this._txnTimes = value; }
 		}
 
-		public bool AllowEdit
+		public bool IsHeader
 		{
 				get { return this._allowEdit; }
 				set { this._allowEdit = value; }

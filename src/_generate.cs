@@ -384,6 +384,7 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
             // applied. A recycled convertView skips this step, which is why every field below is
             // written on every call.
             view = this.activity.LayoutInflater.Inflate(2131492920, null);
+            view.FindViewById<Android.Widget.Button>(2131296372).Click += this.OnDeleteClick;
         }
         view.FindViewById<Android.Widget.TextView>(2131296506).Text = LocalizedText.GetTranslation(StringResolver.Get(33709));
         view.FindViewById<Android.Widget.TextView>(2131296549).Text = LocalizedText.GetTranslation(StringResolver.Get(33307));
@@ -401,8 +402,29 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
         deleteButton.Focusable = false;
         deleteButton.FocusableInTouchMode = false;
         deleteButton.Clickable = true;
+        deleteButton.Tag = item;
         return view;
     }
+
+    public delegate void DeleteCallback(SyncRecord item);
+    public DeleteCallback Callback;
+
+    private void OnDeleteClick(object sender, System.EventArgs e)
+    {
+        if (this.Callback != null)
+        {
+            this.Callback((SyncRecord)((Android.Views.View)sender).Tag);
+        }
+    }
+}
+
+internal class SyncRecord : Java.Lang.Object
+{
+    public string a;
+    public string b;
+    public string c;
+    public string e;
+    public string h;
 }
 
 internal class ContactAdapter : Android.Widget.BaseAdapter<NoteEntry>
@@ -445,8 +467,8 @@ internal class ContactAdapter : Android.Widget.BaseAdapter<NoteEntry>
         {
             view = this.activity.LayoutInflater.Inflate(2131492935, null);
         }
-        view.FindViewById<Android.Widget.TextView>(2131296707).Text = item.a;
-        view.FindViewById<Android.Widget.TextView>(2131296708).Text = item.b;
+        view.FindViewById<Android.Widget.TextView>(2131296707).Text = item.Codice;
+        view.FindViewById<Android.Widget.TextView>(2131296708).Text = item.Descrizione;
         return view;
     }
 }
@@ -493,7 +515,7 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         }
         // Recycled rows keep the previous item's colours, so both branches always set the
         // background.
-        if (item.CreatedAt == StringResolver.Get(33752))
+        if (item.ScannedValue == StringResolver.Get(33752))
         {
             view.FindViewById<Android.Widget.RelativeLayout>(2131296275).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33663)));
         }
@@ -503,7 +525,7 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         }
         // This tests the same condition as the colour choice above, so the icon and the header
         // text always match the background.
-        switch (item.CreatedAt == StringResolver.Get(33752))
+        switch (item.ScannedValue == StringResolver.Get(33752))
         {
             case true:
                 view.FindViewById<Android.Widget.ImageView>(2131296260).SetImageResource(2131230871);
@@ -515,7 +537,7 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
                 break;
         }
         // The else branch clears the text so a recycled row does not show the previous owner.
-        switch (item.CreatedAt == StringResolver.Get(33419))
+        switch (item.ScannedValue == StringResolver.Get(33419))
         {
             case true:
                 view.FindViewById<Android.Widget.TextView>(2131296526).Text = LocalizedText.GetTranslation(StringResolver.Get(33421)) + StringResolver.Get(33435) + item.Owner;
@@ -527,7 +549,7 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         view.FindViewById<Android.Widget.TextView>(2131296562).Text = item.Category;
         // Both branches set the text colour as well as the text, because a recycled row would
         // otherwise keep the other state's colour.
-        switch (item.a)
+        switch (item.IsCharging)
         {
             case true:
                 view.FindViewById<Android.Widget.TextView>(2131296559).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.ar(item.Owner);
@@ -551,6 +573,14 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         }
         return view;
     }
+}
+
+internal class at
+{
+    public bool a;
+    public string b;
+    public int c;
+    public int d;
 }
 
 /// <summary>
@@ -682,18 +712,18 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         LocalizedText.SetText(view, 2131296551, StringResolver.Get(33547));
         Dialogs.ao(view, 2131296546, item.ThirdLabel);
         Dialogs.ao(view, 2131296535, item.FourthLabel);
-        Dialogs.ao(view, 2131296545, item.f.ToString());
-        Dialogs.ao(view, 2131296544, item.d.ToString());
-        Dialogs.ao(view, 2131296534, item.e.ToString());
+        Dialogs.ao(view, 2131296545, item.FifthNumber.ToString());
+        Dialogs.ao(view, 2131296544, item.ThirdNumber.ToString());
+        Dialogs.ao(view, 2131296534, item.FourthNumber.ToString());
         Dialogs.ao(view, 2131296532, item.FifthLabel);
         Dialogs.ao(view, 2131296539, firstDate);
         Dialogs.ao(view, 2131296543, secondDate);
-        // Each of these calls is paired with a value written above: FourthLabel, d, e and f. They
+        // Each of these calls is paired with a value written above: FourthLabel and the numbers. They
         // are made for every row so reused views are reset.
         Dialogs.ap(view, 2131296484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
-        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.d));
-        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.e));
-        Dialogs.ap(view, 2131296492, Extensions_Int.IsValorizzato(item.f));
+        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.ThirdNumber));
+        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.FourthNumber));
+        Dialogs.ap(view, 2131296492, Extensions_Int.IsValorizzato(item.FifthNumber));
         return view;
     }
 }

@@ -1,0 +1,64 @@
+using System;
+using Android.Views;
+using Android.Widget;
+using DalveRa.Classi;
+
+static partial class Dialogs
+{
+	public static void SetViewText(View view, int id, string text)
+	{
+		TextView control = view.FindViewById<TextView>(id);
+		if (control != null)
+			control.Text = text;
+	}
+
+	public static void ao(View view, int id, object text)
+	{
+		SetViewText(view, id, text?.ToString());
+	}
+
+	public static void SetViewVisible(View view, int id, bool visible)
+	{
+		View control = view.FindViewById(id);
+		if (control != null)
+			control.Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
+	}
+
+	public static void ap(View view, int id, bool visible)
+	{
+		SetViewVisible(view, id, visible);
+	}
+
+	/// <summary>
+	/// Joins the two texts with a space, leaving out an empty one.
+	/// </summary>
+	public static string CombineText(string first, string second)
+	{
+		if (!first.IsValorizzato())
+			return second ?? "";
+		if (!second.IsValorizzato())
+			return first;
+		return first + " " + second;
+	}
+
+	public static string aq(string first, string second)
+	{
+		return CombineText(first, second);
+	}
+
+	public static string ar(DateTime value)
+	{
+		return value.ToShortDateTimeString();
+	}
+
+	/// <summary>
+	/// A date given as text is shown like ar(DateTime); other text is shown as it is.
+	/// </summary>
+	public static string ar(string value)
+	{
+		DateTime date;
+		if (DateTime.TryParse(value, out date))
+			return ar(date);
+		return value;
+	}
+}
