@@ -6,6 +6,11 @@ public partial class Resource
 	{
 		public const int bottone = 2131231232;
 		public const int bottoneok = 2131231233;
+		public const int status_open = 2131230871;
+		public const int status_closed = 2131230870;
+		public const int item_done = 2131230875;
+		public const int item_pending = 2131230931;
+		public const int tick = 2131230938;
 	}
 	public partial class Id
 	{
@@ -96,6 +101,57 @@ public partial class Resource
 		public const int txtTitolo = 2131298388;
 		public const int view30 = 2131298389;
 		public const int wo_finish = 2131298390;
+		public const int close_button = 2131296366;
+		public const int delete_button = 2131296372;
+		public const int group_477 = 2131296477;
+		public const int group_482 = 2131296482;
+		public const int group_484 = 2131296484;
+		public const int group_485 = 2131296485;
+		public const int group_487 = 2131296487;
+		public const int group_488 = 2131296488;
+		public const int group_490 = 2131296490;
+		public const int group_491 = 2131296491;
+		public const int group_492 = 2131296492;
+		public const int item_icon = 2131296262;
+		public const int label_496 = 2131296496;
+		public const int label_506 = 2131296506;
+		public const int label_507 = 2131296507;
+		public const int label_510 = 2131296510;
+		public const int label_518 = 2131296518;
+		public const int label_522 = 2131296522;
+		public const int label_523 = 2131296523;
+		public const int label_527 = 2131296527;
+		public const int label_530 = 2131296530;
+		public const int label_548 = 2131296548;
+		public const int label_549 = 2131296549;
+		public const int label_551 = 2131296551;
+		public const int label_557 = 2131296557;
+		public const int label_560 = 2131296560;
+		public const int label_574 = 2131296574;
+		public const int message_text = 2131296562;
+		public const int message_title = 2131296568;
+		public const int row_background = 2131296275;
+		public const int row_subtitle = 2131296708;
+		public const int row_title = 2131296707;
+		public const int status_flag = 2131296559;
+		public const int status_header = 2131296509;
+		public const int status_icon = 2131296260;
+		public const int status_owner = 2131296526;
+		public const int value_532 = 2131296532;
+		public const int value_533 = 2131296533;
+		public const int value_534 = 2131296534;
+		public const int value_535 = 2131296535;
+		public const int value_536 = 2131296536;
+		public const int value_537 = 2131296537;
+		public const int value_538 = 2131296538;
+		public const int value_539 = 2131296539;
+		public const int value_540 = 2131296540;
+		public const int value_541 = 2131296541;
+		public const int value_542 = 2131296542;
+		public const int value_543 = 2131296543;
+		public const int value_544 = 2131296544;
+		public const int value_545 = 2131296545;
+		public const int value_546 = 2131296546;
 	}
 	public partial class Layout
 	{
@@ -121,6 +177,15 @@ public partial class Resource
 		public const int toModal_ParolaChiave = 2131493395;
 		public const int toModal_TipoSaldo = 2131493396;
 		public const int viaggi_modificati_fragment = 2131493397;
+		public const int confirm_dialog = 2131492900;
+		public const int list_item_task = 2131492920;
+		public const int list_item_contact = 2131492935;
+		public const int list_item_status = 2131492943;
+		public const int list_item_observable = 2131492947;
+		public const int list_item_detail = 2131492957;
+		public const int list_item_mixed_header = 2131492967;
+		public const int list_item_mixed_item = 2131492968;
+		public const int list_item_mixed_footer = 2131492969;
 	}
 	public partial class Raw
 	{
