@@ -13,6 +13,17 @@ using DalveRa.Classi;
 using Java.Util;
 using DalveRa;
 
+class DetailItem
+{
+	public string Modo_Visualizzazione;
+	public string g_tipo_dato_html;
+	public string Valore;
+	public string Parametro;
+	public string ParametroOpzionale;
+	public string Parametro_Lpn;
+	public string Parametro_Aggiuntivo;
+}
+
 /// <summary>
 /// Adapter for parameter rows. A row whose Modo_Visualizzazione equals the resolved string is a
 /// header; every other row is a detail row.
@@ -183,15 +194,15 @@ class TableAdapter : BaseAdapter<DetailRow>
 	}
 
 	/// <summary>
-	/// A TipoRiga value outside the four listed cases falls back to ViewTypeNormal. That keeps the
+	/// A Tipo value outside the four listed cases falls back to ViewTypeNormal. That keeps the
 	/// result inside the range that ViewTypeCount of 4 declares.
 	/// </summary>
 	public override int GetItemViewType(int position)
 	{
-		if (items[position].TipoRiga == TipoRigaDettaglio.Normale) return ViewTypeNormal;
-		if (items[position].TipoRiga == TipoRigaDettaglio.Evidenziata) return ViewTypeHighlighted;
-		if (items[position].TipoRiga == TipoRigaDettaglio.Separazione) return ViewTypeSeparator;
-		if (items[position].TipoRiga == TipoRigaDettaglio.Vuota) return ViewTypeEmpty;
+		if (items[position].Tipo == TipoRigaDettaglio.Normale) return ViewTypeNormal;
+		if (items[position].Tipo == TipoRigaDettaglio.Evidenziata) return ViewTypeHighlighted;
+		if (items[position].Tipo == TipoRigaDettaglio.Separazione) return ViewTypeSeparator;
+		if (items[position].Tipo == TipoRigaDettaglio.Vuota) return ViewTypeEmpty;
 		return 0;
 	}
 
@@ -233,9 +244,9 @@ class TableAdapter : BaseAdapter<DetailRow>
 			}
 		}
 
-		// The switches below branch on riga.TipoRiga rather than tipoRiga. An unlisted TipoRiga
+		// The switches below branch on riga.Tipo rather than tipoRiga. An unlisted Tipo
 		// still gets a view through the default of 0 but skips both switches.
-		TipoRigaDettaglio rigaTipo = riga.TipoRiga;
+		TipoRigaDettaglio rigaTipo = riga.Tipo;
 
 		switch (rigaTipo)
 		{
@@ -266,8 +277,8 @@ class TableAdapter : BaseAdapter<DetailRow>
 			case TipoRigaDettaglio.Evidenziata:
 				// Only Normale and Evidenziata rows carry text. Separator and empty rows are given
 				// a width but no content.
-				view.FindViewById<TextView>(Resource.Id.tv_addr).Text = riga.Campo1;
-				view.FindViewById<TextView>(Resource.Id.dest_1).Text = riga.Campo2;
+				view.FindViewById<TextView>(Resource.Id.tv_addr).Text = riga.Titolo;
+				view.FindViewById<TextView>(Resource.Id.dest_1).Text = riga.Valore;
 				// The second column can be selected so the user can copy its value.
 				view.FindViewById<TextView>(Resource.Id.dest_1).SetTextIsSelectable(true);
 				break;

@@ -9,6 +9,17 @@ using Java.Util;
 using DalveRa;
 using DalveRa.TableItems;
 
+class SummaryItem
+{
+	public bool Standard;
+	public string Testo1;
+	public string Testo2;
+	public string Testo3;
+	public int Numero1;
+	public int Numero2;
+	public int Numero3;
+}
+
 /// <summary>
 /// Adapter for summary rows. Every row uses the same layout; the Standard flag only chooses the
 /// view type reported to the list.

@@ -75,6 +75,7 @@ namespace Android.Widget
 	{
 		public LinearLayout(Context context) : base(context) { }
 		public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public override void AddView(View child, int index) { child.LayoutParameters ??= new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent); base.AddView(child, index); }
 
 		public new class LayoutParams : MarginLayoutParams
 		{
