@@ -37,7 +37,7 @@ internal class ItemListLoader
                 item.Code = reader.GetText(StringResolver.Get(47541));
                 item.ArticleType = reader.GetInt16(StringResolver.Get(47420));
                 item.SecondLabel = reader.GetText(StringResolver.Get(47285));
-                item.LocationId = reader.GetInt32(StringResolver.Get(47486));
+                item.ThirdNumber = reader.GetInt32(StringResolver.Get(47486));
                 item.ThirdLabel = reader.GetText(StringResolver.Get(47389));
                 item.FourthLabel = reader.GetText(StringResolver.Get(47553));
                 item.FifthLabel = reader.GetText(StringResolver.Get(47364));
@@ -47,8 +47,8 @@ internal class ItemListLoader
                 item.NinthLabel = reader.GetText(StringResolver.Get(47613));
                 item.TenthLabel = reader.GetText(StringResolver.Get(47597));
                 item.FourteenthLabel = reader.GetText(StringResolver.Get(46873));
-                item.SpcId = reader.GetInt32(StringResolver.Get(47380));
-                item.PartId = reader.GetInt32(StringResolver.Get(47409));
+                item.FourthNumber = reader.GetInt32(StringResolver.Get(47380));
+                item.FifthNumber = reader.GetInt32(StringResolver.Get(47409));
                 item.NodeColorMode = reader.GetInt32(StringResolver.Get(47250));
                 items.Add(item);
             }
