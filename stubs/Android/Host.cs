@@ -25,8 +25,23 @@ namespace AndroidHost
 		public int ScreenWidth { get; set; } = 1080;
 		public int ScreenHeight { get; set; } = 2340;
 		public float Density { get; set; } = 2.75f;
+		public string Language { get; set; } = "en";
 		public HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
-		public string DataDir { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "device");
+		string dataDir;
+		// The app's private files (Environment.SpecialFolder.Personal) live under DataDir/files.
+		public string DataDir
+		{
+			get { return dataDir; }
+			set
+			{
+				dataDir = value;
+				string home = Path.Combine(value, "files");
+				Directory.CreateDirectory(Path.Combine(home, "Documents"));
+				Environment.SetEnvironmentVariable("HOME", home);
+			}
+		}
+
+		public HostSettings() { DataDir = Path.Combine(Directory.GetCurrentDirectory(), "device"); }
 	}
 
 	public static class Host
@@ -36,9 +51,8 @@ namespace AndroidHost
 		static readonly Dictionary<Type, (Service service, IBinder binder)> services = new Dictionary<Type, (Service, IBinder)>();
 		static readonly List<(IServiceConnection, Type)> bindings = new List<(IServiceConnection, Type)>();
 		static readonly List<string> output = new List<string>();
-		static readonly Queue<string> scans = new Queue<string>(), phrases = new Queue<string>();
-		static TaskCompletionSource<ZXing.Result> pendingScan;
-		static Action<string> pendingSpeech;
+		static readonly Dictionary<string, Queue<string>> fed = new Dictionary<string, Queue<string>> { ["scan"] = new Queue<string>(), ["speech"] = new Queue<string>() };
+		static (string kind, Action<string> answer) pending;
 		static Looper main;
 		static int startId;
 		static Assembly appAssembly;
@@ -71,10 +85,8 @@ namespace AndroidHost
 				bindings.Clear();
 				GlobalReceivers.Clear();
 				lock (output) output.Clear();
-				scans.Clear();
-				phrases.Clear();
-				pendingScan = null;
-				pendingSpeech = null;
+				foreach (var q in fed.Values) q.Clear();
+				pending = default;
 				ProcessEnded = false;
 				Settings = new HostSettings();
 				App = new Application();
@@ -98,7 +110,7 @@ namespace AndroidHost
 		{
 			appAssembly ??= activity.Assembly;
 			LauncherType ??= activity;
-			Run(() => Launch(activity, new Intent(App, activity) { Action = "android.intent.action.MAIN" }, default));
+			Run(() => Launch(activity, new Intent(App, activity) { Action = "android.intent.action.MAIN" }));
 		}
 
 		public static void Run(Action action)
@@ -120,8 +132,8 @@ namespace AndroidHost
 
 		public static string Describe()
 		{
-			string text = null;
-			Run(() => text = DescribeScreen());
+			string text = "(process ended)\n";
+			if (!ProcessEnded) Run(() => text = DescribeScreen());
 			return text;
 		}
 
@@ -131,6 +143,7 @@ namespace AndroidHost
 		{
 			var tv = Shown(id) as TextView ?? throw new InvalidOperationException(IdName(id) + " is not a text field");
 			tv.Text = text;
+			CurrentActivity.CurrentFocus = tv;
 		});
 
 		public static void TapRow(int listViewId, int position) => Run(() =>
@@ -140,10 +153,14 @@ namespace AndroidHost
 			list.PerformItemClick(list is ListView ? list.GetChildAt(position) : null, position, list.Adapter.GetItemId(position));
 		});
 
+		public static void Draw(int padId, params System.Drawing.PointF[] stroke) => Run(() =>
+			(Shown(padId) as SignaturePad.SignaturePadView ?? throw new InvalidOperationException(IdName(padId) + " is not a signature pad")).AddStroke(stroke));
+
 		public static void Back() => Run(() =>
 		{
-			if (pendingScan != null) { var p = pendingScan; pendingScan = null; p.TrySetResult(null); return; }
-			if (pendingSpeech != null) { var p = pendingSpeech; pendingSpeech = null; p(null); return; }
+			var p = pending.answer;
+			pending = default;
+			if (p != null) { p(null); return; }
 			var act = CurrentActivity;
 			if (act == null) return;
 			var dialog = act.Dialogs.LastOrDefault();
@@ -163,29 +180,28 @@ namespace AndroidHost
 			WaitIdle();
 		}
 
-		public static void FeedScan(string code)
-		{
-			TaskCompletionSource<ZXing.Result> p;
-			lock (sync) { p = pendingScan; pendingScan = null; if (p == null) scans.Enqueue(code); }
-			p?.TrySetResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128));
-			WaitIdle();
-		}
+		public static void FeedScan(string code) => Feed("scan", code);
 
-		public static void FeedSpeech(string phrase)
+		public static void FeedSpeech(string phrase) => Feed("speech", phrase);
+
+		static void Feed(string kind, string value)
 		{
-			Action<string> p;
-			lock (sync) { p = pendingSpeech; pendingSpeech = null; if (p == null) phrases.Enqueue(phrase); }
-			if (p != null) Run(() => p(phrase));
+			Action<string> p = null;
+			lock (sync)
+			{
+				if (pending.kind == kind) { p = pending.answer; pending = default; }
+				else fed[kind].Enqueue(value);
+			}
+			if (p != null) Run(() => p(value));
+			else WaitIdle();
 		}
 
 		internal static Task<ZXing.Result> NextScan()
 		{
-			lock (sync)
-			{
-				if (scans.Count > 0) { string code = scans.Dequeue(); return Task.FromResult(new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128)); }
-				pendingScan = new TaskCompletionSource<ZXing.Result>(TaskCreationOptions.RunContinuationsAsynchronously);
-				return pendingScan.Task;
-			}
+			var result = new TaskCompletionSource<ZXing.Result>(TaskCreationOptions.RunContinuationsAsynchronously);
+			var caller = CurrentActivity;
+			Post(() => Device("scan", caller, code => result.TrySetResult(code == null ? null : new ZXing.Result(code, Encoding.UTF8.GetBytes(code), null, ZXing.BarcodeFormat.CODE_128))));
+			return result.Task;
 		}
 
 		internal static void Emit(string line)
@@ -207,62 +223,57 @@ namespace AndroidHost
 
 		// activities
 
-		static void Launch(Type type, Intent intent, (Activity, Fragment, int) resultTo)
+		static void Launch(Type type, Intent intent)
 		{
 			var prev = CurrentActivity;
 			var act = (Activity)Activator.CreateInstance(type, true);
 			act.Intent = intent;
-			act.ResultTo = resultTo;
-			if (prev != null && prev.State == 2) prev.Pause();
+			prev?.MoveTo(1);
 			lock (stack) stack.Add(act);
 			act.Create();
-			act.Start();
-			act.Resume();
-			if (prev != null) prev.Stop();
+			act.MoveTo(2);
+			prev?.MoveTo(0);
 		}
 
 		internal static void StartActivity(Context from, Intent intent, Fragment fragment, int requestCode)
 		{
 			var caller = from as Activity;
 			var type = intent.Component?.Type;
-			if (type != null && typeof(Activity).IsAssignableFrom(type)) { Post(() => Launch(type, intent, (caller, fragment, requestCode))); return; }
+			if (type != null && typeof(Activity).IsAssignableFrom(type)) { Post(() => Launch(type, intent)); return; }
 			if (requestCode >= 0 && intent.Action == Android.Provider.MediaStore.ActionImageCapture)
 			{
 				string path = (intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri)?.FilePath;
 				Emit("[camera] photo" + (path != null ? " -> " + path : ""));
 				if (path != null) WritePlaceholderJpeg(path);
-				DeviceResult(caller, fragment, requestCode, r => r(Result.Ok, null));
+				Post(() => Device(null, caller, v => Deliver(caller, fragment, requestCode, Result.Ok, null)));
 				return;
 			}
 			if (requestCode >= 0 && intent.Action == Android.Speech.RecognizerIntent.ActionRecognizeSpeech)
 			{
 				Emit("[speech] listening");
-				DeviceResult(caller, fragment, requestCode, r =>
-				{
-					void answer(string phrase) => r(phrase == null ? Result.Canceled : Result.Ok,
-						phrase == null ? null : new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults, new List<string> { phrase }));
-					lock (sync) { if (phrases.Count > 0) { answer(phrases.Dequeue()); return; } pendingSpeech = answer; }
-				});
+				Post(() => Device("speech", caller, phrase => Deliver(caller, fragment, requestCode, phrase == null ? Result.Canceled : Result.Ok,
+					phrase == null ? null : new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults, new List<string> { phrase }))));
 				return;
 			}
 			if (requestCode < 0 && intent.Component == null && intent.Action != null) { Emit("[intent] " + intent.Action + " " + intent.Data); return; }
 			throw new ActivityNotFoundException("No Activity found to handle " + (intent.Action ?? intent.Component?.ClassName));
 		}
 
-		static void DeviceResult(Activity caller, Fragment fragment, int requestCode, Action<Action<Result, Intent>> device)
+		static void Deliver(Activity caller, Fragment fragment, int requestCode, Result result, Intent data)
 		{
-			Post(() =>
+			if (fragment != null) fragment.OnActivityResult(requestCode, result, data);
+			else caller.Result(requestCode, result, data);
+		}
+
+		internal static void Device(string kind, Activity caller, Action<string> answer)
+		{
+			caller?.MoveTo(0);
+			void done(string value) { answer(value); caller?.MoveTo(2); }
+			lock (sync)
 			{
-				caller.Pause();
-				caller.Stop();
-				device((result, data) => Post(() =>
-				{
-					if (fragment != null) fragment.OnActivityResult(requestCode, result, data);
-					else caller.Result(requestCode, result, data);
-					caller.Start();
-					caller.Resume();
-				}));
-			});
+				if (kind == null || fed[kind].Count > 0) { string v = kind == null ? "" : fed[kind].Dequeue(); Post(() => done(v)); return; }
+				pending = (kind, done);
+			}
 		}
 
 		static void WritePlaceholderJpeg(string path)
@@ -282,11 +293,9 @@ namespace AndroidHost
 			{
 				bool top;
 				lock (stack) { if (!stack.Contains(act)) return; top = stack.Last() == act; stack.Remove(act); }
-				if (act.State == 2) act.Pause();
-				var below = CurrentActivity;
-				if (top && below != null) { if (below.State < 1) below.Start(); below.Resume(); }
-				if (act.State == 1) act.Stop();
-				act.Destroy();
+				act.MoveTo(1);
+				if (top) CurrentActivity?.MoveTo(2);
+				act.MoveTo(-1);
 			});
 		}
 
@@ -381,13 +390,19 @@ namespace AndroidHost
 		internal static int ResourceId(string kind, string name) => (int?)Fields(kind).FirstOrDefault(f => f.Name == name)?.GetValue(null)
 			?? throw new Android.Content.Res.Resources.NotFoundException("Resource." + kind + "." + name + " does not exist");
 
-		public static string IdName(int id)
+		static readonly FieldInfo[] frameworkIds = typeof(Android.Resource.Id).GetFields();
+
+		public static int IdNumber(string name) => (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) ?? ResourceId("Id", name);
+
+		public static string IdName(int id) => frameworkIds.FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name.ToLowerInvariant() ?? TryName("Id", id) ?? "0x" + id.ToString("x");
+
+		internal static string TryName(string kind, int id)
 		{
-			try { return ResourceName("Id", id); }
-			catch (Android.Content.Res.Resources.NotFoundException) { return "0x" + id.ToString("x"); }
+			try { return ResourceName(kind, id); }
+			catch (Android.Content.Res.Resources.NotFoundException) { return null; }
 		}
 
-		static string Value(string element, string name)
+		internal static string Value(string element, string name)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "values");
 			var value = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements(element)).FirstOrDefault(e => (string)e.Attribute("name") == name)?.Value : null;
@@ -427,14 +442,13 @@ namespace AndroidHost
 			var act = CurrentActivity;
 			if (act == null) return ProcessEnded ? "(process ended)\n" : "(no activity)\n";
 			sb.AppendLine("activity " + act.GetType().Name);
-			DescribeView(sb, act.ContentView, 1);
+			foreach (var v in act.ContentView.Children) DescribeView(sb, v, 1);
 			foreach (var d in act.Dialogs.ToList())
 			{
-				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? ""));
+				sb.AppendLine("dialog " + (d.Owner?.GetType().Name ?? d.GetType().Name));
 				DescribeView(sb, d.Content, 1);
 			}
-			if (pendingScan != null) sb.AppendLine("scanner open (scan CODE, or back)");
-			if (pendingSpeech != null) sb.AppendLine("speech input open (say PHRASE, or back)");
+			if (pending.kind != null) sb.AppendLine(pending.kind + " input open (" + (pending.kind == "scan" ? "scan CODE" : "say PHRASE") + ", or back)");
 			return sb.ToString();
 		}
 

@@ -160,7 +160,7 @@ public class AppFlowTests : IDisposable
 		Answer(server, StringResolver.Get(44128),
 			Row("Key", "S2", "Number", "3", "Indirizzo", "Via Po 2"),
 			Row("Key", "S4", "Number", "7", "Indirizzo", "Via Arno 4"));
-		byte[] reply = new byte[0]; Assert.True(Dialogs.SendReceiveData(new RecordWriter("A", StringResolver.Get(44128)).ToFlagBytes(true), ref reply)); FileRW.WriteAllBytes(StringResolver.Get(45993), reply);
+		Assert.True(new FileDownloader().DownloadFile());
 		Assert.True(AppFlow.VerificaViaggio());
 
 		Assert.Equal(new[] { "S1" }, before.Select(g => g.Key));
