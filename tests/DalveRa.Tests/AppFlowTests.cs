@@ -10,13 +10,12 @@ using Xunit;
 public class AppFlowTests : IDisposable
 {
 	private readonly ServerStandIn server = new ServerStandIn();
-	private readonly string home = Environment.GetEnvironmentVariable("HOME");
+	private readonly string dataDir = AndroidHost.Host.Settings.DataDir;
 	private readonly string tempHome = Path.Combine(Path.GetTempPath(), "dalvera-home-" + Guid.NewGuid().ToString("N"));
 
 	public AppFlowTests()
 	{
-		Directory.CreateDirectory(Path.Combine(tempHome, "Documents"));
-		Environment.SetEnvironmentVariable("HOME", tempHome);
+		AndroidHost.Host.Settings.DataDir = tempHome;
 		SessionState.Index = 12;
 		SessionState.Offset = 3;
 		SessionState.Code = "abc";
@@ -26,7 +25,7 @@ public class AppFlowTests : IDisposable
 	public void Dispose()
 	{
 		AppFlow.Reset();
-		Environment.SetEnvironmentVariable("HOME", home);
+		AndroidHost.Host.Settings.DataDir = dataDir;
 		Directory.Delete(tempHome, true);
 		server.Dispose();
 	}
