@@ -12,11 +12,11 @@ internal class LocationServiceConnector
     {
         get
         {
-            if (this.serviceConnection.BoundService == null)
+            if (this.serviceConnection.ServiceBinder == null)
             {
                 throw new Exception("The UpdatesService is still connection callback is null");
             }
-            return this.serviceConnection.BoundService.Service;
+            return this.serviceConnection.ServiceBinder.Service;
         }
     }
 

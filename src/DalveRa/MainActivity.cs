@@ -347,7 +347,7 @@ namespace DalveRa
 
             if (IsGooglePlayServicesAvailable() == false)
             {
-                LocationServiceConnector.Current.LocationChanged += this.OnLocationServiceConnected;
+                LocationServiceConnector.Instance.LocationChanged += this.OnLocationServiceConnected;
 
                 SessionState.Alias = StringResolver.Get(34242);
                 SessionState.Secret = StringResolver.Get(34242);
@@ -751,8 +751,8 @@ namespace DalveRa
 
         private void OnLocationServiceConnected(object sender, BinderEventArgs e)
         {
-            LocationServiceConnector.Current.LocationService.LocationChanged += this.OnLocationChanged;
-            LocationServiceConnector.Current.LocationService.StatusChanged += this.OnStatusChanged;
+            LocationServiceConnector.Instance.TrackingService.LocationChanged += this.OnLocationChanged;
+            LocationServiceConnector.Instance.TrackingService.StatusChanged += this.OnStatusChanged;
         }
 
         private void StartupAfterPermissionWorker(object state)
@@ -781,7 +781,7 @@ namespace DalveRa
                     }
                     break;
 
-                case SessionState.SyncMode.KoLogin:
+                case SessionState.SyncMode.Pending:
                     {
                         RunOnUiThread(ShowTertiaryFragment);
                     }

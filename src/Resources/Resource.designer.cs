@@ -36,7 +36,7 @@ public partial class Resource
 		public const int CashRideLabel = 2131298328;
 		public const int Chiudi_button = 2131298329;
 		public const int ContantiRide = 2131298330;
-		public const int content = 2131298331;
+		public const int content = 2131296458;
 		public const int dest_1 = 2131298332;
 		public const int edit_text_inserisci_ev = 2131298333;
 		public const int etichetta_1 = 2131298334;
@@ -96,6 +96,11 @@ public partial class Resource
 		public const int txtTitolo = 2131298388;
 		public const int view30 = 2131298389;
 		public const int wo_finish = 2131298390;
+		public const int confirm_button = 2131296364;
+		public const int message_text = 2131296562;
+		public const int message_title = 2131296568;
+		public const int row_title = 2131296707;
+		public const int row_subtitle = 2131296708;
 	}
 	public partial class Layout
 	{
@@ -121,6 +126,16 @@ public partial class Resource
 		public const int toModal_ParolaChiave = 2131493395;
 		public const int toModal_TipoSaldo = 2131493396;
 		public const int viaggi_modificati_fragment = 2131493397;
+		public const int disclosure = 2131492912;
+		public const int main = 2131492988;
+		public const int splash = 2131493014;
+		public const int first_fragment = 2131493520;
+		public const int list_item_title_subtitle = 2131493521;
+		public const int list_item_label = 2131493522;
+	}
+	public partial class Color
+	{
+		public const int status_bar = 2131099685;
 	}
 	public partial class Raw
 	{

@@ -5,6 +5,7 @@ using Android.Widget;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using Android.OS;
+using Environment = System.Environment;
 
 namespace DalveRa.Activities
 {

@@ -1,0 +1,21 @@
+using System.Threading.Tasks;
+
+/// <summary>
+/// Background worker that MainActivity starts once (guard SessionState.IsReadOnly).
+/// </summary>
+class AlarmPlayer
+{
+	Android.App.Activity Main;
+
+	public void Start3(Android.App.Activity main)
+	{
+		Main = main;
+
+		Task.Factory.StartNew(BackGround);
+	}
+
+	void BackGround()
+	{
+		SessionState.IsReadOnly = true;
+	}
+}

@@ -1,0 +1,21 @@
+using System.Threading.Tasks;
+
+/// <summary>
+/// Background worker that MainActivity starts once (guard SessionState.IsDemo).
+/// </summary>
+class LocationWaiter
+{
+	Android.App.Activity Main;
+
+	public void Start(Android.App.Activity main)
+	{
+		Main = main;
+
+		Task.Factory.StartNew(BackGround);
+	}
+
+	void BackGround()
+	{
+		SessionState.IsDemo = true;
+	}
+}
