@@ -23,7 +23,11 @@ namespace Android.OS
 			current = new Looper { Thread = Thread.CurrentThread };
 			lock (Host.Loopers) Host.Loopers.Add(current);
 		}
-		public static void Loop() => current.Run();
+		public static void Loop()
+		{
+			try { current.Run(); }
+			finally { current = null; }
+		}
 
 		internal static Looper StartMain()
 		{
@@ -118,7 +122,7 @@ namespace Android.OS
 	public class Handler : Java.Lang.Object
 	{
 		readonly Looper looper;
-		public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper) { }
+		public Handler() : this(Looper.MyLooper() ?? throw new Java.Lang.RuntimeException("Can't create handler inside thread that has not called Looper.prepare()")) { }
 		public Handler(Looper looper) { this.looper = looper; }
 		public virtual void HandleMessage(Message msg) { }
 		public bool Post(Action action) => PostDelayed(action, 0);
@@ -158,10 +162,17 @@ namespace Android.OS
 
 	public sealed class Messenger : Java.Lang.Object
 	{
-		readonly IBinder binder;
-		public Messenger(IBinder target) { binder = target; }
-		public void Send(Message message) => (binder as MessengerBinder)?.Handler.SendMessage(message);
-		internal class MessengerBinder : Binder { internal Handler Handler; }
+		readonly Handler target;
+		public Messenger(Handler target) { this.target = target; }
+		public Messenger(IBinder target) { this.target = (target as HandlerBinder)?.Target; }
+		public IBinder Binder => new HandlerBinder { Target = target };
+		public void Send(Message message) { if (target == null) throw new RemoteException("the target is gone"); target.SendMessage(message); }
+		class HandlerBinder : Android.OS.Binder { internal Handler Target; }
+	}
+
+	public class RemoteException : Android.Util.AndroidException
+	{
+		public RemoteException(string message) : base(message) { }
 	}
 
 	public enum BuildVersionCodes { Honeycomb = 11, Lollipop = 21, M = 23, P = 28, Q = 29, R = 30, UpsideDownCake = 34 }
@@ -198,5 +209,22 @@ namespace Android.OS
 				public VmPolicy Build() => new VmPolicy();
 			}
 		}
+	}
+}
+
+namespace Android.OS
+{
+	public class Vibrator : Java.Lang.Object
+	{
+		public bool HasVibrator => true;
+		public void Vibrate(long milliseconds) => Host.Emit("[vibrate] " + milliseconds + " ms");
+		public void Vibrate(VibrationEffect effect) => Vibrate(effect.Milliseconds);
+	}
+
+	public class VibrationEffect : Java.Lang.Object
+	{
+		public const int DefaultAmplitude = -1;
+		internal long Milliseconds;
+		public static VibrationEffect CreateOneShot(long milliseconds, int amplitude) => new VibrationEffect { Milliseconds = milliseconds };
 	}
 }
