@@ -126,8 +126,6 @@ public partial class Resource
 		public const int view30 = 2131298389;
 		public const int wo_finish = 2131298390;
 		public const int confirm_button = 2131296364;
-		public const int message_text = 2131296562;
-		public const int message_title = 2131296568;
 		public const int row_title = 2131296707;
 		public const int row_subtitle = 2131296708;
 	}
