@@ -51,7 +51,7 @@ class AlertNotifier
 
         ResultInfo v_elMessaggio = new ResultInfo();
         if (v_elMessaggio.ParseResult() == false) { return; }
-        if (v_elMessaggio.Id == 0) return;
+        if (v_elMessaggio.Number == 0) return;
 
         try
         {
@@ -69,7 +69,7 @@ class AlertNotifier
         }
         else
         {
-            ShowMessaggioPresenze(v_elMessaggio.Id, v_elMessaggio.Detail, v_elMessaggio.Title);
+            ShowMessaggioPresenze(v_elMessaggio.Number, v_elMessaggio.Detail, v_elMessaggio.Area);
         }
     }
 

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Android.App;
+using Android.Content;
 using DalveRa;
 using DalveRa.Structs;
 using Xamarin.Essentials;
 
 static partial class Dialogs
 {
+	private const string NotificationChannelId = "messages";
+
 	/// <summary>
 	/// A fix's time, in milliseconds since 1970-01-01 UTC, as a UTC date.
 	/// </summary>
@@ -67,4 +71,39 @@ static partial class Dialogs
 		activity.RunOnUiThread(() => dialog.Show(activity.FragmentManager, nameof(TripListDialog)));
 	}
 
+	/// <summary>
+	/// Compresses data with DeflateCompression; false when the compressor fails.
+	/// </summary>
+	public static bool Deflate(byte[] data, ref byte[] compressed)
+	{
+		try
+		{
+			MemoryStream output = new MemoryStream();
+			using (DeflateCompression.DeflateStreamWriter writer = new DeflateCompression.DeflateStreamWriter(output, true))
+			{
+				writer.Write(data, 0, data.Length);
+			}
+			compressed = output.ToArray();
+			return true;
+		}
+		catch (Exception)
+		{
+			return false;
+		}
+	}
+
+	/// <summary>
+	/// Posts a system notification while the app is in the background.
+	/// </summary>
+	public static void NotificaLiberoOConfermaAzione(Activity activity, string title, string text, int id)
+	{
+		NotificationManager manager = (NotificationManager)activity.GetSystemService(Context.NotificationService);
+
+		if ((int)Android.OS.Build.VERSION.SdkInt >= 26)
+		{
+			manager.CreateNotificationChannel(new NotificationChannel(NotificationChannelId, NotificationChannelId, NotificationImportance.Default));
+		}
+
+		manager.Notify(id, new Notification.Builder(activity, NotificationChannelId).SetContentTitle(title).SetContentText(text).Build());
+	}
 }

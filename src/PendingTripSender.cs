@@ -63,12 +63,12 @@ class PendingTripSender
         ProductDetailsLoader v_dtInClientiDettagli = new ProductDetailsLoader();
         if (v_dtInClientiDettagli.LoadDetails() == false) { return; }
         //
-        SessionState.Author = v_dtInClientiDettagli.Flags;
-        SessionState.Status = v_dtInClientiDettagli.Flags;
+        SessionState.Author = v_dtInClientiDettagli.Code;
+        SessionState.Status = v_dtInClientiDettagli.Kind;
         SessionState.Location = v_dtInClientiDettagli.Description;
-        SessionState.Position = v_dtInClientiDettagli.Description;
-        SessionState.Plate = v_dtInClientiDettagli.Count;
-        SessionState.Vehicle = v_dtInClientiDettagli.Sequence;
+        SessionState.Position = v_dtInClientiDettagli.SecondNumber;
+        SessionState.Plate = v_dtInClientiDettagli.Label;
+        SessionState.Vehicle = v_dtInClientiDettagli.Unit;
         SessionState.Driver = v_dtInClientiDettagli.Barcode;
         SessionState.Route = v_dtInClientiDettagli.Location;
         SessionState.Origin = v_dtInClientiDettagli.Batch;
@@ -209,11 +209,11 @@ class PendingTripSender
     {
         if (modifiche.Count == 0)
         {
-            Dialogs.Notifica(Main, titolo);
+            Dialogs.ShowMessage(Main, titolo);
         }
         else
         {
-            Dialogs.Notifica(Main, modifiche);
+            Dialogs.ShowTripChanges(Main, modifiche);
         }
 
         Main.RunOnUiThread(AggiornaLista);
@@ -259,7 +259,7 @@ class PendingTripSender
     void FineViaggioNotifica()
     {
         Main.RunOnUiThread(AggiornaLista);
-        Dialogs.Notifica(Main, LocalizedText.GetTranslation(StringResolver.Get(55657)));
+        Dialogs.ShowMessage(Main, LocalizedText.GetTranslation(StringResolver.Get(55657)));
     }
 
     void FineViaggioAutomatico()
