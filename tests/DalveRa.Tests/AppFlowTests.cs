@@ -10,13 +10,12 @@ using Xunit;
 public class AppFlowTests : IDisposable
 {
 	private readonly ServerStandIn server = new ServerStandIn();
-	private readonly string home = Environment.GetEnvironmentVariable("HOME");
+	private readonly string dataDir = AndroidHost.Host.Settings.DataDir;
 	private readonly string tempHome = Path.Combine(Path.GetTempPath(), "dalvera-home-" + Guid.NewGuid().ToString("N"));
 
 	public AppFlowTests()
 	{
-		Directory.CreateDirectory(Path.Combine(tempHome, "Documents"));
-		Environment.SetEnvironmentVariable("HOME", tempHome);
+		AndroidHost.Host.Settings.DataDir = tempHome;
 		SessionState.Index = 12;
 		SessionState.Offset = 3;
 		SessionState.Code = "abc";
@@ -26,7 +25,7 @@ public class AppFlowTests : IDisposable
 	public void Dispose()
 	{
 		AppFlow.Reset();
-		Environment.SetEnvironmentVariable("HOME", home);
+		AndroidHost.Host.Settings.DataDir = dataDir;
 		Directory.Delete(tempHome, true);
 		server.Dispose();
 	}
@@ -160,7 +159,7 @@ public class AppFlowTests : IDisposable
 		Answer(server, StringResolver.Get(44128),
 			Row("Key", "S2", "Number", "3", "Indirizzo", "Via Po 2"),
 			Row("Key", "S4", "Number", "7", "Indirizzo", "Via Arno 4"));
-		byte[] reply = new byte[0]; Assert.True(Dialogs.SendReceiveData(new RecordWriter("A", StringResolver.Get(44128)).ToFlagBytes(true), ref reply)); FileRW.WriteAllBytes(StringResolver.Get(45993), reply);
+		Assert.True(new FileDownloader().DownloadFile());
 		Assert.True(AppFlow.VerificaViaggio());
 
 		Assert.Equal(new[] { "S1" }, before.Select(g => g.Key));
