@@ -15,6 +15,7 @@ class PrimaryFragment : Fragment
 		FragmentNavigator.Initialize(FragmentManager, this);
 
 		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
+		GridLayoutHelper.LayoutButtonGrid(view);
 		return view;
 	}
 }

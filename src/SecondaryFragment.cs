@@ -21,6 +21,7 @@ class SecondaryFragment : Fragment
 		ListView units = view.FindViewById<ListView>(Resource.Id.lv_home_units);
 		units.ItemClick += Units_ItemClick;
 		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
+		GridLayoutHelper.LayoutButtonGrid(view);
 		ShowUnits();
 		return view;
 	}
