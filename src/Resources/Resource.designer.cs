@@ -6,9 +6,43 @@ public partial class Resource
 	{
 		public const int bottone = 2131231232;
 		public const int bottoneok = 2131231233;
+		public const int status_open = 2131230871;
+		public const int status_closed = 2131230870;
+		public const int item_done = 2131230875;
+		public const int item_pending = 2131230931;
+		public const int tick = 2131230938;
 	}
 	public partial class Id
 	{
+		public const int b_esci = 2131296377;
+		public const int b_ok = 2131296358;
+		public const int btn_dialog_no = 2131296396;
+		public const int btn_dialog_yes = 2131296406;
+		public const int btn_home_actions = 2131299585;
+		public const int btn_home_browse = 2131299584;
+		public const int btn_home_logout = 2131299588;
+		public const int btn_home_scan = 2131299586;
+		public const int btn_home_voice = 2131299587;
+		public const int et_codice = 2131296726;
+		public const int et_pass = 2131296719;
+		public const int et_user = 2131296709;
+		public const int ib_prefisso1 = 2131296387;
+		public const int ib_prefisso2 = 2131296386;
+		public const int ib_prefisso3 = 2131296388;
+		public const int linear11 = 2131296589;
+		public const int linear12 = 2131296590;
+		public const int linear13 = 2131296591;
+		public const int linear14 = 2131296592;
+		public const int linearH1 = 2131296588;
+		public const int lv_home_units = 2131299589;
+		public const int message_text = 2131296562;
+		public const int message_title = 2131296568;
+		public const int tv_home_message = 2131299590;
+		public const int tv_setup_label1 = 2131296512;
+		public const int tv_setup_label2 = 2131296571;
+		public const int tv_setup_label3 = 2131296547;
+		public const int tv_setup_title = 2131296563;
+		public const int tv_setup_version = 2131296573;
 		public const int AlreadyRideEditExtra = 2131298304;
 		public const int AlreadyRideExtra = 2131298305;
 		public const int AltroRide = 2131298306;
@@ -96,9 +130,63 @@ public partial class Resource
 		public const int txtTitolo = 2131298388;
 		public const int view30 = 2131298389;
 		public const int wo_finish = 2131298390;
+		public const int close_button = 2131296366;
+		public const int delete_button = 2131296372;
+		public const int group_477 = 2131296477;
+		public const int group_482 = 2131296482;
+		public const int group_484 = 2131296484;
+		public const int group_485 = 2131296485;
+		public const int group_487 = 2131296487;
+		public const int group_488 = 2131296488;
+		public const int group_490 = 2131296490;
+		public const int group_491 = 2131296491;
+		public const int group_492 = 2131296492;
+		public const int item_icon = 2131296262;
+		public const int label_496 = 2131296496;
+		public const int label_506 = 2131296506;
+		public const int label_507 = 2131296507;
+		public const int label_510 = 2131296510;
+		public const int label_518 = 2131296518;
+		public const int label_522 = 2131296522;
+		public const int label_523 = 2131296523;
+		public const int label_527 = 2131296527;
+		public const int label_530 = 2131296530;
+		public const int label_548 = 2131296548;
+		public const int label_549 = 2131296549;
+		public const int label_551 = 2131296551;
+		public const int label_557 = 2131296557;
+		public const int label_560 = 2131296560;
+		public const int label_574 = 2131296574;
+		public const int row_background = 2131296275;
+		public const int row_subtitle = 2131296708;
+		public const int row_title = 2131296707;
+		public const int status_flag = 2131296559;
+		public const int status_header = 2131296509;
+		public const int status_icon = 2131296260;
+		public const int status_owner = 2131296526;
+		public const int value_532 = 2131296532;
+		public const int value_533 = 2131296533;
+		public const int value_534 = 2131296534;
+		public const int value_535 = 2131296535;
+		public const int value_536 = 2131296536;
+		public const int value_537 = 2131296537;
+		public const int value_538 = 2131296538;
+		public const int value_539 = 2131296539;
+		public const int value_540 = 2131296540;
+		public const int value_541 = 2131296541;
+		public const int value_542 = 2131296542;
+		public const int value_543 = 2131296543;
+		public const int value_544 = 2131296544;
+		public const int value_545 = 2131296545;
+		public const int value_546 = 2131296546;
 	}
 	public partial class Layout
 	{
+		public const int message_dialog = 2131492899;
+		public const int primary_fragment = 2131493888;
+		public const int secondary_fragment = 2131493889;
+		public const int setup_fragment = 2131492936;
+		public const int tertiary_fragment = 2131493890;
 		public const int appCalata = 2131493376;
 		public const int appTabellaCalate = 2131493377;
 		public const int cu_fragment = 2131493378;
@@ -121,6 +209,15 @@ public partial class Resource
 		public const int toModal_ParolaChiave = 2131493395;
 		public const int toModal_TipoSaldo = 2131493396;
 		public const int viaggi_modificati_fragment = 2131493397;
+		public const int confirm_dialog = 2131492900;
+		public const int list_item_task = 2131492920;
+		public const int list_item_contact = 2131492935;
+		public const int list_item_status = 2131492943;
+		public const int list_item_observable = 2131492947;
+		public const int list_item_detail = 2131492957;
+		public const int list_item_mixed_header = 2131492967;
+		public const int list_item_mixed_item = 2131492968;
+		public const int list_item_mixed_footer = 2131492969;
 	}
 	public partial class Raw
 	{

@@ -89,8 +89,8 @@ public class ExchangeTests : IDisposable
 		Assert.Equal(new[] { "A", "B" }, items.Select(i => i.Code));
 		MappedRecord item = items[1];
 		Assert.Equal(new object[] { 11, 12, (short)13, "l2", 14, "l3", "l4", "l5", "l6", "l7", "l8", "l9", "l10", "l14", 15, 16, 17 },
-			new object[] { item.ArticleId, item.CustomerArticleId, item.ArticleType, item.SecondLabel, item.LocationId, item.ThirdLabel, item.FourthLabel, item.FifthLabel,
-				item.SixthLabel, item.SeventhLabel, item.EighthLabel, item.NinthLabel, item.TenthLabel, item.FourteenthLabel, item.SpcId, item.PartId, item.NodeColorMode });
+			new object[] { item.ArticleId, item.CustomerArticleId, item.ArticleType, item.SecondLabel, item.ThirdNumber, item.ThirdLabel, item.FourthLabel, item.FifthLabel,
+				item.SixthLabel, item.SeventhLabel, item.EighthLabel, item.NinthLabel, item.TenthLabel, item.FourteenthLabel, item.FourthNumber, item.FifthNumber, item.NodeColorMode });
 	}
 
 	[Fact]
@@ -106,8 +106,8 @@ public class ExchangeTests : IDisposable
 		ShortRecord location = Assert.Single(loader.Locations);
 		Assert.Equal(new object[] { 21, "L1", (short)22, "l2", 23, "l3", "l4", "l5", "l6", "l7", "l8", "l9", "l10", 24, 25, 26 },
 			new object[] { location.LocationId, location.Code, location.TypeId, location.SecondLabel, location.MatchLocationId, location.ThirdLabel, location.FourthLabel,
-				location.FifthLabel, location.SixthLabel, location.SeventhLabel, location.EighthLabel, location.NinthLabel, location.TenthLabel, location.MatchCondition,
-				location.NodeColorMode, location.FifthNumber });
+				location.FifthLabel, location.SixthLabel, location.SeventhLabel, location.EighthLabel, location.NinthLabel, location.TenthLabel, location.ThirdNumber,
+				location.FourthNumber, location.FifthNumber });
 	}
 
 	[Fact]
