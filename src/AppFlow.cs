@@ -4,7 +4,9 @@ using System.Text;
 using DalveRa.Classi;
 
 /// <summary>
-/// The trip held in memory: its stops (Groups, Optimized) and their units (Units).
+/// The driver's trip: its stops (Groups, and Optimized for those still to do) and their units
+/// (Units). The trip is kept as the server sent it in the file FileDownloader writes, and the
+/// progress of its units (closed, status) in the file SetupFragment checks before Initialize.
 /// </summary>
 static class AppFlow
 {
