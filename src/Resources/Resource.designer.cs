@@ -70,7 +70,7 @@ public partial class Resource
 		public const int CashRideLabel = 2131298328;
 		public const int Chiudi_button = 2131298329;
 		public const int ContantiRide = 2131298330;
-		public const int content = 2131298331;
+		public const int content = 2131296458;
 		public const int dest_1 = 2131298332;
 		public const int edit_text_inserisci_ev = 2131298333;
 		public const int etichetta_1 = 2131298334;
@@ -179,6 +179,7 @@ public partial class Resource
 		public const int value_544 = 2131296544;
 		public const int value_545 = 2131296545;
 		public const int value_546 = 2131296546;
+		public const int confirm_button = 2131296364;
 	}
 	public partial class Layout
 	{
@@ -218,6 +219,16 @@ public partial class Resource
 		public const int list_item_mixed_header = 2131492967;
 		public const int list_item_mixed_item = 2131492968;
 		public const int list_item_mixed_footer = 2131492969;
+		public const int disclosure = 2131492912;
+		public const int main = 2131492988;
+		public const int splash = 2131493014;
+		public const int first_fragment = 2131493520;
+		public const int list_item_title_subtitle = 2131493521;
+		public const int list_item_label = 2131493522;
+	}
+	public partial class Color
+	{
+		public const int status_bar = 2131099685;
 	}
 	public partial class Raw
 	{
