@@ -336,9 +336,8 @@ internal class LocalizedText
 
     public static string GetTranslation(string Ordine)
     {
-        // Lookups build the key as prefix + "!" + Ordine, so AddTranslation must be passed the
-        // same parts in the same order.
-        string Chiave = SessionState.Prefix + "!" + Ordine;
+        // Lookups build the key as Ordine + "!" + prefix, the order AddTranslation stores it in.
+        string Chiave = Ordine + "!" + SessionState.Prefix;
         // A missing key or an empty text gives a visible marker instead of an empty label, so gaps
         // show up on screen.
         if (!ListaTraduzioni.ContainsKey(Chiave))

@@ -187,4 +187,24 @@ public class AppFlowTests : IDisposable
 		Assert.Equal(ConfigStore.OptionLevel.Secondary, ConfigStore.FindModeB());
 		ConfigStore.Items.Clear();
 	}
+
+	[Fact]
+	public void RegionListFetcherFillsTheTranslationsOfEachLanguage()
+	{
+		Answer(server, "ElencoTraduzioni",
+			Row("Ordine", "41524", "Lingua", "IT", "Testo", "Utente mancante"),
+			Row("Ordine", "41524", "Lingua", "EN", "Testo", "User missing"));
+		string prefix = SessionState.Prefix;
+
+		Assert.True(new RegionListFetcher().LoadRegions());
+
+		Sent(server, "Action", "ElencoTraduzioni", "IDSessione", "12", "Utente", "3", "Password", "ABC");
+		SessionState.Prefix = "en";
+		Assert.Equal("User missing", LocalizedText.GetTranslation("41524"));
+		SessionState.Prefix = "it";
+		Assert.Equal("Utente mancante", LocalizedText.GetTranslation("41524"));
+		Assert.Equal("NOT FOUND:41525", LocalizedText.GetTranslation("41525"));
+		SessionState.Prefix = prefix;
+		LocalizedText.ClearTranslations();
+	}
 }
