@@ -1,0 +1,114 @@
+#pragma warning disable CS0612
+using System;
+using System.Linq;
+using System.Threading;
+using AndroidHost;
+using Xunit;
+
+/// <summary>
+/// The app's start in the host stand-in: the launcher notice, MainActivity's start-up and the
+/// screen it ends on.
+/// </summary>
+public class StartTests : IDisposable
+{
+	public StartTests()
+	{
+		Host.Reset();
+		SessionState.IsOnline = false;
+		SessionState.IsSynced = false;
+		SessionState.IsDebug = false;
+		SessionState.IsPrinting = false;
+		SessionState.IsDemo = false;
+		SessionState.IsReadOnly = false;
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+	}
+
+	static string WaitForScreen(string text, int seconds)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+		string screen = Host.Describe();
+		while (!screen.Contains(text) && DateTime.UtcNow < end)
+		{
+			Thread.Sleep(200);
+			screen = Host.Describe();
+		}
+		return screen;
+	}
+
+	static bool WorkersStarted()
+	{
+		return SessionState.IsSynced && SessionState.IsDebug && SessionState.IsPrinting && SessionState.IsDemo && SessionState.IsReadOnly;
+	}
+
+	[Fact]
+	public void WithTheServerUpTheLauncherEndsOnTheLoginScreen()
+	{
+		using ServerStandIn server = new ServerStandIn();
+
+		Host.StartLauncher(typeof(SessionState).Assembly);
+		string screen = WaitForScreen("#b_ok", 15);
+
+		Assert.StartsWith("activity MainActivity", screen);
+		foreach (string view in new[] { "EditText #et_user", "EditText #et_codice", "EditText #et_pass", "Button #b_ok", "Button #b_esci" })
+		{
+			Assert.Contains(view, screen);
+		}
+		Assert.IsType<SetupFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458));
+		Assert.Contains(server.RequestFiles, f => f.EndsWith("-" + StringResolver.Get(48155) + ".json"));
+		Assert.True(WorkersStarted());
+		Assert.True(SessionState.IsOnline);
+	}
+
+	[Fact]
+	public void WithTheServerDownTheStartTimesOutOnFirstFragment()
+	{
+		ServerStandIn server = new ServerStandIn();
+		server.Dispose();
+
+		Host.StartLauncher(typeof(SessionState).Assembly);
+		string screen = WaitForScreen("FrameLayout #content", 25);
+
+		Assert.StartsWith("activity MainActivity", screen);
+		Assert.IsType<FirstFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458));
+		Assert.DoesNotContain("#et_user", screen);
+		Assert.False(SessionState.IsSynced || SessionState.IsDebug || SessionState.IsPrinting || SessionState.IsDemo || SessionState.IsReadOnly);
+		Assert.False(SessionState.IsOnline);
+	}
+
+	[Fact]
+	public void TheNoticeIsShownWhenAPermissionIsRefusedAndItsButtonOpensTheApp()
+	{
+		using ServerStandIn server = new ServerStandIn();
+		Host.Settings.DeniedPermissions.Add("android.permission.ACCESS_BACKGROUND_LOCATION");
+
+		Host.StartLauncher(typeof(SessionState).Assembly);
+		string screen = Host.Describe();
+
+		Assert.StartsWith("activity Disclosure", screen);
+		Assert.Contains("TextView #message_title", screen);
+		Assert.Contains("TextView #message_text", screen);
+		Assert.Contains("Button #confirm_button", screen);
+
+		Host.Tap(2131296364);
+		screen = WaitForScreen("#b_ok", 15);
+
+		Assert.StartsWith("activity MainActivity", screen);
+		Assert.Contains("EditText #et_user", screen);
+	}
+
+	[Fact]
+	public void BeforeAndroid10TheNoticeDoesNotAskForBackgroundLocation()
+	{
+		using ServerStandIn server = new ServerStandIn();
+		Host.Settings.SdkInt = 28;
+		Host.Settings.DeniedPermissions.Add("android.permission.ACCESS_BACKGROUND_LOCATION");
+
+		Host.StartLauncher(typeof(SessionState).Assembly);
+
+		Assert.StartsWith("activity MainActivity", WaitForScreen("#b_ok", 15));
+	}
+}
