@@ -75,19 +75,19 @@ internal class MappedRecord
 				}
 		}
 
-		public int ThirdNumber
+		public int LocationId
 		{
 				get { return this._locationID; }
 				set { this._locationID = value; }
 		}
 
-		public int FourthNumber
+		public int SpcId
 		{
 				get { return this._spcid; }
 				set { this._spcid = value; }
 		}
 
-		public int FifthNumber
+		public int PartId
 		{
 				get { return this._partID; }
 				set { this._partID = value; }
@@ -185,7 +185,7 @@ internal class MappedRecord
 		}
 
 		/// <summary>
-		/// TenthLabel holds _currentUsageLocationID as a string, while ThirdNumber is an int, so the
+		/// TenthLabel holds _currentUsageLocationID as a string, while LocationId is an int, so the
 		/// two are not interchangeable.
 		/// </summary>
 		public string TenthLabel

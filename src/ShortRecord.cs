@@ -186,7 +186,7 @@ internal class ShortRecord
 						this._tenthLabel = value;
 				}
 		}
-		public int ThirdNumber
+		public int MatchCondition
 		{
 				get
 				{
@@ -198,10 +198,10 @@ internal class ShortRecord
 				}
 		}
 		/// <summary>
-		/// FourthNumber is stored as an int backed by _isNodeUsingColor, so callers pass numbers
+		/// NodeColorMode is stored as an int backed by _isNodeUsingColor, so callers pass numbers
 		/// rather than a bool.
 		/// </summary>
-		public int FourthNumber
+		public int NodeColorMode
 		{
 				get
 				{
