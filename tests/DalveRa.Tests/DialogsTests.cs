@@ -85,4 +85,52 @@ public class DialogsTests
 		Assert.Empty(chosen);
 		Assert.False(dialog.IsAdded);
 	}
+
+	[Fact]
+	public void MessageDialog2ShowsTheMessageAndConfirmsOnce()
+	{
+		int confirmed = 0;
+		DalveRa.MessageDialog2 dialog = new DalveRa.MessageDialog2(null, "Body") { OnConfirm = () => confirmed++ };
+		Open(dialog);
+
+		Assert.Equal("Body", Text(dialog, Resource.Id.textView1));
+		Assert.Equal(LocalizedText.GetTranslation(StringResolver.Get(42789)), Text(dialog, Resource.Id.textMessage));
+		Host.Back();
+		Assert.True(dialog.Dialog.IsShowing);
+
+		Host.Tap(Resource.Id.prosegui_btn);
+		Assert.Equal(1, confirmed);
+		Assert.False(dialog.IsAdded);
+	}
+
+	[Fact]
+	public void MessageDialog3ShowsTheMessageAndItsButtonCloses()
+	{
+		MessageDialog3 dialog = new MessageDialog3(null, "Body");
+		Open(dialog);
+
+		Assert.Equal("Body", Text(dialog, Resource.Id.labelMessaggio));
+		Assert.Equal(LocalizedText.GetTranslation(StringResolver.Get(43742)), Text(dialog, Resource.Id.labelTitolo));
+		Host.Back();
+		Assert.True(dialog.Dialog.IsShowing);
+
+		Host.Tap(Resource.Id.button_conferma);
+		Assert.False(dialog.IsAdded);
+	}
+
+	[Fact]
+	public void ConfirmDialogShowsTheTextAndRunsOnOk()
+	{
+		int confirmed = 0;
+		ConfirmDialog dialog = new ConfirmDialog(null, "Body") { OnOk = () => confirmed++ };
+		Open(dialog);
+
+		Assert.Equal("Body", Text(dialog, 2131296562));
+		Host.Back();
+		Assert.True(dialog.Dialog.IsShowing);
+
+		Host.Tap(2131296366);
+		Assert.Equal(1, confirmed);
+		Assert.False(dialog.IsAdded);
+	}
 }
