@@ -26,9 +26,18 @@ public class DialogsTests
 {
 	private static Activity Open(DialogFragment dialog)
 	{
-		Activity activity = DialogHostActivity.Start();
+		return Show(DialogHostActivity.Start(), dialog);
+	}
+
+	private static Activity Show(Activity activity, DialogFragment dialog)
+	{
 		Host.Run(() => dialog.Show(activity.FragmentManager, "dialog"));
 		return activity;
+	}
+
+	private static bool Told(string text)
+	{
+		return Host.Output.Any(line => line.Contains(text)) || Host.Describe().Contains(text);
 	}
 
 	private static string Text(DialogFragment dialog, int id)
@@ -132,5 +141,63 @@ public class DialogsTests
 		Host.Tap(2131296366);
 		Assert.Equal(1, confirmed);
 		Assert.False(dialog.IsAdded);
+	}
+
+	[Fact]
+	public void ConfirmationDialogForwardsEachButtonToItsHandler()
+	{
+		List<string> pressed = new List<string>();
+		Activity activity = DialogHostActivity.Start();
+		ConfirmationDialog confirmation = new ConfirmationDialog { onPositive = () => pressed.Add("yes"), onNegative = () => pressed.Add("no") };
+
+		Host.Run(() => confirmation.ShowDialog(activity, "Sure?"));
+		Assert.Contains("\"Sure?\"", Host.Describe());
+		Host.Tap(2131296406);
+		Host.Run(() => confirmation.ShowDialog(activity, "Sure?"));
+		Host.Tap(2131296396);
+
+		Assert.Equal(new[] { "yes", "no" }, pressed);
+		Assert.DoesNotContain("dialog", Host.Describe());
+	}
+
+	[Fact]
+	public void VoiceInputDialogChecksTheNumberAndUploadsIt()
+	{
+		using ServerStandIn server = new ServerStandIn();
+		SessionState.TextRecords.Clear();
+		int results = 0;
+		Activity activity = DialogHostActivity.Start();
+		DalveRa.VoiceInputDialog dialog = new DalveRa.VoiceInputDialog(activity) { OnResult = () => results++ };
+		Show(activity, dialog);
+		Assert.DoesNotContain("btnLibrettoFoto", Host.Describe());
+
+		Host.Tap(Resource.Id.button2);
+		Assert.True(Told("Numero libretto non inserito"));
+		Assert.Empty(server.RequestFiles);
+		Assert.True(dialog.IsAdded);
+
+		Host.TypeText(Resource.Id.edit_text_inserisci_ev, "LIB42");
+		Host.Tap(Resource.Id.button2);
+		Assert.Equal("LIB42", server.LastRequest()[49032]);
+		Assert.Equal(1, results);
+		Assert.False(dialog.IsAdded);
+	}
+
+	[Fact]
+	public void VoiceInputDialogPicksANumberFromTheTextsOfTheLanguage()
+	{
+		SessionState.Prefix = "it";
+		SessionState.TextRecords.Clear();
+		SessionState.TextRecords.Add(new SessionState.TextRecord { Subtitle = "EN", Body = "other", Footer = "X" });
+		SessionState.TextRecords.Add(new SessionState.TextRecord { Subtitle = "IT", Body = "Libretto 7", Footer = "L7" });
+		Activity activity = DialogHostActivity.Start();
+		DalveRa.VoiceInputDialog dialog = new DalveRa.VoiceInputDialog(activity);
+		Show(activity, dialog);
+
+		Host.Tap(Resource.Id.btnLibrettoFoto);
+		Host.TapRow(Resource.Id.listView, 0);
+
+		Assert.Equal("L7", Text(dialog, Resource.Id.edit_text_inserisci_ev));
+		SessionState.TextRecords.Clear();
 	}
 }
