@@ -1,4 +1,0 @@
-// The namespaces the dialogs import; their types live elsewhere.
-namespace DalveRa.Droid.Helpers
-{
-}
