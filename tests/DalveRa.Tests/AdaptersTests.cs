@@ -35,6 +35,27 @@ public class AdaptersTests
 		Assert.Equal(new[] { 3, 3, 0, 0, 0 }, rows.Select(r => r.ChildCount));
 		Assert.IsType<ImageButton>(rows[1].GetChildAt(2));
 		Assert.Equal(new[] { ViewStates.Visible, ViewStates.Visible, ViewStates.Gone, ViewStates.Gone, ViewStates.Gone }, rows.Select(r => r.Visibility));
+
+		rows.ForEach(r => r.Visibility = ViewStates.Visible);
+		GridLayoutHelper.LayoutButtonGridByWidth(root);
+		Assert.Equal(new[] { 3, 3, 0, 0, 0 }, rows.Select(r => r.ChildCount));
+		Assert.Equal(new[] { ViewStates.Visible, ViewStates.Visible, ViewStates.Gone, ViewStates.Gone, ViewStates.Gone }, rows.Select(r => r.Visibility));
+	}
+
+	[Fact]
+	public void DistributedButtonsFillRowsAndTheLastOneSpansTheGap()
+	{
+		Activity activity = DialogHostActivity.Start();
+		SessionState.Count = 1000;
+		SessionState.Quantity = 1000;
+		LinearLayout first = Row(activity, 1, 5), second = Row(activity, 2, 0), third = Row(activity, 3, 0);
+		View last = first.GetChildAt(4);
+
+		GridLayoutHelper.DistributeChildren(first, second, third);
+
+		Assert.Equal(new[] { 3, 2, 0 }, new[] { first.ChildCount, second.ChildCount, third.ChildCount });
+		Assert.Equal(GridLayoutHelper.DpToPixels(150), last.LayoutParameters.Width);
+		Assert.Equal(new[] { ViewStates.Visible, ViewStates.Gone }, new[] { second.Visibility, third.Visibility });
 	}
 
 	[Fact]
