@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Android.App;
 using Android.Widget;
+using DalveRa;
 
 /// <summary>
 /// Messages to the user: the message dialog, the notice, the error after a failed exchange and
@@ -15,16 +16,16 @@ static partial class Dialogs
 
 	public static void ShowMessage(Activity activity, string text)
 	{
-		Toast(activity, text);
+		activity.RunOnUiThread(() => new MessageDialog2(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void k(Activity activity, string text) => ShowMessage(activity, text);
 
-	public static void aggiornaInfo(Activity activity, string text) => ShowMessage(activity, text);
+	public static void aggiornaInfo(Activity activity, string text) => Toast(activity, text);
 
 	public static void ShowNotice(Activity activity, string text)
 	{
-		Toast(activity, text);
+		activity.RunOnUiThread(() => new MessageDialog3(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void ShowError(Activity activity)

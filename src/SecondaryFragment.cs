@@ -20,6 +20,7 @@ class SecondaryFragment : Fragment
 
 		ListView units = view.FindViewById<ListView>(Resource.Id.lv_home_units);
 		units.ItemClick += Units_ItemClick;
+		view.FindViewById<Button>(Resource.Id.btn_home_voice).Click += (s, e) => new DalveRa.VoiceInputDialog(Activity).Show(FragmentManager, null);
 		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
 		ShowUnits();
