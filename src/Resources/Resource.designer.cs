@@ -21,7 +21,6 @@ public partial class Resource
 		public const int btn_home_actions = 2131299585;
 		public const int btn_home_browse = 2131299584;
 		public const int btn_home_logout = 2131299588;
-		public const int btn_home_scan = 2131299586;
 		public const int btn_home_voice = 2131299587;
 		public const int et_codice = 2131296726;
 		public const int et_pass = 2131296719;
