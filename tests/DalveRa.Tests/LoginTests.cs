@@ -108,6 +108,9 @@ public class LoginTests : IDisposable
 		Assert.Equal(new object[] { 41, (short)7, 900, "C1" }, new object[] { SessionState.Index, SessionState.Offset, SessionState.Level, SessionState.Code });
 		string separator = StringResolver.Get(43068);
 		Assert.Equal(SessionState.Prefix + separator + "mario" + separator + "c1", File.ReadAllText(SettingsFile(43010)));
+
+		Host.Tap(Resource.Id.btn_home_logout);
+		Assert.Contains("#et_user", Host.Describe());
 	}
 
 	[Fact]
