@@ -157,8 +157,6 @@ public partial class Resource
 		public const int label_557 = 2131296557;
 		public const int label_560 = 2131296560;
 		public const int label_574 = 2131296574;
-		public const int message_text = 2131296562;
-		public const int message_title = 2131296568;
 		public const int row_background = 2131296275;
 		public const int row_subtitle = 2131296708;
 		public const int row_title = 2131296707;
