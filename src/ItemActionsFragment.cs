@@ -4,6 +4,7 @@ using Android.Views;
 using System.Collections.Generic;
 using Android.Widget;
 using System;
+using DalveRa;
 
 [Obsolete]
 class ItemActionsFragment : Fragment
@@ -58,8 +59,8 @@ class ItemActionsFragment : Fragment
 
         // Every branch below indexes unitIds[0], so the list must hold at least one id; an empty
         // list throws here before any button is wired.
-        if (unitIds.Count == 1) titolo.Text = Dialogs.FormatUnitTitle(AppFlow.FindUnit(unitIds[0]));
-        else titolo.Text = Dialogs.FormatUnitsTitle(AppFlow.FindUnit(unitIds[0]).Label, unitIds.Count);
+        if (unitIds.Count == 1) titolo.Text = Dialogs.FormatUnitTitle(AppFlow.GetItem(unitIds[0]));
+        else titolo.Text = Dialogs.FormatUnitsTitle(AppFlow.GetItem(unitIds[0]).OperationType, unitIds.Count);
 
         ListView list_view = rootView.FindViewById<ListView>(IdList);
         // One unit gets its order lines, several get pick lines; both use the same adapter sizes,
@@ -84,7 +85,7 @@ class ItemActionsFragment : Fragment
         {
             // Cloning needs exactly one selected unit that carries at least one code, since the
             // clone screen receives only unitIds[0].
-            if (AppFlow.FindUnit(unitIds[0]).Codes.Count == 0) btn_clona.Enabled = false;
+            if (AppFlow.GetItem(unitIds[0]).Codes.Count == 0) btn_clona.Enabled = false;
         }
 
         //Funzioni

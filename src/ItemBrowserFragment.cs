@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Views;
 using System.Collections.Generic;
 using Android.Widget;
+using DalveRa;
 
 [System.Obsolete]
 class ItemBrowserFragment : Fragment
@@ -58,13 +59,11 @@ class ItemBrowserFragment : Fragment
         SessionState.ResetState();
         AppFlow.Units.Clear();
 
-        // Several session fields deliberately take the same record field, for example Code fills
-        // Attempts, Email and Flags.
-        SessionState.Attempts = itm.Code;
+        SessionState.Attempts = itm.LocationId;
         SessionState.Email = itm.Code;
-        SessionState.Flags = itm.Code;
+        SessionState.Flags = itm.TypeId;
         SessionState.Server = itm.SecondLabel;
-        SessionState.Port = itm.SecondLabel;
+        SessionState.Port = itm.MatchLocationId;
         SessionState.Username = itm.ThirdLabel;
         SessionState.Password = itm.FourthLabel;
         SessionState.Endpoint = itm.FifthLabel;
@@ -73,9 +72,9 @@ class ItemBrowserFragment : Fragment
         SessionState.Salt = itm.EighthLabel;
         SessionState.Header = itm.NinthLabel;
         SessionState.Footer = itm.TenthLabel;
-        SessionState.Version = itm.FifthLabel;
-        SessionState.Build = itm.ThirdLabel;
-        SessionState.Limit = itm.FourthLabel;
+        SessionState.Version = itm.MatchCondition;
+        SessionState.Build = itm.NodeColorMode;
+        SessionState.Limit = itm.FifthNumber;
 
         // The detail screen opens only after every session field has been assigned from the chosen
         // record.

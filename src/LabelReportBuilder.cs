@@ -126,12 +126,11 @@ internal class LabelReportBuilder
             builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(56585)), item.Vehicle, false);
         }
 
-        // The condition checks the item's own status, but the row shows the status argument. So
-        // this row and the status row near the end can both appear, or either can appear alone.
+        // The stop's own status; the status argument gets its own row near the end.
         if (item.Status.IsValorizzata())
         {
             builder.AddSeparatorRow();
-            builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(56616)), status, false);
+            builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(56616)), item.Status, false);
         }
 
         builder.AddSeparatorRow();
@@ -340,12 +339,11 @@ internal class LabelReportBuilder
         builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62036)), num3, 2, false);
         builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62114)), num4, 2, false);
 
-        // As in the single-stop report, the first stop's own status gates a row that shows the
-        // status argument.
+        // As in the single-stop report, the first stop's own status.
         if (item.Status.IsValorizzata())
         {
             builder.AddSeparatorRow();
-            builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(62029)), status, false);
+            builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(62029)), item.Status, false);
         }
         builder.AddSeparatorRow();
 

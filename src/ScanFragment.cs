@@ -5,6 +5,7 @@ using Android.Views;
 using Android.Widget;
 using ZXing.Mobile;
 using ZXing;
+using DalveRa;
 
 /// <summary>
 /// Screen for one order: lists the order's expected codes and checks them off as the camera scanner
@@ -47,7 +48,7 @@ internal class ScanFragment : Android.App.Fragment
         var finishButton = view.FindViewById<Button>(Resource.Id.wo_finish);
         var scanButton = view.FindViewById<Button>(Resource.Id.btDelete);
 
-        title.Text = Dialogs.i(AppFlow.a(orderIndex));
+        title.Text = Dialogs.i(AppFlow.GetItem(orderIndex));
         backButton.Click += OnBackClick;
         finishButton.Click += OnFinishClick;
         list.ItemClick += OnItemClick;
@@ -56,7 +57,7 @@ internal class ScanFragment : Android.App.Fragment
         var items = new List<HeaderItem>();
         // A row is checked when its code already appears in the scanned list passed in, so
         // reopening the screen keeps earlier progress.
-        foreach (string code in AppFlow.a(orderIndex).ah)
+        foreach (string code in AppFlow.GetItem(orderIndex).ah)
         {
             var item = new HeaderItem();
             item.Checked = false;
@@ -117,7 +118,7 @@ internal class ScanFragment : Android.App.Fragment
         if (result != null && !String.IsNullOrEmpty(result.Text))
         {
             Boolean known = false;
-            foreach (String code in AppFlow.a(orderIndex).ah)
+            foreach (String code in AppFlow.GetItem(orderIndex).ah)
             {
                 if (code == result.Text)
                 {
@@ -143,7 +144,7 @@ internal class ScanFragment : Android.App.Fragment
             // The adapter is rebuilt from the full expected list rather than toggling one row, so
             // the check marks always match scannedItems.
             var items = new List<HeaderItem>();
-            foreach (String code in AppFlow.a(orderIndex).ah)
+            foreach (String code in AppFlow.GetItem(orderIndex).ah)
             {
                 var item = new HeaderItem();
                 item.Text = code;

@@ -179,6 +179,23 @@ public partial class Resource
 		public const int value_544 = 2131296544;
 		public const int value_545 = 2131296545;
 		public const int value_546 = 2131296546;
+		public const int btn_actions_clone = 2131296361;
+		public const int btn_actions_exit = 2131296360;
+		public const int btn_actions_load = 2131296374;
+		public const int btn_actions_photo = 2131296371;
+		public const int btn_actions_return = 2131296375;
+		public const int btn_actions_status = 2131296373;
+		public const int btn_unit_confirm = 2131298700;
+		public const int cb_header_item = 2131298701;
+		public const int et_unit_status = 2131298702;
+		public const int lv_actions_rows = 2131296603;
+		public const int lv_detail_rows = 2131298703;
+		public const int lv_locations = 2131296595;
+		public const int lv_unit_rows = 2131298704;
+		public const int tv_actions_title = 2131296558;
+		public const int tv_header_item = 2131298705;
+		public const int tv_unit_title = 2131298706;
+		public const int wizard_header = 2131296284;
 	}
 	public partial class Layout
 	{
@@ -218,6 +235,11 @@ public partial class Resource
 		public const int list_item_mixed_header = 2131492967;
 		public const int list_item_mixed_item = 2131492968;
 		public const int list_item_mixed_footer = 2131492969;
+		public const int item_actions = 2131492925;
+		public const int item_browser = 2131492956;
+		public const int item_detail = 2131493700;
+		public const int list_item_header = 2131493701;
+		public const int unit_page = 2131493702;
 	}
 	public partial class Raw
 	{
