@@ -61,8 +61,8 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
         Dialogs.SetViewText(view, 2131296546, vo.ThirdLabel);
         Dialogs.SetViewText(view, 2131296535, vo.FourthLabel);
         Dialogs.SetViewText(view, 2131296545, vo.FifthNumber.ToString());
-        Dialogs.SetViewText(view, 2131296544, vo.MatchCondition.ToString());
-        Dialogs.SetViewText(view, 2131296534, vo.NodeColorMode.ToString());
+        Dialogs.SetViewText(view, 2131296544, vo.ThirdNumber.ToString());
+        Dialogs.SetViewText(view, 2131296534, vo.FourthNumber.ToString());
         Dialogs.SetViewText(view, 2131296532, vo.FifthLabel);
         Dialogs.SetViewText(view, 2131296539, Tipo);
         Dialogs.SetViewText(view, 2131296543, Riferimento);
@@ -70,8 +70,8 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
         // Only these four groups switch visibility. FifthLabel, the type and the reference are
         // always left visible.
         Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(vo.FourthLabel));
-        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.MatchCondition));
-        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.NodeColorMode));
+        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.ThirdNumber));
+        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.FourthNumber));
         Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(vo.FifthNumber));
 		return view;
 	}

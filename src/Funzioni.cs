@@ -327,11 +327,11 @@ internal class LocalizedText
 
     public static void AddTranslation(string Ordine, string Lingua, string Testo)
     {
-        // The key is Lingua + "!" + Ordine, as GetTranslation builds it. Only the first text for a
-        // key is kept; later duplicates are ignored.
-        string Chiave = Lingua + "!" + Ordine;
+        // The key is Ordine + "!" + Lingua. Only the first text for a key is kept; later
+        // duplicates are ignored.
+        string Chiave = Ordine + "!" + Lingua;
         if (!ListaTraduzioni.ContainsKey(Chiave))
-            ListaTraduzioni.Add(Lingua + "!" + Ordine, Testo);
+            ListaTraduzioni.Add(Ordine + "!" + Lingua, Testo);
     }
 
     public static string GetTranslation(string Ordine)

@@ -72,8 +72,8 @@ class ItemBrowserFragment : Fragment
         SessionState.Salt = itm.EighthLabel;
         SessionState.Header = itm.NinthLabel;
         SessionState.Footer = itm.TenthLabel;
-        SessionState.Version = itm.MatchCondition;
-        SessionState.Build = itm.NodeColorMode;
+        SessionState.Version = itm.ThirdNumber;
+        SessionState.Build = itm.FourthNumber;
         SessionState.Limit = itm.FifthNumber;
 
         // The detail screen opens only after every session field has been assigned from the chosen

@@ -75,19 +75,19 @@ internal class MappedRecord
 				}
 		}
 
-		public int LocationId
+		public int ThirdNumber
 		{
 				get { return this._locationID; }
 				set { this._locationID = value; }
 		}
 
-		public int SpcId
+		public int FourthNumber
 		{
 				get { return this._spcid; }
 				set { this._spcid = value; }
 		}
 
-		public int PartId
+		public int FifthNumber
 		{
 				get { return this._partID; }
 				set { this._partID = value; }
@@ -185,7 +185,7 @@ internal class MappedRecord
 		}
 
 		/// <summary>
-		/// TenthLabel holds _currentUsageLocationID as a string, while LocationId is an int, so the
+		/// TenthLabel holds _currentUsageLocationID as a string, while ThirdNumber is an int, so the
 		/// two are not interchangeable.
 		/// </summary>
 		public string TenthLabel

@@ -186,7 +186,7 @@ internal class ShortRecord
 						this._tenthLabel = value;
 				}
 		}
-		public int MatchCondition
+		public int ThirdNumber
 		{
 				get
 				{
@@ -198,10 +198,10 @@ internal class ShortRecord
 				}
 		}
 		/// <summary>
-		/// NodeColorMode is stored as an int backed by _isNodeUsingColor, so callers pass numbers
+		/// FourthNumber is stored as an int backed by _isNodeUsingColor, so callers pass numbers
 		/// rather than a bool.
 		/// </summary>
-		public int NodeColorMode
+		public int FourthNumber
 		{
 				get
 				{

@@ -712,18 +712,18 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         LocalizedText.SetText(view, 2131296551, StringResolver.Get(33547));
         Dialogs.ao(view, 2131296546, item.ThirdLabel);
         Dialogs.ao(view, 2131296535, item.FourthLabel);
-        Dialogs.ao(view, 2131296545, item.PartId.ToString());
-        Dialogs.ao(view, 2131296544, item.LocationId.ToString());
-        Dialogs.ao(view, 2131296534, item.SpcId.ToString());
+        Dialogs.ao(view, 2131296545, item.FifthNumber.ToString());
+        Dialogs.ao(view, 2131296544, item.ThirdNumber.ToString());
+        Dialogs.ao(view, 2131296534, item.FourthNumber.ToString());
         Dialogs.ao(view, 2131296532, item.FifthLabel);
         Dialogs.ao(view, 2131296539, firstDate);
         Dialogs.ao(view, 2131296543, secondDate);
         // Each of these calls is paired with a value written above: FourthLabel and the numbers. They
         // are made for every row so reused views are reset.
         Dialogs.ap(view, 2131296484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
-        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.LocationId));
-        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.SpcId));
-        Dialogs.ap(view, 2131296492, Extensions_Int.IsValorizzato(item.PartId));
+        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.ThirdNumber));
+        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.FourthNumber));
+        Dialogs.ap(view, 2131296492, Extensions_Int.IsValorizzato(item.FifthNumber));
         return view;
     }
 }
