@@ -9,6 +9,65 @@ public partial class Resource
 	}
 	public partial class Id
 	{
+		public const int wizard_select = 2131296364;
+		public const int wizard_previous = 2131296384;
+		public const int wizard_list = 2131296606;
+		public const int wizard_header = 2131296284;
+		public const int wizard_title = 2131296511;
+		public const int code_add_row = 2131296399;
+		public const int code_title = 2131296569;
+		public const int code_spinner_1 = 2131296423;
+		public const int code_quantity_1 = 2131296720;
+		public const int code_row_label_1 = 2131296513;
+		public const int code_notes_check_1 = 2131296430;
+		public const int code_notes_1 = 2131296714;
+		public const int code_notes_row_1 = 2131296690;
+		public const int code_caption_a_1 = 2131296564;
+		public const int code_caption_b_1 = 2131296553;
+		public const int code_caption_c_1 = 2131296502;
+		public const int code_spinner_2 = 2131296424;
+		public const int code_quantity_2 = 2131296721;
+		public const int code_row_label_2 = 2131296514;
+		public const int code_notes_check_2 = 2131296431;
+		public const int code_notes_2 = 2131296715;
+		public const int code_notes_row_2 = 2131296691;
+		public const int code_caption_a_2 = 2131296565;
+		public const int code_caption_b_2 = 2131296554;
+		public const int code_caption_c_2 = 2131296503;
+		public const int code_spinner_3 = 2131296425;
+		public const int code_quantity_3 = 2131296722;
+		public const int code_row_label_3 = 2131296515;
+		public const int code_notes_check_3 = 2131296432;
+		public const int code_notes_3 = 2131296716;
+		public const int code_notes_row_3 = 2131296692;
+		public const int code_caption_a_3 = 2131296566;
+		public const int code_caption_b_3 = 2131296555;
+		public const int code_caption_c_3 = 2131296504;
+		public const int code_spinner_4 = 2131296426;
+		public const int code_quantity_4 = 2131296723;
+		public const int code_row_label_4 = 2131296516;
+		public const int code_notes_check_4 = 2131296433;
+		public const int code_notes_4 = 2131296717;
+		public const int code_notes_row_4 = 2131296693;
+		public const int code_caption_a_4 = 2131296567;
+		public const int code_caption_b_4 = 2131296556;
+		public const int code_caption_c_4 = 2131296505;
+		public const int code_row_1 = 2131296580;
+		public const int code_row_2 = 2131296582;
+		public const int code_row_3 = 2131296583;
+		public const int code_row_4 = 2131296584;
+		public const int step_dot_1 = 2131296263;
+		public const int step_dot_2 = 2131296264;
+		public const int step_dot_3 = 2131296265;
+		public const int step_dot_4 = 2131296266;
+		public const int step_dot_5 = 2131296267;
+		public const int step_dot_6 = 2131296268;
+		public const int step_dot_7 = 2131296269;
+		public const int code_description = 2131299840;
+		public const int code_checked = 2131299841;
+		public const int image_thumb = 2131299842;
+		public const int image_remove = 2131299843;
+		public const int entry_value = 2131299844;
 		public const int b_esci = 2131296377;
 		public const int b_ok = 2131296358;
 		public const int btn_dialog_no = 2131296396;
@@ -128,6 +187,15 @@ public partial class Resource
 	}
 	public partial class Layout
 	{
+		public const int wizard_code_picker = 2131492978;
+		public const int wizard_list_picker = 2131492979;
+		public const int wizard_description_picker = 2131492980;
+		public const int wizard_code_entry = 2131492982;
+		public const int list_item_code = 2131494144;
+		public const int list_item_image = 2131494145;
+		public const int wizard_entry = 2131494146;
+		public const int wizard_summary = 2131494147;
+		public const int wizard_steps = 2131494148;
 		public const int message_dialog = 2131492899;
 		public const int primary_fragment = 2131493888;
 		public const int secondary_fragment = 2131493889;
