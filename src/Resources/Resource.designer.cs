@@ -193,7 +193,8 @@ public partial class Resource
 		public const int wizard_code_entry = 2131492982;
 		public const int list_item_code = 2131494144;
 		public const int list_item_image = 2131494145;
-		public const int wizard_entry = 2131494146;
+		public const int wizard_copies = 2131494146;
+		public const int wizard_code = 2131494149;
 		public const int wizard_summary = 2131494147;
 		public const int wizard_steps = 2131494148;
 		public const int message_dialog = 2131492899;
