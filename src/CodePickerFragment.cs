@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using DalveRa;
 using DalveRa.Classi;
 using DalveRa.Structs;
 

@@ -9,6 +9,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Graphics;
+using DalveRa;
 using DalveRa.Structs;
 
 using PointF = System.Drawing.PointF;
@@ -470,7 +471,8 @@ class PageEditor
 
 	/// <summary>
 	/// Opens the fragment for the current slot. position is 1-based for display: the third of five
-	/// slots shows 3 of 5. It stays 0 only if current's kind is not in the list.
+	/// slots shows 3 of 5. It stays 0 only if current's kind is not in the list. Steps after the
+	/// seventh show as the seventh, the last of the step dots.
 	/// </summary>
 	private void ShowCurrentSlot()
 	{
@@ -484,6 +486,7 @@ class PageEditor
 				break;
 			}
 		}
+		position = Math.Min(position, 7);
 		string str = "";
 		// With one code, the caption describes that item. With several codes, it is built from the
 		// first item's type and the count.
@@ -549,18 +552,22 @@ class PageEditor
 	{
 		this.accessoriesEnabled = enabled;
 		this.firstCode = firstCode;
+		this.firstNote = firstNote;
 		this.firstCountA = firstCountA;
 		this.firstCountB = firstCountB;
 		this.firstLabel = firstLabel;
 		this.secondCode = secondCode;
+		this.secondNote = secondNote;
 		this.secondCountA = secondCountA;
 		this.secondCountB = secondCountB;
 		this.secondLabel = secondLabel;
 		this.thirdCode = thirdCode;
+		this.thirdNote = thirdNote;
 		this.thirdCountA = thirdCountA;
 		this.thirdCountB = thirdCountB;
 		this.thirdLabel = thirdLabel;
 		this.fourthCode = fourthCode;
+		this.fourthNote = fourthNote;
 		this.fourthCountA = fourthCountA;
 		this.fourthCountB = fourthCountB;
 		this.fourthLabel = fourthLabel;

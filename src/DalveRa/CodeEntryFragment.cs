@@ -687,7 +687,10 @@ namespace DalveRa
             if (mode == StringResolver.Get(41168))
             {
                 if (quantity == 0)
+                {
                     Dialogs.k(mainActivity, RowMessage(rowNumber, 41215));
+                    return false;
+                }
             }
             // In this mode a row needs a nonzero second quantity. Because that value is passed in
             // and not editable, the user cannot clear this error on this screen.
