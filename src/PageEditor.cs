@@ -153,9 +153,9 @@ class PageEditor
 	/// </summary>
 	private void BuildNormalSlots()
 	{
-		AppFlow.ItemInfo item = AppFlow.a(this.codes[0]);
+		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
 		this.category = Dialogs.f(this.codes[0]);
-		this.itemType = AppFlow.a(this.codes[0]).h;
+		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		// This is an else-if, so Description is added once even if both categories matched.
 		if (this.category == StringResolver.Get(53766))
 		{
@@ -195,7 +195,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(53818))
 			{
-				if (item.i != StringResolver.Get(53820) && item.i != StringResolver.Get(53823) && item.i != StringResolver.Get(53810))
+				if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 				{
 					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -212,7 +212,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(53818))
 			{
-				if (item.i != StringResolver.Get(53820) && item.i != StringResolver.Get(53823) && item.i != StringResolver.Get(53810))
+				if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 				{
 					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -230,7 +230,7 @@ class PageEditor
 		// step.
 		if (this.itemType == StringResolver.Get(53818))
 		{
-			if (item.i != StringResolver.Get(53820) && item.i != StringResolver.Get(53823) && item.i != StringResolver.Get(53810))
+			if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 			{
 				if (item.y > 0 || item.aa > 0 || item.ac > 0 || item.ae > 0)
 				{
@@ -239,14 +239,14 @@ class PageEditor
 			}
 		}
 		// With several codes, every item of the matching type is checked, and one match is enough
-		// to drop the Images step. With one code, only item.i is tested, whatever its type.
+		// to drop the Images step. With one code, only item.ServiceCode is tested, whatever its type.
 		bool excluded = false;
 		if (this.codes.Count != 1)
 		{
 			foreach (short code in this.codes)
 			{
-				AppFlow.ItemInfo other = AppFlow.a(code);
-				if (other.h == StringResolver.Get(53818) && (other.i == StringResolver.Get(53820) || other.i == StringResolver.Get(53823) || other.i == StringResolver.Get(53810)))
+				AppFlow.ItemInfo other = AppFlow.GetItem(code);
+				if (other.OperationType == StringResolver.Get(53818) && (other.ServiceCode == StringResolver.Get(53820) || other.ServiceCode == StringResolver.Get(53823) || other.ServiceCode == StringResolver.Get(53810)))
 				{
 					excluded = true;
 				}
@@ -254,7 +254,7 @@ class PageEditor
 		}
 		else
 		{
-			if (item.i == StringResolver.Get(53820) || item.i == StringResolver.Get(53823) || item.i == StringResolver.Get(53810))
+			if (item.ServiceCode == StringResolver.Get(53820) || item.ServiceCode == StringResolver.Get(53823) || item.ServiceCode == StringResolver.Get(53810))
 			{
 				excluded = true;
 			}
@@ -284,9 +284,9 @@ class PageEditor
 	/// </summary>
 	private void BuildAlternateSlots()
 	{
-		AppFlow.ItemInfo item = AppFlow.a(this.codes[0]);
+		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
 		this.category = Dialogs.f(this.codes[0]);
-		this.itemType = AppFlow.a(this.codes[0]).h;
+		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		this.AddSlot(PageEditor.SectionKind.Title, true);
 		if (this.category == StringResolver.Get(54666))
 		{
@@ -324,7 +324,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(54670))
 			{
-				if (item.i != StringResolver.Get(54656) && item.i != StringResolver.Get(54659) && item.i != StringResolver.Get(54662))
+				if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 				{
 					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -341,7 +341,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(54670))
 			{
-				if (item.i != StringResolver.Get(54656) && item.i != StringResolver.Get(54659) && item.i != StringResolver.Get(54662))
+				if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 				{
 					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -356,7 +356,7 @@ class PageEditor
 		}
 		if (this.itemType == StringResolver.Get(54670))
 		{
-			if (item.i != StringResolver.Get(54656) && item.i != StringResolver.Get(54659) && item.i != StringResolver.Get(54662))
+			if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 			{
 				if (item.y > 0 || item.ac > 0 || item.aa > 0 || item.ae > 0)
 				{
@@ -369,10 +369,10 @@ class PageEditor
 		{
 			foreach (short code in this.codes)
 			{
-				AppFlow.ItemInfo other = AppFlow.a(code);
-				if (other.h == StringResolver.Get(54670))
+				AppFlow.ItemInfo other = AppFlow.GetItem(code);
+				if (other.OperationType == StringResolver.Get(54670))
 				{
-					if (other.i == StringResolver.Get(54656) || other.i == StringResolver.Get(54659) || other.i == StringResolver.Get(54662))
+					if (other.ServiceCode == StringResolver.Get(54656) || other.ServiceCode == StringResolver.Get(54659) || other.ServiceCode == StringResolver.Get(54662))
 					{
 						excluded = true;
 					}
@@ -381,7 +381,7 @@ class PageEditor
 		}
 		else
 		{
-			if (item.i == StringResolver.Get(54656) || item.i == StringResolver.Get(54659) || item.i == StringResolver.Get(54662))
+			if (item.ServiceCode == StringResolver.Get(54656) || item.ServiceCode == StringResolver.Get(54659) || item.ServiceCode == StringResolver.Get(54662))
 			{
 				excluded = true;
 			}
@@ -409,9 +409,9 @@ class PageEditor
 	/// </summary>
 	private void BuildExtendedSlots()
 	{
-		AppFlow.ItemInfo item = AppFlow.a(this.codes[0]);
+		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
 		this.category = Dialogs.f(this.codes[0]);
-		this.itemType = AppFlow.a(this.codes[0]).h;
+		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		this.AddSlot(PageEditor.SectionKind.Label, true);
 		if (this.category == StringResolver.Get(56190))
 		{
@@ -425,7 +425,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(55946))
 			{
-				if (item.i != StringResolver.Get(55386) && item.i != StringResolver.Get(57243) && item.i != StringResolver.Get(57246))
+				if (item.ServiceCode != StringResolver.Get(55386) && item.ServiceCode != StringResolver.Get(57243) && item.ServiceCode != StringResolver.Get(57246))
 				{
 					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -442,7 +442,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(55946))
 			{
-				if (item.i != StringResolver.Get(55386) && item.i != StringResolver.Get(57243) && item.i != StringResolver.Get(57246))
+				if (item.ServiceCode != StringResolver.Get(55386) && item.ServiceCode != StringResolver.Get(57243) && item.ServiceCode != StringResolver.Get(57246))
 				{
 					// Here Packaging is optional for any level other than None, including
 					// Secondary.
@@ -477,7 +477,7 @@ class PageEditor
 	private void ShowCurrentSlot()
 	{
 		int position = 0;
-		AppFlow.ItemInfo item = AppFlow.a(this.codes[0]);
+		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
 		for (int index = 0; index < this.slots.Count; index++)
 		{
 			if (this.slots[index].Kind == this.current.Kind)
@@ -492,11 +492,11 @@ class PageEditor
 		// first item's type and the count.
 		if (this.codes.Count == 1)
 		{
-			str = Dialogs.i(AppFlow.a(this.codes[0]));
+			str = Dialogs.i(AppFlow.GetItem(this.codes[0]));
 		}
 		else
 		{
-			str = Dialogs.j(AppFlow.a(this.codes[0]).h, this.codes.Count);
+			str = Dialogs.j(AppFlow.GetItem(this.codes[0]).OperationType, this.codes.Count);
 		}
 		// Header has no case here, so such a slot would show nothing and stall the wizard.
 		switch (this.current.Kind)
@@ -538,7 +538,7 @@ class PageEditor
 			case PageEditor.SectionKind.Accessories:
 				// The empty strings fill fixed argument positions of the fragment between each
 				// item quantity pair.
-				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), str, position, this.slots.Count, this.accessoriesEnabled, item.i, item.x, "", item.y, item.z, "", item.aa, item.ab, "", item.ac, item.ad, "", item.ae, this.firstLabel, this.secondLabel, this.thirdLabel, this.fourthLabel, this.firstCode, this.firstNote, this.firstCountA, this.firstCountB, this.secondCode, this.secondNote, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdNote, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthNote, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
+				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), str, position, this.slots.Count, this.accessoriesEnabled, item.ServiceCode, item.x, "", item.y, item.z, "", item.aa, item.ab, "", item.ac, item.ad, "", item.ae, this.firstLabel, this.secondLabel, this.thirdLabel, this.fourthLabel, this.firstCode, this.firstNote, this.firstCountA, this.firstCountB, this.secondCode, this.secondNote, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdNote, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthNote, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
 				return;
 			default:
 				return;
