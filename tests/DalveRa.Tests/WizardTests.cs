@@ -1,0 +1,209 @@
+#pragma warning disable CS0612, CS0618
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.OS;
+using Android.Widget;
+using AndroidHost;
+using DalveRa;
+using DalveRa.Structs;
+using Xunit;
+
+/// <summary>
+/// MainActivity with the app's content view and an empty first screen, without its start-up work.
+/// </summary>
+class WizardHostActivity : MainActivity
+{
+	public static WizardHostActivity Start()
+	{
+		Host.Reset();
+		typeof(Host).GetField("appAssembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, typeof(Resource).Assembly);
+		((List<Fragment>)typeof(FragmentNavigator).GetField("ListaStackFragment", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		Host.Start(typeof(WizardHostActivity));
+		return (WizardHostActivity)Host.CurrentActivity;
+	}
+
+	protected override void OnCreate(Bundle savedInstanceState)
+	{
+		SetContentView(Resource.Layout.main);
+		Fragment first = new Fragment();
+		FragmentManager.BeginTransaction().Add(Resource.Id.content, first).Commit();
+		FragmentNavigator.Initialize(FragmentManager, first);
+	}
+
+	protected override void OnStart() { }
+	protected override void OnResume() { }
+	protected override void OnPause() { }
+	protected override void OnStop() { }
+	protected override void OnDestroy() { }
+}
+
+public class WizardTests : IDisposable
+{
+	private readonly List<string> results = new List<string>();
+
+	public WizardTests()
+	{
+		WizardHostActivity.Start();
+		SessionState.MenuEntries.Clear();
+	}
+
+	public void Dispose()
+	{
+		SessionState.MenuEntries.Clear();
+		Host.Reset();
+	}
+
+	private static void Menu(SessionState.Category kind, params string[] codes)
+	{
+		foreach (string code in codes)
+			SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = kind, Label = code, Hint = code + " text" });
+	}
+
+	private static void Open(Fragment page)
+	{
+		Host.Run(() => FragmentNavigator.ShowFragment(page));
+	}
+
+	private static bool Toasted(string end)
+	{
+		return Host.Output.Any(line => line.StartsWith("[toast] ") && line.EndsWith(end));
+	}
+
+	private static string Screen()
+	{
+		return Host.Describe();
+	}
+
+	[Fact]
+	public void CodePickerOffersTheCategoryListAndHandsOnTheTappedCode()
+	{
+		Menu(SessionState.Category.Item, "A", "B");
+		Menu(SessionState.Category.Header, "H");
+		CodePickerFragment page = new CodePickerFragment("Stop 1", 2, 5, "", "B") { SelectionCallback = (back, code) => results.Add(back + " " + code) };
+		Open(page);
+
+		ListView list = page.View.FindViewById<ListView>(Resource.Id.wizard_list);
+		Assert.Equal(new[] { "A text", "B text" }, Enumerable.Range(0, list.ChildCount).Select(i => list.GetChildAt(i).FindViewById<TextView>(Resource.Id.code_description).Text));
+		Assert.True(list.GetChildAt(1).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
+
+		Host.TapRow(Resource.Id.wizard_list, 0);
+		Assert.True(list.GetChildAt(0).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
+		Assert.False(list.GetChildAt(1).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
+		Host.Tap(Resource.Id.wizard_select);
+		Assert.Equal(new[] { "False A" }, results);
+		Assert.False(page.IsAdded);
+	}
+
+	[Fact]
+	public void CodeEntryRefusesAZeroQuantityAndSubmitsTheRowWithItsMarker()
+	{
+		Menu(SessionState.Category.Notes, "N1", "N2");
+		CodeEntryFragment page = new CodeEntryFragment("Accessories", "Stop 1", 2, 5, false, StringResolver.Get(41168),
+			"", "", 0, "", "", 0, "", "", 0, "", "", 0,
+			"", "", "", "",
+			"N1", "", 0, 0, "", "", 0, 0, "", "", 0, 0, "", "", 0, 0)
+		{
+			Submit = (partial, closed, n1, n2, n3, n4, c1, m1, q1, s1, c2, m2, q2, s2, c3, m3, q3, s3, c4, m4, q4, s4) => results.Add(partial + " " + c1 + " " + m1 + " " + q1 + " " + c2)
+		};
+		Open(page);
+
+		Host.Tap(Resource.Id.wizard_select);
+		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(41215)));
+		Assert.Empty(results);
+		Assert.True(page.IsAdded);
+
+		Host.TapRow(Resource.Id.code_spinner_1, 2);
+		Host.TypeText(Resource.Id.code_quantity_1, "3");
+		Host.Tap(Resource.Id.wizard_select);
+		Assert.Equal(new[] { "False N2 " + StringResolver.Get(39568) + " 3 " }, results);
+		Assert.False(page.IsAdded);
+	}
+
+	private SplitPaymentFragment OpenPayment()
+	{
+		SplitPaymentFragment page = new SplitPaymentFragment("Stop 1", 2, 5, "EUR", 100m, 5m, true, true, true, 0m, 0m, 0m) { Callback = (back, a, b, c) => results.Add(back + " " + a + " " + b + " " + c) };
+		Open(page);
+		return page;
+	}
+
+	private static void Pay(string first, string second, string third)
+	{
+		Host.TypeText(Resource.Id.AlreadyRideEditExtra, first);
+		Host.TypeText(Resource.Id.ScotRideEditExtra, second);
+		Host.TypeText(Resource.Id.CashRideExtra, third);
+		Host.Tap(Resource.Id.RegistraRide);
+	}
+
+	[Fact]
+	public void SplitPaymentRefusesPartsThatDoNotAddUpToTheAmount()
+	{
+		SplitPaymentFragment page = OpenPayment();
+
+		Pay("50", "30", "10");
+		Assert.True(Toasted("NOT FOUND:Dorivevi_RegPayment"));
+		Pay("50", "30", "30");
+		Assert.True(Toasted("NOT FOUND:Dorivevi_BackupPayment"));
+		Assert.Empty(results);
+		Assert.True(page.IsAdded);
+	}
+
+	[Fact]
+	public void SplitPaymentHandsOnPartsWithinTheContribution()
+	{
+		SplitPaymentFragment page = OpenPayment();
+
+		Pay("50", "30", "17");
+		Assert.Equal(new[] { "False 50 30 17" }, results);
+		Assert.False(page.IsAdded);
+	}
+
+	[Fact]
+	public void PhotoStepTakesAndDropsPhotosAndNeedsOneWhenRequired()
+	{
+		List<Immagine> handed = null;
+		ImageCaptureFragment page = new ImageCaptureFragment("Photo", "", "Stop 1", 2, 5, true, new List<Immagine>()) { ResultCallback = (back, images) => handed = images };
+		Open(page);
+		ListView list = page.View.FindViewById<ListView>(Resource.Id.lista_immagini_documenti);
+
+		Host.Tap(Resource.Id.open_documento);
+		Assert.Equal(1, list.ChildCount);
+		Host.Tap(Resource.Id.image_remove);
+		Assert.Equal(0, list.ChildCount);
+		Host.Tap(Resource.Id.salva_button);
+		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(39170)));
+		Assert.Null(handed);
+
+		Host.Tap(Resource.Id.open_documento);
+		Host.Tap(Resource.Id.salva_button);
+		Assert.Single(handed);
+		Assert.True(System.IO.File.Exists(handed[0].FileUri.Path));
+		Assert.NotNull(handed[0].BmpThumbNail);
+	}
+
+	[Fact]
+	public void SignatureStepNeedsStrokesAndANameThenHandsOnTheDrawing()
+	{
+		string name = null;
+		PointF[] points = null;
+		Android.Graphics.Bitmap image = null;
+		SignatureCaptureFragment page = new SignatureCaptureFragment("Stop 1", 2, 5, true, "", new PointF[0]) { SubmitCallback = (back, n, p, i) => { name = n; points = p; image = i; } };
+		Open(page);
+
+		Host.Tap(Resource.Id.salva_button);
+		Assert.True(Toasted("NOT FOUND:" + StringsMessage.firma_operatore_nofirma));
+		Host.Draw(Resource.Id.firmaNominativo, new PointF(10, 10), new PointF(50, 40));
+		Host.Tap(Resource.Id.salva_button);
+		Assert.True(Toasted("NOT FOUND:" + StringsMessage.inserisci_nominativo));
+		Assert.Null(name);
+
+		Host.TypeText(Resource.Id.nominativo, "Rossi");
+		Host.Tap(Resource.Id.salva_button);
+		Assert.Equal("Rossi", name);
+		Assert.Equal(new[] { new PointF(10, 10), new PointF(50, 40) }, points);
+		Assert.NotNull(image);
+	}
+}
