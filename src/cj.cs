@@ -10,6 +10,7 @@ using Android.Content.PM;
 using Android.Runtime;
 using DalveRa;
 using DalveRa.Classi;
+using Structs = DalveRa.Structs;
 
 internal class ImageAttachFragment : Fragment
 {
@@ -111,7 +112,7 @@ internal class ImageAttachFragment : Fragment
                 // The random Key names the list entry and is separate from the GUID used for the
                 // file name.
                 img.Key = Guid.NewGuid().ToString();
-                img.FileReferenceType = "Staffa";
+                img.FileReferenceType = StringResolver.Get(55565);
                 img.FileUri = uri;
                 // A 96x96 thumbnail is kept in memory for the list, while the full image stays at
                 // FileUri.
@@ -140,9 +141,9 @@ internal class ImageAttachFragment : Fragment
     {
         // The current name and points are passed in, so reopening the signature screen starts from
         // the existing signature. The handler replaces all three signature fields together.
-        FragmentNavigator.ShowFragment(new SignatureFragment(view.FindViewById<TextView>(Resource.Id.txtLocationName).Text, _firmaBtm, _puntiFirma)
+        FragmentNavigator.ShowFragment(new SignatureCaptureFragment(view.FindViewById<TextView>(Resource.Id.txtLocationName).Text, 1, 1, false, _firmaBtm, _puntiFirma)
         {
-            sk = new SignatureFragment.SignatureSavedHandler(set_Staffa_gestioneFirma)
+            SubmitCallback = (indietro, nome, puntiFirma, bitmap) => set_Staffa_gestioneFirma(nome, puntiFirma, bitmap)
         });
     }
 
@@ -170,7 +171,7 @@ internal class ImageAttachFragment : Fragment
         {
             // The authority string must match the FileProvider declared for the app. If the call
             // throws, uri keeps whatever value it had before this click.
-            uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, "it.quavavo", file);
+            uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, "it.sydalor.srpod.fileprovider", file);
         }
         catch (Java.Lang.IllegalArgumentException caught)
         {
@@ -258,7 +259,7 @@ internal class ImageAttachFragment : Fragment
         // then signature.
         if (!_ubicazione.IsValorizzato())
         {
-            Dialogs.k(mainActivity, "motivo staffa non valorizzato");
+            Dialogs.k(mainActivity, LocalizedText.GetTranslation("ubicazione non valorizzata"));
             return;
         }
 
@@ -429,17 +430,24 @@ internal class ImageAttachFragment : Fragment
     {
     }
 
+    private void RimuoviFotoStaffa(string key)
+    {
+        _immaginiStaffa.RemoveAll(foto => foto.Key == key);
+
+        AbilitaPulsanti();
+    }
+
     private void AggiornaFotoStaffa()
     {
         ListView listViewFoto = view.FindViewById<ListView>(Resource.Id.lstFotoStaffa);
 
-        List<ImageEntry> fotostaffa = new List<ImageEntry>();
+        List<ImageItem> fotostaffa = new List<ImageItem>();
 
         foreach (var foto in _immaginiStaffa)
         {
-            ImageEntry staffafoto = new ImageEntry();
-            staffafoto.bitmap = foto.BmpThumbNail;
-            staffafoto.nome = foto.Key;
+            ImageItem staffafoto = new ImageItem();
+            staffafoto.frame_image = foto.BmpThumbNail;
+            staffafoto.Key = foto.Key;
 
             fotostaffa.Add(staffafoto);
         }
@@ -448,7 +456,7 @@ internal class ImageAttachFragment : Fragment
         // _immaginiStaffa in insertion order.
         mainActivity.RunOnUiThread(() =>
         {
-            listViewFoto.Adapter = new RemovableItemAdapter(mainActivity, fotostaffa);
+            listViewFoto.Adapter = new ActionButtonAdapter(mainActivity, fotostaffa) { Callback = RimuoviFotoStaffa };
         });
     }
 }

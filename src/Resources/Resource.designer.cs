@@ -125,6 +125,12 @@ public partial class Resource
 		public const int txtTitolo = 2131298388;
 		public const int view30 = 2131298389;
 		public const int wo_finish = 2131298390;
+		public const int notes_back = 2131300096;
+		public const int notes_save = 2131300097;
+		public const int notes_text = 2131300098;
+		public const int two_line_code = 2131300099;
+		public const int two_line_description = 2131300100;
+		public const int two_line_detail = 2131300101;
 	}
 	public partial class Layout
 	{
@@ -155,6 +161,8 @@ public partial class Resource
 		public const int toModal_ParolaChiave = 2131493395;
 		public const int toModal_TipoSaldo = 2131493396;
 		public const int viaggi_modificati_fragment = 2131493397;
+		public const int list_item_two_line = 2131494400;
+		public const int notes_fragment = 2131494401;
 	}
 	public partial class Raw
 	{

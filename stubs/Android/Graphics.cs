@@ -168,7 +168,7 @@ namespace Android.Graphics
 		}
 
 		public static Source CreateSource(Android.Content.ContentResolver cr, Android.Net.Uri uri) => new Source { Open = () => cr.OpenInputStream(uri) };
-		public static Bitmap DecodeBitmap(Source src) { using var s = src.Open(); return BitmapFactory.DecodeStream(s); }
+		public static Bitmap DecodeBitmap(Source src) { using var s = src.Open(); return UprightDecoder.Decode(s); }
 	}
 }
 
