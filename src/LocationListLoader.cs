@@ -41,8 +41,8 @@ internal class LocationListLoader
                 location.EighthLabel = reader.GetText(StringResolver.Get(51487));
                 location.NinthLabel = reader.GetText(StringResolver.Get(51596));
                 location.TenthLabel = reader.GetText(StringResolver.Get(50703));
-                location.MatchCondition = reader.GetInt32(StringResolver.Get(51672));
-                location.NodeColorMode = reader.GetInt32(StringResolver.Get(50730));
+                location.ThirdNumber = reader.GetInt32(StringResolver.Get(51672));
+                location.FourthNumber = reader.GetInt32(StringResolver.Get(50730));
                 location.FifthNumber = reader.GetInt32(StringResolver.Get(52009));
                 Locations.Add(location);
             }
