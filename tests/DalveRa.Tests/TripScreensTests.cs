@@ -1,0 +1,147 @@
+#pragma warning disable CS0612
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Widget;
+using AndroidHost;
+using DalveRa.Structs;
+using Xunit;
+
+/// <summary>
+/// The trip screens in the host stand-in, over the server stand-in: the app is started to its login
+/// screen and each screen is opened on top of it through FragmentNavigator, as the home screens do.
+/// </summary>
+public class TripScreensTests : IDisposable
+{
+	private readonly ServerStandIn server = new ServerStandIn();
+
+	public TripScreensTests()
+	{
+		Host.Reset();
+		AppFlow.Reset();
+		Host.StartLauncher(typeof(SessionState).Assembly);
+		WaitFor(() => Host.CurrentActivity?.FragmentManager.FindFragmentById(2131296458) is SetupFragment);
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		AppFlow.Reset();
+		server.Dispose();
+	}
+
+	private static void WaitFor(Func<bool> done)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(20);
+		bool ok = false;
+		while (!(ok = Probe(done)) && DateTime.UtcNow < end) Thread.Sleep(100);
+		Assert.True(ok);
+	}
+
+	private static bool Probe(Func<bool> done)
+	{
+		bool ok = false;
+		Host.Run(() => ok = done());
+		return ok;
+	}
+
+	private static T Open<T>(T screen) where T : Fragment
+	{
+		Activity activity = Host.CurrentActivity;
+		Host.Run(() =>
+		{
+			FragmentNavigator.Initialize(activity.FragmentManager, activity.FragmentManager.FindFragmentById(2131296458));
+			FragmentNavigator.ShowRootFragment();
+			FragmentNavigator.ShowFragment(screen);
+		});
+		return screen;
+	}
+
+	private static Fragment Top()
+	{
+		return Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458);
+	}
+
+	private static BaseAdapter Rows(Fragment screen, int listId)
+	{
+		return screen.View.FindViewById<ListView>(listId).Adapter;
+	}
+
+	private static List<string> Values(List<DetailRow> rows)
+	{
+		return rows.Select(r => r.Titolo + "=" + r.Valore).ToList();
+	}
+
+	private static string Row(int caption, string value, int suffix = 0)
+	{
+		return LocalizedText.GetTranslation(StringResolver.Get(caption)) + (suffix != 0 ? StringResolver.Get(suffix) : "") + "=" + value;
+	}
+
+	private void LoadTrip()
+	{
+		AppFlowTests.Answer(server, "ElencoViaggio",
+			AppFlowTests.Row("Key", "S1", "TripNumber", "T9", "DepotCode", "D1", "Number", "1", "Code", "U1", "Description", "Boxes", "OperationType", StringResolver.Get(56609), "Reference", "R1", "PackageCount", "2", "Status", "late", "Codice", "C1"),
+			AppFlowTests.Row("Key", "S1", "Number", "1", "Codice", "C2"),
+			AppFlowTests.Row("Key", "S1", "Number", "2", "Code", "U2", "OperationType", StringResolver.Get(56609), "PackageCount", "3"));
+		Assert.True(new ItemListFetcher().LoadEntries());
+		Assert.True(AppFlow.CheckReady());
+	}
+
+	[Fact]
+	public void TheLocationListIsShownAndATappedRowOpensItsDetail()
+	{
+		server.Answer(50892,
+			new object[] { 50747, 7, 50239, "L7", 51644, 2, 51696, "second", 50692, 9, 50207, "third", 50750, "fourth", 51604, "fifth", 51633, "sixth", 50772, "seventh", 51487, "eighth", 51596, "ninth", 50703, "tenth", 51672, 4, 50730, 5, 52009, 6 },
+			new object[] { 50747, 8, 50239, "L8", 50207, "other" });
+		ItemBrowserFragment browser = Open(new ItemBrowserFragment());
+		WaitFor(() => Rows(browser, Resource.Id.lv_locations)?.Count == 2);
+
+		Host.TapRow(Resource.Id.lv_locations, 0);
+
+		Assert.Equal(new object[] { 7, "L7", (short)2, "second", 9, "third", "tenth", 4, 5, 6 },
+			new object[] { SessionState.Attempts, SessionState.Email, SessionState.Flags, SessionState.Server, SessionState.Port, SessionState.Username, SessionState.Footer, SessionState.Version, SessionState.Build, SessionState.Limit });
+		ItemDetailFragment detail = Assert.IsType<ItemDetailFragment>(Top());
+		List<string> shown = Values(Enumerable.Range(0, Rows(detail, Resource.Id.lv_detail_rows).Count).Select(i => ((TableAdapter)Rows(detail, Resource.Id.lv_detail_rows))[i]).ToList());
+		Assert.Equal(new[] { Row(40303, "third"), Row(40257, "fourth"), Row(39682, "6"), Row(39724, "4"), Row(37325, "5"), Row(32906, "fifth"), Row(33871, "sixth seventh"), Row(37349, "eighth ninth") }, shown);
+
+		Host.Tap(Resource.Id.b_esci);
+		Assert.Same(browser, Top());
+	}
+
+	[Fact]
+	public void AFailedLocationLoadShowsTheErrorAndLeavesTheListEmpty()
+	{
+		server.Stop();
+		ItemBrowserFragment browser = Open(new ItemBrowserFragment());
+		WaitFor(() => Host.Output.Any(l => l.StartsWith("[toast]")));
+
+		Assert.Null(Rows(browser, Resource.Id.lv_locations));
+	}
+
+	[Fact]
+	public void AScanOfAnExpectedCodeChecksItOffAndAnUnknownOrRepeatedCodeDoesNot()
+	{
+		LoadTrip();
+		List<string> scanned = new List<string>();
+		List<string> finished = null;
+		ScanFragment scan = Open(new ScanFragment(1, scanned) { SelectionCallback = items => finished = items });
+
+		foreach (string code in new[] { "C2", "ZZ", "C2" })
+		{
+			Host.Tap(Resource.Id.btDelete);
+			Host.FeedScan(code);
+		}
+
+		Assert.Equal(new[] { "C2" }, scanned);
+		HeaderedListAdapter rows = (HeaderedListAdapter)Rows(scan, Resource.Id.ltItems);
+		Assert.Equal(new[] { "C1:False", "C2:True" }, Enumerable.Range(0, rows.Count).Select(i => rows[i].Text + ":" + rows[i].Checked));
+		Assert.True(scan.View.FindViewById<ListView>(Resource.Id.ltItems).GetChildAt(1).FindViewById<CheckBox>(Resource.Id.cb_header_item).Checked);
+
+		Host.Tap(Resource.Id.wo_finish);
+		Assert.Same(scanned, finished);
+		Assert.IsType<SetupFragment>(Top());
+	}
+
+}
