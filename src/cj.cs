@@ -66,7 +66,7 @@ internal class ImageAttachFragment : Fragment
         Button btnMotivazione = view.FindViewById<Button>(Resource.Id.btnMotivazioneStaffa);
         Button btnSign = view.FindViewById<Button>(Resource.Id.btnSign);
 
-        txtStr.Text = Dialogs.i(AppFlow.a(_idLocazione));
+        txtStr.Text = Dialogs.i(AppFlow.GetItem(_idLocazione));
 
         btnBack.Click += new EventHandler(btnBack_Click);
         btnInvia.Click += new EventHandler(btnInvia_Click);
@@ -493,7 +493,7 @@ internal class CodeListFragment : Fragment
         TextView txtStr = view.FindViewById<TextView>(Resource.Id.txtLocationName);
         Button btnBack = view.FindViewById<Button>(Resource.Id.btnBackTabellaCalate);
 
-        txtStr.Text = Dialogs.i(AppFlow.a(_idLocazione));
+        txtStr.Text = Dialogs.i(AppFlow.GetItem(_idLocazione));
         btnBack.Click += new EventHandler(btnBack_Click);
 
         //Carica elenco Calate
@@ -511,7 +511,7 @@ internal class CodeListFragment : Fragment
     {
         var listaStaffa = new List<CodeListItem>();
 
-        foreach (var FileStaffa in AppFlow.a(_idLocazione).ai)
+        foreach (var FileStaffa in AppFlow.GetItem(_idLocazione).Codes)
         {
             CodeListItem staffa = new CodeListItem();
 

@@ -1,0 +1,167 @@
+#pragma warning disable CS0612, CS0618
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading;
+using Android.Widget;
+using AndroidHost;
+using DalveRa.Classi;
+using Xunit;
+
+public class PhotoReportTests : IDisposable
+{
+	private readonly ServerStandIn server = new ServerStandIn();
+	private readonly ImageAttachFragment page = new ImageAttachFragment(5);
+
+	public PhotoReportTests()
+	{
+		WizardHostActivity.Start();
+		SessionState.Author = "drv";
+		SessionState.Quantity = 1080;
+		SessionState.Count = 2340;
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry>();
+		SessionState.MenuEntries.Clear();
+		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Other, Label = "U1", Hint = "Dock" });
+		AppFlow.Units = new List<AppFlow.ItemInfo>
+		{
+			new AppFlow.ItemInfo
+			{
+				Number = 5, Code = "C5", Description = "Pallet",
+				Codes = { new AppFlow.CodeInfo { b = "B1", c = "Bracket", d = "op", e = new DateTime(2026, 3, 5, 14, 30, 0) } },
+			},
+		};
+	}
+
+	public void Dispose()
+	{
+		SessionState.MenuEntries.Clear();
+		AppFlow.Units = new List<AppFlow.ItemInfo>();
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry>();
+		Host.Reset();
+		server.Dispose();
+	}
+
+	private static void Require(ConfigStore.OptionLevel level)
+	{
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "drv", SeventhMode = level, EighthMode = level } };
+	}
+
+	private void Open()
+	{
+		Host.Run(() => FragmentNavigator.ShowFragment(page));
+	}
+
+	private static void ChooseLocation()
+	{
+		Host.Tap(Resource.Id.btnUbicazioneStaffa);
+		Host.TapRow(Resource.Id.listView, 0);
+	}
+
+	private static void Sign()
+	{
+		Host.Tap(Resource.Id.btnSign);
+		Host.Draw(Resource.Id.firmaNominativo, new PointF(10, 10), new PointF(50, 40));
+		Host.TypeText(Resource.Id.nominativo, "Rossi");
+		Host.Tap(Resource.Id.salva_button);
+	}
+
+	private static bool Toasted(string text)
+	{
+		return Host.Output.Contains("[toast] NOT FOUND:" + text);
+	}
+
+	[Fact]
+	public void AFullReportReachesTheServerWithItsLocationReasonSignatureAndPhotos()
+	{
+		Require(ConfigStore.OptionLevel.Secondary);
+		Open();
+
+		ChooseLocation();
+		Host.Tap(Resource.Id.btnMotivazioneStaffa);
+		Host.TypeText(Resource.Id.notes_text, "bent bracket");
+		Host.Tap(Resource.Id.notes_save);
+		Sign();
+		Host.Tap(Resource.Id.btnPhotoStaffa);
+		Host.Tap(Resource.Id.btnPhotoStaffa);
+		string[] photos = Host.Output.Where(line => line.StartsWith("[camera] photo -> ")).Select(line => line.Substring(18)).ToArray();
+		Assert.Equal(2, photos.Length);
+		Assert.Contains("U1", page.View.FindViewById<TextView>(Resource.Id.txtStaffe).Text);
+
+		Host.Tap(Resource.Id.btnInviaStaffa);
+
+		ServerStandIn.Sent sent = server.LastRequest();
+		Assert.Equal(StringResolver.Get(43162), sent[43514]);
+		Assert.Equal("5", sent[43482]);
+		Assert.Equal("U1", sent[43150]);
+		Assert.Equal("bent bracket", sent[43205]);
+		Assert.Equal("Rossi", sent[43245]);
+		Assert.Equal(new byte[] { 0xFF, 0xD8 }, Convert.FromBase64String(sent[43579]).Take(2));
+		string[] sentPhotos = sent[43038].Split(StringResolver.Get(43031));
+		Assert.Equal(2, sentPhotos.Length);
+		Assert.All(sentPhotos, photo => Assert.Equal(640, Android.Graphics.BitmapFactory.DecodeStream(new MemoryStream(Convert.FromBase64String(photo))).Width));
+		Assert.All(photos, photo => Assert.False(File.Exists(photo)));
+		Assert.False(page.IsAdded);
+	}
+
+	[Fact]
+	public void EachMissingPieceIsRefusedWithItsMessage()
+	{
+		Require(ConfigStore.OptionLevel.Secondary);
+		Open();
+
+		Host.Tap(Resource.Id.btnInviaStaffa);
+		Assert.True(Toasted("ubicazione non valorizzata"));
+
+		ChooseLocation();
+		Host.Tap(Resource.Id.btnPhotoStaffa);
+		Host.Tap(Resource.Id.image_remove);
+		Host.Tap(Resource.Id.btnInviaStaffa);
+		Assert.True(Toasted("foto non valorizzate"));
+
+		Host.Tap(Resource.Id.btnPhotoStaffa);
+		Host.Tap(Resource.Id.btnInviaStaffa);
+		Assert.True(Toasted("firma non valorizzata"));
+
+		Assert.Empty(server.RequestFiles);
+		Assert.True(page.IsAdded);
+	}
+
+	[Fact]
+	public void OfflineTheReportIsSavedToAFile()
+	{
+		Host.Settings.Connected = false;
+		Open();
+		ChooseLocation();
+
+		Host.Tap(Resource.Id.btnInviaStaffa);
+
+		Assert.Empty(server.RequestFiles);
+		string saved = FileRW.GetFiles("*" + StringResolver.Get(43020)).Single();
+		Dictionary<string, JsonElement> row = ServerStandIn.Decode(File.ReadAllBytes(saved))[0];
+		Assert.Equal("U1", row[StringResolver.Get(43150)].ToString());
+		Assert.False(page.IsAdded);
+		File.Delete(saved);
+	}
+
+	[Fact]
+	public void TheCodesListShowsTheUnitsDatedCodes()
+	{
+		CodeListFragment codes = new CodeListFragment(5);
+		Host.Run(() => FragmentNavigator.ShowFragment(codes));
+
+		ListView list = codes.View.FindViewById<ListView>(Resource.Id.lstFotoStaffa);
+		for (int i = 0; i < 100 && list.ChildCount == 0; i++)
+		{
+			Thread.Sleep(20);
+			Host.WaitIdle();
+		}
+
+		Assert.Equal("C5 Pallet", codes.View.FindViewById<TextView>(Resource.Id.txtLocationName).Text);
+		Assert.Equal(1, list.ChildCount);
+		Assert.Equal(new[] { "B1", "Bracket", "op" + StringResolver.Get(37906) + "05-03-2026 14:30" },
+			new[] { Resource.Id.two_line_code, Resource.Id.two_line_description, Resource.Id.two_line_detail }.Select(id => list.GetChildAt(0).FindViewById<TextView>(id).Text));
+	}
+}
