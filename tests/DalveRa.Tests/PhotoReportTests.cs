@@ -8,7 +8,9 @@ using System.Text.Json;
 using System.Threading;
 using Android.Widget;
 using AndroidHost;
+using DalveRa;
 using DalveRa.Classi;
+using SkiaSharp;
 using Xunit;
 
 public class PhotoReportTests : IDisposable
@@ -163,5 +165,30 @@ public class PhotoReportTests : IDisposable
 		Assert.Equal(1, list.ChildCount);
 		Assert.Equal(new[] { "B1", "Bracket", "op" + StringResolver.Get(37906) + "05-03-2026 14:30" },
 			new[] { Resource.Id.two_line_code, Resource.Id.two_line_description, Resource.Id.two_line_detail }.Select(id => list.GetChildAt(0).FindViewById<TextView>(id).Text));
+	}
+
+	[Fact]
+	public void ThumbnailsAreTurnedUprightByTheirExifOrientation()
+	{
+		SKBitmap picture = new SKBitmap(64, 32);
+		using (SKCanvas canvas = new SKCanvas(picture))
+		{
+			canvas.Clear(SKColors.Blue);
+			canvas.DrawRect(0, 0, 64, 16, new SKPaint { Color = SKColors.Red });
+		}
+		byte[] jpeg = picture.Encode(SKEncodedImageFormat.Jpeg, 95).ToArray();
+		byte[] exif = { 0xFF, 0xE1, 0, 34, (byte)'E', (byte)'x', (byte)'i', (byte)'f', 0, 0, (byte)'M', (byte)'M', 0, 42, 0, 0, 0, 8, 0, 1, 1, 18, 0, 3, 0, 0, 0, 1, 0, 6, 0, 0, 0, 0, 0, 0 };
+		string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+		File.WriteAllBytes(path, jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray());
+
+		foreach (Android.Graphics.Bitmap thumbnail in new[] { BitmapHelpers.GetThumbnail(Android.Net.Uri.Parse("file://" + path), 96, 96), path.GetThumbnail(96, 96) })
+		{
+			MemoryStream png = new MemoryStream();
+			thumbnail.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, png);
+			SKBitmap pixels = SKBitmap.Decode(png.ToArray());
+			Assert.Equal((96, 96), (pixels.Width, pixels.Height));
+			Assert.True(pixels.GetPixel(10, 48).Blue > 200 && pixels.GetPixel(86, 48).Red > 200);
+		}
+		File.Delete(path);
 	}
 }
