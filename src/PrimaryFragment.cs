@@ -14,6 +14,7 @@ class PrimaryFragment : Fragment
 		View view = inflater.Inflate(Resource.Layout.primary_fragment, container, false);
 		FragmentNavigator.Initialize(FragmentManager, this);
 
+		view.FindViewById<Button>(Resource.Id.btn_home_browse).Click += (s, e) => FragmentNavigator.ShowFragment(new ItemBrowserFragment());
 		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
 		return view;

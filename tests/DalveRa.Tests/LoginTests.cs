@@ -114,6 +114,23 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
+	public void TheLocationListOpensOverTheHomeScreenAndGoesBackToIt()
+	{
+		server.Answer(43542, new object[] { 43626, 41, 43506, "D1" });
+		StartApp();
+		LogIn("mario", "c1", "pw");
+		WaitFor("#btn_home_browse");
+
+		Host.Tap(Resource.Id.btn_home_browse);
+		Assert.Contains("#lv_locations", Host.Describe());
+		Assert.DoesNotContain("#btn_home_browse", Host.Describe());
+
+		Host.Tap(Resource.Id.b_esci);
+		Assert.DoesNotContain("#lv_locations", Host.Describe());
+		Assert.Contains("#btn_home_browse", Host.Describe());
+	}
+
+	[Fact]
 	public void AcceptedLoginWithATripKeepsItsDetailAndShowsItsUnits()
 	{
 		server.Answer(43542, new object[] { 43626, 41, 43288, "", 43506, "" });
