@@ -14,7 +14,7 @@ public partial class Resource
 	}
 	public partial class Id
 	{
-		public const int wizard_select = 2131296364;
+		public const int confirm_button = 2131296364;
 		public const int wizard_previous = 2131296384;
 		public const int wizard_list = 2131296606;
 		public const int wizard_header = 2131296284;
@@ -260,7 +260,6 @@ public partial class Resource
 		public const int tv_actions_title = 2131296558;
 		public const int tv_header_item = 2131298705;
 		public const int tv_unit_title = 2131298706;
-		public const int confirm_button = 2131296364;
 	}
 	public partial class Layout
 	{

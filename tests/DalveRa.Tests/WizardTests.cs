@@ -93,7 +93,7 @@ public class WizardTests : IDisposable
 		Host.TapRow(Resource.Id.wizard_list, 0);
 		Assert.True(list.GetChildAt(0).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
 		Assert.False(list.GetChildAt(1).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
-		Host.Tap(Resource.Id.wizard_select);
+		Host.Tap(Resource.Id.confirm_button);
 		Assert.Equal(new[] { "False A" }, results);
 		Assert.False(page.IsAdded);
 	}
@@ -111,14 +111,14 @@ public class WizardTests : IDisposable
 		};
 		Open(page);
 
-		Host.Tap(Resource.Id.wizard_select);
+		Host.Tap(Resource.Id.confirm_button);
 		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(41215)));
 		Assert.Empty(results);
 		Assert.True(page.IsAdded);
 
 		Host.TapRow(Resource.Id.code_spinner_1, 2);
 		Host.TypeText(Resource.Id.code_quantity_1, "3");
-		Host.Tap(Resource.Id.wizard_select);
+		Host.Tap(Resource.Id.confirm_button);
 		Assert.Equal(new[] { "False N2 " + StringResolver.Get(39568) + " 3 " }, results);
 		Assert.False(page.IsAdded);
 	}
@@ -205,5 +205,86 @@ public class WizardTests : IDisposable
 		Assert.Equal("Rossi", name);
 		Assert.Equal(new[] { new PointF(10, 10), new PointF(50, 40) }, points);
 		Assert.NotNull(image);
+	}
+}
+
+public class WizardFlowTests : IDisposable
+{
+	private readonly ServerStandIn server = new ServerStandIn();
+	private int finished;
+
+	private readonly string device = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dalvera-device-" + Guid.NewGuid().ToString("N"));
+
+	public WizardFlowTests()
+	{
+		WizardHostActivity.Start();
+		Host.Settings.DataDir = device;
+		SessionState.MenuEntries.Clear();
+		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Date, Label = "D1", Hint = "Delivered" });
+		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Notes, Label = "N1", Hint = "Pallet" });
+		SessionState.Author = "OP";
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "OP", FifthMode = ConfigStore.OptionLevel.Secondary, ThirdMode = ConfigStore.OptionLevel.Secondary, SecondMode = ConfigStore.OptionLevel.Primary, FirstMode = ConfigStore.OptionLevel.Secondary } };
+		AppFlow.ItemInfo unit = new AppFlow.ItemInfo { Number = 1, Code = "U1", Description = "Shop", OperationType = StringResolver.Get(53818), j = true, k = true, l = true, m = "EUR", n = 50m, o = 5m, x = "N1", y = 2 };
+		AppFlow.Units = new List<AppFlow.ItemInfo> { unit };
+		AppFlow.Groups = new List<AppFlow.OrderGroup> { new AppFlow.OrderGroup { Key = "S1", Kind = StringResolver.Get(53766), Items = { unit } } };
+	}
+
+	public void Dispose()
+	{
+		SessionState.MenuEntries.Clear();
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry>();
+		AppFlow.Reset();
+		Host.Reset();
+		server.Dispose();
+		System.IO.Directory.Delete(device, true);
+	}
+
+	/// <summary>
+	/// Every step of the normal flow for one unit: description, payment, two photo steps, the
+	/// accessories, the signature, the code and the summary (eight steps).
+	/// </summary>
+	private void GoThroughTheWizard()
+	{
+		Host.Run(() => new PageEditor { Changed = () => finished++ }.BeginLoad(new List<short> { 1 }));
+		Host.TapRow(Resource.Id.wizard_list, 0);
+		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.CartaRide);
+		Host.Tap(Resource.Id.open_documento);
+		Host.Tap(Resource.Id.salva_button);
+		Host.Tap(Resource.Id.salva_button);
+		Host.Tap(Resource.Id.confirm_button);
+		Host.Draw(Resource.Id.firmaNominativo, new PointF(10, 10), new PointF(50, 40));
+		Host.TypeText(Resource.Id.nominativo, "Rossi");
+		Host.Tap(Resource.Id.salva_button);
+		Host.TypeText(Resource.Id.entry_value, "W7");
+		Host.Tap(Resource.Id.confirm_button);
+		Assert.Contains("Button #confirm_button", Host.Describe());
+		Host.Tap(Resource.Id.confirm_button);
+	}
+
+	[Fact]
+	public void TheWizardSubmitsTheDeliveryToTheServer()
+	{
+		GoThroughTheWizard();
+
+		Assert.Equal(1, finished);
+		Assert.True(AppFlow.GetItem(1).Checked);
+		Assert.Single(server.RequestFiles, f => f.EndsWith("-" + StringResolver.Get(47681) + ".json"));
+		ServerStandIn.Sent sent = server.LastRequest();
+		Assert.Equal(new[] { "1", "D1", "50", "0", "W7", "Rossi", "0" }, new[] { 47170, 47231, 49584, 49603, 48185, 48178, 48175 }.Select(id => sent[id]));
+	}
+
+	[Fact]
+	public void OfflineTheDeliveryIsStoredToAFile()
+	{
+		Host.Settings.Connected = false;
+		GoThroughTheWizard();
+
+		Assert.Equal(1, finished);
+		Assert.True(AppFlow.GetItem(1).Checked);
+		Assert.Empty(server.RequestFiles);
+		string[] stored = System.IO.Directory.GetFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "*" + StringResolver.Get(49509));
+		Assert.Single(stored);
+		Assert.Equal("1", ServerStandIn.Decode(System.IO.File.ReadAllBytes(stored[0]))[0][StringResolver.Get(47170)].ToString());
 	}
 }
