@@ -37,7 +37,7 @@ class CopiesPage : Fragment
 			view.FindViewById<Button>(Resource.Id.wizard_previous).Visibility = ViewStates.Gone;
 		view.FindViewById<Button>(Resource.Id.b_esci).Click += (sender, e) => FragmentNavigator.PopFragment();
 		view.FindViewById<Button>(Resource.Id.wizard_previous).Click += (sender, e) => Close(true);
-		view.FindViewById<Button>(Resource.Id.confirm_button).Click += (sender, e) => Close(false);
+		view.FindViewById<Button>(Resource.Id.wizard_select).Click += (sender, e) => Close(false);
 		GridLayoutHelper.HideIndicatorImages(view, position, count);
 		return view;
 	}

@@ -93,7 +93,7 @@ class SummaryPage : Fragment
 			FragmentNavigator.PopFragment();
 			wf(true);
 		};
-		view.FindViewById<Button>(Resource.Id.confirm_button).Click += Confirm_Click;
+		view.FindViewById<Button>(Resource.Id.wizard_select).Click += Confirm_Click;
 		GridLayoutHelper.HideIndicatorImages(view, position, count);
 		return view;
 	}

@@ -14,7 +14,7 @@ public partial class Resource
 	}
 	public partial class Id
 	{
-		public const int confirm_button = 2131296364;
+		public const int wizard_select = 2131296364;
 		public const int wizard_previous = 2131296384;
 		public const int wizard_list = 2131296606;
 		public const int wizard_header = 2131296284;

@@ -93,7 +93,7 @@ public class WizardTests : IDisposable
 		Host.TapRow(Resource.Id.wizard_list, 0);
 		Assert.True(list.GetChildAt(0).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
 		Assert.False(list.GetChildAt(1).FindViewById<CheckBox>(Resource.Id.code_checked).Checked);
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
 		Assert.Equal(new[] { "False A" }, results);
 		Assert.False(page.IsAdded);
 	}
@@ -111,14 +111,14 @@ public class WizardTests : IDisposable
 		};
 		Open(page);
 
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
 		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(41215)));
 		Assert.Empty(results);
 		Assert.True(page.IsAdded);
 
 		Host.TapRow(Resource.Id.code_spinner_1, 2);
 		Host.TypeText(Resource.Id.code_quantity_1, "3");
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
 		Assert.Equal(new[] { "False N2 " + StringResolver.Get(39568) + " 3 " }, results);
 		Assert.False(page.IsAdded);
 	}
@@ -247,19 +247,19 @@ public class WizardFlowTests : IDisposable
 	{
 		Host.Run(() => new PageEditor { Changed = () => finished++ }.BeginLoad(new List<short> { 1 }));
 		Host.TapRow(Resource.Id.wizard_list, 0);
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
 		Host.Tap(Resource.Id.CartaRide);
 		Host.Tap(Resource.Id.open_documento);
 		Host.Tap(Resource.Id.salva_button);
 		Host.Tap(Resource.Id.salva_button);
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
 		Host.Draw(Resource.Id.firmaNominativo, new PointF(10, 10), new PointF(50, 40));
 		Host.TypeText(Resource.Id.nominativo, "Rossi");
 		Host.Tap(Resource.Id.salva_button);
 		Host.TypeText(Resource.Id.entry_value, "W7");
-		Host.Tap(Resource.Id.confirm_button);
-		Assert.Contains("Button #confirm_button", Host.Describe());
-		Host.Tap(Resource.Id.confirm_button);
+		Host.Tap(Resource.Id.wizard_select);
+		Assert.Contains("Button #wizard_select", Host.Describe());
+		Host.Tap(Resource.Id.wizard_select);
 	}
 
 	[Fact]
