@@ -44,10 +44,12 @@ class WizardHostActivity : MainActivity
 public class WizardTests : IDisposable
 {
 	private readonly List<string> results = new List<string>();
+	private readonly string device = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dalvera-device-" + Guid.NewGuid().ToString("N"));
 
 	public WizardTests()
 	{
 		WizardHostActivity.Start();
+		Host.Settings.DataDir = device;
 		SessionState.MenuEntries.Clear();
 	}
 
@@ -55,6 +57,7 @@ public class WizardTests : IDisposable
 	{
 		SessionState.MenuEntries.Clear();
 		Host.Reset();
+		System.IO.Directory.Delete(device, true);
 	}
 
 	private static void Menu(SessionState.Category kind, params string[] codes)
