@@ -1,8 +1,10 @@
 #pragma warning disable CS0612
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using AndroidHost;
+using DalveRa.Structs;
 using Xunit;
 
 /// <summary>
@@ -110,5 +112,61 @@ public class StartTests : IDisposable
 		Host.StartLauncher(typeof(SessionState).Assembly);
 
 		Assert.StartsWith("activity MainActivity", WaitForScreen("#b_ok", 15));
+	}
+
+	[Fact]
+	public void AFixWithoutSpeedOrBearingGetsThemFromTheFixBefore()
+	{
+		int index = SessionState.Index;
+		SessionState.Index = 1;
+		try
+		{
+			DalveRa.MainActivity activity = new DalveRa.MainActivity();
+			long time = new DateTimeOffset(2026, 1, 15, 10, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+
+			activity.HandleLocation(new Android.Locations.Location("gps") { Latitude = 45, Longitude = 9, Speed = 10, HasSpeed = true, Bearing = 200, HasBearing = true, Time = time });
+
+			Assert.Equal(36, SessionState.Rating);
+			Assert.Equal(200, SessionState.Priority);
+			Assert.Equal(new DateTime(2026, 1, 15, 10, 0, 0), SessionState.EndTime);
+			Assert.Equal(new DateTime(2026, 1, 15, 11, 0, 0), SessionState.StartTime);
+
+			Thread.Sleep(1000);
+			activity.HandleLocation(new Android.Locations.Location("gps") { Latitude = 45, Longitude = 9.000127, Time = time + 1000 });
+
+			Assert.InRange(SessionState.Rating, (short)20, (short)36);
+			Assert.InRange(SessionState.Priority, (short)89, (short)90);
+		}
+		finally
+		{
+			SessionState.Index = index;
+		}
+	}
+
+	[Fact]
+	public void TheTripChangesShowInAListUnderTheParkedMessageUntilClosed()
+	{
+		Host.Settings.DeniedPermissions.Add("android.permission.CAMERA");
+		Host.StartLauncher(typeof(SessionState).Assembly);
+		SessionState.Notes = "Viaggio modificato";
+		List<ModificaViaggio> changes = new List<ModificaViaggio>
+		{
+			new ModificaViaggio { Azione = "Aggiunto", Indirizzo = "Via Roma 1 Milano" },
+			new ModificaViaggio { Azione = "Tolto", Indirizzo = "Via Po 2 Torino" },
+		};
+
+		Dialogs.ShowTripChanges(Host.CurrentActivity, changes);
+		Host.WaitIdle();
+		string screen = Host.Describe();
+
+		Assert.Contains("dialog TripListDialog", screen);
+		Assert.Contains("#textView1 (" + Resource.Id.textView1 + ") \"Viaggio modificato\"", screen);
+		Assert.Matches("row 0\\s+TextView #row_title \\(\\d+\\) \"Aggiunto\"\\s+TextView #row_subtitle \\(\\d+\\) \"Via Roma 1 Milano\"", screen);
+		Assert.Contains("\"Via Po 2 Torino\"", screen);
+
+		Host.Back();
+		Assert.Contains("dialog TripListDialog", Host.Describe());
+		Host.Tap(Resource.Id.prosegui_btn);
+		Assert.DoesNotContain("dialog TripListDialog", Host.Describe());
 	}
 }
