@@ -27,7 +27,7 @@ internal class EntrySelectionDialog : DialogFragment
     private Button _button;
     private ListView _listView;
 
-    private List<TitleItem> _Filtrati = new List<TitleItem>();
+    private List<NoteEntry> _Filtrati = new List<NoteEntry>();
 
     public EntrySelectionDialog(Activity activity)
     {
@@ -51,10 +51,10 @@ internal class EntrySelectionDialog : DialogFragment
             if (item.Subtitle != SessionState.Prefix)
                 continue;
             // Body is the visible text and Footer is the code that is returned.
-            _Filtrati.Add(new TitleItem() { Descrizione = item.Body, Codice = item.Footer });
+            _Filtrati.Add(new NoteEntry() { Descrizione = item.Body, Codice = item.Footer });
         }
 
-        _listView.Adapter = new LabelAdapter(_Activity, _Filtrati);
+        _listView.Adapter = new SingleTextAdapter(_Activity, _Filtrati);
 
         return _View;
     }

@@ -224,7 +224,6 @@ public partial class Resource
 		public const int splash = 2131493014;
 		public const int first_fragment = 2131493520;
 		public const int list_item_title_subtitle = 2131493521;
-		public const int list_item_label = 2131493522;
 	}
 	public partial class Color
 	{
