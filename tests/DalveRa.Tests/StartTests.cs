@@ -85,7 +85,7 @@ public class StartTests : IDisposable
 	public void TheNoticeIsShownWhenAPermissionIsRefusedAndItsButtonOpensTheApp()
 	{
 		using ServerStandIn server = new ServerStandIn();
-		Host.Settings.DeniedPermissions.Add("android.permission.ACCESS_BACKGROUND_LOCATION");
+		Host.Settings.DeniedPermissions.Add(Android.Manifest.Permission.AccessFineLocation);
 
 		Host.StartLauncher(typeof(SessionState).Assembly);
 		string screen = Host.Describe();
