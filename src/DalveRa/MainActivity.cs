@@ -641,6 +641,11 @@ namespace DalveRa
         {
             Looper.Prepare();
 
+            while (locationService == null)
+            {
+                Thread.Sleep(100);
+            }
+
             locationService.RequestLocationUpdates();
 
             Looper.Loop();
