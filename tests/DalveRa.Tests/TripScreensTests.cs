@@ -144,4 +144,52 @@ public class TripScreensTests : IDisposable
 		Assert.IsType<SetupFragment>(Top());
 	}
 
+	[Fact]
+	public void TheStopDetailShowsTheRowsOfEachReportKind()
+	{
+		LoadTrip();
+		ItemActionsFragment actions = Open(new ItemActionsFragment(new List<short> { 1 }));
+
+		Assert.Equal("U1 Boxes", actions.View.FindViewById<TextView>(Resource.Id.tv_actions_title).Text);
+		TableAdapter table = (TableAdapter)Rows(actions, Resource.Id.lv_actions_rows);
+		List<string> none = Values(Enumerable.Range(0, table.Count).Select(i => table[i]).ToList());
+		Assert.Equal(new[] { Row(57123, "T9"), Row(57149, "D1"), Row(57174, "S1"), "=", Row(56982, "R1"), "=", Row(57030, "2"), "=", Row(56616, "late") }, none);
+		Assert.False(actions.View.FindViewById<Button>(Resource.Id.btn_actions_clone).Enabled);
+
+		List<ImballaggioSupporto> packagings = new List<ImballaggioSupporto> { new ImballaggioSupporto { ConsegnatiRitirati = StringResolver.Get(56609), Quantita = 3 }, new ImballaggioSupporto { ConsegnatiRitirati = "x", Quantita = 4 } };
+		List<string> detailed = Values(LabelReportBuilder.BuildOrderLines(1, LabelReportBuilder.ReportKind.Detailed, packagings, "", "", 0, 0, "", 0, "", "A", 5, "n1", "", 0, "", "", 0, "", "", 0, ""));
+		List<string> transfer = Values(LabelReportBuilder.BuildOrderLines(1, LabelReportBuilder.ReportKind.Transfer, packagings, "K9", "", 0, 0, "", 0, "", "A", 5, "", "", 0, "", "", 0, "", "", 0, ""));
+		List<string> complete = Values(LabelReportBuilder.BuildOrderLines(1, LabelReportBuilder.ReportKind.Complete, packagings, "", "", 0, 0, "", 0, "new", "A", 5, "", "", 0, "", "", 0, "", "", 0, ""));
+
+		Assert.Equal(none.Concat(new[] { "=", Row(56611, "3"), Row(56662, "4"), Row(56518, "A" + StringResolver.Get(57004) + "5", 56562), Row(56566, "n1", 56550) }), detailed);
+		Assert.Equal(none.Concat(new[] { "=", Row(56699, "K9") }), transfer);
+		Assert.Equal(none.Concat(new[] { "=", Row(56611, "3"), Row(56662, "4"), Row(56457, LocalizedText.GetTranslation(StringResolver.Get(56679))), Row(56518, "A" + StringResolver.Get(57004) + "5", 56562), Row(59401, "new") }), complete);
+	}
+
+	[Fact]
+	public void TheUnitPagesReturnLoadAndChangeTheStatusOfTheChosenUnits()
+	{
+		LoadTrip();
+		Open(new ItemActionsFragment(new List<short> { 1, 2 }));
+
+		Host.Tap(Resource.Id.btn_actions_status);
+		Host.TypeText(Resource.Id.et_unit_status, "damaged");
+		Host.Tap(Resource.Id.btn_unit_confirm);
+		Assert.Equal(new[] { "damaged", "damaged" }, new[] { AppFlow.GetItem(1).Status, AppFlow.GetItem(2).Status });
+		Assert.IsType<ItemActionsFragment>(Top());
+
+		Host.Tap(Resource.Id.btn_actions_load);
+		Host.TapRow(Resource.Id.lv_unit_rows, 0);
+		Host.Tap(Resource.Id.btDelete);
+		Host.FeedScan("C1");
+		Host.Tap(Resource.Id.wo_finish);
+		Host.Tap(Resource.Id.btn_unit_confirm);
+		Assert.False(AppFlow.GetItem(1).Checked);
+		Assert.True(AppFlow.GetItem(2).Checked);
+
+		Host.Tap(Resource.Id.btn_actions_return);
+		Host.Tap(Resource.Id.btn_unit_confirm);
+		Assert.True(AppFlow.GetItem(1).Checked);
+		Assert.Empty(AppFlow.Optimized);
+	}
 }
