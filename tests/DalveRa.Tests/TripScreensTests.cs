@@ -1,6 +1,7 @@
 #pragma warning disable CS0612
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.App;
@@ -16,10 +17,12 @@ using Xunit;
 public class TripScreensTests : IDisposable
 {
 	private readonly ServerStandIn server = new ServerStandIn();
+	private readonly string device = Path.Combine(Path.GetTempPath(), "dalvera-trip-" + Guid.NewGuid().ToString("N"));
 
 	public TripScreensTests()
 	{
 		Host.Reset();
+		Host.Settings.DataDir = device;
 		AppFlow.Reset();
 		Host.StartLauncher(typeof(SessionState).Assembly);
 		WaitFor(() => Host.CurrentActivity?.FragmentManager.FindFragmentById(2131296458) is SetupFragment);
@@ -30,6 +33,7 @@ public class TripScreensTests : IDisposable
 		Host.Reset();
 		AppFlow.Reset();
 		server.Dispose();
+		Directory.Delete(device, true);
 	}
 
 	private static void WaitFor(Func<bool> done)
