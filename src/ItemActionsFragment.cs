@@ -116,7 +116,7 @@ class ItemActionsFragment : Fragment
         // otherwise the dedicated screen opens with the same ids.
         if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
         {
-            new PageEditor().BeginLoad(unitIds);
+            new PageEditor() { Changed = _wizardDone }.BeginLoad(unitIds);
             return;
         }
         FragmentNavigator.ShowFragment(new UnitReturnFragment(unitIds));
@@ -126,7 +126,7 @@ class ItemActionsFragment : Fragment
     {
         if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
         {
-            new PageEditor().BeginLoadExtended(unitIds);
+            new PageEditor() { Changed = _wizardDone }.BeginLoadExtended(unitIds);
             return;
         }
         FragmentNavigator.ShowFragment(new UnitLoadFragment(unitIds));
@@ -136,10 +136,19 @@ class ItemActionsFragment : Fragment
     {
         if (ConfigStore.FindSwitch() == ConfigStore.SwitchState.On)
         {
-            new PageEditor().BeginLoadAlternate(unitIds);
+            new PageEditor() { Changed = _wizardDone }.BeginLoadAlternate(unitIds);
             return;
         }
         FragmentNavigator.ShowFragment(new UnitStatusFragment(unitIds));
+    }
+
+    /// <summary>
+    /// The wizard has submitted the units: back to the screen that opened this one, which reloads.
+    /// </summary>
+    private void _wizardDone()
+    {
+        FragmentNavigator.PopFragment();
+        Refresh();
     }
 
     private void _btnClona(object s, EventArgs e) { FragmentNavigator.ShowFragment(new CodeListFragment(unitIds[0])); }
@@ -161,8 +170,5 @@ class ItemActionsFragment : Fragment
         LocalizedText.SetButtonText(rootView, IdExit, StringResolver.Get(43850));
     }
 
-    /// <summary>
-    /// Refresh is declared with this type but never invoked here.
-    /// </summary>
     public delegate void RefreshCallback();
 }

@@ -196,4 +196,31 @@ public class TripScreensTests : IDisposable
 		Assert.True(AppFlow.GetItem(1).Checked);
 		Assert.Empty(AppFlow.Optimized);
 	}
+
+	[Fact]
+	public void WithTheWizardSwitchOnAnActionGoesThroughTheWizardAndBackToTheOpener()
+	{
+		LoadTrip();
+		SessionState.Author = "OP";
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "OP", Switch = ConfigStore.SwitchState.On } };
+		int refreshed = 0;
+		try
+		{
+			Open(new ItemActionsFragment(new List<short> { 2 }) { Refresh = () => refreshed++ });
+
+			Host.Tap(Resource.Id.btn_actions_return);
+			Host.TypeText(Resource.Id.entry_value, "W7");
+			Host.Tap(2131296364);
+			Assert.IsType<SummaryPage>(Top());
+			Host.Tap(2131296364);
+		}
+		finally
+		{
+			ConfigStore.Items = new List<ConfigStore.ConfigEntry>();
+		}
+
+		Assert.True(AppFlow.GetItem(2).Checked);
+		Assert.Equal(1, refreshed);
+		Assert.IsType<SetupFragment>(Top());
+	}
 }
