@@ -32,6 +32,7 @@ public class TripScreensTests : IDisposable
 	{
 		Host.Reset();
 		AppFlow.Reset();
+		SessionState.MenuEntries.Clear();
 		server.Dispose();
 		Directory.Delete(device, true);
 	}
@@ -78,6 +79,12 @@ public class TripScreensTests : IDisposable
 		return rows.Select(r => r.Titolo + "=" + r.Valore).ToList();
 	}
 
+	private static List<string> Values(Fragment screen, int listId)
+	{
+		TableAdapter table = (TableAdapter)Rows(screen, listId);
+		return Values(Enumerable.Range(0, table.Count).Select(i => table[i]).ToList());
+	}
+
 	private static string Row(int caption, string value, int suffix = 0)
 	{
 		return LocalizedText.GetTranslation(StringResolver.Get(caption)) + (suffix != 0 ? StringResolver.Get(suffix) : "") + "=" + value;
@@ -107,8 +114,7 @@ public class TripScreensTests : IDisposable
 		Assert.Equal(new object[] { 7, "L7", (short)2, "second", 9, "third", "tenth", 4, 5, 6 },
 			new object[] { SessionState.Attempts, SessionState.Email, SessionState.Flags, SessionState.Server, SessionState.Port, SessionState.Username, SessionState.Footer, SessionState.Version, SessionState.Build, SessionState.Limit });
 		ItemDetailFragment detail = Assert.IsType<ItemDetailFragment>(Top());
-		List<string> shown = Values(Enumerable.Range(0, Rows(detail, Resource.Id.lv_detail_rows).Count).Select(i => ((TableAdapter)Rows(detail, Resource.Id.lv_detail_rows))[i]).ToList());
-		Assert.Equal(new[] { Row(40303, "third"), Row(40257, "fourth"), Row(39682, "6"), Row(39724, "4"), Row(37325, "5"), Row(32906, "fifth"), Row(33871, "sixth seventh"), Row(37349, "eighth ninth") }, shown);
+		Assert.Equal(new[] { Row(40303, "third"), Row(40257, "fourth"), Row(39682, "6"), Row(39724, "4"), Row(37325, "5"), Row(32906, "fifth"), Row(33871, "sixth seventh"), Row(37349, "eighth ninth") }, Values(detail, Resource.Id.lv_detail_rows));
 
 		Host.Tap(Resource.Id.b_esci);
 		Assert.Same(browser, Top());
@@ -155,8 +161,7 @@ public class TripScreensTests : IDisposable
 		ItemActionsFragment actions = Open(new ItemActionsFragment(new List<short> { 1 }));
 
 		Assert.Equal("U1 Boxes", actions.View.FindViewById<TextView>(Resource.Id.tv_actions_title).Text);
-		TableAdapter table = (TableAdapter)Rows(actions, Resource.Id.lv_actions_rows);
-		List<string> none = Values(Enumerable.Range(0, table.Count).Select(i => table[i]).ToList());
+		List<string> none = Values(actions, Resource.Id.lv_actions_rows);
 		Assert.Equal(new[] { Row(57123, "T9"), Row(57149, "D1"), Row(57174, "S1"), "=", Row(56982, "R1"), "=", Row(57030, "2"), "=", Row(56616, "late") }, none);
 		Assert.False(actions.View.FindViewById<Button>(Resource.Id.btn_actions_clone).Enabled);
 
@@ -171,9 +176,10 @@ public class TripScreensTests : IDisposable
 	}
 
 	[Fact]
-	public void TheUnitPagesReturnLoadAndChangeTheStatusOfTheChosenUnits()
+	public void TheUnitPagesReturnLoadAndChangeTheStatusOfTheChosenUnitsAndListTheFuelCodes()
 	{
 		LoadTrip();
+		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Fuel, Label = "F1", Hint = "Full" });
 		Open(new ItemActionsFragment(new List<short> { 1, 2 }));
 
 		Host.Tap(Resource.Id.btn_actions_status);
@@ -195,6 +201,9 @@ public class TripScreensTests : IDisposable
 		Host.Tap(Resource.Id.btn_unit_confirm);
 		Assert.True(AppFlow.GetItem(1).Checked);
 		Assert.Empty(AppFlow.Optimized);
+
+		Host.Tap(Resource.Id.btn_actions_exit);
+		Assert.Equal(new[] { "F1=Full" }, Values(Top(), Resource.Id.lv_detail_rows));
 	}
 
 	[Fact]
