@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Android.App;
 using Android.Widget;
-using DalveRa;
 
 /// <summary>
 /// Messages to the user: the message dialog, the notice, the error after a failed exchange and
@@ -16,7 +15,7 @@ static partial class Dialogs
 
 	public static void ShowMessage(Activity activity, string text)
 	{
-		activity.RunOnUiThread(() => new MessageDialog2(activity, text).Show(activity.FragmentManager, null));
+		Toast(activity, text);
 	}
 
 	public static void k(Activity activity, string text) => ShowMessage(activity, text);

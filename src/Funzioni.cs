@@ -25,12 +25,13 @@ internal class FragmentNavigator
 
     /// <summary>
     /// Must run before any other method, since they all use MioManager and the pages that are shown
-    /// or hidden.
+    /// or hidden. A new first page starts an empty list.
     /// </summary>
     public static void Initialize(FragmentManager manager, Fragment primoFragment)
     {
         MioManager = manager;
         PrimoFragment = primoFragment;
+        ListaStackFragment.Clear();
     }
 
     public static void ShowFragment(Fragment newFragment)
