@@ -135,13 +135,14 @@ public class PhotoReportTests : IDisposable
 	public void OfflineTheReportIsSavedToAFile()
 	{
 		Host.Settings.Connected = false;
+		List<string> earlier = FileRW.GetFiles("*" + StringResolver.Get(43020));
 		Open();
 		ChooseLocation();
 
 		Host.Tap(Resource.Id.btnInviaStaffa);
 
 		Assert.Empty(server.RequestFiles);
-		string saved = FileRW.GetFiles("*" + StringResolver.Get(43020)).Single();
+		string saved = FileRW.GetFiles("*" + StringResolver.Get(43020)).Except(earlier).Single();
 		Dictionary<string, JsonElement> row = ServerStandIn.Decode(File.ReadAllBytes(saved))[0];
 		Assert.Equal("U1", row[StringResolver.Get(43150)].ToString());
 		Assert.False(page.IsAdded);
