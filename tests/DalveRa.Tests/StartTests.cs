@@ -91,7 +91,7 @@ public class StartTests : IDisposable
 		Assert.StartsWith("activity Disclosure", screen);
 		Assert.Contains("TextView #message_title", screen);
 		Assert.Contains("TextView #message_text", screen);
-		Assert.Contains("Button #confirm_button", screen);
+		Assert.Contains("Button #wizard_select", screen);
 
 		Host.Tap(2131296364);
 		screen = WaitForScreen("#b_ok", 15);
