@@ -5,7 +5,7 @@ using System;
 /// </summary>
 internal class DeviceLogSender
 {
-    public bool SendLog()
+    public bool SendLog(string file = null, byte[] data = null)
     {
         var r = new RecordWriter();
         r.DeclareText(StringResolver.Get(48659), StringResolver.Get(48640));
@@ -17,6 +17,7 @@ internal class DeviceLogSender
         r.DeclareDateTime(StringResolver.Get(50868), DateTime.Now);
         r.DeclareDecimal(StringResolver.Get(50861), SessionState.Price);
         r.DeclareDecimal(StringResolver.Get(50904), SessionState.Total);
+        if (file != null) r.DeclareBytes(file, data);
 
         var json = new byte[0];
         if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;

@@ -74,6 +74,8 @@ class LogFileProcessor
                     FileRW.WriteLog(DateTime.Now.ToShortDateTimeString() + " Compress ok");
                 }
             }
+
+            if (new DeviceLogSender().SendLog(System.IO.Path.GetFileName(CurrentFile), v_byDatiCompress) == false) { return; }
         }
 
         // Rimuovo il file

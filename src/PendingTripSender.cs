@@ -63,6 +63,7 @@ class PendingTripSender
         ProductDetailsLoader v_dtInClientiDettagli = new ProductDetailsLoader();
         if (v_dtInClientiDettagli.LoadDetails() == false) { return; }
         //
+        SessionState.Revision = v_dtInClientiDettagli.Flags;
         SessionState.Author = v_dtInClientiDettagli.Code;
         SessionState.Status = v_dtInClientiDettagli.Kind;
         SessionState.Location = v_dtInClientiDettagli.Description;

@@ -434,6 +434,8 @@ namespace DalveRa
         {
             base.OnPause();
 
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
+
             SessionState.IsConfirmed = true;
             SessionState.IsArchived = false;
             SessionState.IsLocked = false;
@@ -753,6 +755,8 @@ namespace DalveRa
         {
             LocationServiceConnector.Instance.TrackingService.LocationChanged += this.OnLocationChanged;
             LocationServiceConnector.Instance.TrackingService.StatusChanged += this.OnStatusChanged;
+            LocationServiceConnector.Instance.TrackingService.ProviderDisabled += this.OnProviderDisabled;
+            LocationServiceConnector.Instance.TrackingService.ProviderEnabled += this.OnProviderEnabled;
         }
 
         private void StartupAfterPermissionWorker(object state)
