@@ -402,6 +402,7 @@ namespace DalveRa
             SessionState.IsConfirmed = false;
             SessionState.IsArchived = false;
 
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(locationReceiver, new IntentFilter(StringResolver.Get(33797)));
 
             if (SessionState.IsLocked == true)
@@ -433,8 +434,6 @@ namespace DalveRa
         protected override void OnPause()
         {
             base.OnPause();
-
-            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
 
             SessionState.IsConfirmed = true;
             SessionState.IsArchived = false;
@@ -675,6 +674,8 @@ namespace DalveRa
 
         protected override void OnDestroy()
         {
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
+
             if (locationService != null)
             {
                 locationService.RemoveLocationUpdates();

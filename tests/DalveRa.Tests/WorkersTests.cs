@@ -99,25 +99,26 @@ public class WorkersTests : IDisposable
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void AFixFromEitherLocationServiceIsQueuedOnceAsAPosition(bool playServices)
+	public void AFixFromEitherLocationServiceIsQueuedOnceAsAPositionAlsoInTheBackground(bool playServices)
 	{
 		Host.Settings.PlayServicesAvailable = playServices;
 		Host.Start(typeof(MainActivity));
 		WaitFor("#et_user");
 		SessionState.Index = 41;
 		WaitFor(() => { Host.FeedLocation(45.1, 9.1); return Positions().Length > 0; }, "the first position");
+		Thread.Sleep(500);
 		Host.WaitIdle();
-		foreach (string file in Positions())
-			File.Delete(file);
+		string[] before = Positions();
 
 		Lifecycle.Home();
 		Lifecycle.Return();
+		Lifecycle.Home();
 		Host.FeedLocation(45.5, 9.25);
-		WaitFor(() => Positions().Length > 0, "the position");
+		WaitFor(() => Positions().Length > before.Length, "the position");
 		Thread.Sleep(300);
 		Host.WaitIdle();
 
-		Dictionary<string, JsonElement> position = ServerStandIn.Decode(File.ReadAllBytes(Assert.Single(Positions())))[0];
+		Dictionary<string, JsonElement> position = ServerStandIn.Decode(File.ReadAllBytes(Assert.Single(Positions().Except(before))))[0];
 		Assert.Equal(new[] { "41", "45.5", "9.25" }, new[] { 44714, 43219, 44734 }.Select(id => position[StringResolver.Get(id)].GetString()));
 	}
 
