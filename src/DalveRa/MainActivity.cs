@@ -642,6 +642,11 @@ namespace DalveRa
         {
             Looper.Prepare();
 
+            while (locationService == null)
+            {
+                Thread.Sleep(100);
+            }
+
             locationService.RequestLocationUpdates();
 
             Looper.Loop();
