@@ -120,6 +120,11 @@ public class WorkersTests : IDisposable
 
 		Dictionary<string, JsonElement> position = ServerStandIn.Decode(File.ReadAllBytes(Assert.Single(Positions().Except(before))))[0];
 		Assert.Equal(new[] { "41", "45.5", "9.25" }, new[] { 44714, 43219, 44734 }.Select(id => position[StringResolver.Get(id)].GetString()));
+		if (!playServices)
+		{
+			Host.Run(() => LocationServiceConnector.Instance.TrackingService.OnProviderDisabled(Android.Locations.LocationManager.GpsProvider));
+			Assert.False(SessionState.IsRegistered);
+		}
 	}
 
 	[Fact]
