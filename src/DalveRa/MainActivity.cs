@@ -402,6 +402,7 @@ namespace DalveRa
             SessionState.IsConfirmed = false;
             SessionState.IsArchived = false;
 
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(locationReceiver, new IntentFilter(StringResolver.Get(33797)));
 
             if (SessionState.IsLocked == true)
@@ -678,6 +679,8 @@ namespace DalveRa
 
         protected override void OnDestroy()
         {
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
+
             if (locationService != null)
             {
                 locationService.RemoveLocationUpdates();
@@ -758,6 +761,8 @@ namespace DalveRa
         {
             LocationServiceConnector.Instance.TrackingService.LocationChanged += this.OnLocationChanged;
             LocationServiceConnector.Instance.TrackingService.StatusChanged += this.OnStatusChanged;
+            LocationServiceConnector.Instance.TrackingService.ProviderDisabled += this.OnProviderDisabled;
+            LocationServiceConnector.Instance.TrackingService.ProviderEnabled += this.OnProviderEnabled;
         }
 
         private void StartupAfterPermissionWorker(object state)
