@@ -20,6 +20,7 @@ class SecondaryFragment : Fragment
 
 		ListView units = view.FindViewById<ListView>(Resource.Id.lv_home_units);
 		units.ItemClick += Units_ItemClick;
+		view.FindViewById<Button>(Resource.Id.btn_home_actions).Click += Actions_Click;
 		view.FindViewById<Button>(Resource.Id.btn_home_voice).Click += (s, e) => new DalveRa.VoiceInputDialog(Activity).Show(FragmentManager, null);
 		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
@@ -35,11 +36,24 @@ class SecondaryFragment : Fragment
 		ShowUnits();
 	}
 
+	private void Actions_Click(object sender, System.EventArgs e)
+	{
+		if (selected.Count == 0)
+			return;
+		FragmentNavigator.ShowFragment(new ItemActionsFragment(new List<short>(selected)) { Refresh = Reload });
+	}
+
+	private void Reload()
+	{
+		selected.Clear();
+		ShowUnits();
+	}
+
 	private void ShowUnits()
 	{
 		List<string> rows = new List<string>();
 		foreach (AppFlow.ItemInfo unit in AppFlow.Units)
-			rows.Add((selected.Contains(unit.Number) ? "[x] " : "[ ] ") + unit.Code + " " + unit.Description);
+			rows.Add((selected.Contains(unit.Number) ? "[x] " : "[ ] ") + Dialogs.FormatUnitTitle(unit));
 		view.FindViewById<ListView>(Resource.Id.lv_home_units).Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleSpinnerItem, rows);
 	}
 }

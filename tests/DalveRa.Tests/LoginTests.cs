@@ -131,7 +131,7 @@ public class LoginTests : IDisposable
 	}
 
 	[Fact]
-	public void AcceptedLoginWithATripKeepsItsDetailAndShowsItsUnits()
+	public void AcceptedLoginWithATripKeepsItsDetailAndOpensTheActionsOfTheMarkedUnits()
 	{
 		server.Answer(43542, new object[] { 43626, 41, 43288, "", 43506, "" });
 		AppFlowTests.Answer(server, "ElencoViaggio", AppFlowTests.Row("Key", "S1", "Number", "1", "Code", "U-ONE", "Description", "first"));
@@ -143,6 +143,14 @@ public class LoginTests : IDisposable
 		WaitFor("U-ONE");
 		Assert.Equal(new object[] { 5, "aut", (short)2, "loc", 9, "pl", "vh" },
 			new object[] { SessionState.Revision, SessionState.Author, SessionState.Status, SessionState.Location, SessionState.Position, SessionState.Plate, SessionState.Vehicle });
+
+		Host.Tap(Resource.Id.btn_home_actions);
+		Assert.DoesNotContain("#tv_actions_title", Host.Describe());
+		Host.TapRow(Resource.Id.lv_home_units, 0);
+		Host.Tap(Resource.Id.btn_home_actions);
+		Assert.Contains("#tv_actions_title (2131296558) \"U-ONE first\"", Host.Describe());
+		Host.Tap(Resource.Id.b_esci);
+		Assert.Contains("[x] U-ONE first", Host.Describe());
 	}
 
 	[Fact]
