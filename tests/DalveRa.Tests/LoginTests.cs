@@ -93,6 +93,19 @@ public class LoginTests : IDisposable
 		Assert.Contains("#et_user", Host.Describe());
 	}
 
+	[Fact]
+	public void FailedExchangeShowsTheErrorAndStaysOnTheLoginScreen()
+	{
+		StartApp();
+		server.Stop();
+
+		LogIn("mario", "c1", "pw");
+
+		WaitFor("[toast] Errore di comunicazione con il server");
+		Assert.Contains("#et_user", Host.Describe());
+		Assert.False(File.Exists(SettingsFile(43010)));
+	}
+
 	[Theory]
 	[InlineData("D1", "", "#btn_home_browse")]
 	[InlineData("", "41386", "#tv_home_message")]
