@@ -20,11 +20,11 @@ static partial class Dialogs
 
 	public static void k(Activity activity, string text) => ShowMessage(activity, text);
 
-	public static void aggiornaInfo(Activity activity, string text) => ShowMessage(activity, text);
+	public static void aggiornaInfo(Activity activity, string text) => Toast(activity, text);
 
 	public static void ShowNotice(Activity activity, string text)
 	{
-		Toast(activity, text);
+		activity.RunOnUiThread(() => new MessageDialog3(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void ShowError(Activity activity)

@@ -108,6 +108,26 @@ public class LoginTests : IDisposable
 		Assert.Equal(new object[] { 41, (short)7, 900, "C1" }, new object[] { SessionState.Index, SessionState.Offset, SessionState.Level, SessionState.Code });
 		string separator = StringResolver.Get(43068);
 		Assert.Equal(SessionState.Prefix + separator + "mario" + separator + "c1", File.ReadAllText(SettingsFile(43010)));
+
+		Host.Tap(Resource.Id.btn_home_logout);
+		Assert.Contains("#et_user", Host.Describe());
+	}
+
+	[Fact]
+	public void TheLocationListOpensOverTheHomeScreenAndGoesBackToIt()
+	{
+		server.Answer(43542, new object[] { 43626, 41, 43506, "D1" });
+		StartApp();
+		LogIn("mario", "c1", "pw");
+		WaitFor("#btn_home_browse");
+
+		Host.Tap(Resource.Id.btn_home_browse);
+		Assert.Contains("#lv_locations", Host.Describe());
+		Assert.DoesNotContain("#btn_home_browse", Host.Describe());
+
+		Host.Tap(Resource.Id.b_esci);
+		Assert.DoesNotContain("#lv_locations", Host.Describe());
+		Assert.Contains("#btn_home_browse", Host.Describe());
 	}
 
 	[Fact]
