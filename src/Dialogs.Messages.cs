@@ -3,7 +3,7 @@ using Android.App;
 using Android.Widget;
 
 /// <summary>
-/// Messages to the user: the message dialog, the notice, the error after a failed exchange and
+/// Messages to the user: the message, the notice dialog, the error after a failed exchange and
 /// toasts.
 /// </summary>
 static partial class Dialogs
