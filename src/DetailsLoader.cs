@@ -1,18 +1,32 @@
 /// <summary>
-/// Loads the option table of every user profile into ConfigStore, one entry per row.
+/// Loads the reference data of the session: the code lists of each category into
+/// SessionState.MenuEntries, the texts of each language into SessionState.TextRecords, and the
+/// option table of every user profile into ConfigStore, one entry per row.
 /// </summary>
 internal class DetailsLoader
 {
 	public bool LoadDetails()
 	{
-		var r = new RecordWriter();
-		r.DeclareText("Action", "DettagliOpzioni");
-		r.DeclareInt32("IDSessione", SessionState.Index);
-		r.DeclareInt32("Utente", SessionState.Offset);
-		r.DeclareText("Password", SessionState.Code);
-
 		var json = new byte[0];
-		if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+		if (!Dialogs.B64(Request("ElencoCodici"), ref json)) return false;
+
+		SessionState.MenuEntries.Clear();
+		var codes = new RecordReader2(json);
+		while (codes.MoveNext())
+		{
+			SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = (SessionState.Category)codes.GetInt32("Kind"), Label = codes.GetText("Label"), Hint = codes.GetText("Hint"), Unit = codes.GetText("Unit"), Note = codes.GetText("Note") });
+		}
+
+		if (!Dialogs.B64(Request("ElencoTesti"), ref json)) return false;
+
+		SessionState.TextRecords.Clear();
+		var texts = new RecordReader2(json);
+		while (texts.MoveNext())
+		{
+			SessionState.TextRecords.Add(new SessionState.TextRecord { Title = texts.GetText("Title"), Subtitle = texts.GetText("Subtitle"), Body = texts.GetText("Body"), Footer = texts.GetText("Footer") });
+		}
+
+		if (!Dialogs.B64(Request("DettagliOpzioni"), ref json)) return false;
 
 		ConfigStore.Items.Clear();
 		var reader = new RecordReader2(json);
@@ -52,5 +66,15 @@ internal class DetailsLoader
 		}
 
 		return true;
+	}
+
+	private static byte[] Request(string action)
+	{
+		var r = new RecordWriter();
+		r.DeclareText("Action", action);
+		r.DeclareInt32("IDSessione", SessionState.Index);
+		r.DeclareInt32("Utente", SessionState.Offset);
+		r.DeclareText("Password", SessionState.Code);
+		return r.ToFlagBytes(true);
 	}
 }

@@ -169,8 +169,10 @@ public class AppFlowTests : IDisposable
 	}
 
 	[Fact]
-	public void DetailsLoaderFillsTheOptionTable()
+	public void DetailsLoaderFillsTheCodeListsTextsAndOptionTable()
 	{
+		Answer(server, "ElencoCodici", Row("Kind", "9", "Label", "F1", "Hint", "Photo report"), Row("Kind", "3", "Label", "T1", "Hint", "Paid"));
+		Answer(server, "ElencoTesti", Row("Title", "Booklet 7", "Subtitle", "IT"));
 		Answer(server, "DettagliOpzioni",
 			Row("Key", "A1", "ModeZ", "2", "FirstMode", "1", "ShortT", "45", "FlagP", "1"),
 			Row("Key", "B2", "FirstMode", "2"));
@@ -186,6 +188,10 @@ public class AppFlowTests : IDisposable
 		SessionState.Author = "B2";
 		Assert.Equal(ConfigStore.OptionLevel.Secondary, ConfigStore.FindModeB());
 		ConfigStore.Items.Clear();
+		Assert.Equal(new[] { "T1" }, Dialogs.GetCodeList(SessionState.Category.Total).Select(c => c.Codice));
+		Assert.Equal("Booklet 7", Assert.Single(SessionState.TextRecords).Title);
+		SessionState.MenuEntries.Clear();
+		SessionState.TextRecords.Clear();
 	}
 
 	[Fact]
