@@ -15,7 +15,7 @@ static partial class Dialogs
 
 	public static void ShowMessage(Activity activity, string text)
 	{
-		Toast(activity, text);
+		activity.RunOnUiThread(() => new DalveRa.MessageDialog2(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void k(Activity activity, string text) => ShowMessage(activity, text);

@@ -70,10 +70,6 @@ public class PhotoReportTests : IDisposable
 		Host.Tap(Resource.Id.salva_button);
 	}
 
-	private static bool Toasted(string text)
-	{
-		return Host.Output.Contains("[toast] NOT FOUND:" + text);
-	}
 
 	[Fact]
 	public void AFullReportReachesTheServerWithItsLocationReasonSignatureAndPhotos()
@@ -115,17 +111,17 @@ public class PhotoReportTests : IDisposable
 		Open();
 
 		Host.Tap(Resource.Id.btnInviaStaffa);
-		Assert.True(Toasted("ubicazione non valorizzata"));
+		Assert.True(WizardTests.MessageShown("NOT FOUND:ubicazione non valorizzata"));
 
 		ChooseLocation();
 		Host.Tap(Resource.Id.btnPhotoStaffa);
 		Host.Tap(Resource.Id.image_remove);
 		Host.Tap(Resource.Id.btnInviaStaffa);
-		Assert.True(Toasted("foto non valorizzate"));
+		Assert.True(WizardTests.MessageShown("NOT FOUND:foto non valorizzate"));
 
 		Host.Tap(Resource.Id.btnPhotoStaffa);
 		Host.Tap(Resource.Id.btnInviaStaffa);
-		Assert.True(Toasted("firma non valorizzata"));
+		Assert.True(WizardTests.MessageShown("NOT FOUND:firma non valorizzata"));
 
 		Assert.Empty(server.RequestFiles);
 		Assert.True(page.IsAdded);

@@ -71,9 +71,13 @@ public class WizardTests : IDisposable
 		Host.Run(() => FragmentNavigator.ShowFragment(page));
 	}
 
-	private static bool Toasted(string end)
+	// A message shows in MessageDialog2, whose button closes it.
+	internal static bool MessageShown(string end)
 	{
-		return Host.Output.Any(line => line.StartsWith("[toast] ") && line.EndsWith(end));
+		bool shown = Host.Describe().Contains(end + "\"");
+		if (shown)
+			Host.Tap(Resource.Id.prosegui_btn);
+		return shown;
 	}
 
 	private static string Screen()
@@ -115,7 +119,7 @@ public class WizardTests : IDisposable
 		Open(page);
 
 		Host.Tap(Resource.Id.wizard_select);
-		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(41215)));
+		Assert.True(MessageShown("NOT FOUND:" + StringResolver.Get(41215)));
 		Assert.Empty(results);
 		Assert.True(page.IsAdded);
 
@@ -147,9 +151,9 @@ public class WizardTests : IDisposable
 		SplitPaymentFragment page = OpenPayment();
 
 		Pay("50", "30", "10");
-		Assert.True(Toasted("NOT FOUND:Dorivevi_RegPayment"));
+		Assert.True(MessageShown("NOT FOUND:Dorivevi_RegPayment"));
 		Pay("50", "30", "30");
-		Assert.True(Toasted("NOT FOUND:Dorivevi_BackupPayment"));
+		Assert.True(MessageShown("NOT FOUND:Dorivevi_BackupPayment"));
 		Assert.Empty(results);
 		Assert.True(page.IsAdded);
 	}
@@ -177,7 +181,7 @@ public class WizardTests : IDisposable
 		Host.Tap(Resource.Id.image_remove);
 		Assert.Equal(0, list.ChildCount);
 		Host.Tap(Resource.Id.salva_button);
-		Assert.True(Toasted("NOT FOUND:" + StringResolver.Get(39170)));
+		Assert.True(MessageShown("NOT FOUND:" + StringResolver.Get(39170)));
 		Assert.Null(handed);
 
 		Host.Tap(Resource.Id.open_documento);
@@ -197,10 +201,10 @@ public class WizardTests : IDisposable
 		Open(page);
 
 		Host.Tap(Resource.Id.salva_button);
-		Assert.True(Toasted("NOT FOUND:" + StringsMessage.firma_operatore_nofirma));
+		Assert.True(MessageShown("NOT FOUND:" + StringsMessage.firma_operatore_nofirma));
 		Host.Draw(Resource.Id.firmaNominativo, new PointF(10, 10), new PointF(50, 40));
 		Host.Tap(Resource.Id.salva_button);
-		Assert.True(Toasted("NOT FOUND:" + StringsMessage.inserisci_nominativo));
+		Assert.True(MessageShown("NOT FOUND:" + StringsMessage.inserisci_nominativo));
 		Assert.Null(name);
 
 		Host.TypeText(Resource.Id.nominativo, "Rossi");
