@@ -356,6 +356,15 @@ namespace DalveRa
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
+            if (requestCode == 110)
+            {
+                // The camera request of a photo page goes back to the page on top.
+                int[] granted = Array.ConvertAll(grantResults, g => (int)g);
+                Fragment page = FragmentManager.FindFragmentById(2131296458);
+                (page as ImageAttachFragment)?.OnRequestPermissionsResult(requestCode, permissions, granted);
+                (page as ImageCaptureFragment)?.HandlePermissionResult(requestCode, permissions, granted);
+                return;
+            }
             if ((int)Android.OS.Build.VERSION.SdkInt > 29)
             {
                 List<string> vPermissions = new List<string>();
