@@ -62,6 +62,8 @@ namespace DalveRaServer
 				{
 					return;
 				}
+				// One exchange per connection, so a stopped server leaves no open connection behind.
+				context.Response.KeepAlive = false;
 				try
 				{
 					byte[] reply = Answer(ReadAll(context.Request.InputStream));
