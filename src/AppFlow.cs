@@ -93,18 +93,18 @@ static class AppFlow
 	public static OrderGroup GetGroup(short number) { return Groups.Find(g => g.Items.Exists(u => u.Number == number)); }
 
 	/// <summary>
-	/// Reads the trip the server sent into memory; false when the reply cannot be read.
+	/// Checks that the trip the server sent can be read; false when it cannot. The units in memory,
+	/// and their progress, stay as they are.
 	/// </summary>
-	public static bool CheckReady() { return Read(Received); }
+	public static bool CheckReady() { return Read(Received, false); }
 
 	/// <summary>
-	/// Stores the trip the server sent as the device's trip and reads it back. Unless keepState,
-	/// the progress saved on the device is dropped and the server's is taken.
+	/// Stores the trip the server sent as the device's trip and reads it back with the progress
+	/// saved on the device, which only AzzeraViaggio drops, at the end of the trip.
 	/// </summary>
 	public static bool Commit(bool keepState)
 	{
 		if (!FileRW.WriteAllBytes(StringResolver.Get(45993), Received)) return false;
-		if (!keepState) FileRW.Delete(StringResolver.Get(43612));
 		return Load();
 	}
 
@@ -173,7 +173,7 @@ static class AppFlow
 	/// One row per unit, with its stop's fields; further rows of the same unit add a code to scan
 	/// (Codice) or a bracket record (Staffa).
 	/// </summary>
-	private static bool Read(byte[] trip)
+	private static bool Read(byte[] trip, bool apply = true)
 	{
 		List<OrderGroup> groups = new List<OrderGroup>();
 		List<ItemInfo> units = new List<ItemInfo>();
@@ -265,6 +265,7 @@ static class AppFlow
 		{
 			return false;
 		}
+		if (!apply) return true;
 		Groups = groups;
 		Units = units;
 		Refresh();

@@ -1,5 +1,5 @@
 /// <summary>
-/// Asks the server for the driver's trip and hands the reply to AppFlow, which reads it in
+/// Asks the server for the driver's trip and hands the reply to AppFlow, which checks it in
 /// CheckReady and stores it in Commit.
 /// </summary>
 internal class ItemListFetcher

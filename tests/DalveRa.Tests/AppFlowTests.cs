@@ -84,6 +84,8 @@ public class AppFlowTests : IDisposable
 		Assert.True(new ItemListFetcher().LoadEntries());
 		Sent(server, "Action", "ElencoViaggio", "IDSessione", "12", "Utente", "3", "Password", "ABC");
 		Assert.True(AppFlow.CheckReady());
+		Assert.Empty(AppFlow.Units);
+		Assert.True(AppFlow.Commit(false));
 
 		Assert.Equal(new[] { "S1", "S2" }, AppFlow.Groups.Select(g => g.Key));
 		Assert.Equal("S2", AppFlow.GetGroup(3).Key);
@@ -98,7 +100,6 @@ public class AppFlowTests : IDisposable
 		Assert.Null(AppFlow.GetItem(4));
 		Assert.Equal(new[] { "S1", "S2" }, AppFlow.Optimized.Select(g => g.Key));
 
-		Assert.True(AppFlow.Commit(false));
 		AppFlow.Close(1);
 		AppFlow.Save();
 		AppFlow.Refresh();
@@ -109,9 +110,6 @@ public class AppFlowTests : IDisposable
 		Assert.True(AppFlow.PreparaViaggio());
 		Assert.True(AppFlow.GetItem(1).Checked);
 		Assert.Equal("Via Po 2", AppFlow.Optimized.Single().Indirizzo);
-
-		Assert.True(AppFlow.Commit(false));
-		Assert.False(AppFlow.GetItem(1).Checked);
 	}
 
 	[Fact]
@@ -119,7 +117,7 @@ public class AppFlowTests : IDisposable
 	{
 		AnswerTrip("ElencoViaggio");
 		Assert.True(new ItemListFetcher().LoadEntries());
-		Assert.True(AppFlow.CheckReady());
+		Assert.True(AppFlow.Commit(false));
 
 		string address = Dialogs.ServerAddress;
 		Dialogs.ServerAddress = "http://127.0.0.1:1/";

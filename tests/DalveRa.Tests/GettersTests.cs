@@ -50,7 +50,7 @@ public class GettersTests : IDisposable
 			AppFlowTests.Row("Key", "S1", "Number", "1", "Code", "C1", "Description", "first"),
 			AppFlowTests.Row("Key", "S2", "Number", "2", "Code", "C2", "Description", "second", "Checked", "1"));
 		new ItemListFetcher().LoadEntries();
-		AppFlow.CheckReady();
+		AppFlow.Commit(false);
 
 		Assert.True(new ReportUploader().Upload());
 

@@ -166,6 +166,36 @@ public class LoginTests : IDisposable
 		Assert.Contains("[x] U-ONE first", Host.Describe());
 	}
 
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ADoneUnitStaysDoneAfterANewLogInOrARestart(bool restart)
+	{
+		server.Answer(43542, new object[] { 43626, 41, 43288, "", 43506, "" });
+		AppFlowTests.Answer(server, "ElencoViaggio", AppFlowTests.Row("Key", "S1", "Number", "1"), AppFlowTests.Row("Key", "S1", "Number", "2"));
+		server.Answer(44781, new object[] { 44642, 5 });
+		StartApp();
+		LogIn("mario", "c1", "pw");
+		WaitFor("#lv_home_units");
+		AppFlow.Close(2);
+		AppFlow.Save();
+
+		if (restart)
+		{
+			Host.Reset();
+			Host.Settings.DataDir = device;
+			SessionState.ResetState();
+			AppFlow.Reset();
+			StartApp();
+		}
+		else
+			Host.Tap(Resource.Id.btn_home_logout);
+		LogIn("mario", "c1", "pw");
+		WaitFor("#lv_home_units");
+
+		Assert.Equal(new[] { false, true }, AppFlow.Units.Select(u => u.Checked));
+	}
+
 	[Fact]
 	public void TheNextStartFillsTheFieldsFromTheSettingsFile()
 	{

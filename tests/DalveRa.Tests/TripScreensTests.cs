@@ -97,7 +97,7 @@ public class TripScreensTests : IDisposable
 			AppFlowTests.Row("Key", "S1", "Number", "1", "Codice", "C2"),
 			AppFlowTests.Row("Key", "S1", "Number", "2", "Code", "U2", "OperationType", StringResolver.Get(56609), "PackageCount", "3"));
 		Assert.True(new ItemListFetcher().LoadEntries());
-		Assert.True(AppFlow.CheckReady());
+		Assert.True(AppFlow.Commit(false));
 	}
 
 	[Fact]
