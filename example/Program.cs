@@ -7,8 +7,14 @@ using AndroidHost;
 
 class Program
 {
-	static void Main()
+	static void Main(string[] args)
 	{
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "noplay") Host.Settings.PlayServicesAvailable = false;
+			else if (args[i] == "deny" && i + 1 < args.Length) Host.Settings.DeniedPermissions.Add(args[++i]);
+			else { Console.WriteLine("start options: [noplay] [deny PERMISSION]..."); return; }
+		}
 		Host.StartLauncher(Assembly.Load("DalveRa"));
 		Show();
 		string line;
@@ -31,9 +37,12 @@ class Program
 						break;
 					case "scan": Host.FeedScan(line.Trim().Substring(5)); break;
 					case "say": Host.FeedSpeech(line.Trim().Substring(4)); break;
+					case "net": Host.Settings.Connected = w[1] == "on" ? true : w[1] == "off" ? false : throw new ArgumentException("net on|off"); break;
+					case "home": Lifecycle.Home(); break;
+					case "return": Lifecycle.Return(); break;
 					case "show": Host.WaitIdle(); break;
 					case "quit": return;
-					default: Console.WriteLine("commands: tap ID | type ID TEXT | row LISTID N | back | sign PADID | gps LAT LON [SPEED BEARING] | scan CODE | say PHRASE | show | quit"); continue;
+					default: Console.WriteLine("commands: tap ID | type ID TEXT | row LISTID N | back | sign PADID | gps LAT LON [SPEED BEARING] | scan CODE | say PHRASE | net off|on | home | return | show | quit"); continue;
 				}
 			}
 			catch (Exception e)
