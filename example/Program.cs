@@ -37,7 +37,7 @@ class Program
 						break;
 					case "scan": Host.FeedScan(line.Trim().Substring(5)); break;
 					case "say": Host.FeedSpeech(line.Trim().Substring(4)); break;
-					case "net": Host.Settings.Connected = w[1] == "on" ? true : w[1] == "off" ? false : throw new ArgumentException("net on|off"); break;
+					case "net": Host.Settings.Connected = w[1] != "off"; break;
 					case "home": Lifecycle.Home(); break;
 					case "return": Lifecycle.Return(); break;
 					case "show": Host.WaitIdle(); break;

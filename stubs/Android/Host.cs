@@ -392,15 +392,9 @@ namespace AndroidHost
 
 		static readonly FieldInfo[] frameworkIds = typeof(Android.Resource.Id).GetFields();
 
-		// A name is the id of a view the screen shows: the app's id of that name first, then Android's own.
-		public static int IdNumber(string name)
-		{
-			int[] ids = new[] { (int?)ResourceClass?.GetNestedType("Id")?.GetField(name)?.GetValue(null), (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) }.OfType<int>().ToArray();
-			if (ids.Length == 0) return ResourceId("Id", name);
-			int id = ids[0];
-			if (ids.Length > 1 && !ProcessEnded && CurrentActivity != null) Run(() => id = ids.FirstOrDefault(i => { try { return Shown(i) != null; } catch (InvalidOperationException) { return false; } }, ids[0]));
-			return id;
-		}
+		// A name is the app's id of that name first, then Android's own.
+		public static int IdNumber(string name) => (int?)ResourceClass?.GetNestedType("Id")?.GetField(name)?.GetValue(null)
+			?? (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) ?? ResourceId("Id", name);
 
 		public static string IdName(int id) => frameworkIds.FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name.ToLowerInvariant() ?? TryName("Id", id) ?? "0x" + id.ToString("x");
 
