@@ -392,7 +392,9 @@ namespace AndroidHost
 
 		static readonly FieldInfo[] frameworkIds = typeof(Android.Resource.Id).GetFields();
 
-		public static int IdNumber(string name) => (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) ?? ResourceId("Id", name);
+		// A name is the app's id of that name first, then Android's own.
+		public static int IdNumber(string name) => (int?)ResourceClass?.GetNestedType("Id")?.GetField(name)?.GetValue(null)
+			?? (int?)frameworkIds.FirstOrDefault(f => f.Name.Equals(name, StringComparison.OrdinalIgnoreCase))?.GetValue(null) ?? ResourceId("Id", name);
 
 		public static string IdName(int id) => frameworkIds.FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name.ToLowerInvariant() ?? TryName("Id", id) ?? "0x" + id.ToString("x");
 
