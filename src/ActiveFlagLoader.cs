@@ -17,7 +17,7 @@ internal class ActiveFlagLoader
         r.DeclareInt16(StringResolver.Get(50251), SessionState.Revision);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // An empty reply leaves IsActive unchanged and still returns true.
         if (json.Length != 0)

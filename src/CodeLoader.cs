@@ -16,7 +16,7 @@ internal class CodeLoader
         r.DeclareInt16(StringResolver.Get(45794), SessionState.Revision);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // An empty reply keeps the previous Code, which may come from the other overload.
         if (json.Length != 0)
@@ -45,7 +45,7 @@ internal class CodeLoader
         r.DeclareInt32(StringResolver.Get(45650), id);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         if (json.Length != 0)
         {

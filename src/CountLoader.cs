@@ -15,7 +15,7 @@ internal class CountLoader
         r.DeclareInt32(StringResolver.Get(47766), SessionState.Level);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // An empty reply leaves Count at its previous value, zero on a new instance, and still
         // returns true.

@@ -34,7 +34,7 @@ internal class ItemSyncService
         writer.DeclareText("Password", SessionState.Code);
         writer.DeclareInt32("Terminale", terminal);
         var response = new byte[0];
-        if (!Dialogs.a(writer.ToFlagBytes(true), ref response))
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref response))
         {
             return false;
         }
@@ -103,7 +103,7 @@ internal class ReportExporter2
         bytesWriter.DeclareText("Bobina", reel);
         bytesWriter.DeclareText("DirImmagini", Dialogs.au(false, null, frontImages, backImages));
         bool result;
-        if (!Dialogs.ag(activity))
+        if (!Dialogs.CheckConnection(activity))
         {
             // The GUID prefix gives each saved request its own file name, so repeated saves never
             // overwrite one another.
@@ -123,7 +123,7 @@ internal class ReportExporter2
             return result;
         }
         var response = new byte[0];
-        if (!Dialogs.a(bytesWriter.Serialize(), ref response))
+        if (!Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
         {
             result = false;
             return result;
@@ -301,7 +301,7 @@ internal class ShipmentExporter
         // disk until one of those succeeds.
         bytesWriter.DeclareText("DescBuono2", Dialogs.au(includeSignature, signature, frontImages, backImages));
         bytesWriter.DeclareBytes("ListaPuntiFirma", fWriter.ToFlagBytes(true));
-        if (!Dialogs.ag(activity))
+        if (!Dialogs.CheckConnection(activity))
         {
             // If saving fails, the method returns before deleting anything, so the images remain
             // for another attempt.
@@ -322,7 +322,7 @@ internal class ShipmentExporter
             var response = new byte[0];
             // A failed send also returns before deletion. Nothing is queued to a file on this
             // path.
-            if (!Dialogs.a(bytesWriter.Serialize(), ref response))
+            if (!Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
             {
                 return false;
             }
@@ -354,7 +354,7 @@ internal class ProductListReader
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);
         bytesWriter.DeclareText("Password", SessionState.Code);
         var response = new byte[0];
-        if (!Dialogs.a(bytesWriter.ToFlagBytes(true), ref response))
+        if (!Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response))
         {
             return false;
         }
@@ -415,7 +415,7 @@ internal class ActivityListReader
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);
         bytesWriter.DeclareText("Password", SessionState.Code);
         var response = new byte[0];
-        if (!Dialogs.a(bytesWriter.ToFlagBytes(true), ref response))
+        if (!Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response))
         {
             return false;
         }
@@ -464,10 +464,10 @@ internal class PhotoUploader
         bytesWriter.DeclareText(StringResolver.Get(49032), photo);
         bytesWriter.DeclareDecimal("Latitudine", SessionState.Price);
         bytesWriter.DeclareDecimal("Longitudine", SessionState.Total);
-        if (Dialogs.ag(activity))
+        if (Dialogs.CheckConnection(activity))
         {
             var response = new byte[0];
-            if (Dialogs.a(bytesWriter.Serialize(), ref response))
+            if (Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
             {
                 return true;
             }
@@ -492,7 +492,7 @@ internal class NoteListReader
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);
         bytesWriter.DeclareText("Password", SessionState.Code);
         var response = new byte[0];
-        if (!Dialogs.a(bytesWriter.ToFlagBytes(true), ref response))
+        if (!Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response))
         {
             return false;
         }
@@ -550,7 +550,7 @@ internal class TimestampSender
         bytesWriter.DeclareInt32("Proprieta1", value);
         bytesWriter.DeclareDateTime("CodCenarioInst", time);
         var response = new byte[0];
-        return Dialogs.a(bytesWriter.ToFlagBytes(true), ref response);
+        return Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response);
     }
 }
 /// <summary>
@@ -578,7 +578,7 @@ internal class ResultInfo
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);
         bytesWriter.DeclareText("Password", SessionState.Code);
         var response = new byte[0];
-        if (!Dialogs.a(bytesWriter.ToFlagBytes(true), ref response))
+        if (!Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response))
         {
             return false;
         }
@@ -671,7 +671,7 @@ internal class SnapshotSender
         bytesWriter.DeclareDateTime("TimeStampInireUto", SessionState.StartTime.ToUniversalTime());
         bytesWriter.DeclareInt32("InviaSempreIMEI", SessionState.Revision);
         var response = new byte[0];
-        return Dialogs.a(bytesWriter.ToFlagBytes(true), ref response);
+        return Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response);
     }
 }
 internal class NotificationSender
@@ -691,10 +691,10 @@ internal class NotificationSender
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText("TerminalID", terminalId);
         bytesWriter.DeclareText("PArametri", parameters);
-        if (Dialogs.ag(activity))
+        if (Dialogs.CheckConnection(activity))
         {
             var response = new byte[0];
-            if (Dialogs.a(bytesWriter.Serialize(), ref response))
+            if (Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
             {
                 return true;
             }
@@ -726,6 +726,6 @@ internal class DiagnosticsSender
         bytesWriter.DeclareInt32("TimingAdvance", timingAdvance);
         bytesWriter.DeclareInt16("MobileCountryCode", countryCode);
         var response = new byte[0];
-        return Dialogs.a(bytesWriter.Serialize(), ref response);
+        return Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response);
     }
 }

@@ -118,11 +118,11 @@ internal class DeliverySubmitter
         r.DeclareBytes(StringResolver.Get(48580), Dialogs.PackAttachments(signed, signature, photos, documents));
         r.DeclareBytes(StringResolver.Get(48624), codeList.ToFlagBytes(true));
 
-        if (Dialogs.IsOnline(activity))
+        if (Dialogs.CheckConnection(activity))
         {
             var json = new byte[0];
             // The online path sends Serialize(), while the offline file stores ToFlagBytes(true).
-            if (!Dialogs.B64(r.Serialize(), ref json)) return false;
+            if (!Dialogs.SendReceiveData(r.Serialize(), ref json)) return false;
         }
         else
         {

@@ -8,7 +8,7 @@ internal class DetailsLoader
 	public bool LoadDetails()
 	{
 		var json = new byte[0];
-		if (!Dialogs.B64(Request("ElencoCodici"), ref json)) return false;
+		if (!Dialogs.SendReceiveData(Request("ElencoCodici"), ref json)) return false;
 
 		SessionState.MenuEntries.Clear();
 		var codes = new RecordReader2(json);
@@ -17,7 +17,7 @@ internal class DetailsLoader
 			SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = (SessionState.Category)codes.GetInt32("Kind"), Label = codes.GetText("Label"), Hint = codes.GetText("Hint"), Unit = codes.GetText("Unit"), Note = codes.GetText("Note") });
 		}
 
-		if (!Dialogs.B64(Request("ElencoTesti"), ref json)) return false;
+		if (!Dialogs.SendReceiveData(Request("ElencoTesti"), ref json)) return false;
 
 		SessionState.TextRecords.Clear();
 		var texts = new RecordReader2(json);
@@ -26,7 +26,7 @@ internal class DetailsLoader
 			SessionState.TextRecords.Add(new SessionState.TextRecord { Title = texts.GetText("Title"), Subtitle = texts.GetText("Subtitle"), Body = texts.GetText("Body"), Footer = texts.GetText("Footer") });
 		}
 
-		if (!Dialogs.B64(Request("DettagliOpzioni"), ref json)) return false;
+		if (!Dialogs.SendReceiveData(Request("DettagliOpzioni"), ref json)) return false;
 
 		ConfigStore.Items.Clear();
 		var reader = new RecordReader2(json);

@@ -20,7 +20,7 @@ internal class DeviceLogSender
         if (file != null) r.DeclareBytes(file, data);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         return true;
     }

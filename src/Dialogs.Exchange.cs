@@ -38,16 +38,6 @@ static partial class Dialogs
 		}
 	}
 
-	public static bool B64(byte[] request, ref byte[] reply)
-	{
-		return SendReceiveData(request, ref reply);
-	}
-
-	public static bool a(byte[] request, ref byte[] reply)
-	{
-		return SendReceiveData(request, ref reply);
-	}
-
 	/// <summary>
 	/// Whether the device has a connected network.
 	/// </summary>
@@ -55,26 +45,6 @@ static partial class Dialogs
 	{
 		NetworkInfo network = ((ConnectivityManager)activity.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo;
 		return network != null && network.IsConnected;
-	}
-
-	public static bool IsNetworkAvailable(Activity activity)
-	{
-		return CheckConnection(activity);
-	}
-
-	public static bool HasNetwork(Activity activity)
-	{
-		return CheckConnection(activity);
-	}
-
-	public static bool IsOnline(Activity activity)
-	{
-		return CheckConnection(activity);
-	}
-
-	public static bool ag(Activity activity)
-	{
-		return CheckConnection(activity);
 	}
 
 	public static string StringToHex(string text)

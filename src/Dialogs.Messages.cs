@@ -18,10 +18,6 @@ static partial class Dialogs
 		activity.RunOnUiThread(() => new DalveRa.MessageDialog2(activity, text).Show(activity.FragmentManager, null));
 	}
 
-	public static void k(Activity activity, string text) => ShowMessage(activity, text);
-
-	public static void aggiornaInfo(Activity activity, string text) => Toast(activity, text);
-
 	public static void ShowNotice(Activity activity, string text)
 	{
 		activity.RunOnUiThread(() => new MessageDialog3(activity, text).Show(activity.FragmentManager, null));
@@ -31,10 +27,6 @@ static partial class Dialogs
 	{
 		Toast(activity, "Errore di comunicazione con il server");
 	}
-
-	public static void Advise_Toast(Activity activity) => ShowError(activity);
-
-	public static void n(Activity activity) => ShowError(activity);
 
 	public static void Toast(Activity activity, string text)
 	{

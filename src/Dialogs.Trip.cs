@@ -1,10 +1,9 @@
 using System;
-using Android.App;
 using DalveRa.Structs;
 
 /// <summary>
-/// Texts of the trip screens: the title of one unit or of several, a time, the description of a
-/// chosen code, and the message after a failed list load.
+/// Texts of the trip screens: the title of one unit or of several, a time and the description of a
+/// chosen code.
 /// </summary>
 static partial class Dialogs
 {
@@ -13,14 +12,10 @@ static partial class Dialogs
 		return unit.Code + " " + unit.Description;
 	}
 
-	public static string i(AppFlow.ItemInfo unit) => FormatUnitTitle(unit);
-
 	public static string FormatUnitsTitle(string label, int count)
 	{
 		return label + " (" + count + ")";
 	}
-
-	public static string j(string label, int count) => FormatUnitsTitle(label, count);
 
 	/// <summary>
 	/// The description of a code of the category's list; the code itself when the list lacks it.
@@ -36,6 +31,4 @@ static partial class Dialogs
 	{
 		return time.ToString(@"hh\:mm");
 	}
-
-	public static void ShowLoadError(Activity activity) => ShowError(activity);
 }

@@ -12,21 +12,11 @@ static partial class Dialogs
 			control.Text = text;
 	}
 
-	public static void ao(View view, int id, object text)
-	{
-		SetViewText(view, id, text?.ToString());
-	}
-
 	public static void SetViewVisible(View view, int id, bool visible)
 	{
 		View control = view.FindViewById(id);
 		if (control != null)
 			control.Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
-	}
-
-	public static void ap(View view, int id, bool visible)
-	{
-		SetViewVisible(view, id, visible);
 	}
 
 	/// <summary>
@@ -39,11 +29,6 @@ static partial class Dialogs
 		if (!second.IsValorizzato())
 			return first;
 		return first + " " + second;
-	}
-
-	public static string aq(string first, string second)
-	{
-		return CombineText(first, second);
 	}
 
 	public static string ar(DateTime value)

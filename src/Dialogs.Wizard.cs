@@ -30,10 +30,6 @@ static partial class Dialogs
 		return list;
 	}
 
-	public static List<CodiceDescrizione> aj(SessionState.Category kind) => GetCodeList(kind);
-
-	public static void l(Activity activity, string text) => Toast(activity, text);
-
 	/// <summary>
 	/// The kind of the stop that holds the unit.
 	/// </summary>
@@ -49,8 +45,6 @@ static partial class Dialogs
 			((InputMethodManager)activity.GetSystemService(Context.InputMethodService)).HideSoftInputFromWindow(focus.WindowToken, HideSoftInputFlags.None);
 	}
 
-	public static void af(Activity activity) => HideKeyboard(activity);
-
 	/// <summary>
 	/// True when the app may use the camera and store pictures; otherwise asks for both (request
 	/// 110, camera first) and returns false.
@@ -64,8 +58,6 @@ static partial class Dialogs
 		return false;
 	}
 
-	public static bool y(Activity activity) => CheckIntentDemand(activity);
-
 	/// <summary>
 	/// True when the app's picture folder has room for a photo (10 MB).
 	/// </summary>
@@ -73,6 +65,4 @@ static partial class Dialogs
 	{
 		return new StatFs(activity.GetExternalFilesDir(null).AbsolutePath).AvailableBytes >= 10L * 1024 * 1024;
 	}
-
-	public static bool aw(Activity activity) => CheckExternalStorageMemory(activity);
 }

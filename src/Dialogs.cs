@@ -1,15 +1,11 @@
 using System;
 using System.Globalization;
-using DalveRa.Classi;
 
 /// <summary>
 /// The app's shared helpers: parsing, the server exchange, messages and view helpers.
 /// </summary>
 static partial class Dialogs
 {
-    public static int q(string text) { return text.ToInt(); }
-    public static short s(string text) { return text.ToShort(); }
-
     public static long r(string text)
     {
         long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out long value);

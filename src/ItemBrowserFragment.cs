@@ -86,7 +86,7 @@ class ItemBrowserFragment : Fragment
     {
         LocationListLoader rs = new LocationListLoader();
         // On a failed load, items stays empty and the list gets no adapter, so taps are ignored.
-        if (!rs.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowLoadError(activity); });
+        if (!rs.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowError(activity); });
         else
         {
             // The adapter is set on the UI thread, yet items is assigned from the worker thread,

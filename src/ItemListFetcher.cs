@@ -13,7 +13,7 @@ internal class ItemListFetcher
 		r.DeclareText("Password", SessionState.Code);
 
 		var json = new byte[0];
-		if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+		if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
 		AppFlow.Received = json;
 		return true;

@@ -22,7 +22,7 @@ internal class ItemListLoader
         var json = new byte[0];
         // A false result means the exchange itself failed; an empty reply still counts as success
         // and yields an empty list.
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         if (json.Length != 0)
         {

@@ -17,7 +17,7 @@ internal class LocationListLoader
         r.DeclareInt32(StringResolver.Get(50711), SessionState.Level);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // Cleared only after a successful exchange, so a failed call keeps the previous list.
         Locations.Clear();

@@ -492,11 +492,11 @@ class PageEditor
 		// first item's type and the count.
 		if (this.codes.Count == 1)
 		{
-			str = Dialogs.i(AppFlow.GetItem(this.codes[0]));
+			str = Dialogs.FormatUnitTitle(AppFlow.GetItem(this.codes[0]));
 		}
 		else
 		{
-			str = Dialogs.j(AppFlow.GetItem(this.codes[0]).OperationType, this.codes.Count);
+			str = Dialogs.FormatUnitsTitle(AppFlow.GetItem(this.codes[0]).OperationType, this.codes.Count);
 		}
 		// Header has no case here, so such a slot would show nothing and stall the wizard.
 		switch (this.current.Kind)

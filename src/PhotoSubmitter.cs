@@ -46,7 +46,7 @@ class PhotoSubmitter
 
         // Offline, the packet is written with ToFlagBytes(true) to a GUID-named file. Online, it
         // is sent using Serialize().
-        if (Dialogs.IsOnline(activity) == false)
+        if (Dialogs.CheckConnection(activity) == false)
         {
             byte[] data;
             Guid guid = System.Guid.NewGuid();

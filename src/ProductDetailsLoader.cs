@@ -30,7 +30,7 @@ internal class ProductDetailsLoader
 
         var json = new byte[0];
         // A false result means the exchange failed and no property is touched.
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // An empty reply returns true and keeps every property at its previous value.
         if (json.Length != 0)

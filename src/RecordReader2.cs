@@ -58,7 +58,7 @@ internal class RecordReader2
         for (int index = 0, offset = 0; offset + 1 < parts.Length; index++, offset += 2)
         {
             this.names[index] = parts[offset];
-            this.kinds[index] = (ValueKind)Dialogs.q(parts[offset + 1]);
+            this.kinds[index] = (ValueKind)Extensions_Stringhe.ToInt(parts[offset + 1]);
         }
 
         this.fieldCount = this.names.Length;
@@ -131,11 +131,11 @@ internal class RecordReader2
 
     public int GetInt32(string name)
     {
-        return Dialogs.q(this.GetText(name));
+        return Extensions_Stringhe.ToInt(this.GetText(name));
     }
     public short GetInt16(string name)
     {
-        return Dialogs.s(this.GetText(name));
+        return Extensions_Stringhe.ToShort(this.GetText(name));
     }
     public byte GetByte(string name)
     {
@@ -186,7 +186,7 @@ internal class RecordReader2
         string[] text = this.GetText(name).Split(';');
         if (text.Length == 6)
         {
-            return new DateTime(Dialogs.q(text[0]), Dialogs.q(text[1]), Dialogs.q(text[2]), Dialogs.q(text[3]), Dialogs.q(text[4]), Dialogs.q(text[5]));
+            return new DateTime(Extensions_Stringhe.ToInt(text[0]), Extensions_Stringhe.ToInt(text[1]), Extensions_Stringhe.ToInt(text[2]), Extensions_Stringhe.ToInt(text[3]), Extensions_Stringhe.ToInt(text[4]), Extensions_Stringhe.ToInt(text[5]));
         }
         // Anything other than six ';'-separated parts falls back to DataOra.Blank.
         return DataOra.Blank;
@@ -197,7 +197,7 @@ internal class RecordReader2
         string[] text = this.GetText(name).Split(';');
         if (text.Length == 3)
         {
-            return new TimeSpan(Dialogs.q(text[0]), Dialogs.q(text[1]), Dialogs.q(text[2]));
+            return new TimeSpan(Extensions_Stringhe.ToInt(text[0]), Extensions_Stringhe.ToInt(text[1]), Extensions_Stringhe.ToInt(text[2]));
         }
         return new TimeSpan(0, 0, 0);
     }

@@ -13,7 +13,7 @@ internal class RegionListFetcher
 		r.DeclareText("Password", SessionState.Code);
 
 		var json = new byte[0];
-		if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+		if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
 		LocalizedText.ClearTranslations();
 		var reader = new RecordReader2(json);

@@ -39,7 +39,7 @@ internal class ReportUploader
         r.DeclareBytes(StringResolver.Get(50316), items.Serialize());
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // The reply content is not read; only whether the exchange succeeded matters.
         return true;

@@ -48,7 +48,7 @@ internal class ScanFragment : Android.App.Fragment
         var finishButton = view.FindViewById<Button>(Resource.Id.wo_finish);
         var scanButton = view.FindViewById<Button>(Resource.Id.btDelete);
 
-        title.Text = Dialogs.i(AppFlow.GetItem(orderIndex));
+        title.Text = Dialogs.FormatUnitTitle(AppFlow.GetItem(orderIndex));
         backButton.Click += OnBackClick;
         finishButton.Click += OnFinishClick;
         list.ItemClick += OnItemClick;

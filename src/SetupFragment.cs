@@ -131,7 +131,7 @@ class SetupFragment : Android.App.Fragment
             Dialogs.ShowMessage(Activity, LocalizedText.GetTranslation(StringResolver.Get(41551)));
             return;
         }
-        if (!Dialogs.HasNetwork(Activity))
+        if (!Dialogs.CheckConnection(Activity))
         {
             Dialogs.ShowMessage(Activity, LocalizedText.GetTranslation(StringResolver.Get(41590)));
             return;

@@ -34,7 +34,7 @@ internal class ShipmentData
         r.DeclareInt32(StringResolver.Get(44636), id);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         if (json.Length != 0)
         {

@@ -21,7 +21,7 @@ internal class StatusFlagLoader
         r.DeclareText(StringResolver.Get(46137), SessionState.Position);
 
         var json = new byte[0];
-        if (!Dialogs.B64(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
 
         // Unlike the other loaders, an empty reply is treated as a failure here, and IsEnabled
         // keeps its previous value.

@@ -632,15 +632,15 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
         LocalizedText.SetText(view, 2131296523, StringResolver.Get(33347));
         LocalizedText.SetText(view, 2131296557, StringResolver.Get(33352));
         LocalizedText.SetText(view, 2131296507, StringResolver.Get(33390));
-        Dialogs.ao(view, 2131296542, item.a);
-        Dialogs.ao(view, 2131296536, item.b);
-        Dialogs.ao(view, 2131296538, item.c);
-        Dialogs.ao(view, 2131296544, item.c.ToString());
-        Dialogs.ao(view, 2131296534, item.d.ToString());
+        Dialogs.SetViewText(view, 2131296542, item.a.ToString());
+        Dialogs.SetViewText(view, 2131296536, item.b);
+        Dialogs.SetViewText(view, 2131296538, item.c.ToString());
+        Dialogs.SetViewText(view, 2131296544, item.c.ToString());
+        Dialogs.SetViewText(view, 2131296534, item.d.ToString());
         // These visibility calls follow the value writes and are made for every row, so a recycled
         // row never keeps the previous item's visibility.
-        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.c));
-        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.d));
+        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(item.c));
+        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(item.d));
         // The icon and background are set in both branches so recycled rows do not mix states.
         switch (item.a)
         {
@@ -700,8 +700,8 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         }
         // The first date comes from SixthLabel and SeventhLabel, and the second from EighthLabel
         // and NinthLabel.
-        string firstDate = Dialogs.aq(item.SixthLabel, item.SeventhLabel);
-        secondDate = Dialogs.aq(item.EighthLabel, item.NinthLabel);
+        string firstDate = Dialogs.CombineText(item.SixthLabel, item.SeventhLabel);
+        secondDate = Dialogs.CombineText(item.EighthLabel, item.NinthLabel);
         LocalizedText.SetText(view, 2131296574, StringResolver.Get(33589));
         LocalizedText.SetText(view, 2131296510, StringResolver.Get(33569));
         LocalizedText.SetText(view, 2131296560, StringResolver.Get(33614));
@@ -710,20 +710,20 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         LocalizedText.SetText(view, 2131296496, StringResolver.Get(33593));
         LocalizedText.SetText(view, 2131296527, StringResolver.Get(33567));
         LocalizedText.SetText(view, 2131296551, StringResolver.Get(33547));
-        Dialogs.ao(view, 2131296546, item.ThirdLabel);
-        Dialogs.ao(view, 2131296535, item.FourthLabel);
-        Dialogs.ao(view, 2131296545, item.FifthNumber.ToString());
-        Dialogs.ao(view, 2131296544, item.ThirdNumber.ToString());
-        Dialogs.ao(view, 2131296534, item.FourthNumber.ToString());
-        Dialogs.ao(view, 2131296532, item.FifthLabel);
-        Dialogs.ao(view, 2131296539, firstDate);
-        Dialogs.ao(view, 2131296543, secondDate);
+        Dialogs.SetViewText(view, 2131296546, item.ThirdLabel);
+        Dialogs.SetViewText(view, 2131296535, item.FourthLabel);
+        Dialogs.SetViewText(view, 2131296545, item.FifthNumber.ToString());
+        Dialogs.SetViewText(view, 2131296544, item.ThirdNumber.ToString());
+        Dialogs.SetViewText(view, 2131296534, item.FourthNumber.ToString());
+        Dialogs.SetViewText(view, 2131296532, item.FifthLabel);
+        Dialogs.SetViewText(view, 2131296539, firstDate);
+        Dialogs.SetViewText(view, 2131296543, secondDate);
         // Each of these calls is paired with a value written above: FourthLabel and the numbers. They
         // are made for every row so reused views are reset.
-        Dialogs.ap(view, 2131296484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
-        Dialogs.ap(view, 2131296491, Extensions_Int.IsValorizzato(item.ThirdNumber));
-        Dialogs.ap(view, 2131296482, Extensions_Int.IsValorizzato(item.FourthNumber));
-        Dialogs.ap(view, 2131296492, Extensions_Int.IsValorizzato(item.FifthNumber));
+        Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
+        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(item.ThirdNumber));
+        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(item.FourthNumber));
+        Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(item.FifthNumber));
         return view;
     }
 }

@@ -66,7 +66,7 @@ internal class ImageAttachFragment : Fragment
         Button btnMotivazione = view.FindViewById<Button>(Resource.Id.btnMotivazioneStaffa);
         Button btnSign = view.FindViewById<Button>(Resource.Id.btnSign);
 
-        txtStr.Text = Dialogs.i(AppFlow.GetItem(_idLocazione));
+        txtStr.Text = Dialogs.FormatUnitTitle(AppFlow.GetItem(_idLocazione));
 
         btnBack.Click += new EventHandler(btnBack_Click);
         btnInvia.Click += new EventHandler(btnInvia_Click);
@@ -150,7 +150,7 @@ internal class ImageAttachFragment : Fragment
     private void btnPhotoCalata_Click(object sender, EventArgs e)
     {
         //Ritorna TRUE se c'erano permessi per fotografare e memorizzare le immagini
-        if (!Dialogs.y(mainActivity))
+        if (!Dialogs.CheckIntentDemand(mainActivity))
         {
             return;
         }
@@ -178,7 +178,7 @@ internal class ImageAttachFragment : Fragment
             string msgCatch = caught.Message + StringResolver.Get(47022) + caught.StackTrace;
         }
 
-        if (!Dialogs.aw(mainActivity))
+        if (!Dialogs.CheckExternalStorageMemory(mainActivity))
         {
             return;
         }
@@ -219,7 +219,7 @@ internal class ImageAttachFragment : Fragment
 
     private void btnUbicazioneStaffa_Click(object sender, EventArgs e)
     {
-        new CodeSelectionDialog(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(45446)), Dialogs.aj(SessionState.Category.Other))
+        new CodeSelectionDialog(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(45446)), Dialogs.GetCodeList(SessionState.Category.Other))
         {
             ItemSelected = new CodeSelectionDialog.ItemSelectedHandler(set_Staffa_gestioneUbicazione)
         }.Show(FragmentManager, StringResolver.Get(45566));
@@ -259,14 +259,14 @@ internal class ImageAttachFragment : Fragment
         // then signature.
         if (!_ubicazione.IsValorizzato())
         {
-            Dialogs.k(mainActivity, LocalizedText.GetTranslation("ubicazione non valorizzata"));
+            Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation("ubicazione non valorizzata"));
             return;
         }
 
         if (ConfigStore.FindModeI() == ConfigStore.OptionLevel.Secondary)
             if (_immaginiStaffa.Count == 0)
             {
-                Dialogs.k(mainActivity, LocalizedText.GetTranslation("foto non valorizzate"));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation("foto non valorizzate"));
                 return;
             }
 
@@ -275,7 +275,7 @@ internal class ImageAttachFragment : Fragment
         if (ConfigStore.FindModeH() == ConfigStore.OptionLevel.Secondary)
             if (_puntiFirma.Length == 0)
             {
-                Dialogs.k(mainActivity, LocalizedText.GetTranslation("firma non valorizzata"));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation("firma non valorizzata"));
                 return;
             }
 
@@ -283,7 +283,7 @@ internal class ImageAttachFragment : Fragment
         // retry. Only a successful submit leaves the screen.
         if (!datiStaffa.SubmitPhoto(mainActivity, _idLocazione, _ubicazione, _motivoStaffa, _firmaBtm, _puntiFirma, _firmaBmp, _immaginiStaffa))
         {
-            Dialogs.n(mainActivity);
+            Dialogs.ShowError(mainActivity);
         }
         else
         {
@@ -293,14 +293,14 @@ internal class ImageAttachFragment : Fragment
 
     /// <summary>
     /// Builds the two-line summary: the location code with its description, then the state of the
-    /// notes. The description stays empty when the code is not in the list returned by Dialogs.aj.
+    /// notes. The description stays empty when the code is not in the list returned by Dialogs.GetCodeList.
     /// </summary>
     private void AggiornaUbicazioneStaffa()
     {
         string descrizione = "";
 
         //Raccoglie l'elenco delle ubicazioni e lo scorre alla ricerca dell'ubicazione testata
-        var UbicazioniStaffe = Dialogs.aj(SessionState.Category.Other);
+        var UbicazioniStaffe = Dialogs.GetCodeList(SessionState.Category.Other);
 
         foreach (var ubicazione in UbicazioniStaffe)
         {
@@ -493,7 +493,7 @@ internal class CodeListFragment : Fragment
         TextView txtStr = view.FindViewById<TextView>(Resource.Id.txtLocationName);
         Button btnBack = view.FindViewById<Button>(Resource.Id.btnBackTabellaCalate);
 
-        txtStr.Text = Dialogs.i(AppFlow.GetItem(_idLocazione));
+        txtStr.Text = Dialogs.FormatUnitTitle(AppFlow.GetItem(_idLocazione));
         btnBack.Click += new EventHandler(btnBack_Click);
 
         //Carica elenco Calate

@@ -229,13 +229,13 @@ namespace DalveRa
             // back as an empty code.
             short index = 0;
 
-            codeItems.Add(new CodeItem { Code = "", Description = LocalizedText.GetTranslation(StringResolver.Get(37405)), Selected = false });
+            codeItems.Add(new CodeItem { Codice = "", Descrizione = LocalizedText.GetTranslation(StringResolver.Get(37405)), Ischeked = false });
             descriptions.Add(LocalizedText.GetTranslation(StringResolver.Get(37405)));
 
-            foreach (var item in Dialogs.aj(SessionState.Category.Notes))
+            foreach (var item in Dialogs.GetCodeList(SessionState.Category.Notes))
             {
                 index++;
-                codeItems.Add(new CodeItem { Code = item.Codice, Description = item.Descrizione, Selected = false });
+                codeItems.Add(new CodeItem { Codice = item.Codice, Descrizione = item.Descrizione, Ischeked = false });
                 descriptions.Add(item.Descrizione);
                 // The checks are not exclusive. Two rows holding the same code both get its
                 // position, and if several entries share a code the last one wins.
@@ -452,7 +452,7 @@ namespace DalveRa
             // All four rows are already shown, so the user gets a message and nothing changes.
             if (layoutRow4.Visibility == ViewStates.Visible)
             {
-                Dialogs.l(mainActivity, StringResolver.Get(39855));
+                Dialogs.Toast(mainActivity, StringResolver.Get(39855));
                 return;
             }
             if (layoutRow3.Visibility == ViewStates.Visible)
@@ -485,7 +485,7 @@ namespace DalveRa
         {
             // The dialog call runs before the pop, and Submit is not invoked, so a back press
             // drops all edits.
-            Dialogs.af(mainActivity);
+            Dialogs.HideKeyboard(mainActivity);
             FragmentNavigator.PopFragment();
         }
 
@@ -522,7 +522,7 @@ namespace DalveRa
             if (!Extensions_Stringhe.IsValorizzato(selectedCode1) && !Extensions_Stringhe.IsValorizzato(selectedCode2)
                 && !Extensions_Stringhe.IsValorizzato(selectedCode3) && !Extensions_Stringhe.IsValorizzato(selectedCode4))
             {
-                Dialogs.k(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39639)));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39639)));
                 return;
             }
 
@@ -619,8 +619,8 @@ namespace DalveRa
             {
                 foreach (CodeItem item in codeItems)
                 {
-                    if (item.Description == selectedItem.ToString())
-                        code = item.Code;
+                    if (item.Descrizione == selectedItem.ToString())
+                        code = item.Codice;
                 }
             }
             return code;
@@ -638,12 +638,12 @@ namespace DalveRa
                 // later by ValidateRow.
                 if (quantity == 0)
                 {
-                    Dialogs.k(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39656)));
+                    Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39656)));
                     return false;
                 }
                 if (!Extensions_Stringhe.IsValorizzato(editNotes.Text))
                 {
-                    Dialogs.k(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39546)));
+                    Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39546)));
                     return false;
                 }
             }
@@ -670,25 +670,25 @@ namespace DalveRa
             // code reports the quantity problem first.
             if (quantity < 0)
             {
-                Dialogs.k(mainActivity, RowMessage(rowNumber, 41270));
+                Dialogs.ShowMessage(mainActivity, RowMessage(rowNumber, 41270));
                 return false;
             }
             if (secondQuantity < 0)
             {
-                Dialogs.k(mainActivity, RowMessage(rowNumber, 41301));
+                Dialogs.ShowMessage(mainActivity, RowMessage(rowNumber, 41301));
                 return false;
             }
             // Any nonzero quantity, in either field, needs a code.
             if (!Extensions_Stringhe.IsValorizzato(code))
             {
-                Dialogs.k(mainActivity, RowMessage(rowNumber, 41107));
+                Dialogs.ShowMessage(mainActivity, RowMessage(rowNumber, 41107));
                 return false;
             }
             if (mode == StringResolver.Get(41168))
             {
                 if (quantity == 0)
                 {
-                    Dialogs.k(mainActivity, RowMessage(rowNumber, 41215));
+                    Dialogs.ShowMessage(mainActivity, RowMessage(rowNumber, 41215));
                     return false;
                 }
             }
@@ -698,7 +698,7 @@ namespace DalveRa
             {
                 if (secondQuantity == 0)
                 {
-                    Dialogs.k(mainActivity, RowMessage(rowNumber, 40994));
+                    Dialogs.ShowMessage(mainActivity, RowMessage(rowNumber, 40994));
                     return false;
                 }
             }

@@ -163,7 +163,7 @@ namespace DalveRa
             TextView Pass = view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev);
             if (!(Pass as TextView).Text.IsValorizzato())
             {
-                Dialogs.aggiornaInfo(activity, "La password non è stata inserita");
+                Dialogs.Toast(activity, "La password non è stata inserita");
                 return;
             }
 
@@ -172,7 +172,7 @@ namespace DalveRa
             // On upload failure the window stays open with its text intact, so the user can retry.
             if (!photoUploader.UploadPhoto(this.activity, (Pass as TextView).Text))
             {
-                Dialogs.Advise_Toast(this.activity);
+                Dialogs.ShowError(this.activity);
                 return;
             }
 
@@ -186,13 +186,13 @@ namespace DalveRa
 
         private void ShowMessModal()
         {
-            Dialogs.Advise_Toast(this.activity);
+            Dialogs.ShowError(this.activity);
         }
 
 
         private void ShowCancelModal()
         {
-            Dialogs.Advise_Toast(this.activity);
+            Dialogs.ShowError(this.activity);
         }
 
 

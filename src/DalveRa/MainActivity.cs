@@ -277,7 +277,7 @@ namespace DalveRa
 
             LogUploader vUploader = new LogUploader();
 
-            while (Dialogs.IsNetworkAvailable(this) == false || vUploader.UploadLogs() == false)
+            while (Dialogs.CheckConnection(this) == false || vUploader.UploadLogs() == false)
             {
                 Thread.Sleep(1000);
 

@@ -111,14 +111,14 @@ namespace DalveRa
             EditText editTextLibretto = view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev);
             if (!(editTextLibretto as TextView).Text.IsValorizzato())
             {
-                Dialogs.aggiornaInfo(context, "Numero libretto non inserito");
+                Dialogs.Toast(context, "Numero libretto non inserito");
                 return;
             }
 
             PhotoUploader lr = new PhotoUploader();
             if (!lr.UploadPhoto(context, (editTextLibretto as TextView).Text))
             {
-                Dialogs.Advise_Toast(context);
+                Dialogs.ShowError(context);
                 return;
             }
 

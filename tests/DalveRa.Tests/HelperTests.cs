@@ -26,7 +26,7 @@ public class HelperTests
 		Assert.Equal(0, "12x".ToInt());
 		Assert.Equal(0, ((string)null).ToInt());
 		Assert.Equal((short)0, "70000".ToShort());
-		Assert.Equal(7, Dialogs.q(" 7"));
+		Assert.Equal(7, " 7".ToInt());
 		Assert.Equal((byte)0, Dialogs.t("256"));
 		Assert.Equal(1L << 40, Dialogs.r((1L << 40).ToString()));
 		Assert.Equal(2.5m, 2.5m.ToString().ToDecimal());
