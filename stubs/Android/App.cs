@@ -32,7 +32,6 @@ namespace Android.App
 	{
 		public ConfigChanges ConfigurationChanges { get; set; }
 		public bool Enabled { get; set; }
-		public bool Exported { get; set; }
 		public string Icon { get; set; }
 		public string Label { get; set; }
 		public string Name { get; set; }
@@ -44,7 +43,6 @@ namespace Android.App
 	{
 		public LaunchMode LaunchMode { get; set; }
 		public bool MainLauncher { get; set; }
-		public bool NoHistory { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
 		public string Theme { get; set; }
 	}
@@ -287,64 +285,6 @@ namespace Android.App
 		}
 	}
 
-	public class AlertDialog : Dialog
-	{
-		readonly LinearLayout root;
-
-		AlertDialog(Context context) : base(context)
-		{
-			root = new LinearLayout(context);
-			SetContentView(root);
-		}
-
-		TextView Text(int id, string text)
-		{
-			var tv = new TextView(Context) { Id = id, Text = text };
-			root.AddView(tv);
-			return tv;
-		}
-
-		void Button(int id, int which, string text, EventHandler<DialogClickEventArgs> handler)
-		{
-			var b = new Button(Context) { Id = id, Text = text };
-			b.Click += (s, e) => { handler?.Invoke(this, new DialogClickEventArgs(which)); Dismiss(); };
-			root.AddView(b);
-		}
-
-		public class Builder : Java.Lang.Object
-		{
-			readonly Context context;
-			readonly List<Action<AlertDialog>> parts = new List<Action<AlertDialog>>();
-			bool cancelable = true;
-
-			public Builder(Context context) { this.context = context; }
-
-			public Builder SetTitle(string title) => Part(d => d.Text(-1, title));
-			public Builder SetMessage(string message) => Part(d => d.Text(Android.Resource.Id.Message, message));
-			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button1, -1, text, handler));
-			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button2, -2, text, handler));
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Part(d => d.Button(Android.Resource.Id.Button3, -3, text, handler));
-			public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
-
-			public AlertDialog Create()
-			{
-				var d = new AlertDialog(context);
-				d.SetCancelable(cancelable);
-				parts.ForEach(p => p(d));
-				return d;
-			}
-
-			public AlertDialog Show()
-			{
-				var d = Create();
-				d.Show();
-				return d;
-			}
-
-			Builder Part(Action<AlertDialog> part) { parts.Add(part); return this; }
-		}
-	}
-
 	public class FragmentManager : Java.Lang.Object
 	{
 		readonly Activity activity;
@@ -353,7 +293,6 @@ namespace Android.App
 		internal FragmentManager(Activity activity) { this.activity = activity; }
 
 		public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-		public Fragment FindFragmentByTag(string tag) => Added.LastOrDefault(f => f.Tag == tag);
 		public Fragment FindFragmentById(int id) => Added.LastOrDefault(f => f.ContainerId == id);
 
 		internal void MoveAll(int state)
@@ -410,8 +349,6 @@ namespace Android.App
 			return -1;
 		}
 
-		public int CommitAllowingStateLoss() => Commit();
-
 		FragmentTransaction Op(Action op) { ops.Add(op); return this; }
 
 		static void SetHidden(Fragment f, bool hidden)
@@ -428,10 +365,8 @@ namespace Android.App
 		public virtual void OnCreate() { }
 		public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
 		public abstract IBinder OnBind(Intent intent);
-		public virtual bool OnUnbind(Intent intent) => false;
 		public virtual void OnDestroy() { }
 		public void StartForeground(int id, Notification notification) => notification.Post();
-		public void StopForeground(bool removeNotification) { }
 		public void StopSelf() => Host.StopService(this);
 	}
 
@@ -446,8 +381,6 @@ namespace Android.App
 			public Builder(Context context, string channelId) { }
 			public Builder SetContentTitle(string title) { n.Title = title; return this; }
 			public Builder SetContentText(string text) { n.Text = text; return this; }
-			public Builder SetSmallIcon(int icon) => this;
-			public Builder SetOngoing(bool ongoing) => this;
 			public Notification Build() => n;
 		}
 	}

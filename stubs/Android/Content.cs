@@ -13,7 +13,6 @@ namespace Android.Content
 		public const string LocationService = "location";
 		public const string NotificationService = "notification";
 		public const string ConnectivityService = "connectivity";
-		public const string VibratorService = "vibrator";
 		public const string InputMethodService = "input_method";
 
 		public virtual Context ApplicationContext => Android.App.Application.Context;
@@ -21,7 +20,6 @@ namespace Android.Content
 		public Resources Resources => Resources.System;
 		public PackageManager PackageManager { get; } = new PackageManager();
 		public string PackageName => Host.PackageName;
-		public Java.IO.File FilesDir => new Java.IO.File(Host.StoragePath("data", null));
 
 		public int GetColor(int id) => Host.ColorValue(id).ToArgb();
 		public Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(Host.StoragePath("files", type));
@@ -32,7 +30,6 @@ namespace Android.Content
 			LocationService => Android.Locations.LocationManager.Instance,
 			NotificationService => new Android.App.NotificationManager(),
 			ConnectivityService => new Android.Net.ConnectivityManager(),
-			VibratorService => new Android.OS.Vibrator(),
 			InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
 			_ => null,
 		};
@@ -83,9 +80,6 @@ namespace Android.Content
 		public Intent PutStringArrayListExtra(string name, IList<string> value) => Put(name, value);
 		Intent Put(string name, object value) { Extras[name] = value; return this; }
 
-		public string GetStringExtra(string name) => Extras.TryGetValue(name, out var v) ? v as string : null;
-		public int GetIntExtra(string name, int defaultValue) => Extras.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
-		public bool GetBooleanExtra(string name, bool defaultValue) => Extras.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
 		public Java.Lang.Object GetParcelableExtra(string name) => Extras.TryGetValue(name, out var v) ? v as Java.Lang.Object : null;
 		public IList<string> GetStringArrayListExtra(string name) => Extras.TryGetValue(name, out var v) ? v as IList<string> : null;
 	}

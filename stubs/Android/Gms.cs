@@ -63,13 +63,10 @@ namespace Android.Gms.Location
 	public class LocationRequest : Java.Lang.Object
 	{
 		public const int PriorityHighAccuracy = 100;
-		public const int PriorityBalancedPowerAccuracy = 102;
 		public static LocationRequest Create() => new LocationRequest();
 		public long Interval { get; private set; }
-		public long FastestInterval { get; private set; }
 		public int Priority { get; private set; }
 		public LocationRequest SetInterval(long millis) { Interval = millis; return this; }
-		public LocationRequest SetFastestInterval(long millis) { FastestInterval = millis; return this; }
 		public LocationRequest SetPriority(int priority) { Priority = priority; return this; }
 	}
 
@@ -90,7 +87,6 @@ namespace Android.Gms.Location
 		readonly List<(LocationCallback callback, Looper looper)> callbacks = new List<(LocationCallback, Looper)>();
 
 		public Android.Gms.Tasks.Task LastLocation => new Android.Gms.Tasks.Task(Host.Locations.Last, Host.Settings.PlayServicesAvailable);
-		public Android.Gms.Tasks.Task GetLastLocation() => LastLocation;
 
 		public Android.Gms.Tasks.Task RequestLocationUpdates(LocationRequest request, LocationCallback callback, Looper looper)
 		{

@@ -64,8 +64,6 @@ namespace Android.Graphics
 			return true;
 		}
 
-		public void Recycle() { }
-
 		public sealed class CompressFormat : Java.Lang.Object
 		{
 			internal SKEncodedImageFormat Sk;

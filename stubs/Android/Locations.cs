@@ -54,16 +54,12 @@ namespace Android.Locations
 		internal static LocationManager Instance => Host.Locations;
 
 		public string GetBestProvider(Criteria criteria, bool enabledOnly) => GpsProvider;
-		public bool IsProviderEnabled(string provider) => provider == GpsProvider;
-		public Location GetLastKnownLocation(string provider) => Last;
 
 		public void RequestLocationUpdates(string provider, long minTimeMs, float minDistanceM, ILocationListener listener)
 		{
 			if (provider != GpsProvider) throw new Java.Lang.IllegalArgumentException("provider doesn't exist: " + provider);
 			lock (listeners) listeners.Add((listener, Looper.MyLooper() ?? Looper.MainLooper));
 		}
-
-		public void RemoveUpdates(ILocationListener listener) { lock (listeners) listeners.RemoveAll(l => l.listener == listener); }
 
 		internal void Deliver(Location location)
 		{

@@ -153,7 +153,6 @@ namespace Android.OS
 		public void PutString(string key, string value) => Values[key] = value;
 		public void PutDouble(string key, double value) => Values[key] = value;
 		public string GetString(string key) => Values.TryGetValue(key, out var v) ? v as string : null;
-		public double GetDouble(string key) => Values.TryGetValue(key, out var v) && v is double d ? d : 0;
 	}
 
 	public interface IBinder : Android.Runtime.IJavaObject { }
@@ -209,22 +208,5 @@ namespace Android.OS
 				public VmPolicy Build() => new VmPolicy();
 			}
 		}
-	}
-}
-
-namespace Android.OS
-{
-	public class Vibrator : Java.Lang.Object
-	{
-		public bool HasVibrator => true;
-		public void Vibrate(long milliseconds) => Host.Emit("[vibrate] " + milliseconds + " ms");
-		public void Vibrate(VibrationEffect effect) => Vibrate(effect.Milliseconds);
-	}
-
-	public class VibrationEffect : Java.Lang.Object
-	{
-		public const int DefaultAmplitude = -1;
-		internal long Milliseconds;
-		public static VibrationEffect CreateOneShot(long milliseconds, int amplitude) => new VibrationEffect { Milliseconds = milliseconds };
 	}
 }

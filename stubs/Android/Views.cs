@@ -21,7 +21,6 @@ namespace Android.Views
 
 	public class View : Java.Lang.Object
 	{
-		IOnClickListener clickListener;
 		internal bool Attached;
 
 		public View(Context context) { Context = context; }
@@ -44,13 +43,10 @@ namespace Android.Views
 
 		public event EventHandler Click;
 
-		public void SetOnClickListener(IOnClickListener l) => clickListener = l;
-
 		public virtual bool PerformClick()
 		{
-			if (Click == null && clickListener == null) return false;
-			Click?.Invoke(this, EventArgs.Empty);
-			clickListener?.OnClick(this);
+			if (Click == null) return false;
+			Click.Invoke(this, EventArgs.Empty);
 			return true;
 		}
 
@@ -72,11 +68,6 @@ namespace Android.Views
 		}
 
 		internal virtual string Describe() => null;
-
-		public interface IOnClickListener : Android.Runtime.IJavaObject
-		{
-			void OnClick(View v);
-		}
 	}
 
 	public class ViewGroup : View
@@ -134,9 +125,6 @@ namespace Android.Views
 		{
 			public MarginLayoutParams(int width, int height) : base(width, height) { }
 			public int LeftMargin { get; set; }
-			public int TopMargin { get; set; }
-			public int RightMargin { get; set; }
-			public int BottomMargin { get; set; }
 		}
 	}
 
