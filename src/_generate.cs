@@ -384,7 +384,6 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
             // applied. A recycled convertView skips this step, which is why every field below is
             // written on every call.
             view = this.activity.LayoutInflater.Inflate(2131492920, null);
-            view.FindViewById<Android.Widget.Button>(2131296372).Click += this.OnDeleteClick;
         }
         view.FindViewById<Android.Widget.TextView>(2131296506).Text = LocalizedText.GetTranslation(StringResolver.Get(33709));
         view.FindViewById<Android.Widget.TextView>(2131296549).Text = LocalizedText.GetTranslation(StringResolver.Get(33307));
@@ -402,19 +401,7 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
         deleteButton.Focusable = false;
         deleteButton.FocusableInTouchMode = false;
         deleteButton.Clickable = true;
-        deleteButton.Tag = item;
         return view;
-    }
-
-    public delegate void DeleteCallback(SyncRecord item);
-    public DeleteCallback Callback;
-
-    private void OnDeleteClick(object sender, System.EventArgs e)
-    {
-        if (this.Callback != null)
-        {
-            this.Callback((SyncRecord)((Android.Views.View)sender).Tag);
-        }
     }
 }
 

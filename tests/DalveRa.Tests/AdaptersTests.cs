@@ -130,20 +130,6 @@ public class AdaptersTests
 	}
 
 	[Fact]
-	public void TaskRowsShowTheRecordAndTheDeleteButtonReportsIt()
-	{
-		Activity activity = DialogHostActivity.Start();
-		List<SyncRecord> records = new List<SyncRecord> { new SyncRecord { a = "a1", b = "b1", c = "c1", e = "e1", h = "h1" }, new SyncRecord { a = "a2" } };
-		List<SyncRecord> deleted = new List<SyncRecord>();
-		TaskAdapter adapter = new TaskAdapter(activity, records) { Callback = deleted.Add };
-		List<View> rows = Rows(adapter);
-
-		Assert.Equal(new[] { "a1", "b1", "c1", "e1", "h1" }, new[] { 2131296533, 2131296542, 2131296536, 2131296538, 2131296541 }.Select(id => Text(rows[0], id)));
-		Host.Run(() => rows[1].FindViewById(2131296372).PerformClick());
-		Assert.Equal(new[] { records[1] }, deleted);
-	}
-
-	[Fact]
 	public void TwoLineRowsShowCodeAndDescription()
 	{
 		Activity activity = DialogHostActivity.Start();
