@@ -112,7 +112,7 @@ internal class ImageAttachFragment : Fragment
                 // The random Key names the list entry and is separate from the GUID used for the
                 // file name.
                 img.Key = Guid.NewGuid().ToString();
-                img.FileReferenceType = StringResolver.Get(55565);
+                img.FileReferenceType = "Staffa";
                 img.FileUri = uri;
                 // A 96x96 thumbnail is kept in memory for the list, while the full image stays at
                 // FileUri.
