@@ -252,7 +252,7 @@ internal class MappedRecord
 		}
 
 		/// <summary>
-		/// NodeColorMode is an int backed by _isNodeUsingColor, the same as in ShortRecord.
+		/// NodeColorMode is an int backed by _isNodeUsingColor, the same as ShortRecord's FourthNumber.
 		/// </summary>
 		public int NodeColorMode
 		{

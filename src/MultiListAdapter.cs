@@ -118,7 +118,7 @@ class DetailRowAdapter : BaseAdapter<DetailItem>
 
 
 /// <summary>
-/// Single-layout adapter that shows each entry's Nome as the title and Descrizione as the
+/// Single-layout adapter that shows each entry's Codice as the title and Descrizione as the
 /// description.
 /// </summary>
 class TitleAdapter : BaseAdapter<NoteEntry>
