@@ -467,4 +467,12 @@ namespace AndroidHost
 			}
 		}
 	}
+
+	// the user leaving the app (Home) and coming back to it
+	public static class Lifecycle
+	{
+		public static void Home() => Host.Run(() => Host.CurrentActivity.MoveTo(0));
+
+		public static void Return() => Host.Run(() => Host.CurrentActivity.MoveTo(2));
+	}
 }

@@ -191,6 +191,14 @@ namespace Android.OS
 		public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(Host.StoragePath("storage", type));
 	}
 
+	// file-system statistics: the free space of the folder's volume
+	public class StatFs : Java.Lang.Object
+	{
+		readonly string path;
+		public StatFs(string path) { this.path = path; }
+		public long AvailableBytes => new System.IO.DriveInfo(System.IO.Path.GetFullPath(path)).AvailableFreeSpace;
+	}
+
 	public static class Process
 	{
 		public static int MyPid() => System.Environment.ProcessId;
