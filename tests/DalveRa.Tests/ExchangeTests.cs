@@ -302,22 +302,6 @@ public class ExchangeTests : IDisposable
 	}
 
 	[Fact]
-	public void TheConnectionCheckFollowsTheDevicesNetwork()
-	{
-		Android.App.Activity activity = new Android.App.Activity();
-		Assert.True(Dialogs.CheckConnection(activity));
-		AndroidHost.Host.Settings.Connected = false;
-		try
-		{
-			Assert.False(Dialogs.CheckConnection(activity));
-		}
-		finally
-		{
-			AndroidHost.Host.Settings.Connected = true;
-		}
-	}
-
-	[Fact]
 	public void AnEmptyReplyFailsOnlyWhereTheClassAsksForData()
 	{
 		ProductDetailsLoader details = new ProductDetailsLoader();

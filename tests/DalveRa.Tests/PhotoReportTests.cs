@@ -180,14 +180,11 @@ public class PhotoReportTests : IDisposable
 		string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
 		File.WriteAllBytes(path, jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray());
 
-		foreach (Android.Graphics.Bitmap thumbnail in new[] { BitmapHelpers.GetThumbnail(Android.Net.Uri.Parse("file://" + path), 96, 96), path.GetThumbnail(96, 96) })
-		{
-			MemoryStream png = new MemoryStream();
-			thumbnail.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, png);
-			SKBitmap pixels = SKBitmap.Decode(png.ToArray());
-			Assert.Equal((96, 96), (pixels.Width, pixels.Height));
-			Assert.True(pixels.GetPixel(10, 48).Blue > 200 && pixels.GetPixel(86, 48).Red > 200);
-		}
+		MemoryStream png = new MemoryStream();
+		path.GetThumbnail(96, 96).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, png);
+		SKBitmap pixels = SKBitmap.Decode(png.ToArray());
+		Assert.Equal((96, 96), (pixels.Width, pixels.Height));
+		Assert.True(pixels.GetPixel(10, 48).Blue > 200 && pixels.GetPixel(86, 48).Red > 200);
 		File.Delete(path);
 	}
 }

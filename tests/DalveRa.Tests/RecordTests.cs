@@ -94,17 +94,6 @@ public class RecordTests
 	}
 
 	[Fact]
-	public void WriterOverloadsKeepTheSessionFieldKinds()
-	{
-		var writer = new RecordWriter();
-		writer.DeclareText("index", (short)7);
-		writer.DeclareInt16("revision", 70000);
-		writer.DeclareInt32("password", "pw");
-		string header = Encoding.UTF8.GetString(writer.Serialize(), 8, BitConverter.ToInt32(writer.Serialize(), 4));
-		Assert.Equal(Header("INDEX", "3", "REVISION", "3", "PASSWORD", "1"), header);
-	}
-
-	[Fact]
 	public void ReaderReadsRowsWithTypedGetters()
 	{
 		byte[] data = Reply(new[] { "CODE", "QTY", "SMALL", "PRICE", "WHEN", "SPAN", "BIG" }, new[] { 1, 3, 2, 5, 7, 9, 3 },

@@ -1,10 +1,8 @@
 #pragma warning disable CS0612
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using AndroidHost;
-using DalveRa.Structs;
 using Xunit;
 
 /// <summary>
@@ -141,32 +139,5 @@ public class StartTests : IDisposable
 		{
 			SessionState.Index = index;
 		}
-	}
-
-	[Fact]
-	public void TheTripChangesShowInAListUnderTheParkedMessageUntilClosed()
-	{
-		Host.Settings.DeniedPermissions.Add("android.permission.CAMERA");
-		Host.StartLauncher(typeof(SessionState).Assembly);
-		SessionState.Notes = "Viaggio modificato";
-		List<ModificaViaggio> changes = new List<ModificaViaggio>
-		{
-			new ModificaViaggio { Azione = "Aggiunto", Indirizzo = "Via Roma 1 Milano" },
-			new ModificaViaggio { Azione = "Tolto", Indirizzo = "Via Po 2 Torino" },
-		};
-
-		Dialogs.ShowTripChanges(Host.CurrentActivity, changes);
-		Host.WaitIdle();
-		string screen = Host.Describe();
-
-		Assert.Contains("dialog TripListDialog", screen);
-		Assert.Contains("#textView1 (" + Resource.Id.textView1 + ") \"Viaggio modificato\"", screen);
-		Assert.Matches("row 0\\s+TextView #row_title \\(\\d+\\) \"Aggiunto\"\\s+TextView #row_subtitle \\(\\d+\\) \"Via Roma 1 Milano\"", screen);
-		Assert.Contains("\"Via Po 2 Torino\"", screen);
-
-		Host.Back();
-		Assert.Contains("dialog TripListDialog", Host.Describe());
-		Host.Tap(Resource.Id.prosegui_btn);
-		Assert.DoesNotContain("dialog TripListDialog", Host.Describe());
 	}
 }

@@ -125,9 +125,10 @@ public class TripScreensTests : IDisposable
 	{
 		server.Stop();
 		ItemBrowserFragment browser = Open(new ItemBrowserFragment());
-		WaitFor(() => Host.Output.Any(l => l.StartsWith("[toast]")));
+		WaitFor(() => Host.Output.Contains("[toast] Errore di comunicazione con il server"));
 
 		Assert.Null(Rows(browser, Resource.Id.lv_locations));
+		Assert.Same(browser, Top());
 	}
 
 	[Fact]

@@ -144,6 +144,11 @@ public class WorkersTests : IDisposable
 		Assert.Contains("\"Via Po 2 Lucca\"", screen);
 		Assert.DoesNotContain("\"Via Roma 1 Pisa\"", screen);
 		Assert.Equal(StringResolver.Get(54964), Request(StringResolver.Get(52851))[StringResolver.Get(52657)].GetString());
+
+		Host.Back();
+		Assert.Contains("dialog TripListDialog", Host.Describe());
+		Host.Tap(Resource.Id.prosegui_btn);
+		Assert.DoesNotContain("dialog TripListDialog", Host.Describe());
 	}
 
 	[Fact]
