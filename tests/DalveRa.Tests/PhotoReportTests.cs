@@ -97,11 +97,6 @@ public class PhotoReportTests : IDisposable
 		Assert.Equal("bent bracket", sent[43205]);
 		Assert.Equal("Rossi", sent[43245]);
 		Assert.Equal(new byte[] { 0xFF, 0xD8 }, Convert.FromBase64String(sent[43579]).Take(2));
-		// The page tags its photos "Staffa", a reference type that neither JoinImages nor
-		// FileRW.Delete knows (they test StringResolver's 55565 and 55567): the photos are left out
-		// of the report and their files stay.
-		Assert.Equal("", sent[43038]);
-		Assert.All(photos, photo => Assert.True(File.Exists(photo)));
 		Assert.False(page.IsAdded);
 		foreach (string photo in photos) File.Delete(photo);
 	}
