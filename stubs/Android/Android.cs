@@ -92,7 +92,8 @@ namespace Android.Net
 {
 	public class ConnectivityManager : Java.Lang.Object
 	{
-		public NetworkInfo ActiveNetworkInfo => Host.Settings.Connected ? new NetworkInfo() : null;
+		internal bool Ended;
+		public NetworkInfo ActiveNetworkInfo => Host.Settings.Connected && !Ended ? new NetworkInfo() : null;
 	}
 
 	public class NetworkInfo : Java.Lang.Object

@@ -20,6 +20,8 @@ namespace Android.Content
 		public Resources Resources => Resources.System;
 		public PackageManager PackageManager { get; } = new PackageManager();
 		public string PackageName => Host.PackageName;
+		// The host process this context belongs to: once Host.Reset ends it, what its threads still run finds no network.
+		readonly int process = Host.ProcessNumber;
 
 		public int GetColor(int id) => Host.ColorValue(id).ToArgb();
 		public Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(Host.StoragePath("files", type));
@@ -29,7 +31,7 @@ namespace Android.Content
 		{
 			LocationService => Android.Locations.LocationManager.Instance,
 			NotificationService => new Android.App.NotificationManager(),
-			ConnectivityService => new Android.Net.ConnectivityManager(),
+			ConnectivityService => new Android.Net.ConnectivityManager { Ended = process != Host.ProcessNumber },
 			InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
 			_ => null,
 		};

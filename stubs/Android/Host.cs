@@ -71,6 +71,7 @@ namespace AndroidHost
 
 		public static HostSettings Settings { get; private set; }
 		public static bool ProcessEnded { get; private set; }
+		internal static int ProcessNumber { get; private set; }
 		public static IReadOnlyList<string> Output { get { lock (output) return output.ToList(); } }
 		public static Activity CurrentActivity { get { lock (stack) return stack.LastOrDefault(); } }
 
@@ -88,6 +89,7 @@ namespace AndroidHost
 				foreach (var q in fed.Values) q.Clear();
 				pending = default;
 				ProcessEnded = false;
+				ProcessNumber++;
 				Settings = new HostSettings();
 				App = new Application();
 				Locations = new Android.Locations.LocationManager();

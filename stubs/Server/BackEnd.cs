@@ -16,6 +16,7 @@ namespace DalveRaServer
 		private static readonly JsonSerializerOptions SaveOptions = new JsonSerializerOptions { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 		private readonly HttpListener listener = new HttpListener();
 		private int sequence;
+		private Thread serving;
 
 		public BackEnd(int port, string dataFolder)
 		{
@@ -35,7 +36,8 @@ namespace DalveRaServer
 		public void Start()
 		{
 			listener.Start();
-			new Thread(Serve) { IsBackground = true }.Start();
+			serving = new Thread(Serve) { IsBackground = true };
+			serving.Start();
 		}
 
 		public void Run()
@@ -47,6 +49,8 @@ namespace DalveRaServer
 		public void Stop()
 		{
 			listener.Close();
+			// The exchange in progress ends before Stop returns, so it writes nothing after.
+			serving?.Join();
 		}
 
 		private void Serve()
@@ -62,20 +66,27 @@ namespace DalveRaServer
 				{
 					return;
 				}
-				// One exchange per connection, so a stopped server leaves no open connection behind.
-				context.Response.KeepAlive = false;
 				try
 				{
-					byte[] reply = Answer(ReadAll(context.Request.InputStream));
-					context.Response.ContentLength64 = reply.Length;
-					context.Response.OutputStream.Write(reply, 0, reply.Length);
+					// One exchange per connection, so a stopped server leaves no open connection behind.
+					context.Response.KeepAlive = false;
+					try
+					{
+						byte[] reply = Answer(ReadAll(context.Request.InputStream));
+						context.Response.ContentLength64 = reply.Length;
+						context.Response.OutputStream.Write(reply, 0, reply.Length);
+					}
+					catch (Exception e) when (listener.IsListening)
+					{
+						Log.WriteLine("[server] error: " + e.Message);
+						context.Response.StatusCode = 500;
+					}
+					context.Response.Close();
 				}
-				catch (Exception e)
+				catch (Exception)
 				{
-					Log.WriteLine("[server] error: " + e.Message);
-					context.Response.StatusCode = 500;
+					// The server was stopped during the exchange, or its reply could not be sent: the next one is served.
 				}
-				context.Response.Close();
 			}
 		}
 

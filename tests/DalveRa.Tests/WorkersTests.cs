@@ -207,6 +207,7 @@ public class WorkersTests : IDisposable
 		Pass(new LogFileProcessor(), "ConsegnaInTerminal");
 
 		Assert.False(File.Exists(file));
+		Assert.True(up.RequestFiles.Length == 1, string.Join(", ", up.RequestFiles));
 		Dictionary<string, JsonElement> sent = JsonSerializer.Deserialize<List<Dictionary<string, JsonElement>>>(File.ReadAllText(Path.Combine(up.DataFolder, "requests", up.RequestFiles.Single())))[0];
 		Assert.Equal(StringResolver.Get(48640), sent[StringResolver.Get(48659)].GetString());
 		Assert.Equal(Convert.ToBase64String(compressed), sent["GIRO.ABD"].GetString());
