@@ -233,10 +233,10 @@ internal sealed class DeflateCompression
         /// <summary>
         /// Finish writing the stream and close it.
         /// </summary>
-        void System.IDisposable.Dispose()
+        protected override void Dispose(bool disposing)
         {
-            // Finishing runs when this is disposed through IDisposable. isClosed makes a second
-            // call skip it, and later Write or Flush calls throw InvalidOperationException.
+            // Finishing runs when this is closed or disposed. isClosed makes a second call skip
+            // it, and later Write or Flush calls throw InvalidOperationException.
             if (isClosed == false)
             {
                 Finish();
@@ -251,7 +251,7 @@ internal sealed class DeflateCompression
                 }
                 isClosed = true;
             }
-            this.Close();
+            base.Dispose(disposing);
         }
 
         #endregion
@@ -729,7 +729,7 @@ internal sealed class DeflateCompression
             BlockBuffer block = new BlockBuffer();
             for (int i = 0; i < length; i++)
             {
-                block.AddLiteral(data[i]);
+                block.AddLiteral(data[start + i]);
             }
             return block;
         }

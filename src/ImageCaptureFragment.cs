@@ -368,12 +368,11 @@ class ImageCaptureFragment : Fragment
 
             });
 
-            // This pause blocks the calling thread for one second so the toast is visible before
-            // the next activity opens.
-            Thread.Sleep(1000);
+            // The next activity opens one second later, so the toast is visible first and the UI
+            // thread is not blocked meanwhile.
             Uri _store_uri = Uri.Parse(StringResolver.Get(38255));
             Intent _store_intent = new Intent(StringResolver.Get(38080), _store_uri);
-            StartActivity(_store_intent);
+            new Handler(Looper.MainLooper).PostDelayed(() => menuOpener.StartActivity(_store_intent), 1000);
             return;
         }
 
@@ -455,9 +454,9 @@ class ImageCaptureFragment : Fragment
 
 
 
-        // A tick is skipped when the file count is unchanged. If one file is deleted and another
-        // added between ticks, the new file is not picked up, because the count stays the same.
-        if (contenutotimer.Count != 0 && contenutotimer.Count != currentfiles.Count)
+        // Every file is checked against the snapshot, so a file added while another was deleted
+        // between ticks is picked up too.
+        if (contenutotimer.Count != 0)
         {
             foreach (var item in contenutotimer)
             {
@@ -465,22 +464,25 @@ class ImageCaptureFragment : Fragment
                 {
                     try
                     {
-                        list_Immagini.Add(new Immagine
+                        Immagine nuova = new Immagine
                         {
                             Key = System.Guid.NewGuid().ToString(),
                             FileReferenceType = ImageReferenceType.File.ToString(),
                             FilePath = item,
                             BmpThumbNail = BitmapHelpers.GetThumbnail(item, 96, 96)
-                        });
+                        };
 
-                        menuOpener.RunOnUiThread(() => RefreshListImmagini());
+                        // The list is added to on the UI thread, where it is also refreshed,
+                        // trimmed and accepted.
+                        menuOpener.RunOnUiThread(() => { list_Immagini.Add(nuova); RefreshListImmagini(); });
+                        currentfiles.Add(item);
 
                     }
                     catch (Exception)
                     {
                         // When a thumbnail fails, the method returns before the snapshot is
-                        // updated. The remaining new files are therefore still seen as new on the
-                        // next tick.
+                        // replaced. The files added so far are already in it, and the remaining
+                        // new files are still seen as new on the next tick.
                         return;
                     }
                 }

@@ -83,7 +83,7 @@ internal class LocationShareClient
 				// Each coordinate is formatted with the current culture and then has one separator
 				// replaced by another, so the URI gets a fixed decimal form whatever the device
 				// locale.
-				Intent intent = new Intent(StringResolver.Get(54817), Android.Net.Uri.Parse(StringResolver.Get(54887) + latitude.ToString().Replace(StringResolver.Get(54674), StringResolver.Get(54676)) + StringResolver.Get(54674) + longitude.ToString().Replace(StringResolver.Get(54674), StringResolver.Get(54676)) + StringResolver.Get(54678) + description + StringResolver.Get(54664)));
+				Intent intent = new Intent(StringResolver.Get(54817), Android.Net.Uri.Parse(StringResolver.Get(54887) + latitude.ToString().Replace(StringResolver.Get(54674), StringResolver.Get(54676)) + StringResolver.Get(54674) + longitude.ToString().Replace(StringResolver.Get(54674), StringResolver.Get(54676)) + StringResolver.Get(54678) + Android.Net.Uri.Encode(description) + StringResolver.Get(54664)));
 				// NewTask is required because the target activity may be started outside the
 				// caller's task. ReorderToFront brings an existing instance forward rather than
 				// stacking a new one.
@@ -152,7 +152,9 @@ internal class LocationShareClient
 
 	public void UnbindFromService(Activity activity)
 	{
-		if (isBound)
+		// The binding stays registered after OnServiceDisconnected clears isBound, so it is
+		// released whenever a connection was made.
+		if (connection != null)
 		{
 			try
 			{
@@ -164,6 +166,7 @@ internal class LocationShareClient
 			// The flag is cleared even when unbinding throws, so later sends use the intent
 			// fallback.
 			isBound = false;
+			connection = null;
 		}
 	}
 

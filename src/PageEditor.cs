@@ -126,6 +126,7 @@ class PageEditor
 	{
 		this.mode = PageEditor.SelectionMode.Normal;
 		this.codes = codes;
+		this.slots.Clear();
 		this.BuildNormalSlots();
 		this.current = this.slots[0];
 		this.ShowCurrentSlot();
@@ -134,6 +135,7 @@ class PageEditor
 	{
 		this.mode = PageEditor.SelectionMode.Alternate;
 		this.codes = codes;
+		this.slots.Clear();
 		this.BuildAlternateSlots();
 		this.current = this.slots[0];
 		this.ShowCurrentSlot();
@@ -142,6 +144,7 @@ class PageEditor
 	{
 		this.mode = PageEditor.SelectionMode.Extended;
 		this.codes = codes;
+		this.slots.Clear();
 		this.BuildExtendedSlots();
 		this.current = this.slots[0];
 		this.ShowCurrentSlot();

@@ -170,12 +170,13 @@ internal class ImageAttachFragment : Fragment
         try
         {
             // The authority string must match the FileProvider declared for the app. If the call
-            // throws, uri keeps whatever value it had before this click.
+            // throws, the camera is not started, so no earlier photo's file is written over.
             uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Android.App.Application.Context, "it.sydalor.srpod.fileprovider", file);
         }
         catch (Java.Lang.IllegalArgumentException caught)
         {
             string msgCatch = caught.Message + StringResolver.Get(47022) + caught.StackTrace;
+            return;
         }
 
         if (!Dialogs.CheckExternalStorageMemory(mainActivity))

@@ -27,7 +27,10 @@ namespace DalveRa
                 }
                 else
                 {
-                    imageBitmap = BitmapFactory.DecodeStream(Application.Context.ContentResolver.OpenInputStream(imageUri));
+                    using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
+                    {
+                        imageBitmap = BitmapFactory.DecodeStream(stream);
+                    }
                 }
             }
             catch (Exception ex)
@@ -47,7 +50,10 @@ namespace DalveRa
             Bitmap imageBitmap = null;
             if ((int)Android.OS.Build.VERSION.SdkInt < 28)
             {
-                imageBitmap = BitmapFactory.DecodeStream(Application.Context.ContentResolver.OpenInputStream(imageUri));
+                using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
+                {
+                    imageBitmap = BitmapFactory.DecodeStream(stream);
+                }
             }
             else
             {
@@ -90,8 +96,9 @@ namespace DalveRa
         private static int GetRotationFromExif(Android.Net.Uri imageUri)
         {
             int num = 0;
-            using (var exifInterface = new AndroidX.ExifInterface.Media.ExifInterface(
-                Application.Context.ContentResolver.OpenInputStream(imageUri)))
+            // The reader does not close the stream it is given, so the stream is closed here.
+            using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
+            using (var exifInterface = new AndroidX.ExifInterface.Media.ExifInterface(stream))
             {
                 var orientation =exifInterface.GetAttributeInt(AndroidX.ExifInterface.Media.ExifInterface.TagOrientation, -1);
                 switch (orientation)
@@ -171,8 +178,10 @@ namespace DalveRa
             {
                 InJustDecodeBounds = false
             };
-            img = BitmapFactory.DecodeStream(Application.Context.ContentResolver.
-                OpenInputStream(fileName), null, options);
+            using (var stream = Application.Context.ContentResolver.OpenInputStream(fileName))
+            {
+                img = BitmapFactory.DecodeStream(stream, null, options);
+            }
             // rotate it if necessary
             int degrees = GetRotationFromExif(fileName);
             // Rotation makes a new bitmap; when no rotation is needed the decoded one is returned

@@ -84,6 +84,7 @@ namespace Android.Net
 		public static Uri Parse(string uriString) => new Uri { Text = uriString, FilePath = uriString != null && uriString.StartsWith("file://") ? uriString.Substring(7) : null };
 		internal static Uri ForFile(string authority, string path) => new Uri { Text = "content://" + authority + "/" + System.IO.Path.GetFileName(path), FilePath = path };
 		public string Path => FilePath ?? Text;
+		public static string Encode(string s) => System.Uri.EscapeDataString(s ?? "");
 		public override string ToString() => Text;
 	}
 }

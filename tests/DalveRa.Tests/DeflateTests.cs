@@ -195,6 +195,18 @@ public class DeflateTests
 	}
 
 	[Fact]
+	public void ClosingTheWriterWritesTheLastBlockAndClosesTheBaseStream()
+	{
+		byte[] data = Encoding.ASCII.GetBytes("Consegna effettuata");
+		MemoryStream output = new MemoryStream();
+		DeflateCompression.DeflateStreamWriter writer = new DeflateCompression.DeflateStreamWriter(output);
+		writer.Write(data, 0, data.Length);
+		writer.Close();
+		Assert.False(output.CanWrite);
+		Assert.Equal(data, Inflate(output.ToArray()));
+	}
+
+	[Fact]
 	public void EmptyInputInflatesToNothing()
 	{
 		Assert.Empty(Inflate(Compress()));

@@ -100,6 +100,20 @@ public class StartTests : IDisposable
 		Assert.Contains("EditText #et_user", screen);
 	}
 
+	[Theory]
+	[InlineData("am", "መቀበል")]
+	[InlineData("et", "I Agree")]
+	[InlineData("uk", "Приймаю")]
+	public void TheNoticeIsInTheDeviceLanguage(string language, string button)
+	{
+		Host.Settings.Language = language;
+		Host.Settings.DeniedPermissions.Add(Android.Manifest.Permission.Camera);
+
+		Host.StartLauncher(typeof(SessionState).Assembly);
+
+		Assert.Contains("Button #wizard_select (2131296364) \"" + button + "\"", Host.Describe());
+	}
+
 	[Fact]
 	public void BeforeAndroid10TheNoticeDoesNotAskForBackgroundLocation()
 	{

@@ -192,6 +192,41 @@ public class WizardTests : IDisposable
 	}
 
 	[Fact]
+	public void PicturesAddedToTheWatchedFolderAreImportedOnceEach()
+	{
+		ImageCaptureFragment page = new ImageCaptureFragment("Photo", "", "Stop 1", 2, 5, true, new List<Immagine>());
+		Open(page);
+		ListView list = page.View.FindViewById<ListView>(Resource.Id.lista_immagini_documenti);
+		string folder = System.IO.Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).Path, "DALVERA");
+		System.IO.Directory.CreateDirectory(folder);
+		void Picture(string name)
+		{
+			using System.IO.FileStream file = System.IO.File.Create(System.IO.Path.Combine(folder, name));
+			Android.Graphics.Bitmap.CreateBitmap(8, 8, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 80, file);
+		}
+		void Tick()
+		{
+			typeof(ImageCaptureFragment).GetMethod("OnTimedEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, null });
+			Host.WaitIdle();
+		}
+
+		// One picture replaces another between two ticks.
+		Picture("a.jpg");
+		Tick();
+		System.IO.File.Delete(System.IO.Path.Combine(folder, "a.jpg"));
+		Picture("b.jpg");
+		Tick();
+		Assert.Equal(2, list.ChildCount);
+
+		// A file that is no picture stops the tick after a new picture was taken.
+		Picture("c.jpg");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "z.jpg"), "no picture");
+		Tick();
+		Tick();
+		Assert.Equal(3, list.ChildCount);
+	}
+
+	[Fact]
 	public void SignatureStepNeedsStrokesAndANameThenHandsOnTheDrawing()
 	{
 		string name = null;

@@ -119,7 +119,7 @@ namespace DalveRa.Activities
                     title.Text = Msg_Title_CO();
                     buttonOk.Text = "Aceptar";
                     break;
-                case "ZA":
+                case "TR":
                     Message.Text = Msg_EN();
                     title.Text = Msg_Title_EN();
                     buttonOk.Text = "İ Kabul edin";
@@ -134,7 +134,7 @@ namespace DalveRa.Activities
                     title.Text = Msg_Title_EN();
                     buttonOk.Text = "Acepto";
                     break;
-                case "ET":
+                case "AM":
                     Message.Text = Msg_ET();
                     title.Text = Msg_Title_ET();
                     buttonOk.Text = "መቀበል";
@@ -149,7 +149,7 @@ namespace DalveRa.Activities
                     title.Text = Msg_Title_OM();
                     buttonOk.Text = "Fudani";
                     break;
-                case "UA":
+                case "UK":
                     Message.Text = Msg_UA();
                     title.Text = Msg_Title_UA();
                     buttonOk.Text = "Приймаю";
