@@ -347,7 +347,9 @@ namespace DalveRa
 
             if (IsGooglePlayServicesAvailable() == false)
             {
-                LocationServiceConnector.Instance.LocationChanged += this.OnLocationServiceConnected;
+                // The connector's service connection arrives on the UI thread, so subscribing there,
+                // where the connector is first made, cannot miss it.
+                RunOnUiThread(() => LocationServiceConnector.Instance.LocationChanged += this.OnLocationServiceConnected);
 
                 SessionState.Alias = StringResolver.Get(34242);
                 SessionState.Secret = StringResolver.Get(34242);
