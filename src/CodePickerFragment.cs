@@ -46,13 +46,13 @@ internal class CodePickerFragment : Android.App.Fragment
 
     public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492978, container, false);
+        view = inflater.Inflate(Resource.Layout.wizard_code_picker, container, false);
 
         //definisco i controlli
-        Android.Widget.Button btn_Indietro = view.FindViewById<Android.Widget.Button>(2131296377);
-        Android.Widget.Button btn_Seleziona = view.FindViewById<Android.Widget.Button>(2131296364);
-        Android.Widget.Button btn_Conferma = view.FindViewById<Android.Widget.Button>(2131296384);
-        Android.Widget.ListView listView = view.FindViewById<Android.Widget.ListView>(2131296606);
+        Android.Widget.Button btn_Indietro = view.FindViewById<Android.Widget.Button>(Resource.Id.b_esci);
+        Android.Widget.Button btn_Seleziona = view.FindViewById<Android.Widget.Button>(Resource.Id.wizard_select);
+        Android.Widget.Button btn_Conferma = view.FindViewById<Android.Widget.Button>(Resource.Id.wizard_previous);
+        Android.Widget.ListView listView = view.FindViewById<Android.Widget.ListView>(Resource.Id.wizard_list);
 
         btn_Indietro.Click += Btn_Indietro_Click;
         btn_Seleziona.Click += Btn_Seleziona_Click;
@@ -101,9 +101,9 @@ internal class CodePickerFragment : Android.App.Fragment
         // false, as the only way to return a value.
         if (nFromMenu == 1) btn_Conferma.Visibility = Android.Views.ViewStates.Gone;
 
-        view.FindViewById<Android.Widget.TextView>(2131296284).Text = LocalizedText.GetTranslation(StringResolver.Get(35967));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.wizard_header).Text = LocalizedText.GetTranslation(StringResolver.Get(35967));
 
-        view.FindViewById<Android.Widget.TextView>(2131296511).Text = title;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.wizard_title).Text = title;
 
         GridLayoutHelper.HideIndicatorImages(view, nFromMenu, nOpenMenu);
 
@@ -179,13 +179,13 @@ internal class CodePickerFragment : Android.App.Fragment
         }
 
         //notifico che la lista è stata cambiata
-        ((StatusRowAdapter)view.FindViewById<Android.Widget.ListView>(2131296606).Adapter).NotifyDataSetChanged();
+        ((StatusRowAdapter)view.FindViewById<Android.Widget.ListView>(Resource.Id.wizard_list).Adapter).NotifyDataSetChanged();
     }
 
     private void define_Strings()
     {
-        LocalizedText.SetButtonText(view, 2131296364, StringResolver.Get(37725));
-        LocalizedText.SetButtonText(view, 2131296384, StringResolver.Get(37741));
+        LocalizedText.SetButtonText(view, Resource.Id.wizard_select, StringResolver.Get(37725));
+        LocalizedText.SetButtonText(view, Resource.Id.wizard_previous, StringResolver.Get(37741));
     }
 
     private void MostraAvviso()

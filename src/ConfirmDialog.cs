@@ -33,7 +33,7 @@ class ConfirmDialog : Android.App.DialogFragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492900, container, true);
+        view = inflater.Inflate(Resource.Layout.confirm_dialog, container, true);
 
         SetStyle(Android.App.DialogFragmentStyle.NoFrame, 3);
         // Back and outside taps are disabled, so the button is the only way to close the dialog.
@@ -42,11 +42,11 @@ class ConfirmDialog : Android.App.DialogFragment
         Dialog.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Color.Transparent));
         Dialog.Window.SetLayout(Android.Views.ViewGroup.LayoutParams.WrapContent, Android.Views.ViewGroup.LayoutParams.WrapContent);
 
-        view.FindViewById<TextView>(2131296568).Text = LocalizedText.GetTranslation(StringResolver.Get(42760));
+        view.FindViewById<TextView>(Resource.Id.message_title).Text = LocalizedText.GetTranslation(StringResolver.Get(42760));
 
-        view.FindViewById<TextView>(2131296562).Text = this.text;
+        view.FindViewById<TextView>(Resource.Id.message_text).Text = this.text;
 
-        btnclose = view.FindViewById<Button>(2131296366);
+        btnclose = view.FindViewById<Button>(Resource.Id.close_button);
         ((TextView)btnclose).Text = LocalizedText.GetTranslation(StringResolver.Get(42781));
         btnclose.Click += new EventHandler(btnclose_Click);
 

@@ -42,13 +42,13 @@ internal class DescriptionPickerFragment : Android.App.Fragment
 
     public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492980, container, false);
+        view = inflater.Inflate(Resource.Layout.wizard_description_picker, container, false);
 
         //definisco i controlli
-        Android.Widget.Button btn_Indietro = view.FindViewById<Android.Widget.Button>(2131296377);
-        Android.Widget.Button btn_Seleziona = view.FindViewById<Android.Widget.Button>(2131296364);
-        Android.Widget.Button btn_Conferma = view.FindViewById<Android.Widget.Button>(2131296384);
-        Android.Widget.ListView listView = view.FindViewById<Android.Widget.ListView>(2131296606);
+        Android.Widget.Button btn_Indietro = view.FindViewById<Android.Widget.Button>(Resource.Id.b_esci);
+        Android.Widget.Button btn_Seleziona = view.FindViewById<Android.Widget.Button>(Resource.Id.wizard_select);
+        Android.Widget.Button btn_Conferma = view.FindViewById<Android.Widget.Button>(Resource.Id.wizard_previous);
+        Android.Widget.ListView listView = view.FindViewById<Android.Widget.ListView>(Resource.Id.wizard_list);
 
         btn_Indietro.Click += Btn_Indietro_Click;
         btn_Seleziona.Click += Btn_Seleziona_Click;
@@ -102,15 +102,15 @@ internal class DescriptionPickerFragment : Android.App.Fragment
         // own header text stays.
         if (question == StringResolver.Get(36084))
         {
-            view.FindViewById<Android.Widget.TextView>(2131296284).Text = LocalizedText.GetTranslation(StringResolver.Get(35864));
+            view.FindViewById<Android.Widget.TextView>(Resource.Id.wizard_header).Text = LocalizedText.GetTranslation(StringResolver.Get(35864));
         }
 
         if (question == StringResolver.Get(36039))
         {
-            view.FindViewById<Android.Widget.TextView>(2131296284).Text = LocalizedText.GetTranslation(StringResolver.Get(35888));
+            view.FindViewById<Android.Widget.TextView>(Resource.Id.wizard_header).Text = LocalizedText.GetTranslation(StringResolver.Get(35888));
         }
 
-        view.FindViewById<Android.Widget.TextView>(2131296511).Text = title;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.wizard_title).Text = title;
 
         // Which indicator images are hidden depends on the menu this screen was opened from and
         // the menu it opens.
@@ -207,13 +207,13 @@ internal class DescriptionPickerFragment : Android.App.Fragment
         }
 
         //notifico che la lista è stata cambiata
-        ((StatusRowAdapter)view.FindViewById<Android.Widget.ListView>(2131296606).Adapter).NotifyDataSetChanged();
+        ((StatusRowAdapter)view.FindViewById<Android.Widget.ListView>(Resource.Id.wizard_list).Adapter).NotifyDataSetChanged();
     }
 
     private void define_Strings()
     {
-        LocalizedText.SetButtonText(view, 2131296364, StringResolver.Get(37389));
-        LocalizedText.SetButtonText(view, 2131296384, StringResolver.Get(37434));
+        LocalizedText.SetButtonText(view, Resource.Id.wizard_select, StringResolver.Get(37389));
+        LocalizedText.SetButtonText(view, Resource.Id.wizard_previous, StringResolver.Get(37434));
     }
 
     private void MostraAvvisoPrimo()

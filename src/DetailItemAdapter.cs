@@ -41,7 +41,7 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
         // There is only one layout, so any recycled view can be reused as it is.
         if (view == null)
             view = context.LayoutInflater.Inflate(
-                2131492957, null);
+                Resource.Layout.list_item_detail, null);
 
         // Type and reference are each built by combining two labels into one display string.
         string Tipo = Dialogs.CombineText(vo.SixthLabel, vo.SeventhLabel);
@@ -49,30 +49,30 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
 
         // The captions and values below are reassigned on every call so a recycled view shows no
         // leftover data from an earlier row.
-        LocalizedText.SetText(view, 2131296574, StringResolver.Get(40303));
-        LocalizedText.SetText(view, 2131296510, StringResolver.Get(40257));
-        LocalizedText.SetText(view, 2131296560, StringResolver.Get(39682));
-        LocalizedText.SetText(view, 2131296557, StringResolver.Get(39724));
-        LocalizedText.SetText(view, 2131296507, StringResolver.Get(37325));
-        LocalizedText.SetText(view, 2131296496, StringResolver.Get(32906));
-        LocalizedText.SetText(view, 2131296527, StringResolver.Get(33871));
-        LocalizedText.SetText(view, 2131296551, StringResolver.Get(37349));
+        LocalizedText.SetText(view, Resource.Id.label_574, StringResolver.Get(40303));
+        LocalizedText.SetText(view, Resource.Id.label_510, StringResolver.Get(40257));
+        LocalizedText.SetText(view, Resource.Id.label_560, StringResolver.Get(39682));
+        LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(39724));
+        LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(37325));
+        LocalizedText.SetText(view, Resource.Id.label_496, StringResolver.Get(32906));
+        LocalizedText.SetText(view, Resource.Id.label_527, StringResolver.Get(33871));
+        LocalizedText.SetText(view, Resource.Id.label_551, StringResolver.Get(37349));
 
-        Dialogs.SetViewText(view, 2131296546, vo.ThirdLabel);
-        Dialogs.SetViewText(view, 2131296535, vo.FourthLabel);
-        Dialogs.SetViewText(view, 2131296545, vo.FifthNumber.ToString());
-        Dialogs.SetViewText(view, 2131296544, vo.ThirdNumber.ToString());
-        Dialogs.SetViewText(view, 2131296534, vo.FourthNumber.ToString());
-        Dialogs.SetViewText(view, 2131296532, vo.FifthLabel);
-        Dialogs.SetViewText(view, 2131296539, Tipo);
-        Dialogs.SetViewText(view, 2131296543, Riferimento);
+        Dialogs.SetViewText(view, Resource.Id.value_546, vo.ThirdLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_535, vo.FourthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_545, vo.FifthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_544, vo.ThirdNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_534, vo.FourthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_532, vo.FifthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_539, Tipo);
+        Dialogs.SetViewText(view, Resource.Id.value_543, Riferimento);
 
         // Only these four groups switch visibility. FifthLabel, the type and the reference are
         // always left visible.
-        Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(vo.FourthLabel));
-        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.ThirdNumber));
-        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.FourthNumber));
-        Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(vo.FifthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(vo.FourthLabel));
+        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.ThirdNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.FourthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(vo.FifthNumber));
 		return view;
 	}
 }

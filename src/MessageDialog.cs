@@ -39,7 +39,7 @@ class MessageDialog : Android.App.DialogFragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492899, container, true);
+        view = inflater.Inflate(Resource.Layout.message_dialog, container, true);
         // The dialog cannot be dismissed by back or an outside tap, so one of the two buttons
         // always has to be pressed.
         SetStyle(Android.App.DialogFragmentStyle.NoFrame, 3);
@@ -48,15 +48,15 @@ class MessageDialog : Android.App.DialogFragment
         Dialog.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Color.Transparent));
         Dialog.Window.SetLayout(Android.Views.ViewGroup.LayoutParams.WrapContent, Android.Views.ViewGroup.LayoutParams.WrapContent);
 
-        view.FindViewById<TextView>(2131296568).Text = LocalizedText.GetTranslation(StringResolver.Get(44390));
+        view.FindViewById<TextView>(Resource.Id.message_title).Text = LocalizedText.GetTranslation(StringResolver.Get(44390));
 
-        view.FindViewById<TextView>(2131296562).Text = text;
+        view.FindViewById<TextView>(Resource.Id.message_text).Text = text;
 
-        d_close = view.FindViewById<Button>(2131296406);
+        d_close = view.FindViewById<Button>(Resource.Id.btn_dialog_yes);
         ((TextView)d_close).Text = LocalizedText.GetTranslation(StringResolver.Get(44372));
         d_close.Click += new EventHandler(d_close_Click);
 
-        b_close = view.FindViewById<Button>(2131296396);
+        b_close = view.FindViewById<Button>(Resource.Id.btn_dialog_no);
         ((TextView)b_close).Text = LocalizedText.GetTranslation(StringResolver.Get(44221));
         b_close.Click += new EventHandler(b_close_Click);
 

@@ -70,74 +70,74 @@ class MixedItemAdapter : BaseAdapter<TextRecord>
         {
             if (TipoElemento == ViewTypeFooter)
             {
-                view = context.LayoutInflater.Inflate(2131492969, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.list_item_mixed_footer, null);
             }
             else
             if (TipoElemento == ViewTypeHeader)
-                view = context.LayoutInflater.Inflate(2131492967, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.list_item_mixed_header, null);
             else
-                view = context.LayoutInflater.Inflate(2131492968, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.list_item_mixed_item, null);
         }
 
         // Every caption, value and visibility below is set on each call, even for recycled views.
         // Any field left unset here would keep whatever the previous row showed.
         if (TipoElemento == ViewTypeFooter)
         {
-            LocalizedText.SetText(view, 2131296510, StringResolver.Get(32768));
-            LocalizedText.SetText(view, 2131296560, StringResolver.Get(32833));
-            LocalizedText.SetText(view, 2131296557, StringResolver.Get(32854));
-            LocalizedText.SetText(view, 2131296507, StringResolver.Get(32890));
-            LocalizedText.SetText(view, 2131296530, StringResolver.Get(34737));
-            LocalizedText.SetText(view, 2131296496, StringResolver.Get(34693));
-            LocalizedText.SetText(view, 2131296527, StringResolver.Get(34775));
-            LocalizedText.SetText(view, 2131296551, StringResolver.Get(34755));
+            LocalizedText.SetText(view, Resource.Id.label_510, StringResolver.Get(32768));
+            LocalizedText.SetText(view, Resource.Id.label_560, StringResolver.Get(32833));
+            LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(32854));
+            LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(32890));
+            LocalizedText.SetText(view, Resource.Id.label_530, StringResolver.Get(34737));
+            LocalizedText.SetText(view, Resource.Id.label_496, StringResolver.Get(34693));
+            LocalizedText.SetText(view, Resource.Id.label_527, StringResolver.Get(34775));
+            LocalizedText.SetText(view, Resource.Id.label_551, StringResolver.Get(34755));
 
-            Dialogs.SetViewText(view, 2131296535, vo.SecondText);
-            Dialogs.SetViewText(view, 2131296545, vo.FirstCount.ToString());
-            Dialogs.SetViewText(view, 2131296544, vo.SecondCount.ToString());
-            Dialogs.SetViewText(view, 2131296534, vo.ThirdCount.ToString());
-            Dialogs.SetViewText(view, 2131296532, vo.ThirdText);
-            Dialogs.SetViewText(view, 2131296539, vo.FourthText);
-            Dialogs.SetViewText(view, 2131296543, vo.FifthText);
-            Dialogs.SetViewText(view, 2131296540, LocalizedText.GetTranslation(StringResolver.Get(34730)));
+            Dialogs.SetViewText(view, Resource.Id.value_535, vo.SecondText);
+            Dialogs.SetViewText(view, Resource.Id.value_545, vo.FirstCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_544, vo.SecondCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_534, vo.ThirdCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_532, vo.ThirdText);
+            Dialogs.SetViewText(view, Resource.Id.value_539, vo.FourthText);
+            Dialogs.SetViewText(view, Resource.Id.value_543, vo.FifthText);
+            Dialogs.SetViewText(view, Resource.Id.value_540, LocalizedText.GetTranslation(StringResolver.Get(34730)));
 
             // Each group is shown only when its value is present, so an empty text or an unset
             // count hides the whole group instead of showing a blank or a zero.
-            Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(vo.SecondText));
-            Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.SecondCount));
-            Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.ThirdCount));
-            Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(vo.FirstCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(vo.SecondText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.SecondCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.ThirdCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(vo.FirstCount));
             // SixthText only controls visibility here; no text field in this row is filled from
             // it.
-            Dialogs.SetViewVisible(view, 2131296488, Extensions_Stringhe.IsValorizzato(vo.SixthText));
-            Dialogs.SetViewVisible(view, 2131296477, Extensions_Stringhe.IsValorizzato(vo.ThirdText));
-            Dialogs.SetViewVisible(view, 2131296487, Extensions_Stringhe.IsValorizzata(vo.FourthText));
-            Dialogs.SetViewVisible(view, 2131296490, Extensions_Stringhe.IsValorizzata(vo.FifthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_488, Extensions_Stringhe.IsValorizzato(vo.SixthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_477, Extensions_Stringhe.IsValorizzato(vo.ThirdText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_487, Extensions_Stringhe.IsValorizzata(vo.FourthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_490, Extensions_Stringhe.IsValorizzata(vo.FifthText));
         }
         else
         {
             // Header and item rows share this branch and the same fields; only their inflated
             // layouts differ.
-            LocalizedText.SetText(view, 2131296549, StringResolver.Get(34801));
-            LocalizedText.SetText(view, 2131296518, StringResolver.Get(34617));
-            LocalizedText.SetText(view, 2131296523, StringResolver.Get(34628));
-            LocalizedText.SetText(view, 2131296522, StringResolver.Get(34637));
-            LocalizedText.SetText(view, 2131296557, StringResolver.Get(32854));
-            LocalizedText.SetText(view, 2131296507, StringResolver.Get(32890));
+            LocalizedText.SetText(view, Resource.Id.label_549, StringResolver.Get(34801));
+            LocalizedText.SetText(view, Resource.Id.label_518, StringResolver.Get(34617));
+            LocalizedText.SetText(view, Resource.Id.label_523, StringResolver.Get(34628));
+            LocalizedText.SetText(view, Resource.Id.label_522, StringResolver.Get(34637));
+            LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(32854));
+            LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(32890));
 
-            Dialogs.SetViewText(view, 2131296542, vo.SeventhCount.ToString());
-            Dialogs.SetViewText(view, 2131296536, vo.EighthText);
-            Dialogs.SetViewText(view, 2131296538, vo.NinthText);
-            Dialogs.SetViewText(view, 2131296537, vo.FourthCount.ToString());
-            Dialogs.SetViewText(view, 2131296544, vo.FifthCount.ToString());
-            Dialogs.SetViewText(view, 2131296534, vo.SixthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_542, vo.SeventhCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_536, vo.EighthText);
+            Dialogs.SetViewText(view, Resource.Id.value_538, vo.NinthText);
+            Dialogs.SetViewText(view, Resource.Id.value_537, vo.FourthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_544, vo.FifthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_534, vo.SixthCount.ToString());
 
             // Unlike the footer, the header/item branch sets no visibility for EighthText or
             // NinthText, so those rows stay in whatever state the layout or the recycled view left
             // them.
-            Dialogs.SetViewVisible(view, 2131296485, Extensions_Int.IsValorizzato(vo.FourthCount));
-            Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(vo.FifthCount));
-            Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(vo.SixthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_485, Extensions_Int.IsValorizzato(vo.FourthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.FifthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.SixthCount));
         }
         return view;
 	}

@@ -32,16 +32,16 @@ class SetupFragment : Android.App.Fragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492936, container, false);
+        view = inflater.Inflate(Resource.Layout.setup_fragment, container, false);
 
-        EditText __et_user = view.FindViewById<EditText>(2131296709);
-        EditText __et_codice = view.FindViewById<EditText>(2131296726);
-        EditText __et_pass = view.FindViewById<EditText>(2131296719);
-        Button __b_ok = view.FindViewById<Button>(2131296358);
-        Button __b_esci = view.FindViewById<Button>(2131296377);
-        ImageButton __ib_prefisso1 = view.FindViewById<ImageButton>(2131296387);
-        ImageButton __ib_prefisso2 = view.FindViewById<ImageButton>(2131296386);
-        ImageButton __ib_prefisso3 = view.FindViewById<ImageButton>(2131296388);
+        EditText __et_user = view.FindViewById<EditText>(Resource.Id.et_user);
+        EditText __et_codice = view.FindViewById<EditText>(Resource.Id.et_codice);
+        EditText __et_pass = view.FindViewById<EditText>(Resource.Id.et_pass);
+        Button __b_ok = view.FindViewById<Button>(Resource.Id.b_ok);
+        Button __b_esci = view.FindViewById<Button>(Resource.Id.b_esci);
+        ImageButton __ib_prefisso1 = view.FindViewById<ImageButton>(Resource.Id.ib_prefisso1);
+        ImageButton __ib_prefisso2 = view.FindViewById<ImageButton>(Resource.Id.ib_prefisso2);
+        ImageButton __ib_prefisso3 = view.FindViewById<ImageButton>(Resource.Id.ib_prefisso3);
 
         #region ricava da file
         string prefisso, user, codice;
@@ -112,9 +112,9 @@ class SetupFragment : Android.App.Fragment
     #region login
     private void B_ok_Click(object sender, EventArgs e)
     {
-        EditText __et_user = view.FindViewById<EditText>(2131296709);
-        EditText __et_codice = view.FindViewById<EditText>(2131296726);
-        EditText __et_pass = view.FindViewById<EditText>(2131296719);
+        EditText __et_user = view.FindViewById<EditText>(Resource.Id.et_user);
+        EditText __et_codice = view.FindViewById<EditText>(Resource.Id.et_codice);
+        EditText __et_pass = view.FindViewById<EditText>(Resource.Id.et_pass);
 
         if (!Extensions_Stringhe.IsValorizzato(__et_user.Text))
         {
@@ -165,24 +165,24 @@ class SetupFragment : Android.App.Fragment
         switch (SessionState.SyncState)
         {
             case SessionState.SyncMode.Idle:
-                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296458, new SecondaryFragment()).Commit());
+                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.content, new SecondaryFragment()).Commit());
                 break;
 
             case SessionState.SyncMode.Pending:
-                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296458, new TertiaryFragment()).Commit());
+                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.content, new TertiaryFragment()).Commit());
                 break;
 
             case SessionState.SyncMode.Ready:
-                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296458, new PrimaryFragment()).Commit());
+                Activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.content, new PrimaryFragment()).Commit());
                 break;
         }
     }
 
     private bool verifica_accesso()
     {
-        EditText __et_user = view.FindViewById<EditText>(2131296709);
-        EditText __et_codice = view.FindViewById<EditText>(2131296726);
-        EditText __et_pass = view.FindViewById<EditText>(2131296719);
+        EditText __et_user = view.FindViewById<EditText>(Resource.Id.et_user);
+        EditText __et_codice = view.FindViewById<EditText>(Resource.Id.et_codice);
+        EditText __et_pass = view.FindViewById<EditText>(Resource.Id.et_pass);
         // The installed version name is sent to the server and later compared as an integer with
         // the version the server returns.
         string versione = Activity.ApplicationContext.PackageManager.GetPackageInfo(Activity.ApplicationContext.PackageName, 0).VersionName;
@@ -400,18 +400,18 @@ class SetupFragment : Android.App.Fragment
 
     private void aggiorna_testi()
     {
-        view.FindViewById<TextView>(2131296563).Text = StringResolver.Get(44973);
-        view.FindViewById<TextView>(2131296512).Text = LocalizedText.GetTranslation(StringResolver.Get(45016));
-        view.FindViewById<TextView>(2131296571).Text = LocalizedText.GetTranslation(StringResolver.Get(45012));
-        view.FindViewById<TextView>(2131296547).Text = LocalizedText.GetTranslation(StringResolver.Get(44824));
-        view.FindViewById<Button>(2131296358).Text = LocalizedText.GetTranslation(StringResolver.Get(45051));
+        view.FindViewById<TextView>(Resource.Id.tv_setup_title).Text = StringResolver.Get(44973);
+        view.FindViewById<TextView>(Resource.Id.tv_setup_label1).Text = LocalizedText.GetTranslation(StringResolver.Get(45016));
+        view.FindViewById<TextView>(Resource.Id.tv_setup_label2).Text = LocalizedText.GetTranslation(StringResolver.Get(45012));
+        view.FindViewById<TextView>(Resource.Id.tv_setup_label3).Text = LocalizedText.GetTranslation(StringResolver.Get(44824));
+        view.FindViewById<Button>(Resource.Id.b_ok).Text = LocalizedText.GetTranslation(StringResolver.Get(45051));
 
         string versione = LocalizedText.GetTranslation(StringResolver.Get(45033)) + StringResolver.Get(45030) + Activity.ApplicationContext.PackageManager.GetPackageInfo(Activity.ApplicationContext.PackageName, 0).VersionName;
         // The version label gets an extra suffix only when the option set contains the flag.
         if (Dialogs.Options.Contains(StringResolver.Get(45007)))
             versione += StringResolver.Get(44794);
 
-        view.FindViewById<TextView>(2131296573).Text = versione;
+        view.FindViewById<TextView>(Resource.Id.tv_setup_version).Text = versione;
     }
     #endregion
 }

@@ -383,19 +383,19 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
             // The row is inflated with no parent, so the layout root's own layout params are not
             // applied. A recycled convertView skips this step, which is why every field below is
             // written on every call.
-            view = this.activity.LayoutInflater.Inflate(2131492920, null);
+            view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_task, null);
         }
-        view.FindViewById<Android.Widget.TextView>(2131296506).Text = LocalizedText.GetTranslation(StringResolver.Get(33709));
-        view.FindViewById<Android.Widget.TextView>(2131296549).Text = LocalizedText.GetTranslation(StringResolver.Get(33307));
-        view.FindViewById<Android.Widget.TextView>(2131296518).Text = LocalizedText.GetTranslation(StringResolver.Get(33495));
-        view.FindViewById<Android.Widget.TextView>(2131296523).Text = LocalizedText.GetTranslation(StringResolver.Get(33521));
-        view.FindViewById<Android.Widget.TextView>(2131296548).Text = LocalizedText.GetTranslation(StringResolver.Get(33498));
-        view.FindViewById<Android.Widget.TextView>(2131296533).Text = item.a;
-        view.FindViewById<Android.Widget.TextView>(2131296542).Text = item.b;
-        view.FindViewById<Android.Widget.TextView>(2131296536).Text = item.c;
-        view.FindViewById<Android.Widget.TextView>(2131296538).Text = item.e;
-        view.FindViewById<Android.Widget.TextView>(2131296541).Text = item.h;
-        Android.Widget.Button deleteButton = view.FindViewById<Android.Widget.Button>(2131296372);
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.label_506).Text = LocalizedText.GetTranslation(StringResolver.Get(33709));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.label_549).Text = LocalizedText.GetTranslation(StringResolver.Get(33307));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.label_518).Text = LocalizedText.GetTranslation(StringResolver.Get(33495));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.label_523).Text = LocalizedText.GetTranslation(StringResolver.Get(33521));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.label_548).Text = LocalizedText.GetTranslation(StringResolver.Get(33498));
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_533).Text = item.a;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_542).Text = item.b;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_536).Text = item.c;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_538).Text = item.e;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_541).Text = item.h;
+        Android.Widget.Button deleteButton = view.FindViewById<Android.Widget.Button>(Resource.Id.delete_button);
         // A focusable button inside a ListView row stops the row from receiving item clicks.
         // Turning focus off keeps the row selectable while the button still takes its own taps.
         deleteButton.Focusable = false;
@@ -452,10 +452,10 @@ internal class ContactAdapter : Android.Widget.BaseAdapter<NoteEntry>
         Android.Views.View view = convertView;
         if (view == null)
         {
-            view = this.activity.LayoutInflater.Inflate(2131492935, null);
+            view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_contact, null);
         }
-        view.FindViewById<Android.Widget.TextView>(2131296707).Text = item.Codice;
-        view.FindViewById<Android.Widget.TextView>(2131296708).Text = item.Descrizione;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.row_title).Text = item.Codice;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.row_subtitle).Text = item.Descrizione;
         return view;
     }
 }
@@ -498,53 +498,53 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         Android.Views.View view = convertView;
         if (view == null)
         {
-            view = this.activity.LayoutInflater.Inflate(2131492943, null);
+            view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_status, null);
         }
         // Recycled rows keep the previous item's colours, so both branches always set the
         // background.
         if (item.ScannedValue == StringResolver.Get(33752))
         {
-            view.FindViewById<Android.Widget.RelativeLayout>(2131296275).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33663)));
+            view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33663)));
         }
         else
         {
-            view.FindViewById<Android.Widget.RelativeLayout>(2131296275).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33655)));
+            view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33655)));
         }
         // This tests the same condition as the colour choice above, so the icon and the header
         // text always match the background.
         switch (item.ScannedValue == StringResolver.Get(33752))
         {
             case true:
-                view.FindViewById<Android.Widget.ImageView>(2131296260).SetImageResource(2131230871);
-                view.FindViewById<Android.Widget.TextView>(2131296509).Text = LocalizedText.GetTranslation(StringResolver.Get(33647)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
+                view.FindViewById<Android.Widget.ImageView>(Resource.Id.status_icon).SetImageResource(Resource.Drawable.status_open);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33647)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
                 break;
             case false:
-                view.FindViewById<Android.Widget.ImageView>(2131296260).SetImageResource(2131230870);
-                view.FindViewById<Android.Widget.TextView>(2131296509).Text = LocalizedText.GetTranslation(StringResolver.Get(33438)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
+                view.FindViewById<Android.Widget.ImageView>(Resource.Id.status_icon).SetImageResource(Resource.Drawable.status_closed);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33438)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
                 break;
         }
         // The else branch clears the text so a recycled row does not show the previous owner.
         switch (item.ScannedValue == StringResolver.Get(33419))
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(2131296526).Text = LocalizedText.GetTranslation(StringResolver.Get(33421)) + StringResolver.Get(33435) + item.Owner;
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Text = LocalizedText.GetTranslation(StringResolver.Get(33421)) + StringResolver.Get(33435) + item.Owner;
                 break;
             case false:
-                view.FindViewById<Android.Widget.TextView>(2131296526).Text = "";
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Text = "";
                 break;
         }
-        view.FindViewById<Android.Widget.TextView>(2131296562).Text = item.Category;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.message_text).Text = item.Category;
         // Both branches set the text colour as well as the text, because a recycled row would
         // otherwise keep the other state's colour.
         switch (item.IsCharging)
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(2131296559).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.ar(item.Owner);
-                view.FindViewById<Android.Widget.TextView>(2131296559).SetTextColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33466)));
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.ar(item.Owner);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).SetTextColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33466)));
                 break;
             case false:
-                view.FindViewById<Android.Widget.TextView>(2131296559).Text = LocalizedText.GetTranslation(StringResolver.Get(33452));
-                view.FindViewById<Android.Widget.TextView>(2131296559).SetTextColor(Android.Graphics.Color.Red);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33452));
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).SetTextColor(Android.Graphics.Color.Red);
                 break;
         }
         // This runs after the text is set and decides whether that line is shown at all. It hides
@@ -552,10 +552,10 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         switch (Extensions_Stringhe.IsValorizzato(item.Owner))
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(2131296526).Visibility = ViewStates.Visible;
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Visibility = ViewStates.Visible;
                 break;
             case false:
-                view.FindViewById<Android.Widget.TextView>(2131296526).Visibility = ViewStates.Gone;
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Visibility = ViewStates.Gone;
                 break;
         }
         return view;
@@ -612,32 +612,32 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
         Android.Views.View view = convertView;
         if (view == null)
         {
-            view = this.activity.LayoutInflater.Inflate(2131492947, null);
+            view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_observable, null);
         }
-        LocalizedText.SetText(view, 2131296549, StringResolver.Get(33730));
-        LocalizedText.SetText(view, 2131296518, StringResolver.Get(33392));
-        LocalizedText.SetText(view, 2131296523, StringResolver.Get(33347));
-        LocalizedText.SetText(view, 2131296557, StringResolver.Get(33352));
-        LocalizedText.SetText(view, 2131296507, StringResolver.Get(33390));
-        Dialogs.SetViewText(view, 2131296542, item.a.ToString());
-        Dialogs.SetViewText(view, 2131296536, item.b);
-        Dialogs.SetViewText(view, 2131296538, item.c.ToString());
-        Dialogs.SetViewText(view, 2131296544, item.c.ToString());
-        Dialogs.SetViewText(view, 2131296534, item.d.ToString());
+        LocalizedText.SetText(view, Resource.Id.label_549, StringResolver.Get(33730));
+        LocalizedText.SetText(view, Resource.Id.label_518, StringResolver.Get(33392));
+        LocalizedText.SetText(view, Resource.Id.label_523, StringResolver.Get(33347));
+        LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(33352));
+        LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(33390));
+        Dialogs.SetViewText(view, Resource.Id.value_542, item.a.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_536, item.b);
+        Dialogs.SetViewText(view, Resource.Id.value_538, item.c.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_544, item.c.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_534, item.d.ToString());
         // These visibility calls follow the value writes and are made for every row, so a recycled
         // row never keeps the previous item's visibility.
-        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(item.c));
-        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(item.d));
+        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.c));
+        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.d));
         // The icon and background are set in both branches so recycled rows do not mix states.
         switch (item.a)
         {
             case true:
-                view.FindViewById<Android.Widget.ImageView>(2131296262).SetImageResource(2131230875);
-                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(2131296275)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33179)));
+                view.FindViewById<Android.Widget.ImageView>(Resource.Id.item_icon).SetImageResource(Resource.Drawable.item_done);
+                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33179)));
                 break;
             case false:
-                view.FindViewById<Android.Widget.ImageView>(2131296262).SetImageResource(2131230931);
-                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(2131296275)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33171)));
+                view.FindViewById<Android.Widget.ImageView>(Resource.Id.item_icon).SetImageResource(Resource.Drawable.item_pending);
+                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33171)));
                 break;
         }
         return view;
@@ -683,34 +683,34 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         string secondDate = null;
         if (view == null)
         {
-            view = this.activity.LayoutInflater.Inflate(2131492957, null);
+            view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_detail, null);
         }
         // The first date comes from SixthLabel and SeventhLabel, and the second from EighthLabel
         // and NinthLabel.
         string firstDate = Dialogs.CombineText(item.SixthLabel, item.SeventhLabel);
         secondDate = Dialogs.CombineText(item.EighthLabel, item.NinthLabel);
-        LocalizedText.SetText(view, 2131296574, StringResolver.Get(33589));
-        LocalizedText.SetText(view, 2131296510, StringResolver.Get(33569));
-        LocalizedText.SetText(view, 2131296560, StringResolver.Get(33614));
-        LocalizedText.SetText(view, 2131296557, StringResolver.Get(33714));
-        LocalizedText.SetText(view, 2131296507, StringResolver.Get(33617));
-        LocalizedText.SetText(view, 2131296496, StringResolver.Get(33593));
-        LocalizedText.SetText(view, 2131296527, StringResolver.Get(33567));
-        LocalizedText.SetText(view, 2131296551, StringResolver.Get(33547));
-        Dialogs.SetViewText(view, 2131296546, item.ThirdLabel);
-        Dialogs.SetViewText(view, 2131296535, item.FourthLabel);
-        Dialogs.SetViewText(view, 2131296545, item.FifthNumber.ToString());
-        Dialogs.SetViewText(view, 2131296544, item.ThirdNumber.ToString());
-        Dialogs.SetViewText(view, 2131296534, item.FourthNumber.ToString());
-        Dialogs.SetViewText(view, 2131296532, item.FifthLabel);
-        Dialogs.SetViewText(view, 2131296539, firstDate);
-        Dialogs.SetViewText(view, 2131296543, secondDate);
+        LocalizedText.SetText(view, Resource.Id.label_574, StringResolver.Get(33589));
+        LocalizedText.SetText(view, Resource.Id.label_510, StringResolver.Get(33569));
+        LocalizedText.SetText(view, Resource.Id.label_560, StringResolver.Get(33614));
+        LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(33714));
+        LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(33617));
+        LocalizedText.SetText(view, Resource.Id.label_496, StringResolver.Get(33593));
+        LocalizedText.SetText(view, Resource.Id.label_527, StringResolver.Get(33567));
+        LocalizedText.SetText(view, Resource.Id.label_551, StringResolver.Get(33547));
+        Dialogs.SetViewText(view, Resource.Id.value_546, item.ThirdLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_535, item.FourthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_545, item.FifthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_544, item.ThirdNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_534, item.FourthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_532, item.FifthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_539, firstDate);
+        Dialogs.SetViewText(view, Resource.Id.value_543, secondDate);
         // Each of these calls is paired with a value written above: FourthLabel and the numbers. They
         // are made for every row so reused views are reset.
-        Dialogs.SetViewVisible(view, 2131296484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
-        Dialogs.SetViewVisible(view, 2131296491, Extensions_Int.IsValorizzato(item.ThirdNumber));
-        Dialogs.SetViewVisible(view, 2131296482, Extensions_Int.IsValorizzato(item.FourthNumber));
-        Dialogs.SetViewVisible(view, 2131296492, Extensions_Int.IsValorizzato(item.FifthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
+        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.ThirdNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.FourthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(item.FifthNumber));
         return view;
     }
 }

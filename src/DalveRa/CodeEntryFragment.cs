@@ -180,40 +180,40 @@ namespace DalveRa
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            view = inflater.Inflate(2131492982, container, false);
+            view = inflater.Inflate(Resource.Layout.wizard_code_entry, container, false);
 
-            Button buttonBack = view.FindViewById<Button>(2131296377);
-            Button buttonConfirm = view.FindViewById<Button>(2131296364);
-            Button buttonSave = view.FindViewById<Button>(2131296384);
-            Button buttonAddRow = view.FindViewById<Button>(2131296399);
-            Spinner spinnerCode1 = view.FindViewById<Spinner>(2131296423);
-            EditText editQuantity1 = view.FindViewById<EditText>(2131296720);
-            Spinner spinnerCode2 = view.FindViewById<Spinner>(2131296424);
-            EditText editQuantity2 = view.FindViewById<EditText>(2131296721);
-            Spinner spinnerCode3 = view.FindViewById<Spinner>(2131296425);
-            EditText editQuantity3 = view.FindViewById<EditText>(2131296722);
-            Spinner spinnerCode4 = view.FindViewById<Spinner>(2131296426);
-            EditText editQuantity4 = view.FindViewById<EditText>(2131296723);
-            LinearLayout layoutRow1 = view.FindViewById<LinearLayout>(2131296580);
-            LinearLayout layoutRow2 = view.FindViewById<LinearLayout>(2131296582);
-            LinearLayout layoutRow3 = view.FindViewById<LinearLayout>(2131296583);
-            LinearLayout layoutRow4 = view.FindViewById<LinearLayout>(2131296584);
-            TextView labelRow1 = view.FindViewById<TextView>(2131296513);
-            TextView labelRow2 = view.FindViewById<TextView>(2131296514);
-            TextView labelRow3 = view.FindViewById<TextView>(2131296515);
-            TextView labelRow4 = view.FindViewById<TextView>(2131296516);
-            CheckBox checkNotes1 = view.FindViewById<CheckBox>(2131296430);
-            CheckBox checkNotes2 = view.FindViewById<CheckBox>(2131296431);
-            CheckBox checkNotes3 = view.FindViewById<CheckBox>(2131296432);
-            CheckBox checkNotes4 = view.FindViewById<CheckBox>(2131296433);
-            EditText editNotes1 = view.FindViewById<EditText>(2131296714);
-            EditText editNotes2 = view.FindViewById<EditText>(2131296715);
-            EditText editNotes3 = view.FindViewById<EditText>(2131296716);
-            EditText editNotes4 = view.FindViewById<EditText>(2131296717);
-            TableRow rowNotes1 = view.FindViewById<TableRow>(2131296690);
-            TableRow rowNotes2 = view.FindViewById<TableRow>(2131296691);
-            TableRow rowNotes3 = view.FindViewById<TableRow>(2131296692);
-            TableRow rowNotes4 = view.FindViewById<TableRow>(2131296693);
+            Button buttonBack = view.FindViewById<Button>(Resource.Id.b_esci);
+            Button buttonConfirm = view.FindViewById<Button>(Resource.Id.wizard_select);
+            Button buttonSave = view.FindViewById<Button>(Resource.Id.wizard_previous);
+            Button buttonAddRow = view.FindViewById<Button>(Resource.Id.code_add_row);
+            Spinner spinnerCode1 = view.FindViewById<Spinner>(Resource.Id.code_spinner_1);
+            EditText editQuantity1 = view.FindViewById<EditText>(Resource.Id.code_quantity_1);
+            Spinner spinnerCode2 = view.FindViewById<Spinner>(Resource.Id.code_spinner_2);
+            EditText editQuantity2 = view.FindViewById<EditText>(Resource.Id.code_quantity_2);
+            Spinner spinnerCode3 = view.FindViewById<Spinner>(Resource.Id.code_spinner_3);
+            EditText editQuantity3 = view.FindViewById<EditText>(Resource.Id.code_quantity_3);
+            Spinner spinnerCode4 = view.FindViewById<Spinner>(Resource.Id.code_spinner_4);
+            EditText editQuantity4 = view.FindViewById<EditText>(Resource.Id.code_quantity_4);
+            LinearLayout layoutRow1 = view.FindViewById<LinearLayout>(Resource.Id.code_row_1);
+            LinearLayout layoutRow2 = view.FindViewById<LinearLayout>(Resource.Id.code_row_2);
+            LinearLayout layoutRow3 = view.FindViewById<LinearLayout>(Resource.Id.code_row_3);
+            LinearLayout layoutRow4 = view.FindViewById<LinearLayout>(Resource.Id.code_row_4);
+            TextView labelRow1 = view.FindViewById<TextView>(Resource.Id.code_row_label_1);
+            TextView labelRow2 = view.FindViewById<TextView>(Resource.Id.code_row_label_2);
+            TextView labelRow3 = view.FindViewById<TextView>(Resource.Id.code_row_label_3);
+            TextView labelRow4 = view.FindViewById<TextView>(Resource.Id.code_row_label_4);
+            CheckBox checkNotes1 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_1);
+            CheckBox checkNotes2 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_2);
+            CheckBox checkNotes3 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_3);
+            CheckBox checkNotes4 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_4);
+            EditText editNotes1 = view.FindViewById<EditText>(Resource.Id.code_notes_1);
+            EditText editNotes2 = view.FindViewById<EditText>(Resource.Id.code_notes_2);
+            EditText editNotes3 = view.FindViewById<EditText>(Resource.Id.code_notes_3);
+            EditText editNotes4 = view.FindViewById<EditText>(Resource.Id.code_notes_4);
+            TableRow rowNotes1 = view.FindViewById<TableRow>(Resource.Id.code_notes_row_1);
+            TableRow rowNotes2 = view.FindViewById<TableRow>(Resource.Id.code_notes_row_2);
+            TableRow rowNotes3 = view.FindViewById<TableRow>(Resource.Id.code_notes_row_3);
+            TableRow rowNotes4 = view.FindViewById<TableRow>(Resource.Id.code_notes_row_4);
 
             // The view can be rebuilt while this instance lives on, so the lists are cleared to
             // stop the placeholder and list entries from appearing twice.
@@ -381,8 +381,8 @@ namespace DalveRa
             if (pageIndex == 1)
                 buttonSave.Visibility = ViewStates.Gone;
 
-            view.FindViewById<TextView>(2131296569).Text = titleText;
-            view.FindViewById<TextView>(2131296511).Text = subtitleText;
+            view.FindViewById<TextView>(Resource.Id.code_title).Text = titleText;
+            view.FindViewById<TextView>(Resource.Id.wizard_title).Text = subtitleText;
             // The visible page indicator depends on pageIndex and pageCount. Translations are
             // applied last so they overwrite the labels from the layout.
             GridLayoutHelper.HideIndicatorImages(view, pageIndex, pageCount);
@@ -403,22 +403,22 @@ namespace DalveRa
 
         private void CheckNotes4_Click(object sender, EventArgs e)
         {
-            ToggleRow(sender, 2131296693);
+            ToggleRow(sender, Resource.Id.code_notes_row_4);
         }
 
         private void CheckNotes3_Click(object sender, EventArgs e)
         {
-            ToggleRow(sender, 2131296692);
+            ToggleRow(sender, Resource.Id.code_notes_row_3);
         }
 
         private void CheckNotes2_Click(object sender, EventArgs e)
         {
-            ToggleRow(sender, 2131296691);
+            ToggleRow(sender, Resource.Id.code_notes_row_2);
         }
 
         private void CheckNotes1_Click(object sender, EventArgs e)
         {
-            ToggleRow(sender, 2131296690);
+            ToggleRow(sender, Resource.Id.code_notes_row_1);
         }
 
         /// <summary>
@@ -440,14 +440,14 @@ namespace DalveRa
         /// </summary>
         private void ButtonAddRow_Click(object sender, EventArgs e)
         {
-            LinearLayout layoutRow1 = view.FindViewById<LinearLayout>(2131296580);
-            LinearLayout layoutRow2 = view.FindViewById<LinearLayout>(2131296582);
-            LinearLayout layoutRow3 = view.FindViewById<LinearLayout>(2131296583);
-            LinearLayout layoutRow4 = view.FindViewById<LinearLayout>(2131296584);
-            TextView labelRow1 = view.FindViewById<TextView>(2131296513);
-            TextView labelRow2 = view.FindViewById<TextView>(2131296514);
-            TextView labelRow3 = view.FindViewById<TextView>(2131296515);
-            TextView labelRow4 = view.FindViewById<TextView>(2131296516);
+            LinearLayout layoutRow1 = view.FindViewById<LinearLayout>(Resource.Id.code_row_1);
+            LinearLayout layoutRow2 = view.FindViewById<LinearLayout>(Resource.Id.code_row_2);
+            LinearLayout layoutRow3 = view.FindViewById<LinearLayout>(Resource.Id.code_row_3);
+            LinearLayout layoutRow4 = view.FindViewById<LinearLayout>(Resource.Id.code_row_4);
+            TextView labelRow1 = view.FindViewById<TextView>(Resource.Id.code_row_label_1);
+            TextView labelRow2 = view.FindViewById<TextView>(Resource.Id.code_row_label_2);
+            TextView labelRow3 = view.FindViewById<TextView>(Resource.Id.code_row_label_3);
+            TextView labelRow4 = view.FindViewById<TextView>(Resource.Id.code_row_label_4);
 
             // All four rows are already shown, so the user gets a message and nothing changes.
             if (layoutRow4.Visibility == ViewStates.Visible)
@@ -491,30 +491,30 @@ namespace DalveRa
 
         private void ButtonConfirm_Click(object sender, EventArgs e)
         {
-            string selectedCode1 = GetSelectedCode(2131296423);
+            string selectedCode1 = GetSelectedCode(Resource.Id.code_spinner_1);
             // A marker is set only for a row with a code. Confirm and save use different markers,
             // so the caller can tell a confirmed entry from a draft.
             string marker1 = Extensions_Stringhe.IsValorizzato(selectedCode1) ? StringResolver.Get(39568) : "";
             // Quantity text goes through ToShort, so what happens with empty or non-numeric text
             // depends on that helper.
-            short enteredQuantity1 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296720).Text);
+            short enteredQuantity1 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_1).Text);
             // The second quantity cannot be edited on this screen and is returned exactly as it
             // was passed in.
             short enteredSecondQuantity1 = secondQuantity1;
 
-            string selectedCode2 = GetSelectedCode(2131296424);
+            string selectedCode2 = GetSelectedCode(Resource.Id.code_spinner_2);
             string marker2 = Extensions_Stringhe.IsValorizzato(selectedCode2) ? StringResolver.Get(39568) : "";
-            short enteredQuantity2 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296721).Text);
+            short enteredQuantity2 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_2).Text);
             short enteredSecondQuantity2 = secondQuantity2;
 
-            string selectedCode3 = GetSelectedCode(2131296425);
+            string selectedCode3 = GetSelectedCode(Resource.Id.code_spinner_3);
             string marker3 = Extensions_Stringhe.IsValorizzato(selectedCode3) ? StringResolver.Get(39568) : "";
-            short enteredQuantity3 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296722).Text);
+            short enteredQuantity3 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_3).Text);
             short enteredSecondQuantity3 = secondQuantity3;
 
-            string selectedCode4 = GetSelectedCode(2131296426);
+            string selectedCode4 = GetSelectedCode(Resource.Id.code_spinner_4);
             string marker4 = Extensions_Stringhe.IsValorizzato(selectedCode4) ? StringResolver.Get(39568) : "";
-            short enteredQuantity4 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296723).Text);
+            short enteredQuantity4 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_4).Text);
             short enteredSecondQuantity4 = secondQuantity4;
 
             // At least one row needs a code before anything else is checked, and hidden rows count
@@ -526,14 +526,14 @@ namespace DalveRa
                 return;
             }
 
-            CheckBox checkNotes1 = view.FindViewById<CheckBox>(2131296430);
-            CheckBox checkNotes2 = view.FindViewById<CheckBox>(2131296431);
-            CheckBox checkNotes3 = view.FindViewById<CheckBox>(2131296432);
-            CheckBox checkNotes4 = view.FindViewById<CheckBox>(2131296433);
-            EditText editNotes1 = view.FindViewById<EditText>(2131296714);
-            EditText editNotes2 = view.FindViewById<EditText>(2131296715);
-            EditText editNotes3 = view.FindViewById<EditText>(2131296716);
-            EditText editNotes4 = view.FindViewById<EditText>(2131296717);
+            CheckBox checkNotes1 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_1);
+            CheckBox checkNotes2 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_2);
+            CheckBox checkNotes3 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_3);
+            CheckBox checkNotes4 = view.FindViewById<CheckBox>(Resource.Id.code_notes_check_4);
+            EditText editNotes1 = view.FindViewById<EditText>(Resource.Id.code_notes_1);
+            EditText editNotes2 = view.FindViewById<EditText>(Resource.Id.code_notes_2);
+            EditText editNotes3 = view.FindViewById<EditText>(Resource.Id.code_notes_3);
+            EditText editNotes4 = view.FindViewById<EditText>(Resource.Id.code_notes_4);
 
             // Notes checks run for all rows before any row check, so the first message shown is
             // always about notes when one fails.
@@ -571,30 +571,30 @@ namespace DalveRa
         /// </summary>
         private void ButtonSave_Click(object sender, EventArgs e)
         {
-            string selectedCode1 = GetSelectedCode(2131296423);
+            string selectedCode1 = GetSelectedCode(Resource.Id.code_spinner_1);
             string marker1 = Extensions_Stringhe.IsValorizzato(selectedCode1) ? StringResolver.Get(42776) : "";
-            short enteredQuantity1 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296720).Text);
+            short enteredQuantity1 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_1).Text);
             short enteredSecondQuantity1 = secondQuantity1;
 
-            string selectedCode2 = GetSelectedCode(2131296424);
+            string selectedCode2 = GetSelectedCode(Resource.Id.code_spinner_2);
             string marker2 = Extensions_Stringhe.IsValorizzato(selectedCode2) ? StringResolver.Get(42776) : "";
-            short enteredQuantity2 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296721).Text);
+            short enteredQuantity2 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_2).Text);
             short enteredSecondQuantity2 = secondQuantity2;
 
-            string selectedCode3 = GetSelectedCode(2131296425);
+            string selectedCode3 = GetSelectedCode(Resource.Id.code_spinner_3);
             string marker3 = Extensions_Stringhe.IsValorizzato(selectedCode3) ? StringResolver.Get(42776) : "";
-            short enteredQuantity3 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296722).Text);
+            short enteredQuantity3 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_3).Text);
             short enteredSecondQuantity3 = secondQuantity3;
 
-            string selectedCode4 = GetSelectedCode(2131296426);
+            string selectedCode4 = GetSelectedCode(Resource.Id.code_spinner_4);
             string marker4 = Extensions_Stringhe.IsValorizzato(selectedCode4) ? StringResolver.Get(42776) : "";
-            short enteredQuantity4 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(2131296723).Text);
+            short enteredQuantity4 = Extensions_Stringhe.ToShort(view.FindViewById<EditText>(Resource.Id.code_quantity_4).Text);
             short enteredSecondQuantity4 = secondQuantity4;
 
-            EditText editNotes1 = view.FindViewById<EditText>(2131296714);
-            EditText editNotes2 = view.FindViewById<EditText>(2131296715);
-            EditText editNotes3 = view.FindViewById<EditText>(2131296716);
-            EditText editNotes4 = view.FindViewById<EditText>(2131296717);
+            EditText editNotes1 = view.FindViewById<EditText>(Resource.Id.code_notes_1);
+            EditText editNotes2 = view.FindViewById<EditText>(Resource.Id.code_notes_2);
+            EditText editNotes3 = view.FindViewById<EditText>(Resource.Id.code_notes_3);
+            EditText editNotes4 = view.FindViewById<EditText>(Resource.Id.code_notes_4);
 
             FragmentNavigator.PopFragment();
             Submit(true, false, editNotes1.Text, editNotes2.Text, editNotes3.Text, editNotes4.Text,
@@ -712,25 +712,25 @@ namespace DalveRa
         /// </summary>
         private void ApplyTranslations()
         {
-            view.FindViewById<TextView>(2131296513).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(44014);
-            view.FindViewById<TextView>(2131296514).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43559);
-            view.FindViewById<TextView>(2131296515).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43704);
-            view.FindViewById<TextView>(2131296516).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43802);
-            view.FindViewById<TextView>(2131296564).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
-            view.FindViewById<TextView>(2131296553).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
-            view.FindViewById<TextView>(2131296502).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
-            view.FindViewById<TextView>(2131296565).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
-            view.FindViewById<TextView>(2131296554).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
-            view.FindViewById<TextView>(2131296503).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
-            view.FindViewById<TextView>(2131296566).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
-            view.FindViewById<TextView>(2131296555).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
-            view.FindViewById<TextView>(2131296504).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
-            view.FindViewById<TextView>(2131296567).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
-            view.FindViewById<TextView>(2131296556).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
-            view.FindViewById<TextView>(2131296505).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
-            view.FindViewById<Button>(2131296384).Text = LocalizedText.GetTranslation(StringResolver.Get(43545));
-            view.FindViewById<Button>(2131296364).Text = LocalizedText.GetTranslation(StringResolver.Get(43683));
-            view.FindViewById<Button>(2131296399).Text = LocalizedText.GetTranslation(StringResolver.Get(43767));
+            view.FindViewById<TextView>(Resource.Id.code_row_label_1).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(44014);
+            view.FindViewById<TextView>(Resource.Id.code_row_label_2).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43559);
+            view.FindViewById<TextView>(Resource.Id.code_row_label_3).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43704);
+            view.FindViewById<TextView>(Resource.Id.code_row_label_4).Text = LocalizedText.GetTranslation(StringResolver.Get(43939)) + StringResolver.Get(43802);
+            view.FindViewById<TextView>(Resource.Id.code_caption_a_1).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
+            view.FindViewById<TextView>(Resource.Id.code_caption_b_1).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
+            view.FindViewById<TextView>(Resource.Id.code_caption_c_1).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
+            view.FindViewById<TextView>(Resource.Id.code_caption_a_2).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
+            view.FindViewById<TextView>(Resource.Id.code_caption_b_2).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
+            view.FindViewById<TextView>(Resource.Id.code_caption_c_2).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
+            view.FindViewById<TextView>(Resource.Id.code_caption_a_3).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
+            view.FindViewById<TextView>(Resource.Id.code_caption_b_3).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
+            view.FindViewById<TextView>(Resource.Id.code_caption_c_3).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
+            view.FindViewById<TextView>(Resource.Id.code_caption_a_4).Text = LocalizedText.GetTranslation(StringResolver.Get(43663));
+            view.FindViewById<TextView>(Resource.Id.code_caption_b_4).Text = LocalizedText.GetTranslation(StringResolver.Get(43707));
+            view.FindViewById<TextView>(Resource.Id.code_caption_c_4).Text = LocalizedText.GetTranslation(StringResolver.Get(43776));
+            view.FindViewById<Button>(Resource.Id.wizard_previous).Text = LocalizedText.GetTranslation(StringResolver.Get(43545));
+            view.FindViewById<Button>(Resource.Id.wizard_select).Text = LocalizedText.GetTranslation(StringResolver.Get(43683));
+            view.FindViewById<Button>(Resource.Id.code_add_row).Text = LocalizedText.GetTranslation(StringResolver.Get(43767));
         }
         #endregion
     }

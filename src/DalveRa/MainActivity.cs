@@ -81,7 +81,7 @@ namespace DalveRa
                 SessionState.Title = StringResolver.Get(33081);
             }
 
-            SetContentView(2131493014);
+            SetContentView(Resource.Layout.splash);
 
             SessionState.Weight = xdpi;
             SessionState.Width = ydpi;
@@ -93,7 +93,7 @@ namespace DalveRa
             SessionState.Secret = "";
             SessionState.LastSync = DataOra.Blank;
 
-            int cc = SessionState.AppContext.GetColor(2131099685);
+            int cc = SessionState.AppContext.GetColor(Resource.Color.status_bar);
 
             if ((int)Android.OS.Build.VERSION.SdkInt > 21)
             {
@@ -362,7 +362,7 @@ namespace DalveRa
             {
                 // The camera request of a photo page goes back to the page on top.
                 int[] granted = Array.ConvertAll(grantResults, g => (int)g);
-                Fragment page = FragmentManager.FindFragmentById(2131296458);
+                Fragment page = FragmentManager.FindFragmentById(Resource.Id.content);
                 (page as ImageAttachFragment)?.OnRequestPermissionsResult(requestCode, permissions, granted);
                 (page as ImageCaptureFragment)?.HandlePermissionResult(requestCode, permissions, granted);
                 return;
@@ -745,12 +745,12 @@ namespace DalveRa
 
         private void ShowTimeoutLayout()
         {
-            SetContentView(2131492988);
+            SetContentView(Resource.Layout.main);
         }
 
         private void ShowFirstFragment()
         {
-            FragmentManager.BeginTransaction().Replace(2131296458, new FirstFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new FirstFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
         }
 
         private void LocationUpdatesWorker(object state)
@@ -760,12 +760,12 @@ namespace DalveRa
 
         private void ShowMainLayout()
         {
-            SetContentView(2131492988);
+            SetContentView(Resource.Layout.main);
         }
 
         private void ShowSetupFragment()
         {
-            FragmentManager.BeginTransaction().Replace(2131296458, new SetupFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new SetupFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
         }
 
         private void OnLocationServiceConnected(object sender, BinderEventArgs e)
@@ -815,17 +815,17 @@ namespace DalveRa
 
         private void ShowPrimaryFragment()
         {
-            FragmentManager.BeginTransaction().Replace(2131296458, new PrimaryFragment()).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new PrimaryFragment()).Commit();
         }
 
         private void ShowSecondaryFragment()
         {
-            FragmentManager.BeginTransaction().Replace(2131296458, new SecondaryFragment()).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new SecondaryFragment()).Commit();
         }
 
         private void ShowTertiaryFragment()
         {
-            FragmentManager.BeginTransaction().Replace(2131296458, new TertiaryFragment()).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new TertiaryFragment()).Commit();
         }
     }
 }

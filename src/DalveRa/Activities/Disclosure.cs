@@ -81,11 +81,11 @@ namespace DalveRa.Activities
 
             // These are raw resource ids for the layout and its views. They must match the app's
             // generated resource values, and they can shift when resources are added or removed.
-            SetContentView(2131492912);
+            SetContentView(Resource.Layout.disclosure);
 
-            buttonOk = (Button)FindViewById(2131296364);
-            Message = (TextView)FindViewById(2131296568);
-            title = (TextView)FindViewById(2131296562);
+            buttonOk = (Button)FindViewById(Resource.Id.wizard_select);
+            Message = (TextView)FindViewById(Resource.Id.message_title);
+            title = (TextView)FindViewById(Resource.Id.message_text);
             // Locale.Language is a lowercase language code, so it is upper-cased to compare with
             // the case labels. For example, "es" becomes "ES" and selects the Spanish texts.
             l = Java.Util.Locale.Default.Language.ToUpper();
