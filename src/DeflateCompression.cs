@@ -678,7 +678,7 @@ internal sealed class DeflateCompression
                     hashedCount -= shift;
                 }
             }
-            window.Write2(buffer, offset, count);
+            window.Write(buffer, offset, count);
         }
 
         public BlockBuffer Tokenize(byte[] buffer, int offset, int count)
@@ -702,7 +702,7 @@ internal sealed class DeflateCompression
             }
 
             int start = window.Count;
-            window.Write2(buffer, offset, count);
+            window.Write(buffer, offset, count);
             // New data is copied in before hashing because each hash reads two bytes past its
             // offset. Bytes left unhashed by the previous call or by Append are inserted first so
             // their chain positions stay in step.
@@ -755,17 +755,17 @@ internal sealed class DeflateCompression
                         match = FindLongest(data, start, length, i, cursor, 3);
                     }
 
-                    bool take = match.Length2 >= 3;
+                    bool take = match.Length >= 3;
                     // Lazy matching: if a match shorter than MaxLazy is beaten by a longer match
                     // one byte later, a literal is emitted now and the later match is used on the
                     // next pass.
-                    if (take && i < length - 3 && match.Length2 < settings.MaxLazy)
+                    if (take && i < length - 3 && match.Length < settings.MaxLazy)
                     {
                         HashChain.MatchCursor next = hashChain.FindMatch(data, start + i + 1);
                         if (next != null)
                         {
-                            MatchInfo nextMatch = FindLongest(data, start, length, i + 1, next, match.Length2 + 1);
-                            if (nextMatch.Length2 > match.Length2)
+                            MatchInfo nextMatch = FindLongest(data, start, length, i + 1, next, match.Length + 1);
+                            if (nextMatch.Length > match.Length)
                             {
                                 pending = nextMatch;
                                 take = false;
@@ -775,15 +775,15 @@ internal sealed class DeflateCompression
 
                     if (take)
                     {
-                        // match.Distance holds the candidate's start relative to the block, not a
-                        // distance, so i minus it gives the backward distance. For example, i = 10
+                        // match.Position holds the candidate's start relative to the block, so i
+                        // minus it gives the backward distance. For example, i = 10
                         // and a candidate at -5 (earlier window data) give 15.
-                        block.AddMatch(i - match.Distance, match.Length2);
+                        block.AddMatch(i - match.Position, match.Length);
                         hashChain.Insert(data, start + i);
-                        i += match.Length2;
+                        i += match.Length;
                         // The match start is inserted and the remaining bytes are only skipped, so
                         // they never head a chain.
-                        hashChain.Skip(match.Length2 - 1);
+                        hashChain.Skip(match.Length - 1);
                         continue;
                     }
                 }
@@ -855,13 +855,13 @@ internal sealed class DeflateCompression
             }
             // With no candidate, the length is 0 and the position -1, which the caller rejects
             // because it needs at least 3.
-            return new MatchInfo { Length2 = bestLength, Distance = bestPosition };
+            return new MatchInfo { Length = bestLength, Position = bestPosition };
         }
 
         private struct MatchInfo
         {
-            public int Distance;
-            public int Length2;
+            public int Position;
+            public int Length;
         }
     }
 
@@ -1062,7 +1062,7 @@ internal sealed class DeflateCompression
             count = 0;
         }
 
-        public void Write2(byte[] data, int offset, int length)
+        public void Write(byte[] data, int offset, int length)
         {
             // There is no capacity check here; callers slide the window first.
             Array.Copy(data, offset, buffer, count, length);
