@@ -16,30 +16,30 @@ class RecordReader
 
     public bool LoadRecords(int id)
     {
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(43634), StringResolver.Get(43410));
-        f.DeclareInt32(StringResolver.Get(43488), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(43311), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(43303), SessionState.Code);
-        f.DeclareInt32(StringResolver.Get(43358), id);
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(43634), StringResolver.Get(43410));
+        writer.DeclareInt32(StringResolver.Get(43488), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(43311), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(43303), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(43358), id);
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(f.Serialize(), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.Serialize(), ref reply))
             return false;
         // Unlike several other readers here, an empty reply counts as failure.
-        if (d.Length == 0)
+        if (reply.Length == 0)
             return false;
 
-        RecordReader2 pd = new RecordReader2(d);
+        RecordReader2 reader = new RecordReader2(reply);
 
         // Each row overwrites every field, so the last row wins.
-        while (pd.MoveNext())
+        while (reader.MoveNext())
         {
-            categoria = pd.GetInt16(StringResolver.Get(43345));
-            descrizione = pd.GetText(StringResolver.Get(43350));
-            quantita = pd.GetInt32(StringResolver.Get(44281));
-            codice = pd.GetText(StringResolver.Get(44212));
-            importo = pd.GetInt32(StringResolver.Get(44256));
+            categoria = reader.GetInt16(StringResolver.Get(43345));
+            descrizione = reader.GetText(StringResolver.Get(43350));
+            quantita = reader.GetInt32(StringResolver.Get(44281));
+            codice = reader.GetText(StringResolver.Get(44212));
+            importo = reader.GetInt32(StringResolver.Get(44256));
         }
 
         return true;

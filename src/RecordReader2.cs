@@ -102,21 +102,21 @@ internal class RecordReader2
 
     public string GetText(string name)
     {
-        int num = -1;
+        int index = -1;
         for (int i = 0; i < this.names.Length; i++)
         {
             if (this.names[i] == name.ToUpper())
             {
-                num = i;
+                index = i;
                 break;
             }
         }
         // An unknown name reads as an empty string rather than failing.
-        if (num == -1)
+        if (index == -1)
         {
             return "";
         }
-        return this.ToText((byte[])this.values[num]);
+        return this.ToText((byte[])this.values[index]);
     }
 
     public bool GetFlag(string name)
@@ -164,29 +164,29 @@ internal class RecordReader2
     }
     public byte[] GetBytes(string name)
     {
-        int num = -1;
+        int index = -1;
         for (int i = 0; i < this.names.Length; i++)
         {
             if (this.names[i] == name.ToUpper())
             {
-                num = i;
+                index = i;
                 break;
             }
         }
-        if (num == -1)
+        if (index == -1)
         {
             return new byte[0];
         }
         // Returns the stored array itself, so changes by the caller affect later reads of this
         // row.
-        return (byte[])this.values[num];
+        return (byte[])this.values[index];
     }
     public DateTime GetDateTime(string name)
     {
-        string[] text = this.GetText(name).Split(';');
-        if (text.Length == 6)
+        string[] parts = this.GetText(name).Split(';');
+        if (parts.Length == 6)
         {
-            return new DateTime(Extensions_Stringhe.ToInt(text[0]), Extensions_Stringhe.ToInt(text[1]), Extensions_Stringhe.ToInt(text[2]), Extensions_Stringhe.ToInt(text[3]), Extensions_Stringhe.ToInt(text[4]), Extensions_Stringhe.ToInt(text[5]));
+            return new DateTime(Extensions_Stringhe.ToInt(parts[0]), Extensions_Stringhe.ToInt(parts[1]), Extensions_Stringhe.ToInt(parts[2]), Extensions_Stringhe.ToInt(parts[3]), Extensions_Stringhe.ToInt(parts[4]), Extensions_Stringhe.ToInt(parts[5]));
         }
         // Anything other than six ';'-separated parts falls back to DataOra.Blank.
         return DataOra.Blank;
@@ -194,10 +194,10 @@ internal class RecordReader2
 
     public TimeSpan GetTimeSpan(string name)
     {
-        string[] text = this.GetText(name).Split(';');
-        if (text.Length == 3)
+        string[] parts = this.GetText(name).Split(';');
+        if (parts.Length == 3)
         {
-            return new TimeSpan(Extensions_Stringhe.ToInt(text[0]), Extensions_Stringhe.ToInt(text[1]), Extensions_Stringhe.ToInt(text[2]));
+            return new TimeSpan(Extensions_Stringhe.ToInt(parts[0]), Extensions_Stringhe.ToInt(parts[1]), Extensions_Stringhe.ToInt(parts[2]));
         }
         return new TimeSpan(0, 0, 0);
     }

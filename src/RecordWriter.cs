@@ -100,16 +100,16 @@ internal class RecordWriter
             capacity += ((byte[])values[i]).Length;
         }
 
-        byte[] array = new byte[capacity];
-        int num = 0;
+        byte[] row = new byte[capacity];
+        int offset = 0;
         for (int i = 0; i < values.Count; i++)
         {
-            byte[] array2 = (byte[])values[i];
-            array2.CopyTo(array, num);
-            num += array2.Length;
+            byte[] field = (byte[])values[i];
+            field.CopyTo(row, offset);
+            offset += field.Length;
         }
 
-        rows.Add(array);
+        rows.Add(row);
     }
 
     public void SetText(string name, string value)
@@ -121,15 +121,15 @@ internal class RecordWriter
         {
             if (this.names[i].ToString() == name.ToUpper())
             {
-                byte[] array = this.ToBytes(text);
+                byte[] textBytes = this.ToBytes(text);
                 // BitConverter uses the platform byte order, so a reader must run on the same
                 // endianness.
-                byte[] bytes = System.BitConverter.GetBytes(array.Length);
-                byte[] array2 = new byte[array.Length + bytes.Length];
-                bytes.CopyTo(array2, 0);
-                array.CopyTo(array2, bytes.Length);
+                byte[] lengthBytes = System.BitConverter.GetBytes(textBytes.Length);
+                byte[] field = new byte[textBytes.Length + lengthBytes.Length];
+                lengthBytes.CopyTo(field, 0);
+                textBytes.CopyTo(field, lengthBytes.Length);
 
-                values[i] = array2;
+                values[i] = field;
                 return;
             }
         }
@@ -144,12 +144,12 @@ internal class RecordWriter
         {
             if (this.names[i].ToString() == name.ToUpper())
             {
-                byte[] bytes = System.BitConverter.GetBytes(value.Length);
-                byte[] array = new byte[value.Length + bytes.Length];
-                bytes.CopyTo(array, 0);
-                value.CopyTo(array, bytes.Length);
+                byte[] lengthBytes = System.BitConverter.GetBytes(value.Length);
+                byte[] field = new byte[value.Length + lengthBytes.Length];
+                lengthBytes.CopyTo(field, 0);
+                value.CopyTo(field, lengthBytes.Length);
 
-                values[i] = array;
+                values[i] = field;
                 return;
             }
         }
@@ -317,36 +317,36 @@ internal class RecordWriter
             textBuilder.Append(kinds[i].ToString().Replace('#', ' '));
         }
 
-        byte[] array2 = this.ToBytes(textBuilder.Text);
+        byte[] header = this.ToBytes(textBuilder.Text);
 
-        byte[] array3 = System.BitConverter.GetBytes(rows.Count);
-        byte[] bytes = System.BitConverter.GetBytes(array2.Length);
-        int capacity = array3.Length + bytes.Length + array2.Length;
+        byte[] rowCountBytes = System.BitConverter.GetBytes(rows.Count);
+        byte[] headerLengthBytes = System.BitConverter.GetBytes(header.Length);
+        int capacity = rowCountBytes.Length + headerLengthBytes.Length + header.Length;
         for (int j = 0; j < this.rows.Count; j++)
         {
             // The extra 4 bytes per row hold its length prefix, written in the second loop.
             capacity += ((byte[])this.rows[j]).Length + 4;
         }
 
-        byte[] array = new byte[capacity];
+        byte[] packet = new byte[capacity];
         int startIndex = 0;
-        array3.CopyTo(array, startIndex);
-        startIndex += array3.Length;
-        bytes.CopyTo(array, startIndex);
-        startIndex += bytes.Length;
-        array2.CopyTo(array, startIndex);
-        startIndex += array2.Length;
+        rowCountBytes.CopyTo(packet, startIndex);
+        startIndex += rowCountBytes.Length;
+        headerLengthBytes.CopyTo(packet, startIndex);
+        startIndex += headerLengthBytes.Length;
+        header.CopyTo(packet, startIndex);
+        startIndex += header.Length;
         for (int j = 0; j < this.rows.Count; j++)
         {
-            byte[] array4 = (byte[])this.rows[j];
-            byte[] lengthBytes = System.BitConverter.GetBytes(array4.Length);
-            lengthBytes.CopyTo(array, startIndex);
+            byte[] row = (byte[])this.rows[j];
+            byte[] lengthBytes = System.BitConverter.GetBytes(row.Length);
+            lengthBytes.CopyTo(packet, startIndex);
             startIndex += lengthBytes.Length;
-            array4.CopyTo(array, startIndex);
-            startIndex += array4.Length;
+            row.CopyTo(packet, startIndex);
+            startIndex += row.Length;
         }
 
-        return array;
+        return packet;
     }
 
     private byte[] ToBytes(string text)
