@@ -205,7 +205,7 @@ internal class RecordWriter
     public void DeclareText(string name, string value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(1);
+        kinds.Add((int)FieldKind.String);
         values.Add(null);
         // The name is added before SetText, which finds the field by upper-cased name; with a
         // duplicate name the earlier slot is the one filled.
@@ -216,7 +216,7 @@ internal class RecordWriter
     public void DeclareInt32(string name, int value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(3);
+        kinds.Add((int)FieldKind.Int32);
         values.Add(null);
         this.SetInt32(name, value);
         this.hasPendingRow = true;
@@ -224,7 +224,7 @@ internal class RecordWriter
     public void DeclareInt16(string name, short value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(2);
+        kinds.Add((int)FieldKind.Int16);
         values.Add(null);
         this.SetInt16(name, value);
         this.hasPendingRow = true;
@@ -244,7 +244,7 @@ internal class RecordWriter
     public void DeclareBoolean(string name, bool value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(6);
+        kinds.Add((int)FieldKind.Boolean);
         values.Add(null);
         this.SetBoolean(name, value);
         this.hasPendingRow = true;
@@ -252,7 +252,7 @@ internal class RecordWriter
     public void DeclareDecimal(string name, decimal value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(5);
+        kinds.Add((int)FieldKind.Decimal);
         values.Add(null);
         this.SetDecimal(name, value);
         this.hasPendingRow = true;
@@ -260,7 +260,7 @@ internal class RecordWriter
     public void DeclareDateTime(string name, DateTime value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(7);
+        kinds.Add((int)FieldKind.DateTime);
         values.Add(null);
         this.SetDateTime(name, value);
         this.hasPendingRow = true;
@@ -268,7 +268,7 @@ internal class RecordWriter
     public void DeclareTimeSpan(string name, TimeSpan value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(9);
+        kinds.Add((int)FieldKind.TimeSpan);
         values.Add(null);
         this.SetTimeSpan(name, value);
         this.hasPendingRow = true;
@@ -276,7 +276,7 @@ internal class RecordWriter
     public void DeclareBytes(string name, byte[] value)
     {
         names.Add(name.ToUpper());
-        kinds.Add(8);
+        kinds.Add((int)FieldKind.Bytes);
         values.Add(null);
         this.SetBytes(name, value);
         this.hasPendingRow = true;
