@@ -55,15 +55,15 @@ namespace DalveRa.Classi
 
 
         /// <summary>
-        /// FileName is a search pattern, matched in all subfolders. Full paths come back, and the
+        /// SearchPattern is matched in all subfolders. Full paths come back, and the
         /// list is empty when the search throws.
         /// </summary>
-        public static List<string> GetFiles(string FileName)
+        public static List<string> GetFiles(string SearchPattern)
         {
             List<string> FileNames = new List<string>();
             try
             {
-                FileSystemInfo[] FileSystemInfos = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.Personal)).GetFileSystemInfos(FileName, SearchOption.AllDirectories);
+                FileSystemInfo[] FileSystemInfos = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.Personal)).GetFileSystemInfos(SearchPattern, SearchOption.AllDirectories);
 
                 for (int i = 0; i < FileSystemInfos.Length; i++)
                 {
