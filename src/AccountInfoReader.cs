@@ -13,33 +13,33 @@ internal class AccountInfoReader
 
     public bool SubmitRecord(short trasportatore, string model, int timestamp)
     {
-        RecordWriter fw = new RecordWriter();
+        RecordWriter writer = new RecordWriter();
 
-        fw.DeclareText(StringResolver.Get(47268), StringResolver.Get(47324));
-        fw.DeclareInt32(StringResolver.Get(49067), SessionState.Index);
-        fw.DeclareInt16(StringResolver.Get(49100), SessionState.Offset);
-        fw.DeclareInt32(StringResolver.Get(49092), SessionState.Code);
-        fw.DeclareInt16(StringResolver.Get(49147), trasportatore);
-        fw.DeclareText(StringResolver.Get(49136), model);
-        fw.DeclareInt32(StringResolver.Get(49128), timestamp);
+        writer.DeclareText(StringResolver.Get(47268), StringResolver.Get(47324));
+        writer.DeclareInt32(StringResolver.Get(49067), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(49100), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(49092), SessionState.Code);
+        writer.DeclareInt16(StringResolver.Get(49147), trasportatore);
+        writer.DeclareText(StringResolver.Get(49136), model);
+        writer.DeclareInt32(StringResolver.Get(49128), timestamp);
 
-        byte[] d = new byte[0];
+        byte[] reply = new byte[0];
         // Sent with Serialize() rather than ToFlagBytes(true).
-        if (!Dialogs.SendReceiveData(fw.Serialize(), ref d))
+        if (!Dialogs.SendReceiveData(writer.Serialize(), ref reply))
             return false;
 
         // With an empty reply the fields keep their earlier values: zero and "" on a new instance,
         // or the previous call's results on a reused one.
-        if (d.Length != 0)
+        if (reply.Length != 0)
         {
-            RecordReader2 pd = new RecordReader2(d);
+            RecordReader2 reader = new RecordReader2(reply);
 
             // The last row wins.
-            while (pd.MoveNext())
+            while (reader.MoveNext())
             {
-                id = pd.GetInt32(StringResolver.Get(48933));
-                nome = pd.GetText(StringResolver.Get(48984));
-                totale = pd.GetInt32(StringResolver.Get(48990));
+                id = reader.GetInt32(StringResolver.Get(48933));
+                nome = reader.GetText(StringResolver.Get(48984));
+                totale = reader.GetInt32(StringResolver.Get(48990));
             }
         }
 

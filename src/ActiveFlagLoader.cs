@@ -9,20 +9,20 @@ internal class ActiveFlagLoader
 
     public bool Load()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(50384), StringResolver.Get(50374));
-        r.DeclareText(StringResolver.Get(50407), SessionState.Index);
-        r.DeclareText(StringResolver.Get(50268), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(50260), SessionState.Code);
-        r.DeclareInt16(StringResolver.Get(50251), SessionState.Revision);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(50384), StringResolver.Get(50374));
+        writer.DeclareText(StringResolver.Get(50407), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(50268), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(50260), SessionState.Code);
+        writer.DeclareInt16(StringResolver.Get(50251), SessionState.Revision);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // An empty reply leaves IsActive unchanged and still returns true.
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 // With several rows, the last one decides the flag.

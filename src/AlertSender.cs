@@ -9,17 +9,17 @@ class AlertSender
     /// </summary>
     public bool SendAlert(String Codice)
     {
-        RecordWriter f = new RecordWriter();
+        RecordWriter writer = new RecordWriter();
 
-        f.DeclareText(StringResolver.Get(52920), StringResolver.Get(52851));
-        f.DeclareInt32(StringResolver.Get(52628), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(52620), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(52612), SessionState.Code);
-        f.DeclareText(StringResolver.Get(52667), SessionState.Revision);
-        f.DeclareText(StringResolver.Get(52657), Codice);
+        writer.DeclareText(StringResolver.Get(52920), StringResolver.Get(52851));
+        writer.DeclareInt32(StringResolver.Get(52628), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(52620), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(52612), SessionState.Code);
+        writer.DeclareText(StringResolver.Get(52667), SessionState.Revision);
+        writer.DeclareText(StringResolver.Get(52657), Codice);
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
 
         return true;

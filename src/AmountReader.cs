@@ -11,27 +11,27 @@ class AmountReader
     private int importo;
     public bool LoadAmount()
     {
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(43070), StringResolver.Get(43062));
-        f.DeclareInt32(StringResolver.Get(43079), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(44947), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(44939), SessionState.Code);
-        f.DeclareInt32(StringResolver.Get(44964), SessionState.Theme);
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(43070), StringResolver.Get(43062));
+        writer.DeclareInt32(StringResolver.Get(43079), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(44947), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(44939), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(44964), SessionState.Theme);
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
 
         // An empty reply leaves Amount unchanged and still returns true.
-        if (d.Length != 0)
+        if (reply.Length != 0)
         {
-            RecordReader2 pd = new RecordReader2(d);
+            RecordReader2 reader = new RecordReader2(reply);
 
-            while (pd.MoveNext())
+            while (reader.MoveNext())
             {
                 // The amount arrives as text and is converted with ToInt. When there are several
                 // rows, the last one wins.
-                this.importo = pd.GetText(StringResolver.Get(45046)).ToInt();
+                this.importo = reader.GetText(StringResolver.Get(45046)).ToInt();
             }
         }
 

@@ -8,20 +8,20 @@ internal class CodeLoader
 
     public bool LoadCode()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(44093), StringResolver.Get(45838));
-        r.DeclareText(StringResolver.Get(45868), SessionState.Index);
-        r.DeclareText(StringResolver.Get(45811), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(45803), SessionState.Code);
-        r.DeclareInt16(StringResolver.Get(45794), SessionState.Revision);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44093), StringResolver.Get(45838));
+        writer.DeclareText(StringResolver.Get(45868), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(45811), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(45803), SessionState.Code);
+        writer.DeclareInt16(StringResolver.Get(45794), SessionState.Revision);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // An empty reply keeps the previous Code, which may come from the other overload.
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 Code = reader.GetText(StringResolver.Get(45797));
@@ -37,19 +37,19 @@ internal class CodeLoader
     /// </summary>
     public bool LoadCode(int id)
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(45589), StringResolver.Get(45581));
-        r.DeclareText(StringResolver.Get(45609), SessionState.Index);
-        r.DeclareText(StringResolver.Get(45603), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(45659), SessionState.Code);
-        r.DeclareInt32(StringResolver.Get(45650), id);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(45589), StringResolver.Get(45581));
+        writer.DeclareText(StringResolver.Get(45609), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(45603), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(45659), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(45650), id);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 Code = reader.GetText(StringResolver.Get(45691));

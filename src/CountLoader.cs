@@ -7,21 +7,21 @@ internal class CountLoader
 
     public bool Load()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(44062), StringResolver.Get(46031));
-        r.DeclareText(StringResolver.Get(45846), SessionState.Index);
-        r.DeclareText(StringResolver.Get(47938), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(47775), SessionState.Code);
-        r.DeclareInt32(StringResolver.Get(47766), SessionState.Level);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44062), StringResolver.Get(46031));
+        writer.DeclareText(StringResolver.Get(45846), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(47938), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(47775), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(47766), SessionState.Level);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // An empty reply leaves Count at its previous value, zero on a new instance, and still
         // returns true.
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 Count = reader.GetInt32(StringResolver.Get(47758));

@@ -11,26 +11,26 @@ class CountReader
 
     public bool QueryCount()
     {
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(48982), StringResolver.Get(48974));
-        f.DeclareInt32(StringResolver.Get(48820), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(48812), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(48804), SessionState.Code);
-        f.DeclareInt32(StringResolver.Get(48859), SessionState.Level);
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(48982), StringResolver.Get(48974));
+        writer.DeclareInt32(StringResolver.Get(48820), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(48812), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(48804), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(48859), SessionState.Level);
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(f.Serialize(), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.Serialize(), ref reply))
             return false;
 
         // An empty reply leaves Count unchanged and still returns true.
-        if (d.Length != 0)
+        if (reply.Length != 0)
         {
-            RecordReader2 pd = new RecordReader2(d);
+            RecordReader2 reader = new RecordReader2(reply);
 
             // The last row wins.
-            while (pd.MoveNext())
+            while (reader.MoveNext())
             {
-                conteggio = pd.GetInt32(StringResolver.Get(48851));
+                conteggio = reader.GetInt32(StringResolver.Get(48851));
             }
         }
 

@@ -65,64 +65,64 @@ internal class DeliverySubmitter
             codeList.Pack();
         }
 
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(47689), StringResolver.Get(47681));
-        r.DeclareText(StringResolver.Get(47511), SessionState.Index);
-        r.DeclareText(StringResolver.Get(47522), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(47431), SessionState.Code);
-        r.DeclareInt16(StringResolver.Get(47124), SessionState.Revision);
-        r.DeclareInt16(StringResolver.Get(47170), orderId);
-        r.DeclareDecimal(StringResolver.Get(45920), SessionState.Price);
-        r.DeclareDecimal(StringResolver.Get(45723), SessionState.Total);
-        r.DeclareDateTime(StringResolver.Get(45719), DateTime.Now);
-        r.DeclareText(StringResolver.Get(47231), firstText);
-        r.DeclareText(StringResolver.Get(47200), secondText);
-        r.DeclareText(StringResolver.Get(48868), thirdText);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(47689), StringResolver.Get(47681));
+        writer.DeclareText(StringResolver.Get(47511), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(47522), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(47431), SessionState.Code);
+        writer.DeclareInt16(StringResolver.Get(47124), SessionState.Revision);
+        writer.DeclareInt16(StringResolver.Get(47170), orderId);
+        writer.DeclareDecimal(StringResolver.Get(45920), SessionState.Price);
+        writer.DeclareDecimal(StringResolver.Get(45723), SessionState.Total);
+        writer.DeclareDateTime(StringResolver.Get(45719), DateTime.Now);
+        writer.DeclareText(StringResolver.Get(47231), firstText);
+        writer.DeclareText(StringResolver.Get(47200), secondText);
+        writer.DeclareText(StringResolver.Get(48868), thirdText);
         // The third amount is declared before the second; the field names pair them, so the
         // positions do not depend on parameter order.
-        r.DeclareDecimal(StringResolver.Get(49584), firstAmount);
-        r.DeclareDecimal(StringResolver.Get(49573), thirdAmount);
-        r.DeclareDecimal(StringResolver.Get(49603), secondAmount);
-        r.DeclareText(StringResolver.Get(48185), note);
-        r.DeclareText(StringResolver.Get(48178), reference);
-        r.DeclareInt32(StringResolver.Get(48175), count);
-        r.DeclareText(StringResolver.Get(49632), deliveredCode[0]);
-        r.DeclareText(StringResolver.Get(49498), deliveredStatus[0]);
-        r.DeclareInt16(StringResolver.Get(49478), deliveredQuantity[0]);
-        r.DeclareText(StringResolver.Get(45200), deliveredCode[1]);
-        r.DeclareText(StringResolver.Get(45245), deliveredStatus[1]);
-        r.DeclareInt16(StringResolver.Get(45059), deliveredQuantity[1]);
-        r.DeclareText(StringResolver.Get(49933), deliveredCode[2]);
-        r.DeclareText(StringResolver.Get(49962), deliveredStatus[2]);
-        r.DeclareInt16(StringResolver.Get(50006), deliveredQuantity[2]);
-        r.DeclareText(StringResolver.Get(48735), deliveredCode[3]);
-        r.DeclareText(StringResolver.Get(48764), deliveredStatus[3]);
-        r.DeclareInt16(StringResolver.Get(48519), deliveredQuantity[3]);
-        r.DeclareText(StringResolver.Get(48433), returnedCode[0]);
-        r.DeclareText(StringResolver.Get(48464), returnedStatus[0]);
-        r.DeclareInt16(StringResolver.Get(48510), returnedQuantity[0]);
-        r.DeclareText(StringResolver.Get(48208), returnedVoucher[0]);
-        r.DeclareText(StringResolver.Get(50104), returnedCode[1]);
-        r.DeclareText(StringResolver.Get(50159), returnedStatus[1]);
-        r.DeclareInt16(StringResolver.Get(49724), returnedQuantity[1]);
-        r.DeclareText(StringResolver.Get(49757), returnedVoucher[1]);
-        r.DeclareText(StringResolver.Get(49561), returnedCode[2]);
-        r.DeclareText(StringResolver.Get(45696), returnedStatus[2]);
-        r.DeclareInt16(StringResolver.Get(45742), returnedQuantity[2]);
-        r.DeclareText(StringResolver.Get(45426), returnedVoucher[2]);
-        r.DeclareText(StringResolver.Get(45090), returnedCode[3]);
-        r.DeclareText(StringResolver.Get(45121), returnedStatus[3]);
-        r.DeclareInt16(StringResolver.Get(45167), returnedQuantity[3]);
-        r.DeclareText(StringResolver.Get(48550), returnedVoucher[3]);
+        writer.DeclareDecimal(StringResolver.Get(49584), firstAmount);
+        writer.DeclareDecimal(StringResolver.Get(49573), thirdAmount);
+        writer.DeclareDecimal(StringResolver.Get(49603), secondAmount);
+        writer.DeclareText(StringResolver.Get(48185), note);
+        writer.DeclareText(StringResolver.Get(48178), reference);
+        writer.DeclareInt32(StringResolver.Get(48175), count);
+        writer.DeclareText(StringResolver.Get(49632), deliveredCode[0]);
+        writer.DeclareText(StringResolver.Get(49498), deliveredStatus[0]);
+        writer.DeclareInt16(StringResolver.Get(49478), deliveredQuantity[0]);
+        writer.DeclareText(StringResolver.Get(45200), deliveredCode[1]);
+        writer.DeclareText(StringResolver.Get(45245), deliveredStatus[1]);
+        writer.DeclareInt16(StringResolver.Get(45059), deliveredQuantity[1]);
+        writer.DeclareText(StringResolver.Get(49933), deliveredCode[2]);
+        writer.DeclareText(StringResolver.Get(49962), deliveredStatus[2]);
+        writer.DeclareInt16(StringResolver.Get(50006), deliveredQuantity[2]);
+        writer.DeclareText(StringResolver.Get(48735), deliveredCode[3]);
+        writer.DeclareText(StringResolver.Get(48764), deliveredStatus[3]);
+        writer.DeclareInt16(StringResolver.Get(48519), deliveredQuantity[3]);
+        writer.DeclareText(StringResolver.Get(48433), returnedCode[0]);
+        writer.DeclareText(StringResolver.Get(48464), returnedStatus[0]);
+        writer.DeclareInt16(StringResolver.Get(48510), returnedQuantity[0]);
+        writer.DeclareText(StringResolver.Get(48208), returnedVoucher[0]);
+        writer.DeclareText(StringResolver.Get(50104), returnedCode[1]);
+        writer.DeclareText(StringResolver.Get(50159), returnedStatus[1]);
+        writer.DeclareInt16(StringResolver.Get(49724), returnedQuantity[1]);
+        writer.DeclareText(StringResolver.Get(49757), returnedVoucher[1]);
+        writer.DeclareText(StringResolver.Get(49561), returnedCode[2]);
+        writer.DeclareText(StringResolver.Get(45696), returnedStatus[2]);
+        writer.DeclareInt16(StringResolver.Get(45742), returnedQuantity[2]);
+        writer.DeclareText(StringResolver.Get(45426), returnedVoucher[2]);
+        writer.DeclareText(StringResolver.Get(45090), returnedCode[3]);
+        writer.DeclareText(StringResolver.Get(45121), returnedStatus[3]);
+        writer.DeclareInt16(StringResolver.Get(45167), returnedQuantity[3]);
+        writer.DeclareText(StringResolver.Get(48550), returnedVoucher[3]);
         // Signature, photos and documents are packed together into one byte field.
-        r.DeclareBytes(StringResolver.Get(48580), Dialogs.PackAttachments(signed, signature, photos, documents));
-        r.DeclareBytes(StringResolver.Get(48624), codeList.ToFlagBytes(true));
+        writer.DeclareBytes(StringResolver.Get(48580), Dialogs.PackAttachments(signed, signature, photos, documents));
+        writer.DeclareBytes(StringResolver.Get(48624), codeList.ToFlagBytes(true));
 
         if (Dialogs.CheckConnection(activity))
         {
-            var json = new byte[0];
+            var reply = new byte[0];
             // The online path sends Serialize(), while the offline file stores ToFlagBytes(true).
-            if (!Dialogs.SendReceiveData(r.Serialize(), ref json)) return false;
+            if (!Dialogs.SendReceiveData(writer.Serialize(), ref reply)) return false;
         }
         else
         {
@@ -130,7 +130,7 @@ internal class DeliverySubmitter
             Guid id = Guid.NewGuid();
             // A random Guid gives each stored request its own file name, so repeated offline
             // deliveries do not overwrite each other.
-            if (!FileRW.WriteAllBytes(string.Concat(id.ToString(), StringResolver.Get(49509)), r.ToFlagBytes(true))) return false;
+            if (!FileRW.WriteAllBytes(string.Concat(id.ToString(), StringResolver.Get(49509)), writer.ToFlagBytes(true))) return false;
         }
 
         // Runs on both paths, after the data has been sent or written to disk. On failure it

@@ -7,29 +7,29 @@ internal class DetailsLoader
 {
 	public bool LoadDetails()
 	{
-		var json = new byte[0];
-		if (!Dialogs.SendReceiveData(Request("ElencoCodici"), ref json)) return false;
+		var reply = new byte[0];
+		if (!Dialogs.SendReceiveData(Request("ElencoCodici"), ref reply)) return false;
 
 		SessionState.MenuEntries.Clear();
-		var codes = new RecordReader2(json);
+		var codes = new RecordReader2(reply);
 		while (codes.MoveNext())
 		{
 			SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = (SessionState.Category)codes.GetInt32("Kind"), Label = codes.GetText("Label"), Hint = codes.GetText("Hint"), Unit = codes.GetText("Unit"), Note = codes.GetText("Note") });
 		}
 
-		if (!Dialogs.SendReceiveData(Request("ElencoTesti"), ref json)) return false;
+		if (!Dialogs.SendReceiveData(Request("ElencoTesti"), ref reply)) return false;
 
 		SessionState.TextRecords.Clear();
-		var texts = new RecordReader2(json);
+		var texts = new RecordReader2(reply);
 		while (texts.MoveNext())
 		{
 			SessionState.TextRecords.Add(new SessionState.TextRecord { Title = texts.GetText("Title"), Subtitle = texts.GetText("Subtitle"), Body = texts.GetText("Body"), Footer = texts.GetText("Footer") });
 		}
 
-		if (!Dialogs.SendReceiveData(Request("DettagliOpzioni"), ref json)) return false;
+		if (!Dialogs.SendReceiveData(Request("DettagliOpzioni"), ref reply)) return false;
 
 		ConfigStore.Items.Clear();
-		var reader = new RecordReader2(json);
+		var reader = new RecordReader2(reply);
 		while (reader.MoveNext())
 		{
 			var entry = new ConfigStore.ConfigEntry();
@@ -70,11 +70,11 @@ internal class DetailsLoader
 
 	private static byte[] Request(string action)
 	{
-		var r = new RecordWriter();
-		r.DeclareText("Action", action);
-		r.DeclareInt32("IDSessione", SessionState.Index);
-		r.DeclareInt32("Utente", SessionState.Offset);
-		r.DeclareText("Password", SessionState.Code);
-		return r.ToFlagBytes(true);
+		var writer = new RecordWriter();
+		writer.DeclareText("Action", action);
+		writer.DeclareInt32("IDSessione", SessionState.Index);
+		writer.DeclareInt32("Utente", SessionState.Offset);
+		writer.DeclareText("Password", SessionState.Code);
+		return writer.ToFlagBytes(true);
 	}
 }

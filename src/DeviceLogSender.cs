@@ -7,20 +7,20 @@ internal class DeviceLogSender
 {
     public bool SendLog(string file = null, byte[] data = null)
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(48659), StringResolver.Get(48640));
-        r.DeclareText(StringResolver.Get(48536), SessionState.Index);
-        r.DeclareText(StringResolver.Get(48528), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(48520), SessionState.Code);
-        r.DeclareInt16(StringResolver.Get(48637), SessionState.Revision);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(48659), StringResolver.Get(48640));
+        writer.DeclareText(StringResolver.Get(48536), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(48528), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(48520), SessionState.Code);
+        writer.DeclareInt16(StringResolver.Get(48637), SessionState.Revision);
         // Local device time, as in the status sender.
-        r.DeclareDateTime(StringResolver.Get(50868), DateTime.Now);
-        r.DeclareDecimal(StringResolver.Get(50861), SessionState.Price);
-        r.DeclareDecimal(StringResolver.Get(50904), SessionState.Total);
-        if (file != null) r.DeclareBytes(file, data);
+        writer.DeclareDateTime(StringResolver.Get(50868), DateTime.Now);
+        writer.DeclareDecimal(StringResolver.Get(50861), SessionState.Price);
+        writer.DeclareDecimal(StringResolver.Get(50904), SessionState.Total);
+        if (file != null) writer.DeclareBytes(file, data);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         return true;
     }

@@ -11,15 +11,15 @@ class FileDownloader
     /// </summary>
     public bool DownloadFile()
     {
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(44102), StringResolver.Get(44128));
-        f.DeclareInt32(StringResolver.Get(45967), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(45959), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(46015), SessionState.Code);
-        f.DeclareText(StringResolver.Get(46006), SessionState.Revision);
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44102), StringResolver.Get(44128));
+        writer.DeclareInt32(StringResolver.Get(45967), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(45959), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(46015), SessionState.Code);
+        writer.DeclareText(StringResolver.Get(46006), SessionState.Revision);
 
         byte[] data = new byte[0];
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref data))
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref data))
             return false;
         // An empty reply is treated as failure, and nothing is written.
         if (data.Length == 0)

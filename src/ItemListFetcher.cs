@@ -6,16 +6,16 @@ internal class ItemListFetcher
 {
 	public bool LoadEntries()
 	{
-		var r = new RecordWriter();
-		r.DeclareText("Action", "ElencoViaggio");
-		r.DeclareInt32("IDSessione", SessionState.Index);
-		r.DeclareInt32("Utente", SessionState.Offset);
-		r.DeclareText("Password", SessionState.Code);
+		var writer = new RecordWriter();
+		writer.DeclareText("Action", "ElencoViaggio");
+		writer.DeclareInt32("IDSessione", SessionState.Index);
+		writer.DeclareInt32("Utente", SessionState.Offset);
+		writer.DeclareText("Password", SessionState.Code);
 
-		var json = new byte[0];
-		if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+		var reply = new byte[0];
+		if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
-		AppFlow.Received = json;
+		AppFlow.Received = reply;
 		return true;
 	}
 }

@@ -12,21 +12,21 @@ internal class ItemListLoader
         // empty list rather than the old items.
         items.Clear();
 
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(44821), StringResolver.Get(44915));
-        r.DeclareText(StringResolver.Get(45454), SessionState.Index);
-        r.DeclareText(StringResolver.Get(45485), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(45477), SessionState.Code);
-        r.DeclareInt32(StringResolver.Get(45532), SessionState.Level);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44821), StringResolver.Get(44915));
+        writer.DeclareText(StringResolver.Get(45454), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(45485), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(45477), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(45532), SessionState.Level);
 
-        var json = new byte[0];
+        var reply = new byte[0];
         // A false result means the exchange itself failed; an empty reply still counts as success
         // and yields an empty list.
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 // Each row becomes a new record; fields the reader does not fill keep the record's

@@ -9,22 +9,22 @@ internal class LocationListLoader
 
     public bool LoadLocations()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(50900), StringResolver.Get(50892));
-        r.DeclareText(StringResolver.Get(50912), SessionState.Index);
-        r.DeclareText(StringResolver.Get(50712), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(50704), SessionState.Code);
-        r.DeclareInt32(StringResolver.Get(50711), SessionState.Level);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(50900), StringResolver.Get(50892));
+        writer.DeclareText(StringResolver.Get(50912), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(50712), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(50704), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(50711), SessionState.Level);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // Cleared only after a successful exchange, so a failed call keeps the previous list.
         Locations.Clear();
 
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             while (reader.MoveNext())
             {
                 var location = new ShortRecord();

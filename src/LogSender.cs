@@ -9,20 +9,20 @@ class LogSender
     /// </summary>
     public bool SendLog()
     {
-        RecordWriter fw = new RecordWriter();
+        RecordWriter writer = new RecordWriter();
 
-        fw.DeclareText(StringResolver.Get(48880), StringResolver.Get(48155));
-        fw.DeclareInt32(StringResolver.Get(48254), SessionState.Index);
-        fw.DeclareInt16(StringResolver.Get(50087), SessionState.Offset);
-        fw.DeclareInt32(StringResolver.Get(50143), SessionState.Code);
-        fw.DeclareText(StringResolver.Get(50464), SessionState.Revision);
-        fw.DeclareDateTime(StringResolver.Get(51488), DateTime.Now);
+        writer.DeclareText(StringResolver.Get(48880), StringResolver.Get(48155));
+        writer.DeclareInt32(StringResolver.Get(48254), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(50087), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(50143), SessionState.Code);
+        writer.DeclareText(StringResolver.Get(50464), SessionState.Revision);
+        writer.DeclareDateTime(StringResolver.Get(51488), DateTime.Now);
 
-        fw.DeclareDecimal(StringResolver.Get(51545), SessionState.Price);
-        fw.DeclareDecimal(StringResolver.Get(51540), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(51545), SessionState.Price);
+        writer.DeclareDecimal(StringResolver.Get(51540), SessionState.Total);
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(fw.ToFlagBytes(true), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
 
         return true;

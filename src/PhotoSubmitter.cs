@@ -14,7 +14,7 @@ class PhotoSubmitter
 {
     public bool SubmitPhoto(Activity activity, short listino, String matricola, String targa, string operatore, System.Drawing.PointF[] vettoreFirma, Bitmap immagine, List<DalveRa.Structs.Immagine> listaImmagini)
     {
-        byte[] b = new byte[0];
+        byte[] imageBytes = new byte[0];
 
         // The bitmap is compressed only when the signature vector has points; otherwise an empty
         // byte array is sent. A null vector throws here.
@@ -24,25 +24,25 @@ class PhotoSubmitter
             {
                 // Quality 70 on the 0–100 JPEG scale.
                 immagine.Compress(Bitmap.CompressFormat.Jpeg, 70, ms);
-                b = ms.ToArray();
+                imageBytes = ms.ToArray();
             }
         }
 
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(43514), StringResolver.Get(43162));
-        f.DeclareInt32(StringResolver.Get(43458), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(43199), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(43254), SessionState.Code);
-        f.DeclareDateTime(StringResolver.Get(43191), DateTime.Now);
-        f.DeclareText(StringResolver.Get(43479), SessionState.Revision);
-        f.DeclareInt16(StringResolver.Get(43482), listino);
-        f.DeclareText(StringResolver.Get(43150), matricola);
-        f.DeclareText(StringResolver.Get(43205), targa);
-        f.DeclareDecimal(StringResolver.Get(43140), SessionState.Price);
-        f.DeclareDecimal(StringResolver.Get(43258), SessionState.Total);
-        f.DeclareBytes(StringResolver.Get(43579), b);
-        f.DeclareText(StringResolver.Get(43245), operatore);
-        f.DeclareText(StringResolver.Get(43038), Dialogs.JoinImages(listaImmagini, StringResolver.Get(43031)));
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(43514), StringResolver.Get(43162));
+        writer.DeclareInt32(StringResolver.Get(43458), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(43199), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(43254), SessionState.Code);
+        writer.DeclareDateTime(StringResolver.Get(43191), DateTime.Now);
+        writer.DeclareText(StringResolver.Get(43479), SessionState.Revision);
+        writer.DeclareInt16(StringResolver.Get(43482), listino);
+        writer.DeclareText(StringResolver.Get(43150), matricola);
+        writer.DeclareText(StringResolver.Get(43205), targa);
+        writer.DeclareDecimal(StringResolver.Get(43140), SessionState.Price);
+        writer.DeclareDecimal(StringResolver.Get(43258), SessionState.Total);
+        writer.DeclareBytes(StringResolver.Get(43579), imageBytes);
+        writer.DeclareText(StringResolver.Get(43245), operatore);
+        writer.DeclareText(StringResolver.Get(43038), Dialogs.JoinImages(listaImmagini, StringResolver.Get(43031)));
 
         // Offline, the packet is written with ToFlagBytes(true) to a GUID-named file. Online, it
         // is sent using Serialize().
@@ -50,7 +50,7 @@ class PhotoSubmitter
         {
             byte[] data;
             Guid guid = System.Guid.NewGuid();
-            data = f.ToFlagBytes(true);
+            data = writer.ToFlagBytes(true);
 
             if (!FileRW.WriteAllBytes(guid.ToString() + StringResolver.Get(43020), data))
                 return false;
@@ -60,7 +60,7 @@ class PhotoSubmitter
         {
             byte[] risposta = new byte[0];
 
-            if (!Dialogs.SendReceiveData(f.Serialize(), ref risposta))
+            if (!Dialogs.SendReceiveData(writer.Serialize(), ref risposta))
                 return false;
         }
 

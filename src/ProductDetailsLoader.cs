@@ -22,20 +22,20 @@ internal class ProductDetailsLoader
 
     public bool LoadDetails()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(44789), StringResolver.Get(44781));
-        r.DeclareText(StringResolver.Get(44639), SessionState.Index);
-        r.DeclareText(StringResolver.Get(44659), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(44651), SessionState.Code);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44789), StringResolver.Get(44781));
+        writer.DeclareText(StringResolver.Get(44639), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(44659), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(44651), SessionState.Code);
 
-        var json = new byte[0];
+        var reply = new byte[0];
         // A false result means the exchange failed and no property is touched.
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // An empty reply returns true and keeps every property at its previous value.
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             // With several rows, each overwrites the properties, so only the last row survives.
             while (reader.MoveNext())
             {

@@ -6,17 +6,17 @@ internal class RegionListFetcher
 {
 	public bool LoadRegions()
 	{
-		var r = new RecordWriter();
-		r.DeclareText("Action", "ElencoTraduzioni");
-		r.DeclareInt32("IDSessione", SessionState.Index);
-		r.DeclareInt32("Utente", SessionState.Offset);
-		r.DeclareText("Password", SessionState.Code);
+		var writer = new RecordWriter();
+		writer.DeclareText("Action", "ElencoTraduzioni");
+		writer.DeclareInt32("IDSessione", SessionState.Index);
+		writer.DeclareInt32("Utente", SessionState.Offset);
+		writer.DeclareText("Password", SessionState.Code);
 
-		var json = new byte[0];
-		if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+		var reply = new byte[0];
+		if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
 		LocalizedText.ClearTranslations();
-		var reader = new RecordReader2(json);
+		var reader = new RecordReader2(reply);
 		while (reader.MoveNext())
 		{
 			LocalizedText.AddTranslation(reader.GetText("Ordine"), reader.GetText("Lingua"), reader.GetText("Testo"));

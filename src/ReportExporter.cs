@@ -15,23 +15,23 @@ class ReportExporter
     public bool ExportReport(Activity activity)
     {
         Guid guid;
-        RecordWriter fw = new RecordWriter();
+        RecordWriter writer = new RecordWriter();
 
-        fw.DeclareText(StringResolver.Get(44706), StringResolver.Get(44762));
-        fw.DeclareInt32(StringResolver.Get(44714), SessionState.Index);
-        fw.DeclareInt16(StringResolver.Get(44805), SessionState.Offset);
-        fw.DeclareInt32(StringResolver.Get(43214), SessionState.Code);
-        fw.DeclareDateTime(StringResolver.Get(43361), SessionState.StartTime);
-        fw.DeclareDateTime(StringResolver.Get(43342), SessionState.EndTime);
-        fw.DeclareDecimal(StringResolver.Get(43219), SessionState.Price);
-        fw.DeclareDecimal(StringResolver.Get(44734), SessionState.Total);
-        fw.DeclareInt32(StringResolver.Get(43226), SessionState.Rating);
-        fw.DeclareInt32(StringResolver.Get(43168), SessionState.Priority);
-        fw.DeclareText(StringResolver.Get(44737), SessionState.Revision);
+        writer.DeclareText(StringResolver.Get(44706), StringResolver.Get(44762));
+        writer.DeclareInt32(StringResolver.Get(44714), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(44805), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(43214), SessionState.Code);
+        writer.DeclareDateTime(StringResolver.Get(43361), SessionState.StartTime);
+        writer.DeclareDateTime(StringResolver.Get(43342), SessionState.EndTime);
+        writer.DeclareDecimal(StringResolver.Get(43219), SessionState.Price);
+        writer.DeclareDecimal(StringResolver.Get(44734), SessionState.Total);
+        writer.DeclareInt32(StringResolver.Get(43226), SessionState.Rating);
+        writer.DeclareInt32(StringResolver.Get(43168), SessionState.Priority);
+        writer.DeclareText(StringResolver.Get(44737), SessionState.Revision);
 
         byte[] data;
         guid = System.Guid.NewGuid();
-        data = fw.ToFlagBytes(true);
+        data = writer.ToFlagBytes(true);
         return FileRW.WriteAllBytes(guid.ToString() + StringResolver.Get(44740), data);
     }
 }

@@ -28,18 +28,18 @@ internal class ReportUploader
             }
         }
 
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(48246), StringResolver.Get(48229));
-        r.DeclareText(StringResolver.Get(50467), SessionState.Index);
-        r.DeclareText(StringResolver.Get(50333), SessionState.Offset);
-        r.DeclareInt16(StringResolver.Get(48018), SessionState.Revision);
-        r.DeclareText(StringResolver.Get(50325), SessionState.Code);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(48246), StringResolver.Get(48229));
+        writer.DeclareText(StringResolver.Get(50467), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(50333), SessionState.Offset);
+        writer.DeclareInt16(StringResolver.Get(48018), SessionState.Revision);
+        writer.DeclareText(StringResolver.Get(50325), SessionState.Code);
         // The packed items go as a single byte field; with no groups or items an empty list is
         // still sent.
-        r.DeclareBytes(StringResolver.Get(50316), items.Serialize());
+        writer.DeclareBytes(StringResolver.Get(50316), items.Serialize());
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // The reply content is not read; only whether the exchange succeeded matters.
         return true;

@@ -16,28 +16,28 @@ class ResponseReader
         model = "";
         timestamp = 0;
 
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(47008), StringResolver.Get(47064));
-        f.DeclareInt32(StringResolver.Get(47073), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(46949), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(47477), SessionState.Code);
-        f.DeclareInt32(StringResolver.Get(47468), identificativo.ToInt());
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(47008), StringResolver.Get(47064));
+        writer.DeclareInt32(StringResolver.Get(47073), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(46949), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(47477), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(47468), identificativo.ToInt());
 
-        byte[] d = new byte[0];
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+        byte[] reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
         // An empty reply counts as success, with the defaults left in place.
-        if (d.Length == 0)
+        if (reply.Length == 0)
             return true;
-        RecordReader2 pd = new RecordReader2(d);
+        RecordReader2 reader = new RecordReader2(reply);
 
         // Each row overwrites the outputs, so the last row wins.
-        while (pd.MoveNext())
+        while (reader.MoveNext())
         {
-            denominazione = pd.GetText(StringResolver.Get(47456));
-            trasportatore = pd.GetInt16(StringResolver.Get(47461));
-            model = pd.GetText(StringResolver.Get(47258));
-            timestamp = pd.GetInt32(StringResolver.Get(47232));
+            denominazione = reader.GetText(StringResolver.Get(47456));
+            trasportatore = reader.GetInt16(StringResolver.Get(47461));
+            model = reader.GetText(StringResolver.Get(47258));
+            timestamp = reader.GetInt32(StringResolver.Get(47232));
         }
 
         return true;

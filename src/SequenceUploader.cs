@@ -10,31 +10,31 @@ class SequenceUploader
     /// </summary>
     public bool UploadSequence(List<DalveRa.Structs.DettaglioSequenza> righe)
     {
-        RecordWriter fw = new RecordWriter();
+        RecordWriter rows = new RecordWriter();
 
         // The columns are declared once. Each row then clears the values, sets both columns and is
         // packed. An empty list gives a table with no rows.
-        fw.Declare(StringResolver.Get(51568), RecordWriter.FieldKind.Int16);
-        fw.Declare(StringResolver.Get(51567), RecordWriter.FieldKind.String);
+        rows.Declare(StringResolver.Get(51568), RecordWriter.FieldKind.Int16);
+        rows.Declare(StringResolver.Get(51567), RecordWriter.FieldKind.String);
         foreach (DalveRa.Structs.DettaglioSequenza item in righe)
         {
-            fw.ClearValues();
-            fw.SetInt16(StringResolver.Get(51568), item.Id);
-            fw.SetText(StringResolver.Get(51567), item.RitiroConsegna);
-            fw.Pack();
+            rows.ClearValues();
+            rows.SetInt16(StringResolver.Get(51568), item.Id);
+            rows.SetText(StringResolver.Get(51567), item.RitiroConsegna);
+            rows.Pack();
         }
 
-        RecordWriter f = new RecordWriter();
-        f.DeclareText(StringResolver.Get(51359), StringResolver.Get(51351));
-        f.DeclareInt32(StringResolver.Get(51437), SessionState.Index);
-        f.DeclareInt16(StringResolver.Get(53244), SessionState.Offset);
-        f.DeclareInt32(StringResolver.Get(53219), SessionState.Code);
-        f.DeclareText(StringResolver.Get(53039), SessionState.Revision);
-        f.DeclareBytes(StringResolver.Get(53082), fw.Serialize());
+        RecordWriter writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(51359), StringResolver.Get(51351));
+        writer.DeclareInt32(StringResolver.Get(51437), SessionState.Index);
+        writer.DeclareInt16(StringResolver.Get(53244), SessionState.Offset);
+        writer.DeclareInt32(StringResolver.Get(53219), SessionState.Code);
+        writer.DeclareText(StringResolver.Get(53039), SessionState.Revision);
+        writer.DeclareBytes(StringResolver.Get(53082), rows.Serialize());
 
-        byte[] d = new byte[0];
+        byte[] reply = new byte[0];
         // The reply content is ignored, so true means only that the exchange succeeded.
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
 
         return true;

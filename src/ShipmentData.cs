@@ -26,19 +26,19 @@ internal class ShipmentData
     /// </summary>
     public bool Load(int id)
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(44813), StringResolver.Get(44861));
-        r.DeclareText(StringResolver.Get(44876), SessionState.Index);
-        r.DeclareText(StringResolver.Get(44868), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(44924), SessionState.Code);
-        r.DeclareInt32(StringResolver.Get(44636), id);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(44813), StringResolver.Get(44861));
+        writer.DeclareText(StringResolver.Get(44876), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(44868), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(44924), SessionState.Code);
+        writer.DeclareInt32(StringResolver.Get(44636), id);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
-        if (json.Length != 0)
+        if (reply.Length != 0)
         {
-            var reader = new RecordReader2(json);
+            var reader = new RecordReader2(reply);
             // If the server returns several rows, each overwrites the properties, so only the last
             // row is kept.
             while (reader.MoveNext())

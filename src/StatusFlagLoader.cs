@@ -10,24 +10,24 @@ internal class StatusFlagLoader
 
     public bool Check()
     {
-        var r = new RecordWriter();
-        r.DeclareText(StringResolver.Get(46245), StringResolver.Get(46301));
-        r.DeclareText(StringResolver.Get(46321), SessionState.Index);
-        r.DeclareText(StringResolver.Get(46304), SessionState.Offset);
-        r.DeclareText(StringResolver.Get(46104), SessionState.Code);
-        r.DeclareText(StringResolver.Get(46111), SessionState.Author);
-        r.DeclareText(StringResolver.Get(46092), SessionState.Status);
-        r.DeclareText(StringResolver.Get(46081), SessionState.Location);
-        r.DeclareText(StringResolver.Get(46137), SessionState.Position);
+        var writer = new RecordWriter();
+        writer.DeclareText(StringResolver.Get(46245), StringResolver.Get(46301));
+        writer.DeclareText(StringResolver.Get(46321), SessionState.Index);
+        writer.DeclareText(StringResolver.Get(46304), SessionState.Offset);
+        writer.DeclareText(StringResolver.Get(46104), SessionState.Code);
+        writer.DeclareText(StringResolver.Get(46111), SessionState.Author);
+        writer.DeclareText(StringResolver.Get(46092), SessionState.Status);
+        writer.DeclareText(StringResolver.Get(46081), SessionState.Location);
+        writer.DeclareText(StringResolver.Get(46137), SessionState.Position);
 
-        var json = new byte[0];
-        if (!Dialogs.SendReceiveData(r.ToFlagBytes(true), ref json)) return false;
+        var reply = new byte[0];
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
         // Unlike the other loaders, an empty reply is treated as a failure here, and IsEnabled
         // keeps its previous value.
-        if (json.Length == 0) return false;
+        if (reply.Length == 0) return false;
 
-        var reader = new RecordReader2(json);
+        var reader = new RecordReader2(reply);
         while (reader.MoveNext())
         {
             // With several rows, the last one decides the flag.

@@ -7,36 +7,36 @@ class StatusResponseReader
 {
     public bool SendStatusRequest(string localita, string pass, string sede, string identifier)
     {
-        RecordWriter f = new RecordWriter();
+        RecordWriter writer = new RecordWriter();
 
-        f.DeclareText(StringResolver.Get(43745), StringResolver.Get(43542));
-        f.DeclareText(StringResolver.Get(43523), localita);
-        f.DeclareText(StringResolver.Get(43575), pass);
+        writer.DeclareText(StringResolver.Get(43745), StringResolver.Get(43542));
+        writer.DeclareText(StringResolver.Get(43523), localita);
+        writer.DeclareText(StringResolver.Get(43575), pass);
         // The value is upper-cased before hex encoding, so "abc" and "ABC" send the same text.
-        f.DeclareText(StringResolver.Get(43566), Dialogs.StringToHex(sede.ToUpper()));
-        f.DeclareText(StringResolver.Get(43641), identifier);
+        writer.DeclareText(StringResolver.Get(43566), Dialogs.StringToHex(sede.ToUpper()));
+        writer.DeclareText(StringResolver.Get(43641), identifier);
 
-        byte[] d = new byte[0];
+        byte[] reply = new byte[0];
 
         // Returns false only when the exchange fails. An empty reply still returns true, with the
         // fields left at 0 and "".
-        if (!Dialogs.SendReceiveData(f.ToFlagBytes(true), ref d))
+        if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))
             return false;
 
-        if (d.Length > 0)
+        if (reply.Length > 0)
         {
-            RecordReader2 pd = new RecordReader2(d);
+            RecordReader2 reader = new RecordReader2(reply);
 
             // Each row overwrites every field, so when there are several rows the last one wins.
-            while (pd.MoveNext())
+            while (reader.MoveNext())
             {
-                codiceUtente = pd.GetInt32(StringResolver.Get(43626));
-                codiceAzienda = pd.GetInt16(StringResolver.Get(43618));
-                codiceSessione = pd.GetInt32(StringResolver.Get(43418));
+                codiceUtente = reader.GetInt32(StringResolver.Get(43626));
+                codiceAzienda = reader.GetInt16(StringResolver.Get(43618));
+                codiceSessione = reader.GetInt32(StringResolver.Get(43418));
 
-                messaggio = pd.GetText(StringResolver.Get(43288));
-                dettaglio = pd.GetText(StringResolver.Get(43506));
-                token = pd.GetText(StringResolver.Get(43286));
+                messaggio = reader.GetText(StringResolver.Get(43288));
+                dettaglio = reader.GetText(StringResolver.Get(43506));
+                token = reader.GetText(StringResolver.Get(43286));
             }
         }
 
