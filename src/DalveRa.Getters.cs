@@ -241,15 +241,15 @@ internal class ShipmentExporter
         }
         // Signature rows become a nested block with one record per row, each holding only
         // PuntiFirma. With no rows, the block has no records.
-        var fWriter = new RecordWriter();
-        fWriter.Declare("PuntiFirma", RecordWriter.FieldKind.String);
+        var signatureWriter = new RecordWriter();
+        signatureWriter.Declare("PuntiFirma", RecordWriter.FieldKind.String);
         foreach (var row in signatureRows)
         {
             // Values are cleared before each row, so nothing from the previous record carries into
             // the next.
-            fWriter.ClearValues();
-            fWriter.SetText("PuntiFirma", row);
-            fWriter.Pack();
+            signatureWriter.ClearValues();
+            signatureWriter.SetText("PuntiFirma", row);
+            signatureWriter.Pack();
         }
         var bytesWriter = new RecordWriter();
         bytesWriter.DeclareText("Action", "Hnd24");
@@ -300,7 +300,7 @@ internal class ShipmentExporter
         // The images are handed over here, before the request is stored or sent. They must stay on
         // disk until one of those succeeds.
         bytesWriter.DeclareText("DescBuono2", Dialogs.au(includeSignature, signature, frontImages, backImages));
-        bytesWriter.DeclareBytes("ListaPuntiFirma", fWriter.ToFlagBytes(true));
+        bytesWriter.DeclareBytes("ListaPuntiFirma", signatureWriter.ToFlagBytes(true));
         if (!Dialogs.CheckConnection(activity))
         {
             // If saving fails, the method returns before deleting anything, so the images remain
@@ -643,9 +643,9 @@ internal class ImageUploader
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText("NomeUtente", userName);
         bytesWriter.DeclareBytes("ProdottoDanneggiato", imageBytes);
-        string value = "DPC\\SegnalazioneCollo\\Pictures\\";
+        string folder = "DPC\\SegnalazioneCollo\\Pictures\\";
         var guid = Guid.NewGuid();
-        return DalveRa.Classi.FileRW.WriteAllBytes(value + guid.ToString() + "_SegnalazioneCollo.sydalor", bytesWriter.ToFlagBytes(true));
+        return DalveRa.Classi.FileRW.WriteAllBytes(folder + guid.ToString() + "_SegnalazioneCollo.sydalor", bytesWriter.ToFlagBytes(true));
     }
 }
 internal class SnapshotSender

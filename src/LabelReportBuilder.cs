@@ -137,8 +137,8 @@ internal class LabelReportBuilder
 
         if (kind == ReportKind.Detailed || kind == ReportKind.Complete)
         {
-            int num = 0;
-            int num2 = 0;
+            int otherQuantity = 0;
+            int matchingQuantity = 0;
             foreach (ImballaggioSupporto packaging in packagings)
             {
                 // Packagings whose ConsegnatiRitirati matches this key are totalled into the first
@@ -146,16 +146,16 @@ internal class LabelReportBuilder
                 // with the key and 4 without it give 5 and 4.
                 if (packaging.ConsegnatiRitirati == StringResolver.Get(56609))
                 {
-                    num2 += packaging.Quantita;
+                    matchingQuantity += packaging.Quantita;
                 }
                 else
                 {
-                    num += packaging.Quantita;
+                    otherQuantity += packaging.Quantita;
                 }
             }
 
-            builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56611)), num2, false);
-            builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56662)), num, false);
+            builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56611)), matchingQuantity, false);
+            builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56662)), otherQuantity, false);
         }
 
         if (kind == ReportKind.Transfer)
@@ -306,19 +306,19 @@ internal class LabelReportBuilder
     {
         AppFlow.OrderGroup group = AppFlow.GetGroup(stopIds[0]);
         AppFlow.ItemInfo item = AppFlow.GetItem(stopIds[0]);
-        int num = 0;
-        int num2 = 0;
-        decimal num3 = 0m;
-        decimal num4 = 0m;
+        int packageCount = 0;
+        int pieceCount = 0;
+        decimal volume = 0m;
+        decimal linearMeters = 0m;
         // The first stop is included again here, so every stop, the first included, is counted
         // exactly once in the totals.
         foreach (short stopId in stopIds)
         {
             AppFlow.ItemInfo current = AppFlow.GetItem(stopId);
-            num += current.PackageCount;
-            num2 += current.PieceCount;
-            num3 += current.Volume;
-            num4 += current.LinearMeters;
+            packageCount += current.PackageCount;
+            pieceCount += current.PieceCount;
+            volume += current.Volume;
+            linearMeters += current.LinearMeters;
         }
 
         DetailRowBuilder builder = new DetailRowBuilder();
@@ -334,10 +334,10 @@ internal class LabelReportBuilder
         builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(62181)), group.EndTime, false);
         builder.AddSeparatorRow();
 
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(62153)), num, false);
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(62173)), num2, false);
-        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62036)), num3, 2, false);
-        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62114)), num4, 2, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(62153)), packageCount, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(62173)), pieceCount, false);
+        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62036)), volume, 2, false);
+        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(62114)), linearMeters, 2, false);
 
         // As in the single-stop report, the first stop's own status.
         if (item.Status.IsValorizzata())
@@ -408,20 +408,20 @@ internal class LabelReportBuilder
     /// </summary>
     public static List<DetailRow> BuildSummaryLines(int groupIndex)
     {
-        int num = 0;
-        int num2 = 0;
-        decimal d = 0m;
-        decimal num3 = 0m;
-        decimal d2 = 0m;
+        int packageCount = 0;
+        int pieceCount = 0;
+        decimal volume = 0m;
+        decimal linearMeters = 0m;
+        decimal weight = 0m;
         AppFlow.OrderGroup group = AppFlow.Groups[groupIndex];
         // The totals include cancelled items. Only the counts further down leave them out.
         foreach (AppFlow.ItemInfo item in group.Items)
         {
-            num += item.PackageCount;
-            num2 += item.PieceCount;
-            d += item.Volume;
-            num3 += item.LinearMeters;
-            d2 += item.Weight;
+            packageCount += item.PackageCount;
+            pieceCount += item.PieceCount;
+            volume += item.Volume;
+            linearMeters += item.LinearMeters;
+            weight += item.Weight;
         }
 
         DetailRowBuilder builder = new DetailRowBuilder();
@@ -435,41 +435,41 @@ internal class LabelReportBuilder
         builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(61892)), group.StartTime, false);
         builder.AddTextRow(LocalizedText.GetTranslation(StringResolver.Get(61723)), group.EndTime, false);
         builder.AddSeparatorRow();
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61728)), num, false);
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61942)), num2, false);
-        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61922)), d, 2, false);
-        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61812)), num3, 2, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61728)), packageCount, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61942)), pieceCount, false);
+        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61922)), volume, 2, false);
+        builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61812)), linearMeters, 2, false);
         // Total weight gets a row only when the sum is nonzero, so positive and negative weights
         // that cancel out also hide it.
-        if (d2 != 0m)
+        if (weight != 0m)
         {
             builder.AddSeparatorRow();
-            builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61807)), d2, 2, true);
+            builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(61807)), weight, 2, true);
         }
 
-        int num4 = 0;
-        int num5 = 0;
+        int matchingCount = 0;
+        int otherCount = 0;
         // Counts only items that are not cancelled. Items matching this operation type go into the
         // first count and all others into the second, so the two counts add up to the number of
         // active items.
-        foreach (AppFlow.ItemInfo item2 in group.Items)
+        foreach (AppFlow.ItemInfo item in group.Items)
         {
-            if (!item2.IsCancelled)
+            if (!item.IsCancelled)
             {
-                if (item2.OperationType == StringResolver.Get(61799))
+                if (item.OperationType == StringResolver.Get(61799))
                 {
-                    num4++;
+                    matchingCount++;
                 }
                 else
                 {
-                    num5++;
+                    otherCount++;
                 }
             }
         }
 
         builder.AddSeparatorRow();
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61593)), num4, false);
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61588)), num5, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61593)), matchingCount, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(61588)), otherCount, false);
         return builder.Rows;
     }
 }
