@@ -115,7 +115,7 @@ internal class ReportExporter2
             {
                 // The same three AppFlow calls follow a successful send below. Keep both paths in
                 // step.
-                AppFlow.Close((int)stepId);
+                AppFlow.Close(stepId);
                 AppFlow.Save();
                 AppFlow.Refresh();
                 result = true;
@@ -128,7 +128,7 @@ internal class ReportExporter2
             result = false;
             return result;
         }
-        AppFlow.Close((int)stepId);
+        AppFlow.Close(stepId);
         AppFlow.Save();
         AppFlow.Refresh();
         result = true;
@@ -186,24 +186,22 @@ internal class ShipmentExporter
                     case 1:
                         deliveredCode1 = item.Codice;
                         deliveredState1 = item.Stato;
-                        // The quantity is cast to short because the request declares these fields
-                        // as Int16.
-                        deliveredQuantity1 = (short)item.Quantita;
+                        deliveredQuantity1 = item.Quantita;
                         break;
                     case 2:
                         deliveredCode2 = item.Codice;
                         deliveredState2 = item.Stato;
-                        deliveredQuantity2 = (short)item.Quantita;
+                        deliveredQuantity2 = item.Quantita;
                         break;
                     case 3:
                         deliveredCode3 = item.Codice;
                         deliveredState3 = item.Stato;
-                        deliveredQuantity3 = (short)item.Quantita;
+                        deliveredQuantity3 = item.Quantita;
                         break;
                     case 4:
                         deliveredCode4 = item.Codice;
                         deliveredState4 = item.Stato;
-                        deliveredQuantity4 = (short)item.Quantita;
+                        deliveredQuantity4 = item.Quantita;
                         break;
                 }
             }
@@ -215,25 +213,25 @@ internal class ShipmentExporter
                     case 1:
                         returnedCode1 = item.Codice;
                         returnedState1 = item.Stato;
-                        returnedQuantity1 = (short)item.Quantita;
+                        returnedQuantity1 = item.Quantita;
                         returnedVoucher1 = item.Buono;
                         break;
                     case 2:
                         returnedCode2 = item.Codice;
                         returnedState2 = item.Stato;
-                        returnedQuantity2 = (short)item.Quantita;
+                        returnedQuantity2 = item.Quantita;
                         returnedVoucher2 = item.Buono;
                         break;
                     case 3:
                         returnedCode3 = item.Codice;
                         returnedState3 = item.Stato;
-                        returnedQuantity3 = (short)item.Quantita;
+                        returnedQuantity3 = item.Quantita;
                         returnedVoucher3 = item.Buono;
                         break;
                     case 4:
                         returnedCode4 = item.Codice;
                         returnedState4 = item.Stato;
-                        returnedQuantity4 = (short)item.Quantita;
+                        returnedQuantity4 = item.Quantita;
                         returnedVoucher4 = item.Buono;
                         break;
                 }
@@ -312,7 +310,7 @@ internal class ShipmentExporter
             // Images are deleted only after the request holding them is safely written to a file.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.Close((int)stepId);
+            AppFlow.Close(stepId);
             AppFlow.Save();
             AppFlow.Refresh();
             return true;
@@ -329,7 +327,7 @@ internal class ShipmentExporter
             // After a successful send the local image files are no longer needed.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.Close((int)stepId);
+            AppFlow.Close(stepId);
             AppFlow.Save();
             AppFlow.Refresh();
             return true;

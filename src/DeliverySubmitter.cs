@@ -138,7 +138,7 @@ internal class DeliverySubmitter
         FileRW.Delete(photos);
         FileRW.Delete(documents);
         // The order is closed and saved locally even when the request is only queued.
-        AppFlow.Close((int)orderId);
+        AppFlow.Close(orderId);
         AppFlow.Save();
         AppFlow.Refresh();
         return true;

@@ -76,8 +76,8 @@ internal class LabelReportBuilder
         }
         builder.AddSeparatorRow();
 
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(57030)), (int)item.PackageCount, false);
-        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56918)), (int)item.PieceCount, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(57030)), item.PackageCount, false);
+        builder.AddIntRow(LocalizedText.GetTranslation(StringResolver.Get(56918)), item.PieceCount, false);
         builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(56925)), item.Volume, 2, false);
         builder.AddDecimalRow(LocalizedText.GetTranslation(StringResolver.Get(56839)), item.LinearMeters, 2, false);
 
