@@ -102,14 +102,13 @@ internal class ReportExporter2
         bytesWriter.DeclareText("Note", notes);
         bytesWriter.DeclareText("Bobina", reel);
         bytesWriter.DeclareText("DirImmagini", Dialogs.au(false, null, frontImages, backImages));
-        bool result;
         if (!Dialogs.CheckConnection(activity))
         {
             // The GUID prefix gives each saved request its own file name, so repeated saves never
             // overwrite one another.
             if (!DalveRa.Classi.FileRW.WriteAllBytes(Guid.NewGuid().ToString() + "_SpostaLavoro.sydalor", bytesWriter.ToFlagBytes(true)))
             {
-                result = false;
+                return false;
             }
             else
             {
@@ -118,21 +117,18 @@ internal class ReportExporter2
                 AppFlow.Close(stepId);
                 AppFlow.Save();
                 AppFlow.Refresh();
-                result = true;
+                return true;
             }
-            return result;
         }
         var response = new byte[0];
         if (!Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
         {
-            result = false;
-            return result;
+            return false;
         }
         AppFlow.Close(stepId);
         AppFlow.Save();
         AppFlow.Refresh();
-        result = true;
-        return result;
+        return true;
     }
 }
 internal class ShipmentExporter

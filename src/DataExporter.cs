@@ -14,7 +14,6 @@ class DataExporter
     /// </summary>
     public bool ExportData(Activity activity, String Codice)
     {
-        Guid guid;
         RecordWriter writer = new RecordWriter();
 
         writer.DeclareText(StringResolver.Get(45819), StringResolver.Get(45273));
@@ -27,10 +26,7 @@ class DataExporter
         writer.DeclareDecimal(StringResolver.Get(45073), SessionState.Total);
         writer.DeclareText(StringResolver.Get(45775), SessionState.Revision);
 
-        byte[] data;
-        guid = System.Guid.NewGuid();
-        data = writer.ToFlagBytes(true);
-        return FileRW.WriteAllBytes(guid.ToString() + StringResolver.Get(45069), data);
+        return FileRW.WriteAllBytes(Guid.NewGuid().ToString() + StringResolver.Get(45069), writer.ToFlagBytes(true));
 
     }
 }

@@ -48,11 +48,7 @@ class PhotoSubmitter
         // is sent using Serialize().
         if (Dialogs.CheckConnection(activity) == false)
         {
-            byte[] data;
-            Guid guid = System.Guid.NewGuid();
-            data = writer.ToFlagBytes(true);
-
-            if (!FileRW.WriteAllBytes(guid.ToString() + StringResolver.Get(43020), data))
+            if (!FileRW.WriteAllBytes(Guid.NewGuid().ToString() + StringResolver.Get(43020), writer.ToFlagBytes(true)))
                 return false;
 
         }

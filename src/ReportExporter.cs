@@ -14,7 +14,6 @@ class ReportExporter
     /// </summary>
     public bool ExportReport(Activity activity)
     {
-        Guid guid;
         RecordWriter writer = new RecordWriter();
 
         writer.DeclareText(StringResolver.Get(44706), StringResolver.Get(44762));
@@ -29,9 +28,6 @@ class ReportExporter
         writer.DeclareInt32(StringResolver.Get(43168), SessionState.Priority);
         writer.DeclareText(StringResolver.Get(44737), SessionState.Revision);
 
-        byte[] data;
-        guid = System.Guid.NewGuid();
-        data = writer.ToFlagBytes(true);
-        return FileRW.WriteAllBytes(guid.ToString() + StringResolver.Get(44740), data);
+        return FileRW.WriteAllBytes(Guid.NewGuid().ToString() + StringResolver.Get(44740), writer.ToFlagBytes(true));
     }
 }
