@@ -84,9 +84,9 @@ class PendingTripSender
         if (v_dtInClientiProssimoUtente.DownloadFile() == false) { return; }
 
         List<AppFlow.OrderGroup> InClienti_PODOperazione = new List<AppFlow.OrderGroup>();
-        foreach (AppFlow.OrderGroup ic in AppFlow.Optimized)
+        foreach (AppFlow.OrderGroup cliente in AppFlow.Optimized)
         {
-            InClienti_PODOperazione.Add(ic);
+            InClienti_PODOperazione.Add(cliente);
         }
         // Verifica viaggio
         if (AppFlow.VerificaViaggio() == false) { return; }
@@ -94,42 +94,40 @@ class PendingTripSender
         List<AppFlow.OrderGroup> ClientiNew = new List<AppFlow.OrderGroup>();
         List<AppFlow.OrderGroup> ClientiOld = new List<AppFlow.OrderGroup>();
         // Nuovi
-        foreach (AppFlow.OrderGroup o in AppFlow.Optimized)
+        foreach (AppFlow.OrderGroup cliente in AppFlow.Optimized)
         {
-            AppFlow.OrderGroup n = o;
-            if (InClienti_PODOperazione.Exists(c => c.Indirizzo == n.Indirizzo && c.DataConsegna == n.DataConsegna && c.OraConsegna == n.OraConsegna && c.Localita == n.Localita && c.Riferimento == n.Riferimento && c.CAP == n.CAP))
+            if (InClienti_PODOperazione.Exists(c => c.Indirizzo == cliente.Indirizzo && c.DataConsegna == cliente.DataConsegna && c.OraConsegna == cliente.OraConsegna && c.Localita == cliente.Localita && c.Riferimento == cliente.Riferimento && c.CAP == cliente.CAP))
             {
             }
             else
             {
-                ClientiNew.Add(n);
+                ClientiNew.Add(cliente);
             }
         }
         // Vecchi
-        foreach (AppFlow.OrderGroup o in InClienti_PODOperazione)
+        foreach (AppFlow.OrderGroup cliente in InClienti_PODOperazione)
         {
-            AppFlow.OrderGroup n = o;
-            if (AppFlow.Optimized.Exists(c => c.Indirizzo == n.Indirizzo && c.DataConsegna == n.DataConsegna && c.OraConsegna == n.OraConsegna && c.Localita == n.Localita && c.Riferimento == n.Riferimento && c.CAP == n.CAP))
+            if (AppFlow.Optimized.Exists(c => c.Indirizzo == cliente.Indirizzo && c.DataConsegna == cliente.DataConsegna && c.OraConsegna == cliente.OraConsegna && c.Localita == cliente.Localita && c.Riferimento == cliente.Riferimento && c.CAP == cliente.CAP))
             {
             }
             else
             {
-                ClientiOld.Add(n);
+                ClientiOld.Add(cliente);
             }
         }
         //
         List<ModificaViaggio> Cambi = new List<ModificaViaggio>();
         // Nuovi
-        foreach (AppFlow.OrderGroup c in ClientiNew)
+        foreach (AppFlow.OrderGroup cliente in ClientiNew)
         {
             string Stringa = LocalizedText.GetTranslation(StringResolver.Get(52183)) + StringResolver.Get(52164);
-            if (c.NumAC == 0)
+            if (cliente.NumAC == 0)
             {
                 Stringa += LocalizedText.GetTranslation(StringResolver.Get(52196)).ToLower();
             }
             else
             {
-                if (c.Presenza == 0)
+                if (cliente.Presenza == 0)
                 {
                     Stringa += LocalizedText.GetTranslation(StringResolver.Get(52201)).ToLower();
                 }
@@ -139,10 +137,10 @@ class PendingTripSender
                 }
             }
 
-            string Stringa1 = c.Indirizzo + " " + c.Localita;
-            if (c.Riferimento.IsValorizzata())
+            string Stringa1 = cliente.Indirizzo + " " + cliente.Localita;
+            if (cliente.Riferimento.IsValorizzata())
             {
-                Stringa1 += " (" + c.Riferimento + ")";
+                Stringa1 += " (" + cliente.Riferimento + ")";
             }
 
             Cambi.Add(new ModificaViaggio
@@ -152,16 +150,16 @@ class PendingTripSender
             });
         }
         // Old
-        foreach (AppFlow.OrderGroup c in ClientiOld)
+        foreach (AppFlow.OrderGroup cliente in ClientiOld)
         {
             string Stringa = LocalizedText.GetTranslation(StringResolver.Get(54922)) + StringResolver.Get(52164);
-            if (c.NumAC == 0)
+            if (cliente.NumAC == 0)
             {
                 Stringa += LocalizedText.GetTranslation(StringResolver.Get(52196)).ToLower();
             }
             else
             {
-                if (c.Presenza == 0)
+                if (cliente.Presenza == 0)
                 {
                     Stringa += LocalizedText.GetTranslation(StringResolver.Get(52201)).ToLower();
                 }
@@ -171,10 +169,10 @@ class PendingTripSender
                 }
             }
 
-            string Stringa1 = c.Indirizzo + " " + c.Localita;
-            if (c.Riferimento.IsValorizzata())
+            string Stringa1 = cliente.Indirizzo + " " + cliente.Localita;
+            if (cliente.Riferimento.IsValorizzata())
             {
-                Stringa1 += " (" + c.Riferimento + ")";
+                Stringa1 += " (" + cliente.Riferimento + ")";
             }
 
             Cambi.Add(new ModificaViaggio
