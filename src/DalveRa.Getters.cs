@@ -102,37 +102,33 @@ internal class ReportExporter2
         bytesWriter.DeclareText("Note", notes);
         bytesWriter.DeclareText("Bobina", reel);
         bytesWriter.DeclareText("DirImmagini", Dialogs.au(false, null, frontImages, backImages));
-        bool result;
         if (!Dialogs.CheckConnection(activity))
         {
             // The GUID prefix gives each saved request its own file name, so repeated saves never
             // overwrite one another.
             if (!DalveRa.Classi.FileRW.WriteAllBytes(Guid.NewGuid().ToString() + "_SpostaLavoro.sydalor", bytesWriter.ToFlagBytes(true)))
             {
-                result = false;
+                return false;
             }
             else
             {
                 // The same three AppFlow calls follow a successful send below. Keep both paths in
                 // step.
-                AppFlow.Close((int)stepId);
+                AppFlow.Close(stepId);
                 AppFlow.Save();
                 AppFlow.Refresh();
-                result = true;
+                return true;
             }
-            return result;
         }
         var response = new byte[0];
         if (!Dialogs.SendReceiveData(bytesWriter.Serialize(), ref response))
         {
-            result = false;
-            return result;
+            return false;
         }
-        AppFlow.Close((int)stepId);
+        AppFlow.Close(stepId);
         AppFlow.Save();
         AppFlow.Refresh();
-        result = true;
-        return result;
+        return true;
     }
 }
 internal class ShipmentExporter
@@ -186,24 +182,22 @@ internal class ShipmentExporter
                     case 1:
                         deliveredCode1 = item.Codice;
                         deliveredState1 = item.Stato;
-                        // The quantity is cast to short because the request declares these fields
-                        // as Int16.
-                        deliveredQuantity1 = (short)item.Quantita;
+                        deliveredQuantity1 = item.Quantita;
                         break;
                     case 2:
                         deliveredCode2 = item.Codice;
                         deliveredState2 = item.Stato;
-                        deliveredQuantity2 = (short)item.Quantita;
+                        deliveredQuantity2 = item.Quantita;
                         break;
                     case 3:
                         deliveredCode3 = item.Codice;
                         deliveredState3 = item.Stato;
-                        deliveredQuantity3 = (short)item.Quantita;
+                        deliveredQuantity3 = item.Quantita;
                         break;
                     case 4:
                         deliveredCode4 = item.Codice;
                         deliveredState4 = item.Stato;
-                        deliveredQuantity4 = (short)item.Quantita;
+                        deliveredQuantity4 = item.Quantita;
                         break;
                 }
             }
@@ -215,25 +209,25 @@ internal class ShipmentExporter
                     case 1:
                         returnedCode1 = item.Codice;
                         returnedState1 = item.Stato;
-                        returnedQuantity1 = (short)item.Quantita;
+                        returnedQuantity1 = item.Quantita;
                         returnedVoucher1 = item.Buono;
                         break;
                     case 2:
                         returnedCode2 = item.Codice;
                         returnedState2 = item.Stato;
-                        returnedQuantity2 = (short)item.Quantita;
+                        returnedQuantity2 = item.Quantita;
                         returnedVoucher2 = item.Buono;
                         break;
                     case 3:
                         returnedCode3 = item.Codice;
                         returnedState3 = item.Stato;
-                        returnedQuantity3 = (short)item.Quantita;
+                        returnedQuantity3 = item.Quantita;
                         returnedVoucher3 = item.Buono;
                         break;
                     case 4:
                         returnedCode4 = item.Codice;
                         returnedState4 = item.Stato;
-                        returnedQuantity4 = (short)item.Quantita;
+                        returnedQuantity4 = item.Quantita;
                         returnedVoucher4 = item.Buono;
                         break;
                 }
@@ -241,15 +235,15 @@ internal class ShipmentExporter
         }
         // Signature rows become a nested block with one record per row, each holding only
         // PuntiFirma. With no rows, the block has no records.
-        var fWriter = new RecordWriter();
-        fWriter.Declare("PuntiFirma", RecordWriter.FieldKind.String);
+        var signatureWriter = new RecordWriter();
+        signatureWriter.Declare("PuntiFirma", RecordWriter.FieldKind.String);
         foreach (var row in signatureRows)
         {
             // Values are cleared before each row, so nothing from the previous record carries into
             // the next.
-            fWriter.ClearValues();
-            fWriter.SetText("PuntiFirma", row);
-            fWriter.Pack();
+            signatureWriter.ClearValues();
+            signatureWriter.SetText("PuntiFirma", row);
+            signatureWriter.Pack();
         }
         var bytesWriter = new RecordWriter();
         bytesWriter.DeclareText("Action", "Hnd24");
@@ -300,7 +294,7 @@ internal class ShipmentExporter
         // The images are handed over here, before the request is stored or sent. They must stay on
         // disk until one of those succeeds.
         bytesWriter.DeclareText("DescBuono2", Dialogs.au(includeSignature, signature, frontImages, backImages));
-        bytesWriter.DeclareBytes("ListaPuntiFirma", fWriter.ToFlagBytes(true));
+        bytesWriter.DeclareBytes("ListaPuntiFirma", signatureWriter.ToFlagBytes(true));
         if (!Dialogs.CheckConnection(activity))
         {
             // If saving fails, the method returns before deleting anything, so the images remain
@@ -312,7 +306,7 @@ internal class ShipmentExporter
             // Images are deleted only after the request holding them is safely written to a file.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.Close((int)stepId);
+            AppFlow.Close(stepId);
             AppFlow.Save();
             AppFlow.Refresh();
             return true;
@@ -329,7 +323,7 @@ internal class ShipmentExporter
             // After a successful send the local image files are no longer needed.
             DalveRa.Classi.FileRW.Delete(frontImages);
             DalveRa.Classi.FileRW.Delete(backImages);
-            AppFlow.Close((int)stepId);
+            AppFlow.Close(stepId);
             AppFlow.Save();
             AppFlow.Refresh();
             return true;
@@ -643,9 +637,9 @@ internal class ImageUploader
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText("NomeUtente", userName);
         bytesWriter.DeclareBytes("ProdottoDanneggiato", imageBytes);
-        string value = "DPC\\SegnalazioneCollo\\Pictures\\";
+        string folder = "DPC\\SegnalazioneCollo\\Pictures\\";
         var guid = Guid.NewGuid();
-        return DalveRa.Classi.FileRW.WriteAllBytes(value + guid.ToString() + "_SegnalazioneCollo.sydalor", bytesWriter.ToFlagBytes(true));
+        return DalveRa.Classi.FileRW.WriteAllBytes(folder + guid.ToString() + "_SegnalazioneCollo.sydalor", bytesWriter.ToFlagBytes(true));
     }
 }
 internal class SnapshotSender
