@@ -39,7 +39,7 @@ namespace DalveRa
         private decimal lastLongitude;
         private LocationBroadcastReceiver locationReceiver;
         private LocationUpdatesService locationService;
-        private LocationServiceConnection serviceConnection;
+        private LocationUpdatesServiceConnection serviceConnection;
         private bool isBound = false;
         private DateTime lastSentTime = DataOra.Blank;
         private DateTime lastPositionTime = DataOra.Blank;
@@ -55,7 +55,7 @@ namespace DalveRa
 
             locationReceiver = new LocationBroadcastReceiver() { Owner = this };
 
-            serviceConnection = new LocationServiceConnection() { Owner = this };
+            serviceConnection = new LocationUpdatesServiceConnection() { Owner = this };
 
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
 
@@ -65,10 +65,10 @@ namespace DalveRa
             float xdpi = displayMetrics.Xdpi;
             float ydpi = displayMetrics.Ydpi;
 
-            float cx = (float)(width / xdpi);
-            float cy = (float)(height / ydpi);
+            float widthInches = (float)(width / xdpi);
+            float heightInches = (float)(height / ydpi);
 
-            SessionState.Kilometers = Math.Sqrt((double)(cx * cx + cy * cy));
+            SessionState.Kilometers = Math.Sqrt((double)(widthInches * widthInches + heightInches * heightInches));
 
             if (width > height)
             {
@@ -93,7 +93,7 @@ namespace DalveRa
             SessionState.Secret = "";
             SessionState.LastSync = DataOra.Blank;
 
-            int cc = SessionState.AppContext.GetColor(Resource.Color.status_bar);
+            int statusBarColor = SessionState.AppContext.GetColor(Resource.Color.status_bar);
 
             if ((int)Android.OS.Build.VERSION.SdkInt > 21)
             {
@@ -102,7 +102,7 @@ namespace DalveRa
                 // add FLAG_DRAWS_SYSTEM_BAR_BACKGROUNDS flag to the window
                 Window.AddFlags(Android.Views.WindowManagerFlags.DrawsSystemBarBackgrounds);
                 // finally change the color
-                Window.SetStatusBarColor(new Android.Graphics.Color(cc));
+                Window.SetStatusBarColor(new Android.Graphics.Color(statusBarColor));
             }
 
             if ((int)Android.OS.Build.VERSION.SdkInt < 23)
@@ -418,7 +418,7 @@ namespace DalveRa
 
             if (SessionState.IsLocked == true)
             {
-                RunOnUiThread(ShowLoginFragment);
+                RunOnUiThread(ShowSyncModeFragment);
 
                 if ((DalveRa.Classi.Extensions_Stringhe.IsValorizzato(SessionState.Notes) == false) && (SessionState.TripChanges.Count == 0))
                 {
@@ -538,7 +538,7 @@ namespace DalveRa
         /// <summary>Metodo x la gestione della posizione</summary>
         public void HandleLocation(Android.Locations.Location location)
         {
-            short vDistanza = 0;
+            short vVelocita = 0;
 
             if (SessionState.Index == 0)
             {
@@ -559,7 +559,7 @@ namespace DalveRa
 
             if (location.HasSpeed == true)
             {
-                vDistanza = Dialogs.SpeedToKmh(location.Speed);
+                vVelocita = Dialogs.SpeedToKmh(location.Speed);
             }
             else
             {
@@ -579,7 +579,7 @@ namespace DalveRa
                     {
                         try
                         {
-                            vDistanza = (Int16)Dialogs.CalculateSpeed((double)SessionState.Price, (double)SessionState.Total, (double)lastLatitude, (double)lastLongitude, vTempoUltimaPosizione);
+                            vVelocita = (Int16)Dialogs.CalculateSpeed((double)SessionState.Price, (double)SessionState.Total, (double)lastLatitude, (double)lastLongitude, vTempoUltimaPosizione);
                         }
                         catch
                         {
@@ -588,9 +588,9 @@ namespace DalveRa
                 }
             }
 
-            if (vDistanza >= 0 && vDistanza <= 150)
+            if (vVelocita >= 0 && vVelocita <= 150)
             {
-                SessionState.Rating = (Int16)vDistanza;
+                SessionState.Rating = (Int16)vVelocita;
             }
 
             if (location.HasBearing == true)
@@ -702,7 +702,7 @@ namespace DalveRa
             base.OnDestroy();
         }
 
-        private class LocationServiceConnection : Java.Lang.Object, IServiceConnection
+        private class LocationUpdatesServiceConnection : Java.Lang.Object, IServiceConnection
         {
             private MainActivity owner;
 
@@ -786,7 +786,7 @@ namespace DalveRa
             this.Startup();
         }
 
-        private void ShowLoginFragment()
+        private void ShowSyncModeFragment()
         {
             switch (SessionState.SyncState)
             {
