@@ -65,10 +65,10 @@ namespace DalveRa
             float xdpi = displayMetrics.Xdpi;
             float ydpi = displayMetrics.Ydpi;
 
-            float widthInches = (float)(width / xdpi);
-            float heightInches = (float)(height / ydpi);
+            float widthInches = width / xdpi;
+            float heightInches = height / ydpi;
 
-            SessionState.Kilometers = Math.Sqrt((double)(widthInches * widthInches + heightInches * heightInches));
+            SessionState.Kilometers = Math.Sqrt(widthInches * widthInches + heightInches * heightInches);
 
             if (width > height)
             {
@@ -95,7 +95,7 @@ namespace DalveRa
 
             int statusBarColor = SessionState.AppContext.GetColor(Resource.Color.status_bar);
 
-            if ((int)Android.OS.Build.VERSION.SdkInt > 21)
+            if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.Lollipop)
             {
                 // clear FLAG_TRANSLUCENT_STATUS flag:
                 Window.ClearFlags(Android.Views.WindowManagerFlags.TranslucentStatus);
@@ -105,7 +105,7 @@ namespace DalveRa
                 Window.SetStatusBarColor(new Android.Graphics.Color(statusBarColor));
             }
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 ThreadPool.QueueUserWorkItem(StartupWorker);
                 return;
@@ -113,7 +113,7 @@ namespace DalveRa
 
             List<string> vPermissions = new List<string>();
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 29)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Q)
             {
                 if (CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
                 {
@@ -151,7 +151,7 @@ namespace DalveRa
                 }
             }
 
-            if ((int)Android.OS.Build.VERSION.SdkInt == 29)
+            if (Android.OS.Build.VERSION.SdkInt == BuildVersionCodes.Q)
             {
                 if (CheckSelfPermission(Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Denied)
                 {
@@ -260,7 +260,7 @@ namespace DalveRa
                 }
             }
 
-            if ((int)vPermissions.Count > 0)
+            if (vPermissions.Count > 0)
             {
                 ActivityCompat.RequestPermissions(this, vPermissions.ToArray(), 0);
             }
@@ -367,7 +367,7 @@ namespace DalveRa
                 (page as ImageCaptureFragment)?.HandlePermissionResult(requestCode, permissions, granted);
                 return;
             }
-            if ((int)Android.OS.Build.VERSION.SdkInt > 29)
+            if (Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.Q)
             {
                 List<string> vPermissions = new List<string>();
 
@@ -376,7 +376,7 @@ namespace DalveRa
                     vPermissions.Add(StringResolver.Get(34011));
                 }
 
-                if ((int)vPermissions.Count > 0)
+                if (vPermissions.Count > 0)
                 {
                     ActivityCompat.RequestPermissions(this, vPermissions.ToArray(), 0);
                 }
@@ -509,8 +509,7 @@ namespace DalveRa
         /// <summary>Metodo x la ricezione della posizione</summary>
         public void OnLocationChanged(object sender, LocationChangedEventArgs e)
         {
-            var vLocation = e.Location;
-            this.HandleLocation(vLocation);
+            this.HandleLocation(e.Location);
         }
 
         /// <summary>Metodo chiamato quando il provider si disattiva (es. disabilitata localizzazione)</summary>
@@ -590,7 +589,7 @@ namespace DalveRa
 
             if (vVelocita >= 0 && vVelocita <= 150)
             {
-                SessionState.Rating = (Int16)vVelocita;
+                SessionState.Rating = vVelocita;
             }
 
             if (location.HasBearing == true)
