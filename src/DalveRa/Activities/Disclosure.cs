@@ -31,12 +31,12 @@ namespace DalveRa.Activities
         protected override void OnCreate(Bundle savedInstanceState)
         {
             // Perform your initialization logic here
-            string l;
+            string language;
             base.OnCreate(savedInstanceState);
 
             // On API 24 to 28, fine location and camera are enough to skip the notice. On API 23
             // and below neither block runs, so the notice is always shown there.
-            if ((int)Build.VERSION.SdkInt > 23 && (int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.M && Build.VERSION.SdkInt < BuildVersionCodes.Q)
             {
 
                 // Each check counts any result other than Denied as granted. Both permissions must
@@ -59,7 +59,7 @@ namespace DalveRa.Activities
             // Background location only exists from API 29 (Android 10), so it is required in
             // addition to fine location and camera only on those versions. The two version ranges
             // do not overlap, so at most one of the two hand-offs can fire.
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
 
                 if ((ContextCompat.CheckSelfPermission(this, "android.permission.ACCESS_FINE_LOCATION") == Android.Content.PM.Permission.Denied) ? false : true)
@@ -79,8 +79,6 @@ namespace DalveRa.Activities
                 }
             }
 
-            // These are raw resource ids for the layout and its views. They must match the app's
-            // generated resource values, and they can shift when resources are added or removed.
             SetContentView(Resource.Layout.disclosure);
 
             buttonOk = (Button)FindViewById(Resource.Id.wizard_select);
@@ -88,11 +86,11 @@ namespace DalveRa.Activities
             title = (TextView)FindViewById(Resource.Id.message_text);
             // Locale.Language is a lowercase language code, so it is upper-cased to compare with
             // the case labels. For example, "es" becomes "ES" and selects the Spanish texts.
-            l = Java.Util.Locale.Default.Language.ToUpper();
+            language = Java.Util.Locale.Default.Language.ToUpper();
 
             // Several cases reuse the English title and message but set a localized button
             // caption. Any language not listed falls to the English default.
-            switch (l)
+            switch (language)
             {
                 case "US":
                     Message.Text = Msg();
