@@ -18,16 +18,16 @@ class SetupFragment : Android.App.Fragment
     #endregion
 
     [Obsolete]
-    public override void OnCreate(Bundle b)
+    public override void OnCreate(Bundle savedInstanceState)
     {
-        base.OnCreate(b);
+        base.OnCreate(savedInstanceState);
 
         Activity = (MainActivity)base.Activity;
         SessionState.IsOnline = true;
     }
 
     [Obsolete]
-    public override void OnActivityCreated(Bundle p0) => base.OnActivityCreated(p0);
+    public override void OnActivityCreated(Bundle savedInstanceState) => base.OnActivityCreated(savedInstanceState);
 
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -139,10 +139,10 @@ class SetupFragment : Android.App.Fragment
 
         // The login runs on a pool thread because it makes blocking network calls; every UI change
         // after this point has to go through RunOnUiThread.
-        ThreadPool.QueueUserWorkItem(new WaitCallback(ok));
+        ThreadPool.QueueUserWorkItem(new WaitCallback(LoginWorker));
     }
 
-    private void ok(object state)
+    private void LoginWorker(object state)
     {
         esegui_login();
     }
