@@ -16,7 +16,7 @@ internal class FragmentNavigator
     /// Resource id of the container view that pages are added to; it must match the id generated
     /// for the layout.
     /// </summary>
-    private const int ContenitoreFragment = 2131296458;
+    private const int ContenitoreFragment = Resource.Id.content;
 
     private static FragmentManager MioManager;
     private static Fragment PrimoFragment;
