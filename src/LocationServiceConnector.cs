@@ -61,7 +61,7 @@ internal class LocationServiceConnector
         this.serviceConnection.BinderReceived += this.serviceConnection_BinderReceived;
         // Avvio il Binding
         Android.Content.Intent v_intentLocationServiceBinding = new Android.Content.Intent(Android.App.Application.Context, typeof(LocationTrackingService));
-        Android.App.Application.Context.BindService(v_intentLocationServiceBinding, (Android.Content.IServiceConnection)(this.serviceConnection), Android.Content.Bind.AutoCreate);
+        Android.App.Application.Context.BindService(v_intentLocationServiceBinding, this.serviceConnection, Android.Content.Bind.AutoCreate);
     }
     private void serviceConnection_BinderReceived(
                         object sender,
