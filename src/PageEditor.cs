@@ -89,18 +89,18 @@ class PageEditor
 	private string titleValue = "";
 	private string labelValue = "";
 	private List<ImballaggioSupporto> supports = new List<ImballaggioSupporto>();
-	private bool accessoriesEnabled = true;
+	private bool useRowValues = true;
 	private string firstCode = "";
-	private string firstNote = "";
-	private string firstLabel = "";
+	private string firstMarker = "";
+	private string firstNotes = "";
 	private string secondCode = "";
-	private string secondNote = "";
-	private string secondLabel = "";
+	private string secondMarker = "";
+	private string secondNotes = "";
 	private string thirdCode = "";
-	private string thirdNote = "";
-	private string thirdLabel = "";
+	private string thirdMarker = "";
+	private string thirdNotes = "";
 	private string fourthCode = "";
-	private string fourthNote = "";
+	private string fourthMarker = "";
 	private int copies = 0;
 	private short firstCountA = 0;
 	private short firstCountB = 0;
@@ -110,7 +110,7 @@ class PageEditor
 	private short thirdCountB = 0;
 	private short fourthCountA = 0;
 	private short fourthCountB = 0;
-	private string fourthLabel = "";
+	private string fourthNotes = "";
 	#endregion
 
 	#region Events	
@@ -465,10 +465,10 @@ class PageEditor
 	/// </summary>
 	private void AddSlot(PageEditor.SectionKind kind, bool required)
 	{
-		PageEditor.Slot item = default;
-		item.Required = required;
-		item.Kind = kind;
-		this.slots.Add(item);
+		PageEditor.Slot slot = default;
+		slot.Required = required;
+		slot.Kind = kind;
+		this.slots.Add(slot);
 	}
 
 
@@ -490,16 +490,16 @@ class PageEditor
 			}
 		}
 		position = Math.Min(position, 7);
-		string str = "";
+		string caption = "";
 		// With one code, the caption describes that item. With several codes, it is built from the
 		// first item's type and the count.
 		if (this.codes.Count == 1)
 		{
-			str = Dialogs.FormatUnitTitle(AppFlow.GetItem(this.codes[0]));
+			caption = Dialogs.FormatUnitTitle(AppFlow.GetItem(this.codes[0]));
 		}
 		else
 		{
-			str = Dialogs.FormatUnitsTitle(AppFlow.GetItem(this.codes[0]).OperationType, this.codes.Count);
+			caption = Dialogs.FormatUnitsTitle(AppFlow.GetItem(this.codes[0]).OperationType, this.codes.Count);
 		}
 		// Header has no case here, so such a slot would show nothing and stall the wizard.
 		switch (this.current.Kind)
@@ -507,41 +507,41 @@ class PageEditor
 			case PageEditor.SectionKind.Dimensions:
 				// The stored amounts are passed back in, so returning to this step shows the
 				// earlier input.
-				FragmentNavigator.ShowFragment(new SplitPaymentFragment(str, position, this.slots.Count, item.m, item.n, item.o, item.j, item.k, item.l, this.firstAmount, this.secondAmount, this.thirdAmount) { Callback = new SplitPaymentFragment.ResultCallback(this.OnAmountsEntered) });
+				FragmentNavigator.ShowFragment(new SplitPaymentFragment(caption, position, this.slots.Count, item.m, item.n, item.o, item.j, item.k, item.l, this.firstAmount, this.secondAmount, this.thirdAmount) { Callback = new SplitPaymentFragment.ResultCallback(this.OnAmountsEntered) });
 				return;
 			case PageEditor.SectionKind.Notes:
-				FragmentNavigator.ShowFragment(new CopiesPage(str, position, this.slots.Count, this.copies) { uv = new CopiesPage.ib(this.OnCopiesEntered) });
+				FragmentNavigator.ShowFragment(new CopiesPage(caption, position, this.slots.Count, this.copies) { uv = new CopiesPage.ib(this.OnCopiesEntered) });
 				return;
 			case PageEditor.SectionKind.Images:
-				FragmentNavigator.ShowFragment(new SignatureCaptureFragment(str, position, this.slots.Count, this.current.Required, this.signatureName, this.signaturePoints) { SubmitCallback = new SignatureCaptureFragment.SignatureSubmitHandler(this.OnSignatureEntered) });
+				FragmentNavigator.ShowFragment(new SignatureCaptureFragment(caption, position, this.slots.Count, this.current.Required, this.signatureName, this.signaturePoints) { SubmitCallback = new SignatureCaptureFragment.SignatureSubmitHandler(this.OnSignatureEntered) });
 				return;
 			case PageEditor.SectionKind.Material:
-				FragmentNavigator.ShowFragment(new ImageCaptureFragment(LocalizedText.GetTranslation(StringResolver.Get(57155)), LocalizedText.GetTranslation(StringResolver.Get(57215)), str, position, this.slots.Count, this.current.Required, this.materialImages) { ResultCallback = new ImageCaptureFragment.ImagesSelectedHandler(this.OnMaterialImagesEntered) });
+				FragmentNavigator.ShowFragment(new ImageCaptureFragment(LocalizedText.GetTranslation(StringResolver.Get(57155)), LocalizedText.GetTranslation(StringResolver.Get(57215)), caption, position, this.slots.Count, this.current.Required, this.materialImages) { ResultCallback = new ImageCaptureFragment.ImagesSelectedHandler(this.OnMaterialImagesEntered) });
 				return;
 			case PageEditor.SectionKind.Packaging:
-				FragmentNavigator.ShowFragment(new ImageCaptureFragment(LocalizedText.GetTranslation(StringResolver.Get(57155)), LocalizedText.GetTranslation(StringResolver.Get(58135)), str, position, this.slots.Count, this.current.Required, this.packagingImages) { ResultCallback = new ImageCaptureFragment.ImagesSelectedHandler(this.OnPackagingImagesEntered) });
+				FragmentNavigator.ShowFragment(new ImageCaptureFragment(LocalizedText.GetTranslation(StringResolver.Get(57155)), LocalizedText.GetTranslation(StringResolver.Get(58135)), caption, position, this.slots.Count, this.current.Required, this.packagingImages) { ResultCallback = new ImageCaptureFragment.ImagesSelectedHandler(this.OnPackagingImagesEntered) });
 				return;
 			case PageEditor.SectionKind.Label:
-				FragmentNavigator.ShowFragment(new CodePickerFragment(str, position, this.slots.Count, this.itemType, this.labelValue) { SelectionCallback = new CodePickerFragment.CodeSelectedHandler(this.OnLabelSelected) });
+				FragmentNavigator.ShowFragment(new CodePickerFragment(caption, position, this.slots.Count, this.itemType, this.labelValue) { SelectionCallback = new CodePickerFragment.CodeSelectedHandler(this.OnLabelSelected) });
 				return;
 			case PageEditor.SectionKind.Title:
-				FragmentNavigator.ShowFragment(new SingleListPickerFragment(str, position, this.slots.Count, this.titleValue) { SelectionCallback = new SingleListPickerFragment.SingleSelectedHandler(this.OnTitleSelected) });
+				FragmentNavigator.ShowFragment(new SingleListPickerFragment(caption, position, this.slots.Count, this.titleValue) { SelectionCallback = new SingleListPickerFragment.SingleSelectedHandler(this.OnTitleSelected) });
 				return;
 			case PageEditor.SectionKind.Description:
-				FragmentNavigator.ShowFragment(new DescriptionPickerFragment(str, position, this.slots.Count, this.category, this.descriptionValue) { SelectionCallback = new DescriptionPickerFragment.DescriptionSelectedHandler(this.OnDescriptionSelected) });
+				FragmentNavigator.ShowFragment(new DescriptionPickerFragment(caption, position, this.slots.Count, this.category, this.descriptionValue) { SelectionCallback = new DescriptionPickerFragment.DescriptionSelectedHandler(this.OnDescriptionSelected) });
 				return;
 			case PageEditor.SectionKind.Weight:
-				FragmentNavigator.ShowFragment(new CodePage(str, position, this.slots.Count, this.weightCode) { wk = new CodePage.im(this.OnWeightEntered) });
+				FragmentNavigator.ShowFragment(new CodePage(caption, position, this.slots.Count, this.weightCode) { wk = new CodePage.im(this.OnWeightEntered) });
 				return;
 			case PageEditor.SectionKind.Summary:
 				// The summary receives the live image lists and all stored values. Nothing is
 				// submitted here; the wizard only raises Changed after the summary is confirmed.
-				FragmentNavigator.ShowFragment(new SummaryPage(str, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.x, item.z, item.ab, item.ad, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstLabel, this.secondLabel, this.thirdLabel, this.fourthLabel) { wf = new SummaryPage.il(this.OnSummaryClosed) });
+				FragmentNavigator.ShowFragment(new SummaryPage(caption, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.x, item.z, item.ab, item.ad, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes) { wf = new SummaryPage.il(this.OnSummaryClosed) });
 				return;
 			case PageEditor.SectionKind.Accessories:
 				// The empty strings fill fixed argument positions of the fragment between each
 				// item quantity pair.
-				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), str, position, this.slots.Count, this.accessoriesEnabled, item.ServiceCode, item.x, "", item.y, item.z, "", item.aa, item.ab, "", item.ac, item.ad, "", item.ae, this.firstLabel, this.secondLabel, this.thirdLabel, this.fourthLabel, this.firstCode, this.firstNote, this.firstCountA, this.firstCountB, this.secondCode, this.secondNote, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdNote, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthNote, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
+				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), caption, position, this.slots.Count, this.useRowValues, item.ServiceCode, item.x, "", item.y, item.z, "", item.aa, item.ab, "", item.ac, item.ad, "", item.ae, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes, this.firstCode, this.firstMarker, this.firstCountA, this.firstCountB, this.secondCode, this.secondMarker, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdMarker, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthMarker, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
 				return;
 			default:
 				return;
@@ -551,29 +551,29 @@ class PageEditor
 	/// Each result handler stores its values first, even when going back, then moves and redraws.
 	/// Reordering this would show a step before its data is kept.
 	/// </summary>
-	private void OnCodesEntered(bool back, bool enabled, string firstLabel, string secondLabel, string thirdLabel, string fourthLabel, string firstCode, string firstNote, short firstCountA, short firstCountB, string secondCode, string secondNote, short secondCountA, short secondCountB, string thirdCode, string thirdNote, short thirdCountA, short thirdCountB, string fourthCode, string fourthNote, short fourthCountA, short fourthCountB)
+	private void OnCodesEntered(bool back, bool useRowValues, string firstNotes, string secondNotes, string thirdNotes, string fourthNotes, string firstCode, string firstMarker, short firstCountA, short firstCountB, string secondCode, string secondMarker, short secondCountA, short secondCountB, string thirdCode, string thirdMarker, short thirdCountA, short thirdCountB, string fourthCode, string fourthMarker, short fourthCountA, short fourthCountB)
 	{
-		this.accessoriesEnabled = enabled;
+		this.useRowValues = useRowValues;
 		this.firstCode = firstCode;
-		this.firstNote = firstNote;
+		this.firstMarker = firstMarker;
 		this.firstCountA = firstCountA;
 		this.firstCountB = firstCountB;
-		this.firstLabel = firstLabel;
+		this.firstNotes = firstNotes;
 		this.secondCode = secondCode;
-		this.secondNote = secondNote;
+		this.secondMarker = secondMarker;
 		this.secondCountA = secondCountA;
 		this.secondCountB = secondCountB;
-		this.secondLabel = secondLabel;
+		this.secondNotes = secondNotes;
 		this.thirdCode = thirdCode;
-		this.thirdNote = thirdNote;
+		this.thirdMarker = thirdMarker;
 		this.thirdCountA = thirdCountA;
 		this.thirdCountB = thirdCountB;
-		this.thirdLabel = thirdLabel;
+		this.thirdNotes = thirdNotes;
 		this.fourthCode = fourthCode;
-		this.fourthNote = fourthNote;
+		this.fourthMarker = fourthMarker;
 		this.fourthCountA = fourthCountA;
 		this.fourthCountB = fourthCountB;
-		this.fourthLabel = fourthLabel;
+		this.fourthNotes = fourthNotes;
 		if (back)
 		{
 			this.MovePrevious();
