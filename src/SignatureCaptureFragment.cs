@@ -36,38 +36,38 @@ class SignatureCaptureFragment : Fragment
     public delegate void SignatureSubmitHandler(bool canceled, string nominativo, PointF[] PuntiFirma, Android.Graphics.Bitmap immagine);
     public SignatureSubmitHandler SubmitCallback;
 
-    private MainActivity menuOpener;
+    private MainActivity mainActivity;
     private View view;
 
-    private string entity_Check;
-    private bool canceled;
-    private string mfittizio;
-    private PointF[] scm;
-    private Int32 typeCheck;
-    private Int32 tempoCorse;
+    private string requestText;
+    private bool required;
+    private string nominativo;
+    private PointF[] puntiFirma;
+    private Int32 position;
+    private Int32 count;
 
     /// <summary>
-    /// mfittizio pre-fills the name field and scm redraws a signature taken earlier. The canceled
+    /// nominativo pre-fills the name field and puntiFirma redraws a signature taken earlier. The required
     /// flag given here makes Save require both a signature and a name.
     /// </summary>
-    public SignatureCaptureFragment(string StringaRichieste, Int32 typeCheck, Int32 tempoCorse, bool canceled, string mfittizio, PointF[] scm)
+    public SignatureCaptureFragment(string StringaRichieste, Int32 position, Int32 count, bool required, string nominativo, PointF[] puntiFirma)
     {
         // These defaults are overwritten straight away by the parameters below, so a null argument
-        // stays null. The null check in OnCreateView covers scm.
-        this.mfittizio = "";
-        this.scm = new PointF[0];
-        this.canceled = canceled;
-        this.typeCheck = typeCheck;
-        this.tempoCorse = tempoCorse;
-        this.mfittizio = mfittizio;
-        this.scm = scm;
-        this.entity_Check = StringaRichieste;
+        // stays null. The null check in OnCreateView covers puntiFirma.
+        this.nominativo = "";
+        this.puntiFirma = new PointF[0];
+        this.required = required;
+        this.position = position;
+        this.count = count;
+        this.nominativo = nominativo;
+        this.puntiFirma = puntiFirma;
+        this.requestText = StringaRichieste;
     }
 
     public override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
-        menuOpener = (MainActivity)Activity;
+        mainActivity = (MainActivity)Activity;
     }
 
     public override void OnActivityCreated(Bundle savedInstanceState)
@@ -87,26 +87,26 @@ class SignatureCaptureFragment : Fragment
         SignaturePadView ViewfirmaNominativo = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo);
         ViewfirmaNominativo.BackgroundColor = Android.Graphics.Color.ParseColor("#ffffff");
         ViewfirmaNominativo.StrokeColor = Android.Graphics.Color.Black;
-        campo.Text = mfittizio;
+        campo.Text = nominativo;
 
         // Restores a signature passed in, so the signer can amend it instead of starting over.
         // Null or empty means the pad starts blank.
-        if (scm != null && scm.Length > 0 )
-            ViewfirmaNominativo.LoadPoints(scm);
+        if (puntiFirma != null && puntiFirma.Length > 0 )
+            ViewfirmaNominativo.LoadPoints(puntiFirma);
     
 
         Chiudi_button.Click += Chiudi_button_Click;
         Salva_button.Click += Salva_button_Click;
         Cancel_button.Click += Cancel_button_Click;
 
-        // When typeCheck is 1, Cancel is hidden, leaving only Save or Close.
-        if (typeCheck == 1)
+        // When position is 1, Cancel is hidden, leaving only Save or Close.
+        if (position == 1)
             Cancel_button.Visibility = ViewStates.Gone;
 
         view.FindViewById<TextView>(Resource.Id.text_titolo).Text = LocalizedText.GetTranslation(StringsMessage.firma_operatore_title);
-        view.FindViewById<TextView>(Resource.Id.text_richiesta).Text = entity_Check;
+        view.FindViewById<TextView>(Resource.Id.text_richiesta).Text = requestText;
 
-        GridLayoutHelper.HideIndicatorImages(view, typeCheck, tempoCorse);
+        GridLayoutHelper.HideIndicatorImages(view, position, count);
         TraduciStringhe();
 
         return view;
@@ -119,43 +119,43 @@ class SignatureCaptureFragment : Fragment
     }
 
     /// <summary>
-    /// Save is blocked when the fragment was built with canceled true and the pad is blank or the
+    /// Save is blocked when the fragment was built with required true and the pad is blank or the
     /// name is empty. Otherwise an empty pad and name are passed through as they are.
     /// </summary>
     private void Salva_button_Click(object sender, EventArgs e)
     {
-        PointF[] scm;
+        PointF[] puntiFirma;
        
         Android.Graphics.Bitmap image;
-        string nominativo=((EditText)view.FindViewById<Android.Widget.EditText>(Resource.Id.nominativo)).Text;
+        string nominativo=view.FindViewById<Android.Widget.EditText>(Resource.Id.nominativo).Text;
     
-        if (canceled && view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).IsBlank == true) 
+        if (required && view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).IsBlank == true) 
         {
             {
-                Dialogs.ShowMessage(menuOpener, LocalizedText.GetTranslation(StringsMessage.firma_operatore_nofirma));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringsMessage.firma_operatore_nofirma));
                 return;
             }
 
         };
 
-        if (canceled)
+        if (required)
         {
             if (!nominativo.IsValorizzato() )
             {
-                Dialogs.ShowMessage(menuOpener, LocalizedText.GetTranslation(StringsMessage.inserisci_nominativo));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringsMessage.inserisci_nominativo));
 
                 return;
             }
         }
 
 
-        scm = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).Points;
+        puntiFirma = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).Points;
         image = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).GetImage(Android.Graphics.Color.Black, Android.Graphics.Color.White,false,true);
 
         // The pop happens before the callback, so whatever the caller shows in response sits above
         // this screen's former place in the back stack.
         FragmentNavigator.PopFragment();
-        SubmitCallback(false, nominativo, scm, image);
+        SubmitCallback(false, nominativo, puntiFirma, image);
     }
 
     /// <summary>
@@ -163,13 +163,13 @@ class SignatureCaptureFragment : Fragment
     /// </summary>
     private void Cancel_button_Click(object sender, EventArgs e)
     {
-        string nominativo = ((EditText)view.FindViewById<Android.Widget.EditText>(Resource.Id.nominativo)).Text;
+        string nominativo = view.FindViewById<Android.Widget.EditText>(Resource.Id.nominativo).Text;
 
-        PointF[] scm = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).Points;
+        PointF[] puntiFirma = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).Points;
         Android.Graphics.Bitmap image = view.FindViewById<SignaturePadView>(Resource.Id.firmaNominativo).GetImage(Android.Graphics.Color.Black, Android.Graphics.Color.White, false, true);
 
         FragmentNavigator.PopFragment();
-        SubmitCallback(true, nominativo, scm, image);
+        SubmitCallback(true, nominativo, puntiFirma, image);
     }
 
     private void TraduciStringhe()
