@@ -40,7 +40,7 @@ class ImageCaptureFragment : Fragment
     public delegate void ImagesSelectedHandler(bool cancelled, List<Immagine> _listImmagini);
     public ImagesSelectedHandler ResultCallback;
 
-    private MainActivity menuOpener;
+    private MainActivity mainActivity;
     private View view;
     private Uri mImageUri;
     private Java.IO.File mediaFile;
@@ -49,14 +49,14 @@ class ImageCaptureFragment : Fragment
     /// type is given, the localized "document required" text is used in its place.
     /// </summary>
     private string messaggio = "";
-    private string ceck_string = "";
+    private string requestText = "";
  
-    private bool only_from_camera;
+    private bool required;
 
     private List<Immagine> list_Immagini = new List<Immagine>();
 
-    private int typeCheck;
-    private int tempoCorse;
+    private int position;
+    private int count;
 
     private System.Timers.Timer aTimer;
     /// <summary>
@@ -67,20 +67,20 @@ class ImageCaptureFragment : Fragment
 
 
 
-    public ImageCaptureFragment(string messaggio, string tipo_di_richiesta, string ceck_string, int typeCheck, int tempoCorse, bool only_from_camera, List<Immagine> _immagini)
+    public ImageCaptureFragment(string messaggio, string tipo_di_richiesta, string requestText, int position, int count, bool required, List<Immagine> _immagini)
     {
         list_Immagini = new List<Immagine>();
         currentfiles = new List<string>();
 
-        this.only_from_camera = only_from_camera;
+        this.required = required;
         if (tipo_di_richiesta.IsValorizzato())
             this.messaggio = messaggio + StringsMessage.endchar + tipo_di_richiesta;
         else
             this.messaggio = messaggio + StringsMessage.endchar + LocalizedText.GetTranslation(StringsMessage.doc_obbligatoro);
 
-        this.ceck_string = ceck_string;
-        this.typeCheck = typeCheck;
-        this.tempoCorse = tempoCorse;
+        this.requestText = requestText;
+        this.position = position;
+        this.count = count;
 
         // The list passed in is copied element by element, so adding or removing items here does
         // not change the caller's list.
@@ -97,7 +97,7 @@ class ImageCaptureFragment : Fragment
         // process, not only for this fragment.
         StrictMode.SetVmPolicy(new StrictMode.VmPolicy.Builder().Build());
         base.OnCreate(savedInstanceState);
-        menuOpener = (MainActivity)Activity;
+        mainActivity = (MainActivity)Activity;
     }
 
     [Obsolete]
@@ -131,7 +131,7 @@ class ImageCaptureFragment : Fragment
         Annulla_Documento.Visibility = ViewStates.Gone;
 
 
-        if (typeCheck == 1)
+        if (position == 1)
         {
             Cancel_Button.Visibility = ViewStates.Gone;
         }
@@ -140,9 +140,9 @@ class ImageCaptureFragment : Fragment
 
 
         view.FindViewById<TextView>(Resource.Id.text_titolo).Text = messaggio;
-        view.FindViewById<TextView>(Resource.Id.text_richiesta).Text = ceck_string;
+        view.FindViewById<TextView>(Resource.Id.text_richiesta).Text = requestText;
 
-        GridLayoutHelper.HideIndicatorImages(view, typeCheck, tempoCorse);
+        GridLayoutHelper.HideIndicatorImages(view, position, count);
 
         TraduciStringhe();
 
@@ -187,7 +187,7 @@ class ImageCaptureFragment : Fragment
 
     private void Open_Documento_Click(object sender, EventArgs e)
     {
-        if (!Dialogs.CheckIntentDemand(menuOpener))
+        if (!Dialogs.CheckIntentDemand(mainActivity))
             return;         
 
         // Photos are written under the app-specific pictures directory, which is created the first
@@ -215,7 +215,7 @@ class ImageCaptureFragment : Fragment
       
 
 
-        if (!Dialogs.CheckExternalStorageMemory(menuOpener))
+        if (!Dialogs.CheckExternalStorageMemory(mainActivity))
             return;
 
         try
@@ -288,7 +288,7 @@ class ImageCaptureFragment : Fragment
 
         Accept_Button.Enabled = true;
 
-        if (typeCheck > 1)
+        if (position > 1)
         {
             Cancel_Button.Enabled = true;
         }
@@ -310,13 +310,13 @@ class ImageCaptureFragment : Fragment
 
     private void Accept_Button_Click(object sender, EventArgs arg)
     {
-        // The empty-list check applies only when only_from_camera is true. Otherwise Accept may
+        // The empty-list check applies only when required is true. Otherwise Accept may
         // return an empty list.
-        if (only_from_camera)
+        if (required)
         {
             if (list_Immagini.Count == 0)
             {
-                menuOpener.RunOnUiThread(() => Dialogs.ShowMessage(menuOpener, LocalizedText.GetTranslation(StringResolver.Get(39170))));
+                mainActivity.RunOnUiThread(() => Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39170))));
                 return;
             }
         }
@@ -346,7 +346,7 @@ class ImageCaptureFragment : Fragment
             }
             catch
             {
-                Dialogs.ShowMessage(menuOpener, LocalizedText.GetTranslation(StringsMessage.cartella_inesistente));
+                Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation(StringsMessage.cartella_inesistente));
                 return;
             }
 
@@ -362,9 +362,9 @@ class ImageCaptureFragment : Fragment
         }
         catch (Exception)
         {
-            menuOpener.RunOnUiThread(() =>
+            mainActivity.RunOnUiThread(() =>
             {
-                Toast.MakeText(menuOpener, LocalizedText.GetTranslation(StringResolver.Get(39401)), ToastLength.Long).Show();
+                Toast.MakeText(mainActivity, LocalizedText.GetTranslation(StringResolver.Get(39401)), ToastLength.Long).Show();
 
             });
 
@@ -372,7 +372,7 @@ class ImageCaptureFragment : Fragment
             // thread is not blocked meanwhile.
             Uri _store_uri = Uri.Parse(StringResolver.Get(38255));
             Intent _store_intent = new Intent(StringResolver.Get(38080), _store_uri);
-            new Handler(Looper.MainLooper).PostDelayed(() => menuOpener.StartActivity(_store_intent), 1000);
+            new Handler(Looper.MainLooper).PostDelayed(() => mainActivity.StartActivity(_store_intent), 1000);
             return;
         }
 
@@ -389,7 +389,7 @@ class ImageCaptureFragment : Fragment
         Open_Documento.Enabled = false;
         Accept_Button.Enabled = false;
 
-        if (typeCheck > 1)
+        if (position > 1)
         {
             Cancel_Button.Enabled = false;
         }
@@ -474,7 +474,7 @@ class ImageCaptureFragment : Fragment
 
                         // The list is added to on the UI thread, where it is also refreshed,
                         // trimmed and accepted.
-                        menuOpener.RunOnUiThread(() => { list_Immagini.Add(nuova); RefreshListImmagini(); });
+                        mainActivity.RunOnUiThread(() => { list_Immagini.Add(nuova); RefreshListImmagini(); });
                         currentfiles.Add(item);
 
                     }
@@ -509,24 +509,24 @@ class ImageCaptureFragment : Fragment
         foreach (Immagine _immagine in list_Immagini)
         {
 
-            ImageItem freeze = null;
+            ImageItem item = null;
 
-            freeze = new ImageItem
+            item = new ImageItem
             {
                 Key = _immagine.Key,
                 frame_image = _immagine.BmpThumbNail
 
             };
 
-            Lista_item_foto.Add(freeze);
+            Lista_item_foto.Add(item);
 
            
         }
 
-        ActionButtonAdapter ListaDocs = new ActionButtonAdapter(menuOpener, Lista_item_foto);
+        ActionButtonAdapter ListaDocs = new ActionButtonAdapter(mainActivity, Lista_item_foto);
         ListaDocs.Callback = new ActionButtonAdapter.StatusCallback(RimuoviImmagine);
 
-        menuOpener.RunOnUiThread(() =>
+        mainActivity.RunOnUiThread(() =>
         {
             view.FindViewById<ListView>(Resource.Id.lista_immagini_documenti).Adapter = ListaDocs;
         });
