@@ -10,7 +10,7 @@ using Android.Util;
 
 namespace DalveRa {
     class SplitPaymentFragment : Fragment {
-        public delegate void ResultCallback(Boolean IsCard, decimal TotalProvided, decimal AmountToPayFirst, decimal AmountToPaySecond);
+        public delegate void ResultCallback(Boolean Back, decimal CardAmount, decimal OtherAmount, decimal CashAmount);
         public ResultCallback Callback;
 
         MainActivity activity;
@@ -20,37 +20,37 @@ namespace DalveRa {
         String CurrencyTarif;
         decimal TotaleProvided;
         decimal Contribution;
-        decimal DiscounPayment;
-        decimal InCash;
-        decimal OtherPayment;
-        Boolean _inCash;
+        decimal CardAmount;
+        decimal OtherAmount;
+        decimal CashAmount;
+        Boolean _cardPayment;
         Boolean _otherPayment;
-        Boolean _discountPayment;
-        int MethodPayment;
-        int CurrencyPacked;
+        Boolean _cashPayment;
+        int PageIndex;
+        int PageCount;
 
         /// <summary>
         /// Every value is stored as given, and nothing is validated here. Callback must be assigned
         /// before any button is pressed, because every handler invokes it without a null check.
         /// </summary>
-        public SplitPaymentFragment(String _TravelId, int _MethodPayment, int _CurrencyPacked, String _CurrencyTarif, decimal _TotaleProvided, decimal _Contribution, Boolean _InCash, Boolean _OtherPayments, Boolean _DiscountPayment, decimal _DiscountPayments, decimal _InCashs, decimal _OtherPaymentss) {
+        public SplitPaymentFragment(String _TravelId, int _PageIndex, int _PageCount, String _CurrencyTarif, decimal _TotaleProvided, decimal _Contribution, Boolean _CardPayment, Boolean _OtherPayments, Boolean _CashPayment, decimal _CardAmount, decimal _OtherAmount, decimal _CashAmount) {
             TravelId = "";
             CurrencyTarif = "";
 
             CurrencyTarif = _CurrencyTarif;
 
-            DiscounPayment = _DiscountPayments;
+            CardAmount = _CardAmount;
             TotaleProvided = _TotaleProvided;
             Contribution = _Contribution;
-            _inCash = _InCash;
+            _cardPayment = _CardPayment;
             _otherPayment = _OtherPayments;
-            _discountPayment = _DiscountPayment;
-            InCash = _InCashs;
-            OtherPayment = _OtherPaymentss;
+            _cashPayment = _CashPayment;
+            OtherAmount = _OtherAmount;
+            CashAmount = _CashAmount;
 
             TravelId = _TravelId;
-            MethodPayment = _MethodPayment;
-            CurrencyPacked = _CurrencyPacked;
+            PageIndex = _PageIndex;
+            PageCount = _PageCount;
         }
 
         public override void OnCreate(Bundle savedInstanceState) {
@@ -82,42 +82,42 @@ namespace DalveRa {
             TextView TextViewOther = View.FindViewById<TextView>(Resource.Id.AltroRideLabel);
 
             // Each flag hides one edit field with its label and disables one quick-pay button.
-            // _inCash controls the AlreadyRide field and the card button.
-            if (!_inCash) {
-                ((View)EditextAlt).Visibility = ViewStates.Gone;
-                ((View)TextViewAlt).Visibility = ViewStates.Gone;
-                ((View)ButtonCard).Enabled = false;
+            // _cardPayment controls the AlreadyRide field and the card button.
+            if (!_cardPayment) {
+                EditextAlt.Visibility = ViewStates.Gone;
+                TextViewAlt.Visibility = ViewStates.Gone;
+                ButtonCard.Enabled = false;
             }
             
             // _otherPayment controls the ScotRide field and the "other" button.
             if (!_otherPayment) {
-                ((View)EditextDiscount).Visibility = ViewStates.Gone;
-                ((View)TextViewDiscount).Visibility = ViewStates.Gone;
-                ((View)ButtonOther).Enabled = false;
+                EditextDiscount.Visibility = ViewStates.Gone;
+                TextViewDiscount.Visibility = ViewStates.Gone;
+                ButtonOther.Enabled = false;
             }
             
-            // _discountPayment controls the CashRide field and the cash button.
-            if (!_discountPayment) {
-                ((View)EditextCash).Visibility = ViewStates.Gone;
-                ((View)TextViewCash).Visibility = ViewStates.Gone;
-                ((View)ButtonCash).Enabled = false;
+            // _cashPayment controls the CashRide field and the cash button.
+            if (!_cashPayment) {
+                EditextCash.Visibility = ViewStates.Gone;
+                TextViewCash.Visibility = ViewStates.Gone;
+                ButtonCash.Enabled = false;
             }
             
             // A zero contribution hides every split field, but the quick buttons keep the state
             // set above. The fields are still filled and still read by the register handler.
             if(Contribution == 0){
-                ((View)TextViewOther).Visibility = ViewStates.Gone;
-                ((View)EditextAlt).Visibility = ViewStates.Gone;
-                ((View)TextViewAlt).Visibility = ViewStates.Gone;
-                ((View)EditextDiscount).Visibility = ViewStates.Gone;
-                ((View)TextViewDiscount).Visibility = ViewStates.Gone;
-                ((View)EditextCash).Visibility = ViewStates.Gone;
-                ((View)TextViewCash).Visibility = ViewStates.Gone;
+                TextViewOther.Visibility = ViewStates.Gone;
+                EditextAlt.Visibility = ViewStates.Gone;
+                TextViewAlt.Visibility = ViewStates.Gone;
+                EditextDiscount.Visibility = ViewStates.Gone;
+                TextViewDiscount.Visibility = ViewStates.Gone;
+                EditextCash.Visibility = ViewStates.Gone;
+                TextViewCash.Visibility = ViewStates.Gone;
             }
 
-            ((TextView)EditextAlt).Text = this.DiscounPayment.ToString();
-            ((TextView)EditextDiscount).Text = this.InCash.ToString();
-            ((TextView)EditextCash).Text = this.OtherPayment.ToString();
+            EditextAlt.Text = this.CardAmount.ToString();
+            EditextDiscount.Text = this.OtherAmount.ToString();
+            EditextCash.Text = this.CashAmount.ToString();
 
             // TranslateMy runs again at the end of this method. Both calls set the same fixed
             // texts, so this first call only matters if something in between reads those labels.
@@ -126,57 +126,57 @@ namespace DalveRa {
             
             ButtonBack.Click += ButtonBack_Click;
             ButtonRefesh.Click += ButtonRefesh_Click;
-            ((View)ButtonRegister).Click += (IntPtr, _) => {
+            ButtonRegister.Click += (sender, _) => {
                 // The three fields are read again from View rather than from the locals captured
                 // above, so this handler sees whatever is currently in the inflated layout. Each
                 // text goes through ToDecimal before any check is made.
-                decimal discountPayments = ((TextView)View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra)).Text.ToDecimal();
-                decimal inCashs = ((TextView)View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra)).Text.ToDecimal();
-                decimal otherPayments = ((TextView)View.FindViewById<EditText>(Resource.Id.CashRideExtra)).Text.ToDecimal();
+                decimal cardAmount = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
+                decimal otherAmount = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
+                decimal cashAmount = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
 
                 // The split is accepted only if its sum lies between TotaleProvided minus
                 // Contribution and TotaleProvided plus Contribution, both ends included. With a
                 // fare of 20.00 and a contribution of 2.00, any sum from 18.00 to 22.00 passes,
                 // 22.01 is rejected here and 17.99 below. With a zero contribution, the sum must
                 // equal the fare exactly.
-                if ((discountPayments + inCashs + otherPayments) > (this.TotaleProvided + this.Contribution)) { //se maggiore messaggio
+                if ((cardAmount + otherAmount + cashAmount) > (this.TotaleProvided + this.Contribution)) { //se maggiore messaggio
                     activity.RunOnUiThread(RideSummaTroppAlta);
                     return;
                 }
                 
                 
-                if ((discountPayments + inCashs + otherPayments) < (this.TotaleProvided - this.Contribution)) {  //se minore messaggio
+                if ((cardAmount + otherAmount + cashAmount) < (this.TotaleProvided - this.Contribution)) {  //se minore messaggio
                     activity.RunOnUiThread(RideSummaSottoStimata);
                     return;
                 }
 
                 // The fragment is popped before the callback runs, so the receiver gets the
-                // amounts after this screen has left the stack. IsCard is false for every button
+                // amounts after this screen has left the stack. Back is false for every button
                 // except the refresh one.
                 FragmentNavigator.PopFragment();
                 
 
                 // The amounts are passed in field order: the AlreadyRide field first, then
-                // ScotRide, then CashRide. They match the constructor's _DiscountPayments,
-                // _InCashs and _OtherPaymentss that prefilled them.
-                this.Callback.Invoke(false, discountPayments, inCashs, otherPayments);
+                // ScotRide, then CashRide. They match the constructor's _CardAmount,
+                // _OtherAmount and _CashAmount that prefilled them.
+                this.Callback.Invoke(false, cardAmount, otherAmount, cashAmount);
             };
-            ((View)ButtonCard).Click += (IntPtr, _) => {
+            ButtonCard.Click += (sender, _) => {
                 FragmentNavigator.PopFragment();
                 
 
-                // For card, the whole fare goes in the TotalProvided slot. Contribution is not
+                // For card, the whole fare goes in the CardAmount slot. Contribution is not
                 // added to it.
                 this.Callback.Invoke(false, this.TotaleProvided, decimal.Zero, decimal.Zero);
             };
-            ((View)ButtonCash).Click += (IntPtr, _) => {
+            ButtonCash.Click += (sender, _) => {
                 FragmentNavigator.PopFragment();
                 
 
                 // For cash, the whole fare goes in the last slot, and the other two are zero.
                 this.Callback.Invoke(false, decimal.Zero, decimal.Zero, this.TotaleProvided);
             };
-            ((View)ButtonOther).Click += (IntPtr, _) => {
+            ButtonOther.Click += (sender, _) => {
                 FragmentNavigator.PopFragment();
                 
 
@@ -184,9 +184,9 @@ namespace DalveRa {
                 this.Callback.Invoke(false, decimal.Zero,this.TotaleProvided,decimal.Zero);
             };
 
-            // MethodPayment 1 removes the refresh button, so its IsCard=true callback cannot fire.
-            if (this.MethodPayment == 1) {
-                ((View)ButtonRefesh).Visibility = ViewStates.Gone;
+            // PageIndex 1 removes the refresh button, so its Back=true callback cannot fire.
+            if (this.PageIndex == 1) {
+                ButtonRefesh.Visibility = ViewStates.Gone;
             }
 
             String message = LocalizedText.GetTranslation("Dorivevi_TravelCompleted");
@@ -199,7 +199,7 @@ namespace DalveRa {
             View.FindViewById<TextView>(Resource.Id.TextRitiro).Text = message;
             View.FindViewById<TextView>(Resource.Id.TravelIdRide).Text = this.TravelId;
 
-            GridLayoutHelper.HideIndicatorImages(View, this.MethodPayment, this.CurrencyPacked);
+            GridLayoutHelper.HideIndicatorImages(View, this.PageIndex, this.PageCount);
             this.TranslateMy();
 
             return View;
@@ -222,27 +222,27 @@ namespace DalveRa {
         }
         
         private void ButtonRefesh_Click(object sender, EventArgs e) {
-            decimal discountPayments = ((TextView)View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra)).Text.ToDecimal();
-            decimal inCashs = ((TextView)View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra)).Text.ToDecimal();
-            decimal otherPayments = ((TextView)View.FindViewById<EditText>(Resource.Id.CashRideExtra)).Text.ToDecimal();
+            decimal cardAmount = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
+            decimal otherAmount = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
+            decimal cashAmount = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
 
             FragmentNavigator.PopFragment();
 
-            // This handler skips both sum checks and reports IsCard as true with the raw field
+            // This handler skips both sum checks and reports Back as true with the raw field
             // values.
-            this.Callback.Invoke(true, discountPayments, inCashs, otherPayments);
+            this.Callback.Invoke(true, cardAmount, otherAmount, cashAmount);
         }
 
         private void TranslateMy() {
             View.FindViewById<TextView>(Resource.Id.FinishCompleteRideTravel).Text = LocalizedText.GetTranslation("Dorivevi_PayMethod");
 
-            ((Button)View.FindViewById<Button>(Resource.Id.RegistraRide)).Text = LocalizedText.GetTranslation("Dorivevi_RegPayment");
+            View.FindViewById<Button>(Resource.Id.RegistraRide).Text = LocalizedText.GetTranslation("Dorivevi_RegPayment");
 
             View.FindViewById<TextView>(Resource.Id.CashRideLabel).Text = LocalizedText.GetTranslation("Dorivevi_Cash");
-            ((Button)View.FindViewById<Button>(Resource.Id.ContantiRide)).Text = LocalizedText.GetTranslation("Dorivevi_Cash");
+            View.FindViewById<Button>(Resource.Id.ContantiRide).Text = LocalizedText.GetTranslation("Dorivevi_Cash");
             
             View.FindViewById<TextView>(Resource.Id.AltroRideLabel).Text = LocalizedText.GetTranslation("Dorivevi_Other");
-            ((Button)View.FindViewById<Button>(Resource.Id.AltroRide)).Text = LocalizedText.GetTranslation("Dorivevi_Other");
+            View.FindViewById<Button>(Resource.Id.AltroRide).Text = LocalizedText.GetTranslation("Dorivevi_Other");
 
             View.FindViewById<TextView>(Resource.Id.AmountRideLabel).Text = LocalizedText.GetTranslation("Dorivevi_Amount");
 
@@ -250,8 +250,8 @@ namespace DalveRa {
             
             View.FindViewById<TextView>(Resource.Id.AlreadyRideExtra).Text = LocalizedText.GetTranslation("Dorivevi_InCredit");
             
-            ((Button)View.FindViewById<Button>(Resource.Id.RefreshLast4digtRide)).Text = LocalizedText.GetTranslation("Dorivevi_Back");
-            ((Button)View.FindViewById<Button>(Resource.Id.CartaRide)).Text = LocalizedText.GetTranslation("Dorivevi_Card");
+            View.FindViewById<Button>(Resource.Id.RefreshLast4digtRide).Text = LocalizedText.GetTranslation("Dorivevi_Back");
+            View.FindViewById<Button>(Resource.Id.CartaRide).Text = LocalizedText.GetTranslation("Dorivevi_Card");
         }
     }
 }
