@@ -19,7 +19,7 @@ namespace DalveRa
             try
             {
                 // ImageDecoder exists only from API 28; older devices fall back to BitmapFactory.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 28)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.P)
                 {
                     imageBitmap = ImageDecoder.DecodeBitmap(
                    ImageDecoder.CreateSource(Application.Context.ContentResolver,
@@ -35,7 +35,7 @@ namespace DalveRa
             }
             catch (Exception ex)
             {
-                var m = ex.Message;
+                var message = ex.Message;
             }
             return imageBitmap;
         }
@@ -48,7 +48,7 @@ namespace DalveRa
             BitmapFactory.Options options)
         {
             Bitmap imageBitmap = null;
-            if ((int)Android.OS.Build.VERSION.SdkInt < 28)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.P)
             {
                 using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
                 {
@@ -65,15 +65,15 @@ namespace DalveRa
             return imageBitmap;
         }
 
-        public static Bitmap GetThumbnail(Android.Net.Uri FileName, int width, int height)
+        public static Bitmap GetThumbnail(Android.Net.Uri imageUri, int width, int height)
         {
-            var imageBitmap = GetBitmap(FileName);
+            var imageBitmap = GetBitmap(imageUri);
             int degrees=0;
             // On API 28 and above no EXIF rotation is applied. Only older devices get the
             // orientation read below.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 28)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.P)
             {
-                degrees = GetRotationFromExif(FileName);
+                degrees = GetRotationFromExif(imageUri);
             }
             else
             {
@@ -95,7 +95,7 @@ namespace DalveRa
         /// </summary>
         private static int GetRotationFromExif(Android.Net.Uri imageUri)
         {
-            int num = 0;
+            int degrees = 0;
             // The reader does not close the stream it is given, so the stream is closed here.
             using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
             using (var exifInterface = new AndroidX.ExifInterface.Media.ExifInterface(stream))
@@ -104,22 +104,22 @@ namespace DalveRa
                 switch (orientation)
                 {
                     case 6:
-                        num = 90;
+                        degrees = 90;
                         break;
                     case 3:
-                        num = 180;
+                        degrees = 180;
                         break;
                     case 8:
-                        num = 270;
+                        degrees = 270;
                         break;
                 }
             }
 
-            return num;
+            return degrees;
         }
         private static int GetRotationFromExif(string fileName)
         {
-            int num = 0;
+            int degrees = 0;
             using (var exifInterface = new AndroidX.ExifInterface.Media.ExifInterface(
                 fileName))
             {
@@ -127,18 +127,18 @@ namespace DalveRa
                 switch (orientation)
                 {
                     case 6:
-                        num = 90;
+                        degrees = 90;
                         break;
                     case 3:
-                        num = 180;
+                        degrees = 180;
                         break;
                     case 8:
-                        num = 270;
+                        degrees = 270;
                         break;
                 }
             }
 
-            return num;
+            return degrees;
         }
 
 
@@ -171,19 +171,19 @@ namespace DalveRa
             return BitmapFactory.DecodeFile(fileName, options);
         }
 
-        public static Bitmap LoadAndRotateBitmap(Android.Net.Uri fileName)
+        public static Bitmap LoadAndRotateBitmap(Android.Net.Uri imageUri)
         {
             Bitmap img;
             var options = new BitmapFactory.Options
             {
                 InJustDecodeBounds = false
             };
-            using (var stream = Application.Context.ContentResolver.OpenInputStream(fileName))
+            using (var stream = Application.Context.ContentResolver.OpenInputStream(imageUri))
             {
                 img = BitmapFactory.DecodeStream(stream, null, options);
             }
             // rotate it if necessary
-            int degrees = GetRotationFromExif(fileName);
+            int degrees = GetRotationFromExif(imageUri);
             // Rotation makes a new bitmap; when no rotation is needed the decoded one is returned
             // unchanged.
             return degrees == 0 ? img : RotateBitmap(img, degrees);
@@ -255,8 +255,7 @@ namespace DalveRa
             matrix.PostScale(scaleWidth, scaleHeight);
 
             // Create a new bitmap and return it
-            Bitmap resizedBitmap = Bitmap.CreateBitmap(bm, 0, 0, width, height, matrix, false);
-            return resizedBitmap;
+            return Bitmap.CreateBitmap(bm, 0, 0, width, height, matrix, false);
 
         }
 
