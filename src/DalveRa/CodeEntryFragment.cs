@@ -706,7 +706,7 @@ namespace DalveRa
         }
 
         /// <summary>
-        /// The labels with IDs ending in 513 through 516 share one translated prefix plus a
+        /// The labels code_row_label_1 through code_row_label_4 share one translated prefix plus a
         /// separate suffix each. The three labels in each row group share the same three
         /// translation keys.
         /// </summary>
