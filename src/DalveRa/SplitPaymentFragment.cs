@@ -10,7 +10,7 @@ using Android.Util;
 
 namespace DalveRa {
     class SplitPaymentFragment : Fragment {
-        public delegate void ResultCallback(Boolean Back, decimal CardAmount, decimal OtherAmount, decimal CashAmount);
+        public delegate void ResultCallback(Boolean Back, decimal TotalProvided, decimal AmountToPayFirst, decimal AmountToPaySecond);
         public ResultCallback Callback;
 
         MainActivity activity;
@@ -20,12 +20,12 @@ namespace DalveRa {
         String CurrencyTarif;
         decimal TotaleProvided;
         decimal Contribution;
-        decimal CardAmount;
-        decimal OtherAmount;
-        decimal CashAmount;
-        Boolean _cardPayment;
+        decimal DiscounPayment;
+        decimal InCash;
+        decimal OtherPayment;
+        Boolean _inCash;
         Boolean _otherPayment;
-        Boolean _cashPayment;
+        Boolean _discountPayment;
         int PageIndex;
         int PageCount;
 
@@ -33,20 +33,20 @@ namespace DalveRa {
         /// Every value is stored as given, and nothing is validated here. Callback must be assigned
         /// before any button is pressed, because every handler invokes it without a null check.
         /// </summary>
-        public SplitPaymentFragment(String _TravelId, int _PageIndex, int _PageCount, String _CurrencyTarif, decimal _TotaleProvided, decimal _Contribution, Boolean _CardPayment, Boolean _OtherPayments, Boolean _CashPayment, decimal _CardAmount, decimal _OtherAmount, decimal _CashAmount) {
+        public SplitPaymentFragment(String _TravelId, int _PageIndex, int _PageCount, String _CurrencyTarif, decimal _TotaleProvided, decimal _Contribution, Boolean _InCash, Boolean _OtherPayments, Boolean _DiscountPayment, decimal _DiscountPayments, decimal _InCashs, decimal _OtherPaymentss) {
             TravelId = "";
             CurrencyTarif = "";
 
             CurrencyTarif = _CurrencyTarif;
 
-            CardAmount = _CardAmount;
+            DiscounPayment = _DiscountPayments;
             TotaleProvided = _TotaleProvided;
             Contribution = _Contribution;
-            _cardPayment = _CardPayment;
+            _inCash = _InCash;
             _otherPayment = _OtherPayments;
-            _cashPayment = _CashPayment;
-            OtherAmount = _OtherAmount;
-            CashAmount = _CashAmount;
+            _discountPayment = _DiscountPayment;
+            InCash = _InCashs;
+            OtherPayment = _OtherPaymentss;
 
             TravelId = _TravelId;
             PageIndex = _PageIndex;
@@ -82,8 +82,8 @@ namespace DalveRa {
             TextView TextViewOther = View.FindViewById<TextView>(Resource.Id.AltroRideLabel);
 
             // Each flag hides one edit field with its label and disables one quick-pay button.
-            // _cardPayment controls the AlreadyRide field and the card button.
-            if (!_cardPayment) {
+            // _inCash controls the AlreadyRide field and the card button.
+            if (!_inCash) {
                 EditextAlt.Visibility = ViewStates.Gone;
                 TextViewAlt.Visibility = ViewStates.Gone;
                 ButtonCard.Enabled = false;
@@ -96,8 +96,8 @@ namespace DalveRa {
                 ButtonOther.Enabled = false;
             }
             
-            // _cashPayment controls the CashRide field and the cash button.
-            if (!_cashPayment) {
+            // _discountPayment controls the CashRide field and the cash button.
+            if (!_discountPayment) {
                 EditextCash.Visibility = ViewStates.Gone;
                 TextViewCash.Visibility = ViewStates.Gone;
                 ButtonCash.Enabled = false;
@@ -115,9 +115,9 @@ namespace DalveRa {
                 TextViewCash.Visibility = ViewStates.Gone;
             }
 
-            EditextAlt.Text = this.CardAmount.ToString();
-            EditextDiscount.Text = this.OtherAmount.ToString();
-            EditextCash.Text = this.CashAmount.ToString();
+            EditextAlt.Text = this.DiscounPayment.ToString();
+            EditextDiscount.Text = this.InCash.ToString();
+            EditextCash.Text = this.OtherPayment.ToString();
 
             // TranslateMy runs again at the end of this method. Both calls set the same fixed
             // texts, so this first call only matters if something in between reads those labels.
@@ -130,22 +130,22 @@ namespace DalveRa {
                 // The three fields are read again from View rather than from the locals captured
                 // above, so this handler sees whatever is currently in the inflated layout. Each
                 // text goes through ToDecimal before any check is made.
-                decimal cardAmount = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
-                decimal otherAmount = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
-                decimal cashAmount = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
+                decimal discountPayments = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
+                decimal inCashs = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
+                decimal otherPayments = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
 
                 // The split is accepted only if its sum lies between TotaleProvided minus
                 // Contribution and TotaleProvided plus Contribution, both ends included. With a
                 // fare of 20.00 and a contribution of 2.00, any sum from 18.00 to 22.00 passes,
                 // 22.01 is rejected here and 17.99 below. With a zero contribution, the sum must
                 // equal the fare exactly.
-                if ((cardAmount + otherAmount + cashAmount) > (this.TotaleProvided + this.Contribution)) { //se maggiore messaggio
+                if ((discountPayments + inCashs + otherPayments) > (this.TotaleProvided + this.Contribution)) { //se maggiore messaggio
                     activity.RunOnUiThread(RideSummaTroppAlta);
                     return;
                 }
                 
                 
-                if ((cardAmount + otherAmount + cashAmount) < (this.TotaleProvided - this.Contribution)) {  //se minore messaggio
+                if ((discountPayments + inCashs + otherPayments) < (this.TotaleProvided - this.Contribution)) {  //se minore messaggio
                     activity.RunOnUiThread(RideSummaSottoStimata);
                     return;
                 }
@@ -157,15 +157,15 @@ namespace DalveRa {
                 
 
                 // The amounts are passed in field order: the AlreadyRide field first, then
-                // ScotRide, then CashRide. They match the constructor's _CardAmount,
-                // _OtherAmount and _CashAmount that prefilled them.
-                this.Callback.Invoke(false, cardAmount, otherAmount, cashAmount);
+                // ScotRide, then CashRide. They match the constructor's _DiscountPayments,
+                // _InCashs and _OtherPaymentss that prefilled them.
+                this.Callback.Invoke(false, discountPayments, inCashs, otherPayments);
             };
             ButtonCard.Click += (sender, _) => {
                 FragmentNavigator.PopFragment();
                 
 
-                // For card, the whole fare goes in the CardAmount slot. Contribution is not
+                // For card, the whole fare goes in the TotalProvided slot. Contribution is not
                 // added to it.
                 this.Callback.Invoke(false, this.TotaleProvided, decimal.Zero, decimal.Zero);
             };
@@ -222,15 +222,15 @@ namespace DalveRa {
         }
         
         private void ButtonRefesh_Click(object sender, EventArgs e) {
-            decimal cardAmount = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
-            decimal otherAmount = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
-            decimal cashAmount = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
+            decimal discountPayments = View.FindViewById<EditText>(Resource.Id.AlreadyRideEditExtra).Text.ToDecimal();
+            decimal inCashs = View.FindViewById<EditText>(Resource.Id.ScotRideEditExtra).Text.ToDecimal();
+            decimal otherPayments = View.FindViewById<EditText>(Resource.Id.CashRideExtra).Text.ToDecimal();
 
             FragmentNavigator.PopFragment();
 
             // This handler skips both sum checks and reports Back as true with the raw field
             // values.
-            this.Callback.Invoke(true, cardAmount, otherAmount, cashAmount);
+            this.Callback.Invoke(true, discountPayments, inCashs, otherPayments);
         }
 
         private void TranslateMy() {
