@@ -34,9 +34,9 @@ internal class ImageAttachFragment : Fragment
     /// <summary>
     /// The short is the location id; both the header text and the submitted record use it.
     /// </summary>
-    public ImageAttachFragment(short incomingSongIndex)
+    public ImageAttachFragment(short idLocazione)
     {
-        _idLocazione = incomingSongIndex;
+        _idLocazione = idLocazione;
     }
 
     public override void OnCreate(Bundle savedInstanceState)
@@ -316,30 +316,30 @@ internal class ImageAttachFragment : Fragment
         }
 
         //Aggiorna la variabile che contiene l'ubicazione
-        string ubicazione2 = "";
+        string testoUbicazione = "";
 
         if (_ubicazione.IsValorizzato())
         {
             // Only whether notes exist is shown, not their text.
-            ubicazione2 = LocalizedText.GetTranslation(StringResolver.Get(46967)) + StringResolver.Get(46749) + _ubicazione + StringResolver.Get(46736) + descrizione;
+            testoUbicazione = LocalizedText.GetTranslation(StringResolver.Get(46967)) + StringResolver.Get(46749) + _ubicazione + StringResolver.Get(46736) + descrizione;
         }
         else
         {
-            ubicazione2 = LocalizedText.GetTranslation("Ubicazione non rilevata");
+            testoUbicazione = LocalizedText.GetTranslation("Ubicazione non rilevata");
         }
 
         //Aggiorna il motivo
         if (_motivoStaffa.IsValorizzato())
         {
-            ubicazione2 = ubicazione2 + System.Environment.NewLine + LocalizedText.GetTranslation(StringResolver.Get(46783));
+            testoUbicazione = testoUbicazione + System.Environment.NewLine + LocalizedText.GetTranslation(StringResolver.Get(46783));
         }
         else
         {
-            ubicazione2 = ubicazione2 + System.Environment.NewLine + LocalizedText.GetTranslation("Motivo non rilevato");
+            testoUbicazione = testoUbicazione + System.Environment.NewLine + LocalizedText.GetTranslation("Motivo non rilevato");
         }
 
         //Aggiorna la TextView del layout
-        view.FindViewById<TextView>(Resource.Id.txtStaffe).Text = ubicazione2;
+        view.FindViewById<TextView>(Resource.Id.txtStaffe).Text = testoUbicazione;
     }
 
     /// <summary>
@@ -470,9 +470,9 @@ internal class CodeListFragment : Fragment
     private View view;
     private short _idLocazione;
 
-    public CodeListFragment(short incomingSongIndex)
+    public CodeListFragment(short idLocazione)
     {
-        _idLocazione = incomingSongIndex;
+        _idLocazione = idLocazione;
     }
 
     public override void OnCreate(Bundle savedInstanceState)
