@@ -49,7 +49,7 @@ class ItemActionsFragment : Fragment
 
         TextView titolo = rootView.FindViewById<TextView>(IdTitle);
 
-        Button cncv = rootView.FindViewById<Button>(IdCancel);
+        Button btn_annulla = rootView.FindViewById<Button>(IdCancel);
         Button btn_rientra = rootView.FindViewById<Button>(IdReturn);
         Button btn_carica = rootView.FindViewById<Button>(IdLoad);
         Button btn_cambia_stato = rootView.FindViewById<Button>(IdChangeStatus);
@@ -89,7 +89,7 @@ class ItemActionsFragment : Fragment
         }
 
         //Funzioni
-        cncv.Click += new EventHandler(this._cncv);
+        btn_annulla.Click += new EventHandler(this._btnAnnulla);
         // Handlers are attached on every OnCreateView, but each inflate produces fresh buttons, so
         // they never stack on one view.
         btn_rientra.Click += new EventHandler(this._btnRientra);
@@ -108,7 +108,7 @@ class ItemActionsFragment : Fragment
         return rootView;
     }
 
-    private void _cncv(object sender, EventArgs e) { FragmentNavigator.PopFragment(); }
+    private void _btnAnnulla(object sender, EventArgs e) { FragmentNavigator.PopFragment(); }
 
     private void _btnRientra(object sender, EventArgs e)
     {

@@ -84,15 +84,15 @@ class ItemBrowserFragment : Fragment
     //PRIVATE SUB
     private void __refresh()
     {
-        LocationListLoader rs = new LocationListLoader();
+        LocationListLoader loader = new LocationListLoader();
         // On a failed load, items stays empty and the list gets no adapter, so taps are ignored.
-        if (!rs.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowError(activity); });
+        if (!loader.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowError(activity); });
         else
         {
             // The adapter is set on the UI thread, yet items is assigned from the worker thread,
             // so a tap can briefly see the old empty list.
-            activity.RunOnUiThread(() => { rootView.FindViewById<ListView>(IdList).Adapter = new DetailItemAdapter(activity, rs.Locations); });
-            items = rs.Locations;
+            activity.RunOnUiThread(() => { rootView.FindViewById<ListView>(IdList).Adapter = new DetailItemAdapter(activity, loader.Locations); });
+            items = loader.Locations;
         }
     }
 
