@@ -37,15 +37,15 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
         // re-use an existing view, if one is available
         // otherwise create a new one
         View view = convertView;
-        ShortRecord vo = items[position];
+        ShortRecord item = items[position];
         // There is only one layout, so any recycled view can be reused as it is.
         if (view == null)
             view = context.LayoutInflater.Inflate(
                 Resource.Layout.list_item_detail, null);
 
         // Type and reference are each built by combining two labels into one display string.
-        string Tipo = Dialogs.CombineText(vo.SixthLabel, vo.SeventhLabel);
-        string Riferimento = Dialogs.CombineText(vo.EighthLabel, vo.NinthLabel);
+        string Tipo = Dialogs.CombineText(item.SixthLabel, item.SeventhLabel);
+        string Riferimento = Dialogs.CombineText(item.EighthLabel, item.NinthLabel);
 
         // The captions and values below are reassigned on every call so a recycled view shows no
         // leftover data from an earlier row.
@@ -58,21 +58,21 @@ class DetailItemAdapter : BaseAdapter<ShortRecord>
         LocalizedText.SetText(view, Resource.Id.label_527, StringResolver.Get(33871));
         LocalizedText.SetText(view, Resource.Id.label_551, StringResolver.Get(37349));
 
-        Dialogs.SetViewText(view, Resource.Id.value_546, vo.ThirdLabel);
-        Dialogs.SetViewText(view, Resource.Id.value_535, vo.FourthLabel);
-        Dialogs.SetViewText(view, Resource.Id.value_545, vo.FifthNumber.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_544, vo.ThirdNumber.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_534, vo.FourthNumber.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_532, vo.FifthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_546, item.ThirdLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_535, item.FourthLabel);
+        Dialogs.SetViewText(view, Resource.Id.value_545, item.FifthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_544, item.ThirdNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_534, item.FourthNumber.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_532, item.FifthLabel);
         Dialogs.SetViewText(view, Resource.Id.value_539, Tipo);
         Dialogs.SetViewText(view, Resource.Id.value_543, Riferimento);
 
         // Only these four groups switch visibility. FifthLabel, the type and the reference are
         // always left visible.
-        Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(vo.FourthLabel));
-        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.ThirdNumber));
-        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.FourthNumber));
-        Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(vo.FifthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(item.FourthLabel));
+        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.ThirdNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.FourthNumber));
+        Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(item.FifthNumber));
 		return view;
 	}
 }

@@ -61,7 +61,7 @@ class MixedItemAdapter : BaseAdapter<TextRecord>
         View view = convertView;
         // The initial value is always overwritten on the next lines by GetItemViewType.
         int TipoElemento = ViewTypeHeader;
-        TextRecord vo = items[position];
+        TextRecord item = items[position];
         TipoElemento = GetItemViewType(position);
 
         // A recycled convertView already matches this row's kind because ViewTypeCount and
@@ -92,27 +92,27 @@ class MixedItemAdapter : BaseAdapter<TextRecord>
             LocalizedText.SetText(view, Resource.Id.label_527, StringResolver.Get(34775));
             LocalizedText.SetText(view, Resource.Id.label_551, StringResolver.Get(34755));
 
-            Dialogs.SetViewText(view, Resource.Id.value_535, vo.SecondText);
-            Dialogs.SetViewText(view, Resource.Id.value_545, vo.FirstCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_544, vo.SecondCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_534, vo.ThirdCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_532, vo.ThirdText);
-            Dialogs.SetViewText(view, Resource.Id.value_539, vo.FourthText);
-            Dialogs.SetViewText(view, Resource.Id.value_543, vo.FifthText);
+            Dialogs.SetViewText(view, Resource.Id.value_535, item.SecondText);
+            Dialogs.SetViewText(view, Resource.Id.value_545, item.FirstCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_544, item.SecondCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_534, item.ThirdCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_532, item.ThirdText);
+            Dialogs.SetViewText(view, Resource.Id.value_539, item.FourthText);
+            Dialogs.SetViewText(view, Resource.Id.value_543, item.FifthText);
             Dialogs.SetViewText(view, Resource.Id.value_540, LocalizedText.GetTranslation(StringResolver.Get(34730)));
 
             // Each group is shown only when its value is present, so an empty text or an unset
             // count hides the whole group instead of showing a blank or a zero.
-            Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(vo.SecondText));
-            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.SecondCount));
-            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.ThirdCount));
-            Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(vo.FirstCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_484, Extensions_Stringhe.IsValorizzata(item.SecondText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.SecondCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.ThirdCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_492, Extensions_Int.IsValorizzato(item.FirstCount));
             // SixthText only controls visibility here; no text field in this row is filled from
             // it.
-            Dialogs.SetViewVisible(view, Resource.Id.group_488, Extensions_Stringhe.IsValorizzato(vo.SixthText));
-            Dialogs.SetViewVisible(view, Resource.Id.group_477, Extensions_Stringhe.IsValorizzato(vo.ThirdText));
-            Dialogs.SetViewVisible(view, Resource.Id.group_487, Extensions_Stringhe.IsValorizzata(vo.FourthText));
-            Dialogs.SetViewVisible(view, Resource.Id.group_490, Extensions_Stringhe.IsValorizzata(vo.FifthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_488, Extensions_Stringhe.IsValorizzato(item.SixthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_477, Extensions_Stringhe.IsValorizzato(item.ThirdText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_487, Extensions_Stringhe.IsValorizzata(item.FourthText));
+            Dialogs.SetViewVisible(view, Resource.Id.group_490, Extensions_Stringhe.IsValorizzata(item.FifthText));
         }
         else
         {
@@ -125,19 +125,19 @@ class MixedItemAdapter : BaseAdapter<TextRecord>
             LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(32854));
             LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(32890));
 
-            Dialogs.SetViewText(view, Resource.Id.value_542, vo.SeventhCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_536, vo.EighthText);
-            Dialogs.SetViewText(view, Resource.Id.value_538, vo.NinthText);
-            Dialogs.SetViewText(view, Resource.Id.value_537, vo.FourthCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_544, vo.FifthCount.ToString());
-            Dialogs.SetViewText(view, Resource.Id.value_534, vo.SixthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_542, item.SeventhCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_536, item.EighthText);
+            Dialogs.SetViewText(view, Resource.Id.value_538, item.NinthText);
+            Dialogs.SetViewText(view, Resource.Id.value_537, item.FourthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_544, item.FifthCount.ToString());
+            Dialogs.SetViewText(view, Resource.Id.value_534, item.SixthCount.ToString());
 
             // Unlike the footer, the header/item branch sets no visibility for EighthText or
             // NinthText, so those rows stay in whatever state the layout or the recycled view left
             // them.
-            Dialogs.SetViewVisible(view, Resource.Id.group_485, Extensions_Int.IsValorizzato(vo.FourthCount));
-            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(vo.FifthCount));
-            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(vo.SixthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_485, Extensions_Int.IsValorizzato(item.FourthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.FifthCount));
+            Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.SixthCount));
         }
         return view;
 	}
