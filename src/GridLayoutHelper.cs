@@ -66,11 +66,11 @@ class GridLayoutHelper
 
         int width = DpToPixels(120);
         int height = DpToPixels(120);
-        int buttonSize = maxHorBtn / width;
+        int buttonsPerRow = maxHorBtn / width;
         // No row holds more than 6 buttons.
-        if (buttonSize > 6)
+        if (buttonsPerRow > 6)
         {
-            buttonSize = 6;
+            buttonsPerRow = 6;
         }
 
         for (int i = 0; i < list.Count; i++)
@@ -83,15 +83,15 @@ class GridLayoutHelper
         }
 
         // Ceiling division. For 7 buttons at 3 per row, 7 / 3 = 2 and 2 * 3 < 7, so 3 rows.
-        int horBtnCount = list.Count / buttonSize;
-        if (horBtnCount * buttonSize < list.Count)
+        int rowCount = list.Count / buttonsPerRow;
+        if (rowCount * buttonsPerRow < list.Count)
         {
-            horBtnCount++;
+            rowCount++;
         }
 
         int positlayout = 1;
         int column = 0;
-        // Rows are filled in order with buttonSize buttons each. A button falls through the switch
+        // Rows are filled in order with buttonsPerRow buttons each. A button falls through the switch
         // when its row number passes the last case or its row is null. Such a button was already
         // removed from its layout, so it is not shown at all.
         for (int counter = 0; counter < list.Count; counter++)
@@ -131,16 +131,16 @@ class GridLayoutHelper
                     break;
             }
 
-            if (column == buttonSize)
+            if (column == buttonsPerRow)
             {
                 column = 0;
                 positlayout++;
             }
         }
 
-        // The rows after the horBtnCount filled ones are hidden. The numbers match the switch
+        // The rows after the rowCount filled ones are hidden. The numbers match the switch
         // cases, so 1 is linearH1.
-        for (int row = horBtnCount + 1; row <= 5; row++)
+        for (int row = rowCount + 1; row <= 5; row++)
         {
             switch (row)
             {
@@ -263,11 +263,11 @@ class GridLayoutHelper
         }
 
         // This layout always uses 3 buttons per row, so fillers and hidden rows follow that count.
-        int buttonSize = 3;
-        int horBtnCount = list.Count / buttonSize;
-        if (horBtnCount * buttonSize < list.Count)
+        int buttonsPerRow = 3;
+        int rowCount = list.Count / buttonsPerRow;
+        if (rowCount * buttonsPerRow < list.Count)
         {
-            horBtnCount++;
+            rowCount++;
         }
 
         int positlayout = 1;
@@ -309,14 +309,14 @@ class GridLayoutHelper
                     break;
             }
 
-            if (column == buttonSize)
+            if (column == buttonsPerRow)
             {
                 column = 0;
                 positlayout++;
             }
         }
 
-        for (int row = horBtnCount + 1; row <= 5; row++)
+        for (int row = rowCount + 1; row <= 5; row++)
         {
             switch (row)
             {
@@ -391,12 +391,12 @@ class GridLayoutHelper
         linear.AddView(filler);
         // The params are read back after AddView. At that point the row has given the child
         // LinearLayout.LayoutParams, which the cast needs and which carry LeftMargin.
-        LinearLayout.LayoutParams lparam4 = (LinearLayout.LayoutParams)linear.GetChildAt(linear.ChildCount - 1).LayoutParameters;
-        lparam4.Width = maxHorBtn;
-        lparam4.Height = height;
+        LinearLayout.LayoutParams lparam = (LinearLayout.LayoutParams)linear.GetChildAt(linear.ChildCount - 1).LayoutParameters;
+        lparam.Width = maxHorBtn;
+        lparam.Height = height;
         // The 2 dp left margin matches the gap counted into the multi-slot widths.
-        lparam4.LeftMargin = DpToPixels(2);
-        linear.GetChildAt(linear.ChildCount - 1).LayoutParameters = lparam4;
+        lparam.LeftMargin = DpToPixels(2);
+        linear.GetChildAt(linear.ChildCount - 1).LayoutParameters = lparam;
     }
 
     public static void DistributeChildren(LinearLayout lay11, LinearLayout lay12, LinearLayout lay13)
@@ -434,28 +434,28 @@ class GridLayoutHelper
 
         // The number of buttons per row is how many 74 dp slots fit in maxHorBtn.
         int maxPerRow = maxHorBtn / ConvertToDP(1, true);
-        int buttonSize = btnCount;
+        int buttonsPerRow = btnCount;
         int lastSpan = 1;
         if (btnCount > maxPerRow)
         {
-            buttonSize = maxPerRow;
+            buttonsPerRow = maxPerRow;
             // Lowers the column count until the last row's empty slots plus one are at most 3, so
             // the last button can stretch over them. For 7 buttons with maxPerRow 5: 2 rows give
             // 10 - 7 + 1 = 4 and are rejected; 4 columns give 8 - 7 + 1 = 2 and are accepted. The
             // loop always ends, because at 1 column lastSpan is 1.
             while (true)
             {
-                int horBtnCount = btnCount / buttonSize;
-                if (horBtnCount * buttonSize != btnCount)
+                int rowCount = btnCount / buttonsPerRow;
+                if (rowCount * buttonsPerRow != btnCount)
                 {
-                    horBtnCount++;
+                    rowCount++;
                 }
-                lastSpan = horBtnCount * buttonSize - btnCount + 1;
+                lastSpan = rowCount * buttonsPerRow - btnCount + 1;
                 if (lastSpan <= 3)
                 {
                     break;
                 }
-                buttonSize--;
+                buttonsPerRow--;
             }
         }
 
@@ -486,7 +486,7 @@ class GridLayoutHelper
                     break;
             }
 
-            if (column == buttonSize)
+            if (column == buttonsPerRow)
             {
                 column = 0;
                 positlayout++;
@@ -568,12 +568,12 @@ class GridLayoutHelper
         }
     }
 
-    private static int ConvertToDP(int param, bool useButtonWidths)
+    private static int ConvertToDP(int slots, bool useButtonWidths)
     {
         if (useButtonWidths)
         {
             // Widths for a span of 1 to 3 slots. Each step adds one slot plus a 2 dp gap.
-            switch (param)
+            switch (slots)
             {
                 case 1:
                     return DpToPixels(74);
@@ -586,7 +586,7 @@ class GridLayoutHelper
             }
         }
 
-        switch (param)
+        switch (slots)
         {
             case 1:
                 return DpToPixels(86);
@@ -606,7 +606,7 @@ class GridLayoutHelper
         return (int)(((float)DpToConvert) * Metrics.Density + 0.5f);
     }
 
-    public static void HideIndicatorImages(View rootView, int value, int visibleRuleCount)
+    public static void HideIndicatorImages(View rootView, int step, int stepCount)
     {
         List<ImageView> ImageList = new List<ImageView>();
         ImageList.Add(rootView.FindViewById<ImageView>(ReqImage1Id));
@@ -617,15 +617,15 @@ class GridLayoutHelper
         ImageList.Add(rootView.FindViewById<ImageView>(ReqImage6Id));
         ImageList.Add(rootView.FindViewById<ImageView>(ReqImage7Id));
 
-        // Indicators from index visibleRuleCount to the end are hidden. Values of 7 or more hide
+        // Indicators from index stepCount to the end are hidden. Values of 7 or more hide
         // none.
-        for (int counter = visibleRuleCount; counter < ImageList.Count; counter++)
+        for (int counter = stepCount; counter < ImageList.Count; counter++)
         {
             ImageList[counter].Visibility = ViewStates.Gone;
         }
 
-        // value is 1-based and must be from 1 to 7. The tick marks the indicator at that position
+        // step is 1-based and must be from 1 to 7. The tick marks the indicator at that position
         // even if it was just hidden.
-        ImageList[value - 1].SetImageResource(TickImageId);
+        ImageList[step - 1].SetImageResource(TickImageId);
     }
 }
