@@ -8,20 +8,20 @@ using Android.Widget;
 /// </summary>
 class GridLayoutHelper
 {
-    private const int ButtonBarLayoutId = 2131296588;
-    private const int Row11LayoutId = 2131296589;
-    private const int Row12LayoutId = 2131296590;
-    private const int Row13LayoutId = 2131296591;
-    private const int Row14LayoutId = 2131296592;
+    private const int ButtonBarLayoutId = Resource.Id.linearH1;
+    private const int Row11LayoutId = Resource.Id.linear11;
+    private const int Row12LayoutId = Resource.Id.linear12;
+    private const int Row13LayoutId = Resource.Id.linear13;
+    private const int Row14LayoutId = Resource.Id.linear14;
     private const int TransparentButtonStyleId = 2131755176;
-    private const int TickImageId = 2131230938;
-    private const int ReqImage1Id = 2131296263;
-    private const int ReqImage2Id = 2131296264;
-    private const int ReqImage3Id = 2131296265;
-    private const int ReqImage4Id = 2131296266;
-    private const int ReqImage5Id = 2131296267;
-    private const int ReqImage6Id = 2131296268;
-    private const int ReqImage7Id = 2131296269;
+    private const int TickImageId = Resource.Drawable.tick;
+    private const int ReqImage1Id = Resource.Id.step_dot_1;
+    private const int ReqImage2Id = Resource.Id.step_dot_2;
+    private const int ReqImage3Id = Resource.Id.step_dot_3;
+    private const int ReqImage4Id = Resource.Id.step_dot_4;
+    private const int ReqImage5Id = Resource.Id.step_dot_5;
+    private const int ReqImage6Id = Resource.Id.step_dot_6;
+    private const int ReqImage7Id = Resource.Id.step_dot_7;
 
     public static void LayoutButtonGrid(View rootView)
     {

@@ -9,17 +9,17 @@ using DalveRa;
 [Obsolete]
 class ItemActionsFragment : Fragment
 {
-    private const int LayoutSearch = 2131492925;
-    private const int IdCancel = 2131296377;
-    private const int IdTitle = 2131296558;
-    private const int IdList = 2131296603;
-    private const int IdSearchLabel = 2131296284;
-    private const int IdReturn = 2131296375;
-    private const int IdLoad = 2131296374;
-    private const int IdChangeStatus = 2131296373;
-    private const int IdClone = 2131296361;
-    private const int IdPhoto = 2131296371;
-    private const int IdExit = 2131296360;
+    private const int LayoutSearch = Resource.Layout.item_actions;
+    private const int IdCancel = Resource.Id.b_esci;
+    private const int IdTitle = Resource.Id.tv_actions_title;
+    private const int IdList = Resource.Id.lv_actions_rows;
+    private const int IdSearchLabel = Resource.Id.wizard_header;
+    private const int IdReturn = Resource.Id.btn_actions_return;
+    private const int IdLoad = Resource.Id.btn_actions_load;
+    private const int IdChangeStatus = Resource.Id.btn_actions_status;
+    private const int IdClone = Resource.Id.btn_actions_clone;
+    private const int IdPhoto = Resource.Id.btn_actions_photo;
+    private const int IdExit = Resource.Id.btn_actions_exit;
 
     public RefreshCallback Refresh;
     private MainActivity activity;

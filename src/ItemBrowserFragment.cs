@@ -8,9 +8,9 @@ using DalveRa;
 [System.Obsolete]
 class ItemBrowserFragment : Fragment
 {
-    private const int LayoutBrowser = 2131492956;
-    private const int IdCancel = 2131296377;
-    private const int IdList = 2131296595;
+    private const int LayoutBrowser = Resource.Layout.item_browser;
+    private const int IdCancel = Resource.Id.b_esci;
+    private const int IdList = Resource.Id.lv_locations;
 
     private MainActivity activity;
     private View rootView;
