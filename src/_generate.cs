@@ -163,18 +163,18 @@ internal class CircleProgressView : Android.Views.View
         this.progressPaint.Color = this.ProgressColor;
         this.progressPaint.AntiAlias = true;
         this.progressPaint.SetStyle(Android.Graphics.Paint.Style.Stroke);
-        this.progressPaint.StrokeWidth = (float) ProgressWidth;
+        this.progressPaint.StrokeWidth = ProgressWidth;
         this.trackPaint.Color = TrackColor;
         this.trackPaint.AntiAlias = true;
         this.trackPaint.SetStyle(Android.Graphics.Paint.Style.Stroke);
-        this.trackPaint.StrokeWidth = (float) this.TrackWidth;
+        this.trackPaint.StrokeWidth = this.TrackWidth;
         this.circlePaint.Color = InnerCircleColor;
         this.circlePaint.AntiAlias = true;
         this.circlePaint.SetStyle(Android.Graphics.Paint.Style.Fill);
         this.textPaint.Color = TextColor;
         this.textPaint.SetStyle(Android.Graphics.Paint.Style.Fill);
         this.textPaint.AntiAlias = true;
-        this.textPaint.TextSize = (float) TextSize;
+        this.textPaint.TextSize = TextSize;
     }
 
     private void UpdateBounds()
@@ -186,7 +186,7 @@ internal class CircleProgressView : Android.Views.View
         // Bounds come from LayoutParameters, not the measured size, so the view needs explicit
         // pixel width and height in its layout params before it is attached. With width 200,
         // offsets 5 and ProgressWidth 20 the arc box runs from 25 to 175 horizontally.
-        this.bounds = new Android.Graphics.RectF((float) (this.LeftOffset + ProgressWidth), (float) (TopOffset + ProgressWidth), (float) (LayoutParameters.Width - this.RightOffset - ProgressWidth), (float) (LayoutParameters.Height - BottomPadding - ProgressWidth));
+        this.bounds = new Android.Graphics.RectF(this.LeftOffset + ProgressWidth, TopOffset + ProgressWidth, LayoutParameters.Width - this.RightOffset - ProgressWidth, LayoutParameters.Height - BottomPadding - ProgressWidth);
         // With width 200, RightOffset 5 and ProgressWidth 20, radius is (200 - 5 - 20) / 2 = 87.
         // Integer division drops any odd half pixel.
         this.radius = (LayoutParameters.Width - this.RightOffset - ProgressWidth) / 2;
@@ -252,11 +252,10 @@ internal class CircleProgressView : Android.Views.View
 
     public void SetProgress(int percent)
     {
-        int angle = default(int);
         this.spinning = false;
         // Percent maps linearly to degrees: 50 gives 180 and 25 gives 90. Nothing clamps the
         // input, so 150 gives 540 and negative values give a negative sweep.
-        angle = (int) (percent / 100f * 360f);
+        int angle = (int) (percent / 100f * 360f);
         // sdkVersion is read once at construction. Only devices at Honeycomb or later animate;
         // older ones jump straight to the angle.
         switch (this.sdkVersion >= Android.OS.BuildVersionCodes.Honeycomb)
@@ -633,11 +632,11 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
         {
             case true:
                 view.FindViewById<Android.Widget.ImageView>(Resource.Id.item_icon).SetImageResource(Resource.Drawable.item_done);
-                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33179)));
+                view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33179)));
                 break;
             case false:
                 view.FindViewById<Android.Widget.ImageView>(Resource.Id.item_icon).SetImageResource(Resource.Drawable.item_pending);
-                ((Android.Views.View) view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background)).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33171)));
+                view.FindViewById<Android.Widget.RelativeLayout>(Resource.Id.row_background).SetBackgroundColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33171)));
                 break;
         }
         return view;
@@ -680,7 +679,6 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
     {
         MappedRecord item = this.items[position];
         Android.Views.View view = convertView;
-        string secondDate = null;
         if (view == null)
         {
             view = this.activity.LayoutInflater.Inflate(Resource.Layout.list_item_detail, null);
@@ -688,7 +686,7 @@ internal class DocumentAdapter : Android.Widget.BaseAdapter<MappedRecord>
         // The first date comes from SixthLabel and SeventhLabel, and the second from EighthLabel
         // and NinthLabel.
         string firstDate = Dialogs.CombineText(item.SixthLabel, item.SeventhLabel);
-        secondDate = Dialogs.CombineText(item.EighthLabel, item.NinthLabel);
+        string secondDate = Dialogs.CombineText(item.EighthLabel, item.NinthLabel);
         LocalizedText.SetText(view, Resource.Id.label_574, StringResolver.Get(33589));
         LocalizedText.SetText(view, Resource.Id.label_510, StringResolver.Get(33569));
         LocalizedText.SetText(view, Resource.Id.label_560, StringResolver.Get(33614));
