@@ -603,7 +603,7 @@ class GridLayoutHelper
         DisplayMetrics Metrics = Android.App.Application.Context.Resources.DisplayMetrics;
         // The + 0.5 rounds to the nearest pixel. For example, 86 dp at density 2.75 gives 236.5 +
         // 0.5, which becomes 237.
-        return (int)(((float)DpToConvert) * Metrics.Density + 0.5f);
+        return (int)(DpToConvert * Metrics.Density + 0.5f);
     }
 
     public static void HideIndicatorImages(View rootView, int step, int stepCount)

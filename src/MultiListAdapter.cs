@@ -203,7 +203,7 @@ class TableAdapter : BaseAdapter<DetailRow>
 		if (items[position].Tipo == TipoRigaDettaglio.Evidenziata) return ViewTypeHighlighted;
 		if (items[position].Tipo == TipoRigaDettaglio.Separazione) return ViewTypeSeparator;
 		if (items[position].Tipo == TipoRigaDettaglio.Vuota) return ViewTypeEmpty;
-		return 0;
+		return ViewTypeNormal;
 	}
 
 	public override int ViewTypeCount
