@@ -8,9 +8,9 @@ using DalveRa;
 [System.Obsolete]
 class ItemBrowserFragment : Fragment
 {
-    private const int LayoutBrowser = 2131492956;
-    private const int IdCancel = 2131296377;
-    private const int IdList = 2131296595;
+    private const int LayoutBrowser = Resource.Layout.item_browser;
+    private const int IdCancel = Resource.Id.b_esci;
+    private const int IdList = Resource.Id.lv_locations;
 
     private MainActivity activity;
     private View rootView;
@@ -84,15 +84,15 @@ class ItemBrowserFragment : Fragment
     //PRIVATE SUB
     private void __refresh()
     {
-        LocationListLoader rs = new LocationListLoader();
+        LocationListLoader loader = new LocationListLoader();
         // On a failed load, items stays empty and the list gets no adapter, so taps are ignored.
-        if (!rs.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowError(activity); });
+        if (!loader.LoadLocations()) activity.RunOnUiThread(() => { Dialogs.ShowError(activity); });
         else
         {
             // The adapter is set on the UI thread, yet items is assigned from the worker thread,
             // so a tap can briefly see the old empty list.
-            activity.RunOnUiThread(() => { rootView.FindViewById<ListView>(IdList).Adapter = new DetailItemAdapter(activity, rs.Locations); });
-            items = rs.Locations;
+            activity.RunOnUiThread(() => { rootView.FindViewById<ListView>(IdList).Adapter = new DetailItemAdapter(activity, loader.Locations); });
+            items = loader.Locations;
         }
     }
 
