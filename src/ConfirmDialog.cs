@@ -17,7 +17,7 @@ using DalveRa.Classi;
 class ConfirmDialog : Android.App.DialogFragment
 {
     #region membri
-    Android.App.Activity As;
+    Android.App.Activity parentActivity;
     private Android.Views.View view = null;
     private string text;
     Android.Widget.Button btnclose;
@@ -25,10 +25,10 @@ class ConfirmDialog : Android.App.DialogFragment
     #endregion
 
     #region metodi
-    public ConfirmDialog(Android.App.Activity a, string s)
+    public ConfirmDialog(Android.App.Activity activity, string message)
     {
-        As = a;
-        text = s;
+        parentActivity = activity;
+        text = message;
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -19,10 +19,10 @@ class MessageDialog : Android.App.DialogFragment
 {
 
     #region variabili
-    Android.Widget.Button b_close;
-    Android.Widget.Button d_close;
+    Android.Widget.Button btnNo;
+    Android.Widget.Button btnYes;
 
-    Android.App.Activity As;
+    Android.App.Activity parentActivity;
     private Android.Views.View view = null;
     private string text;
 
@@ -31,10 +31,10 @@ class MessageDialog : Android.App.DialogFragment
     #endregion
 
     #region metodi
-    public MessageDialog(Android.App.Activity a, string s)
+    public MessageDialog(Android.App.Activity activity, string message)
     {
-        As = a;
-        text = s;
+        parentActivity = activity;
+        text = message;
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -52,13 +52,13 @@ class MessageDialog : Android.App.DialogFragment
 
         view.FindViewById<TextView>(Resource.Id.message_text).Text = text;
 
-        d_close = view.FindViewById<Button>(Resource.Id.btn_dialog_yes);
-        ((TextView)d_close).Text = LocalizedText.GetTranslation(StringResolver.Get(44372));
-        d_close.Click += new EventHandler(d_close_Click);
+        btnYes = view.FindViewById<Button>(Resource.Id.btn_dialog_yes);
+        ((TextView)btnYes).Text = LocalizedText.GetTranslation(StringResolver.Get(44372));
+        btnYes.Click += new EventHandler(btnYes_Click);
 
-        b_close = view.FindViewById<Button>(Resource.Id.btn_dialog_no);
-        ((TextView)b_close).Text = LocalizedText.GetTranslation(StringResolver.Get(44221));
-        b_close.Click += new EventHandler(b_close_Click);
+        btnNo = view.FindViewById<Button>(Resource.Id.btn_dialog_no);
+        ((TextView)btnNo).Text = LocalizedText.GetTranslation(StringResolver.Get(44221));
+        btnNo.Click += new EventHandler(btnNo_Click);
 
         return view;
     }
@@ -72,15 +72,15 @@ class MessageDialog : Android.App.DialogFragment
     /// The callback runs before the handlers are detached and the dialog is dismissed, so it still
     /// executes while the dialog is showing.
     /// </summary>
-    void d_close_Click(object sender, EventArgs e)
+    void btnYes_Click(object sender, EventArgs e)
     {
         if (OnPositive != null)
         {
             OnPositive();
         }
 
-        d_close.Click -= new EventHandler(d_close_Click);
-        b_close.Click -= new EventHandler(b_close_Click);
+        btnYes.Click -= new EventHandler(btnYes_Click);
+        btnNo.Click -= new EventHandler(btnNo_Click);
 
         Dismiss();
     }
@@ -88,15 +88,15 @@ class MessageDialog : Android.App.DialogFragment
     #endregion
 
     #region not open
-    void b_close_Click(object sender, EventArgs e)
+    void btnNo_Click(object sender, EventArgs e)
     {
         if (OnNegative != null)
         {
             OnNegative();
         }
 
-        d_close.Click -= new EventHandler(d_close_Click);
-        b_close.Click -= new EventHandler(b_close_Click);
+        btnYes.Click -= new EventHandler(btnYes_Click);
+        btnNo.Click -= new EventHandler(btnNo_Click);
 
         Dismiss();
     }
@@ -115,8 +115,8 @@ class MessageDialog : Android.App.DialogFragment
 
         if (disposing)
         {
-            d_close.Click -= new EventHandler(d_close_Click);
-            b_close.Click -= new EventHandler(b_close_Click);
+            btnYes.Click -= new EventHandler(btnYes_Click);
+            btnNo.Click -= new EventHandler(btnNo_Click);
         }
     }
     #endregion

@@ -115,8 +115,8 @@ namespace DalveRa
                 return;
             }
 
-            PhotoUploader lr = new PhotoUploader();
-            if (!lr.UploadPhoto(context, (editTextLibretto as TextView).Text))
+            PhotoUploader photoUploader = new PhotoUploader();
+            if (!photoUploader.UploadPhoto(context, (editTextLibretto as TextView).Text))
             {
                 Dialogs.ShowError(context);
                 return;
