@@ -47,7 +47,7 @@ class ConfirmDialog : Android.App.DialogFragment
         view.FindViewById<TextView>(Resource.Id.message_text).Text = this.text;
 
         btnclose = view.FindViewById<Button>(Resource.Id.close_button);
-        ((TextView)btnclose).Text = LocalizedText.GetTranslation(StringResolver.Get(42781));
+        btnclose.Text = LocalizedText.GetTranslation(StringResolver.Get(42781));
         btnclose.Click += new EventHandler(btnclose_Click);
 
         return view;

@@ -53,11 +53,11 @@ class MessageDialog : Android.App.DialogFragment
         view.FindViewById<TextView>(Resource.Id.message_text).Text = text;
 
         btnYes = view.FindViewById<Button>(Resource.Id.btn_dialog_yes);
-        ((TextView)btnYes).Text = LocalizedText.GetTranslation(StringResolver.Get(44372));
+        btnYes.Text = LocalizedText.GetTranslation(StringResolver.Get(44372));
         btnYes.Click += new EventHandler(btnYes_Click);
 
         btnNo = view.FindViewById<Button>(Resource.Id.btn_dialog_no);
-        ((TextView)btnNo).Text = LocalizedText.GetTranslation(StringResolver.Get(44221));
+        btnNo.Text = LocalizedText.GetTranslation(StringResolver.Get(44221));
         btnNo.Click += new EventHandler(btnNo_Click);
 
         return view;

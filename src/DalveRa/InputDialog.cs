@@ -140,7 +140,7 @@ namespace DalveRa
 
         private void OnEntryChosen(string value)
         {
-            (view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev) as TextView).Text = value;
+            view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev).Text = value;
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace DalveRa
                 }
             }
             TextView Pass = view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev);
-            if (!(Pass as TextView).Text.IsValorizzato())
+            if (!Pass.Text.IsValorizzato())
             {
                 Dialogs.Toast(activity, "La password non è stata inserita");
                 return;
@@ -170,7 +170,7 @@ namespace DalveRa
             PhotoUploader photoUploader = new PhotoUploader();
 
             // On upload failure the window stays open with its text intact, so the user can retry.
-            if (!photoUploader.UploadPhoto(this.activity, (Pass as TextView).Text))
+            if (!photoUploader.UploadPhoto(this.activity, Pass.Text))
             {
                 Dialogs.ShowError(this.activity);
                 return;

@@ -109,14 +109,14 @@ namespace DalveRa
         private void btnInserisci_OnClick(object sender, EventArgs eventArgs)
         {
             EditText editTextLibretto = view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev);
-            if (!(editTextLibretto as TextView).Text.IsValorizzato())
+            if (!editTextLibretto.Text.IsValorizzato())
             {
                 Dialogs.Toast(context, "Numero libretto non inserito");
                 return;
             }
 
             PhotoUploader photoUploader = new PhotoUploader();
-            if (!photoUploader.UploadPhoto(context, (editTextLibretto as TextView).Text))
+            if (!photoUploader.UploadPhoto(context, editTextLibretto.Text))
             {
                 Dialogs.ShowError(context);
                 return;
@@ -140,7 +140,7 @@ namespace DalveRa
 
         private void OnEntryChosen(string value)
         {
-            (view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev) as TextView).Text = value;
+            view.FindViewById<EditText>(Resource.Id.edit_text_inserisci_ev).Text = value;
         }
 
         /// <summary>
