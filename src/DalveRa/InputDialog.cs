@@ -16,8 +16,8 @@ using Android.Text.Method;
 namespace DalveRa
 {
     /// <summary>
-    /// Confirmation window for a vehicle. Unless forzaDataSincro is set, either button first sends
-    /// the current time for AutomezzoId and stops if that send fails.
+    /// Confirmation window for a message. Unless forzaDataSincro is set, either button first sends
+    /// the current time for CenarioId and stops if that send fails.
     /// </summary>
     class InputDialog : DialogFragment
     {
@@ -26,14 +26,14 @@ namespace DalveRa
         Button btnNo;
         Button btnSi;
         Button btnLibrettoFoto;
-        int AutomezzoId;
+        int CenarioId;
         string Title;
         string Messaggio;
         Boolean forzaDataSincro;
         public delegate void InputConfirmHandler();
         public InputConfirmHandler OnConfirm = null;
 
-        public InputDialog(Activity activity, int AutomezzoId,  string Title, string Messaggio, Boolean forzaDataSincro)
+        public InputDialog(Activity activity, int CenarioId,  string Title, string Messaggio, Boolean forzaDataSincro)
         {
             this.Title = "";
             this.Messaggio = "";
@@ -41,7 +41,7 @@ namespace DalveRa
             this.activity = activity;
             this.Title = Title;
             this.forzaDataSincro = forzaDataSincro; 
-            this.AutomezzoId = AutomezzoId;
+            this.CenarioId = CenarioId;
             this.Messaggio = Messaggio;
         }
 
@@ -110,7 +110,7 @@ namespace DalveRa
             if (!this.forzaDataSincro)
             {
                 TimestampSender timestampSender = new TimestampSender();
-                if (!timestampSender.SendTimestamp(AutomezzoId, DateTime.Now))
+                if (!timestampSender.SendTimestamp(CenarioId, DateTime.Now))
                 {
                     // On a failed send the window stays open and only a notice is shown, so the
                     // user can try again.
@@ -154,7 +154,7 @@ namespace DalveRa
             if (!this.forzaDataSincro)
             {
                 TimestampSender timestampSender = new TimestampSender();
-                if (!timestampSender.SendTimestamp(AutomezzoId, DateTime.Now))
+                if (!timestampSender.SendTimestamp(CenarioId, DateTime.Now))
                 {
                     this.activity.RunOnUiThread(this.ShowMessModal);
                     return;
