@@ -17,7 +17,7 @@ using DalveRa.Classi;
 class ConfirmDialog : Android.App.DialogFragment
 {
     #region membri
-    Android.App.Activity As;
+    Android.App.Activity parentActivity;
     private Android.Views.View view = null;
     private string text;
     Android.Widget.Button btnclose;
@@ -25,10 +25,10 @@ class ConfirmDialog : Android.App.DialogFragment
     #endregion
 
     #region metodi
-    public ConfirmDialog(Android.App.Activity a, string s)
+    public ConfirmDialog(Android.App.Activity activity, string message)
     {
-        As = a;
-        text = s;
+        parentActivity = activity;
+        text = message;
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -47,7 +47,7 @@ class ConfirmDialog : Android.App.DialogFragment
         view.FindViewById<TextView>(Resource.Id.message_text).Text = this.text;
 
         btnclose = view.FindViewById<Button>(Resource.Id.close_button);
-        ((TextView)btnclose).Text = LocalizedText.GetTranslation(StringResolver.Get(42781));
+        btnclose.Text = LocalizedText.GetTranslation(StringResolver.Get(42781));
         btnclose.Click += new EventHandler(btnclose_Click);
 
         return view;
