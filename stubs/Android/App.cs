@@ -67,7 +67,7 @@ namespace Android.App
 		{
 			FragmentManager = new FragmentManager(this);
 			LayoutInflater = new LayoutInflater(this);
-			ContentView = new FrameLayout(this) { Id = 16908290 };
+			ContentView = new FrameLayout(this) { Id = Android.Resource.Id.Content };
 		}
 
 		public FragmentManager FragmentManager { get; }
@@ -377,11 +377,11 @@ namespace Android.App
 
 		public class Builder : Java.Lang.Object
 		{
-			readonly Notification n = new Notification();
+			readonly Notification notification = new Notification();
 			public Builder(Context context, string channelId) { }
-			public Builder SetContentTitle(string title) { n.Title = title; return this; }
-			public Builder SetContentText(string text) { n.Text = text; return this; }
-			public Notification Build() => n;
+			public Builder SetContentTitle(string title) { notification.Title = title; return this; }
+			public Builder SetContentText(string text) { notification.Text = text; return this; }
+			public Notification Build() => notification;
 		}
 	}
 

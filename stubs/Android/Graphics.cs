@@ -100,8 +100,8 @@ namespace Android.Graphics
 			if (opts != null) { opts.OutWidth = codec.Info.Width; opts.OutHeight = codec.Info.Height; }
 			if (opts != null && opts.InJustDecodeBounds) return null;
 			var bmp = SKBitmap.Decode(codec);
-			int n = opts != null && opts.InSampleSize > 1 ? opts.InSampleSize : 1;
-			if (n > 1) bmp = bmp.Resize(new SKImageInfo(Math.Max(1, bmp.Width / n), Math.Max(1, bmp.Height / n)), new SKSamplingOptions(SKFilterMode.Linear));
+			int sampleSize = opts != null && opts.InSampleSize > 1 ? opts.InSampleSize : 1;
+			if (sampleSize > 1) bmp = bmp.Resize(new SKImageInfo(Math.Max(1, bmp.Width / sampleSize), Math.Max(1, bmp.Height / sampleSize)), new SKSamplingOptions(SKFilterMode.Linear));
 			return new Bitmap(bmp);
 		}
 	}

@@ -160,9 +160,9 @@ namespace AndroidHost
 
 		public static void Back() => Run(() =>
 		{
-			var p = pending.answer;
+			var answer = pending.answer;
 			pending = default;
-			if (p != null) { p(null); return; }
+			if (answer != null) { answer(null); return; }
 			var act = CurrentActivity;
 			if (act == null) return;
 			var dialog = act.Dialogs.LastOrDefault();
@@ -188,13 +188,13 @@ namespace AndroidHost
 
 		static void Feed(string kind, string value)
 		{
-			Action<string> p = null;
+			Action<string> answer = null;
 			lock (sync)
 			{
-				if (pending.kind == kind) { p = pending.answer; pending = default; }
+				if (pending.kind == kind) { answer = pending.answer; pending = default; }
 				else fed[kind].Enqueue(value);
 			}
-			if (p != null) Run(() => p(value));
+			if (answer != null) Run(() => answer(value));
 			else WaitIdle();
 		}
 

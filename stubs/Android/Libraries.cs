@@ -63,11 +63,11 @@ namespace SignaturePad
 			canvas.DrawColor(fillColor);
 			var paint = new Android.Graphics.Paint { Color = strokeColor, StrokeWidth = StrokeWidth, AntiAlias = true };
 			paint.SetStyle(Android.Graphics.Paint.Style.Stroke);
-			foreach (var s in strokes)
-				for (int i = 0; i < s.Count; i++)
+			foreach (var stroke in strokes)
+				for (int i = 0; i < stroke.Count; i++)
 				{
-					var a = s[Math.Max(0, i - 1)];
-					canvas.DrawLine(a.X - left, a.Y - top, s[i].X - left, s[i].Y - top, paint);
+					var previous = stroke[Math.Max(0, i - 1)];
+					canvas.DrawLine(previous.X - left, previous.Y - top, stroke[i].X - left, stroke[i].Y - top, paint);
 				}
 			return bitmap;
 		}

@@ -173,17 +173,17 @@ namespace Android.Views
 			View view;
 			try { view = (View)ctor.Invoke(new object[] { context, attrs }); }
 			catch (TargetInvocationException ex) { throw ex.InnerException; }
-			string a(string n) => e.Attribute(AndroidNs + n)?.Value;
-			if (a("id") != null) view.Id = a("id").StartsWith("@android:id/") ? Host.IdNumber(a("id").Substring(12)) : Host.ResourceId("Id", Ref(a("id"), "id"));
-			view.LayoutParameters = new Android.Widget.LinearLayout.LayoutParams(Size(a("layout_width")), Size(a("layout_height")));
-			view.Visibility = a("visibility") switch { "gone" => ViewStates.Gone, "invisible" => ViewStates.Invisible, _ => ViewStates.Visible };
-			if (a("enabled") == "false") view.Enabled = false;
+			string AttributeValue(string name) => e.Attribute(AndroidNs + name)?.Value;
+			if (AttributeValue("id") != null) view.Id = AttributeValue("id").StartsWith("@android:id/") ? Host.IdNumber(AttributeValue("id").Substring(12)) : Host.ResourceId("Id", Ref(AttributeValue("id"), "id"));
+			view.LayoutParameters = new Android.Widget.LinearLayout.LayoutParams(Size(AttributeValue("layout_width")), Size(AttributeValue("layout_height")));
+			view.Visibility = AttributeValue("visibility") switch { "gone" => ViewStates.Gone, "invisible" => ViewStates.Invisible, _ => ViewStates.Visible };
+			if (AttributeValue("enabled") == "false") view.Enabled = false;
 			if (view is Android.Widget.TextView tv)
 			{
-				if (a("text") != null) tv.Text = Text(a("text"));
-				if (a("hint") != null) tv.Hint = Text(a("hint"));
+				if (AttributeValue("text") != null) tv.Text = Text(AttributeValue("text"));
+				if (AttributeValue("hint") != null) tv.Hint = Text(AttributeValue("hint"));
 			}
-			if (view is Android.Widget.CompoundButton cb && a("checked") == "true") cb.Checked = true;
+			if (view is Android.Widget.CompoundButton cb && AttributeValue("checked") == "true") cb.Checked = true;
 			if (view is ViewGroup group)
 				foreach (var child in e.Elements()) group.AddView(Build(child, file));
 			return view;
