@@ -20,24 +20,24 @@ class Program
 		string line;
 		while (!Host.ProcessEnded && (line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0) continue;
+			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
 			try
 			{
-				switch (w[0])
+				switch (words[0])
 				{
-					case "tap": Host.Tap(Id(w[1])); break;
-					case "type": Host.TypeText(Id(w[1]), w.Length > 2 ? w[2] : ""); break;
-					case "row": Host.TapRow(Id(w[1]), int.Parse(w[2])); break;
+					case "tap": Host.Tap(Id(words[1])); break;
+					case "type": Host.TypeText(Id(words[1]), words.Length > 2 ? words[2] : ""); break;
+					case "row": Host.TapRow(Id(words[1]), int.Parse(words[2])); break;
 					case "back": Host.Back(); break;
-					case "sign": Host.Draw(Id(w[1]), new PointF(20, 60), new PointF(60, 20), new PointF(100, 70), new PointF(140, 30)); break;
+					case "sign": Host.Draw(Id(words[1]), new PointF(20, 60), new PointF(60, 20), new PointF(100, 70), new PointF(140, 30)); break;
 					case "gps":
-						string[] g = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-						Host.FeedLocation(D(g[1]), D(g[2]), g.Length > 3 ? (float?)D(g[3]) : null, g.Length > 4 ? (float?)D(g[4]) : null);
+						string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+						Host.FeedLocation(Number(parts[1]), Number(parts[2]), parts.Length > 3 ? (float?)Number(parts[3]) : null, parts.Length > 4 ? (float?)Number(parts[4]) : null);
 						break;
 					case "scan": Host.FeedScan(line.Trim().Substring(5)); break;
 					case "say": Host.FeedSpeech(line.Trim().Substring(4)); break;
-					case "net": Host.Settings.Connected = w[1] != "off"; break;
+					case "net": Host.Settings.Connected = words[1] != "off"; break;
 					case "home": Lifecycle.Home(); break;
 					case "return": Lifecycle.Return(); break;
 					case "show": Host.WaitIdle(); break;
@@ -61,5 +61,5 @@ class Program
 
 	static int Id(string s) => int.TryParse(s, out int n) ? n : Host.IdNumber(s);
 
-	static double D(string s) => double.Parse(s, CultureInfo.InvariantCulture);
+	static double Number(string s) => double.Parse(s, CultureInfo.InvariantCulture);
 }
