@@ -25,7 +25,7 @@ public class AdaptersTests
 		LinearLayout root = new LinearLayout(activity);
 		List<LinearLayout> rows = new List<LinearLayout>
 		{
-			Row(activity, 2131296588, 2), Row(activity, 2131296589, 2), Row(activity, 2131296590, 1), Row(activity, 2131296591, 0), Row(activity, 2131296592, 0),
+			Row(activity, Resource.Id.linearH1, 2), Row(activity, Resource.Id.linear11, 2), Row(activity, Resource.Id.linear12, 1), Row(activity, Resource.Id.linear13, 0), Row(activity, Resource.Id.linear14, 0),
 		};
 		rows.ForEach(root.AddView);
 		rows[2].GetChildAt(0).Enabled = false;
@@ -63,7 +63,7 @@ public class AdaptersTests
 	{
 		Activity activity = DialogHostActivity.Start();
 		LinearLayout root = new LinearLayout(activity);
-		for (int id = 2131296263; id <= 2131296269; id++)
+		for (int id = Resource.Id.step_dot_1; id <= Resource.Id.step_dot_7; id++)
 			root.AddView(new ImageView(activity) { Id = id });
 
 		GridLayoutHelper.HideIndicatorImages(root, 2, 3);
@@ -101,8 +101,8 @@ public class AdaptersTests
 		foreach (View row in Rows(new DetailItemAdapter(activity, new List<ShortRecord> { shortRecord })).Concat(Rows(new DocumentAdapter(activity, new List<MappedRecord> { mappedRecord }))))
 		{
 			Assert.Equal(new[] { "third", "", "5", "3", "0", "fifth", "6 7", "9" },
-				new[] { 2131296546, 2131296535, 2131296545, 2131296544, 2131296534, 2131296532, 2131296539, 2131296543 }.Select(id => Text(row, id)));
-			Assert.Equal(new[] { false, true, false, true }, new[] { 2131296484, 2131296491, 2131296482, 2131296492 }.Select(id => Shown(row, id)));
+				new[] { Resource.Id.value_546, Resource.Id.value_535, Resource.Id.value_545, Resource.Id.value_544, Resource.Id.value_534, Resource.Id.value_532, Resource.Id.value_539, Resource.Id.value_543 }.Select(id => Text(row, id)));
+			Assert.Equal(new[] { false, true, false, true }, new[] { Resource.Id.group_484, Resource.Id.group_491, Resource.Id.group_482, Resource.Id.group_492 }.Select(id => Shown(row, id)));
 		}
 	}
 
@@ -120,13 +120,13 @@ public class AdaptersTests
 		List<View> rows = Rows(adapter);
 
 		Assert.Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 3).Select(adapter.GetItemViewType));
-		Assert.Equal(new[] { "7", "eighth", "5", "6" }, new[] { 2131296542, 2131296536, 2131296544, 2131296534 }.Select(id => Text(rows[0], id)));
-		Assert.Equal(new[] { false, true, true }, new[] { 2131296485, 2131296491, 2131296482 }.Select(id => Shown(rows[0], id)));
-		Assert.Equal(new[] { "ninth", "4" }, new[] { 2131296538, 2131296537 }.Select(id => Text(rows[1], id)));
-		Assert.Equal(new[] { true, false, false }, new[] { 2131296485, 2131296491, 2131296482 }.Select(id => Shown(rows[1], id)));
-		Assert.Equal(new[] { "second", "1", "0", "3", "fourth" }, new[] { 2131296535, 2131296545, 2131296544, 2131296534, 2131296539 }.Select(id => Text(rows[2], id)));
+		Assert.Equal(new[] { "7", "eighth", "5", "6" }, new[] { Resource.Id.value_542, Resource.Id.value_536, Resource.Id.value_544, Resource.Id.value_534 }.Select(id => Text(rows[0], id)));
+		Assert.Equal(new[] { false, true, true }, new[] { Resource.Id.group_485, Resource.Id.group_491, Resource.Id.group_482 }.Select(id => Shown(rows[0], id)));
+		Assert.Equal(new[] { "ninth", "4" }, new[] { Resource.Id.value_538, Resource.Id.value_537 }.Select(id => Text(rows[1], id)));
+		Assert.Equal(new[] { true, false, false }, new[] { Resource.Id.group_485, Resource.Id.group_491, Resource.Id.group_482 }.Select(id => Shown(rows[1], id)));
+		Assert.Equal(new[] { "second", "1", "0", "3", "fourth" }, new[] { Resource.Id.value_535, Resource.Id.value_545, Resource.Id.value_544, Resource.Id.value_534, Resource.Id.value_539 }.Select(id => Text(rows[2], id)));
 		Assert.Equal(new[] { true, false, true, true, true, false, true, false },
-			new[] { 2131296484, 2131296491, 2131296482, 2131296492, 2131296488, 2131296477, 2131296487, 2131296490 }.Select(id => Shown(rows[2], id)));
+			new[] { Resource.Id.group_484, Resource.Id.group_491, Resource.Id.group_482, Resource.Id.group_492, Resource.Id.group_488, Resource.Id.group_477, Resource.Id.group_487, Resource.Id.group_490 }.Select(id => Shown(rows[2], id)));
 	}
 
 	[Fact]
@@ -138,7 +138,7 @@ public class AdaptersTests
 		View contact = Rows(new ContactAdapter(activity, entries))[0];
 		View title = Rows(new TitleAdapter(activity, entries))[0];
 
-		Assert.Equal(new[] { "C", "D" }, new[] { Text(contact, 2131296707), Text(contact, 2131296708) });
+		Assert.Equal(new[] { "C", "D" }, new[] { Text(contact, Resource.Id.row_title), Text(contact, Resource.Id.row_subtitle) });
 		Assert.Equal(new[] { "C", "D" }, new[] { Text(title, Resource.Id.menu_title), Text(title, Resource.Id.menu_description) });
 	}
 

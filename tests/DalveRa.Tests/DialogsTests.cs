@@ -134,11 +134,11 @@ public class DialogsTests
 		ConfirmDialog dialog = new ConfirmDialog(null, "Body") { OnOk = () => confirmed++ };
 		Open(dialog);
 
-		Assert.Equal("Body", Text(dialog, 2131296562));
+		Assert.Equal("Body", Text(dialog, Resource.Id.message_text));
 		Host.Back();
 		Assert.True(dialog.Dialog.IsShowing);
 
-		Host.Tap(2131296366);
+		Host.Tap(Resource.Id.close_button);
 		Assert.Equal(1, confirmed);
 		Assert.False(dialog.IsAdded);
 	}
@@ -152,9 +152,9 @@ public class DialogsTests
 
 		Host.Run(() => confirmation.ShowDialog(activity, "Sure?"));
 		Assert.Contains("\"Sure?\"", Host.Describe());
-		Host.Tap(2131296406);
+		Host.Tap(Resource.Id.btn_dialog_yes);
 		Host.Run(() => confirmation.ShowDialog(activity, "Sure?"));
-		Host.Tap(2131296396);
+		Host.Tap(Resource.Id.btn_dialog_no);
 
 		Assert.Equal(new[] { "yes", "no" }, pressed);
 		Assert.DoesNotContain("dialog", Host.Describe());

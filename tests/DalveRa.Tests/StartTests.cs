@@ -57,7 +57,7 @@ public class StartTests : IDisposable
 		{
 			Assert.Contains(view, screen);
 		}
-		Assert.IsType<SetupFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458));
+		Assert.IsType<SetupFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content));
 		Assert.Contains(server.RequestFiles, f => f.EndsWith("-" + StringResolver.Get(48155) + ".json"));
 		Assert.True(WorkersStarted());
 		Assert.True(SessionState.IsOnline);
@@ -73,7 +73,7 @@ public class StartTests : IDisposable
 		string screen = WaitForScreen("FrameLayout #content", 25);
 
 		Assert.StartsWith("activity MainActivity", screen);
-		Assert.IsType<FirstFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458));
+		Assert.IsType<FirstFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content));
 		Assert.DoesNotContain("#et_user", screen);
 		Assert.False(SessionState.IsSynced || SessionState.IsDebug || SessionState.IsPrinting || SessionState.IsDemo || SessionState.IsReadOnly);
 		Assert.False(SessionState.IsOnline);
@@ -93,7 +93,7 @@ public class StartTests : IDisposable
 		Assert.Contains("TextView #message_text", screen);
 		Assert.Contains("Button #wizard_select", screen);
 
-		Host.Tap(2131296364);
+		Host.Tap(Resource.Id.wizard_select);
 		screen = WaitForScreen("#b_ok", 15);
 
 		Assert.StartsWith("activity MainActivity", screen);

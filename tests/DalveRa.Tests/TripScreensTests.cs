@@ -25,7 +25,7 @@ public class TripScreensTests : IDisposable
 		Host.Settings.DataDir = device;
 		AppFlow.Reset();
 		Host.StartLauncher(typeof(SessionState).Assembly);
-		WaitFor(() => Host.CurrentActivity?.FragmentManager.FindFragmentById(2131296458) is SetupFragment);
+		WaitFor(() => Host.CurrentActivity?.FragmentManager.FindFragmentById(Resource.Id.content) is SetupFragment);
 	}
 
 	public void Dispose()
@@ -57,7 +57,7 @@ public class TripScreensTests : IDisposable
 		Activity activity = Host.CurrentActivity;
 		Host.Run(() =>
 		{
-			FragmentNavigator.Initialize(activity.FragmentManager, activity.FragmentManager.FindFragmentById(2131296458));
+			FragmentNavigator.Initialize(activity.FragmentManager, activity.FragmentManager.FindFragmentById(Resource.Id.content));
 			FragmentNavigator.ShowRootFragment();
 			FragmentNavigator.ShowFragment(screen);
 		});
@@ -66,7 +66,7 @@ public class TripScreensTests : IDisposable
 
 	private static Fragment Top()
 	{
-		return Host.CurrentActivity.FragmentManager.FindFragmentById(2131296458);
+		return Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content);
 	}
 
 	private static BaseAdapter Rows(Fragment screen, int listId)
@@ -220,9 +220,9 @@ public class TripScreensTests : IDisposable
 
 			Host.Tap(Resource.Id.btn_actions_return);
 			Host.TypeText(Resource.Id.entry_value, "W7");
-			Host.Tap(2131296364);
+			Host.Tap(Resource.Id.wizard_select);
 			Assert.IsType<SummaryPage>(Top());
-			Host.Tap(2131296364);
+			Host.Tap(Resource.Id.wizard_select);
 		}
 		finally
 		{
