@@ -13,18 +13,18 @@ public class RecordTests
 		var header = new List<string>();
 		for (int i = 0; i < names.Length; i++) { header.Add(names[i]); header.Add(kinds[i].ToString()); }
 		var stream = new MemoryStream();
-		var w = new BinaryWriter(stream);
-		byte[] h = Encoding.UTF8.GetBytes(string.Join("#", header));
-		w.Write(rows.Length);
-		w.Write(h.Length);
-		w.Write(h);
+		var writer = new BinaryWriter(stream);
+		byte[] headerBytes = Encoding.UTF8.GetBytes(string.Join("#", header));
+		writer.Write(rows.Length);
+		writer.Write(headerBytes.Length);
+		writer.Write(headerBytes);
 		foreach (string[] row in rows)
 		{
 			var body = new MemoryStream();
-			var bw = new BinaryWriter(body);
-			foreach (string value in row) { byte[] b = Encoding.UTF8.GetBytes(value); bw.Write(b.Length); bw.Write(b); }
-			w.Write((int)body.Length);
-			w.Write(body.ToArray());
+			var bodyWriter = new BinaryWriter(body);
+			foreach (string value in row) { byte[] bytes = Encoding.UTF8.GetBytes(value); bodyWriter.Write(bytes.Length); bodyWriter.Write(bytes); }
+			writer.Write((int)body.Length);
+			writer.Write(body.ToArray());
 		}
 		return stream.ToArray();
 	}
@@ -50,15 +50,15 @@ public class RecordTests
 		writer.DeclareInt32("num", 42);
 		byte[] data = writer.ToFlagBytes(true);
 
-		var r = new BinaryReader(new MemoryStream(data));
-		Assert.Equal(1, r.ReadInt32());
-		string header = Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
+		var reader = new BinaryReader(new MemoryStream(data));
+		Assert.Equal(1, reader.ReadInt32());
+		string header = Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
 		Assert.Equal(Header("ACT", "1", "NUM", "3"), header);
-		int rowLength = r.ReadInt32();
+		int rowLength = reader.ReadInt32();
 		Assert.Equal(4 + 2 + 4 + 2, rowLength);
-		Assert.Equal("Go", Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32())));
-		Assert.Equal("42", Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32())));
-		Assert.Equal(data.Length, (int)r.BaseStream.Position);
+		Assert.Equal("Go", Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32())));
+		Assert.Equal("42", Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32())));
+		Assert.Equal(data.Length, (int)reader.BaseStream.Position);
 	}
 
 	[Fact]

@@ -132,7 +132,7 @@ public class WizardTests : IDisposable
 
 	private SplitPaymentFragment OpenPayment()
 	{
-		SplitPaymentFragment page = new SplitPaymentFragment("Stop 1", 2, 5, "EUR", 100m, 5m, true, true, true, 0m, 0m, 0m) { Callback = (back, a, b, c) => results.Add(back + " " + a + " " + b + " " + c) };
+		SplitPaymentFragment page = new SplitPaymentFragment("Stop 1", 2, 5, "EUR", 100m, 5m, true, true, true, 0m, 0m, 0m) { Callback = (back, first, second, third) => results.Add(back + " " + first + " " + second + " " + third) };
 		Open(page);
 		return page;
 	}
@@ -232,7 +232,7 @@ public class WizardTests : IDisposable
 		string name = null;
 		PointF[] points = null;
 		Android.Graphics.Bitmap image = null;
-		SignatureCaptureFragment page = new SignatureCaptureFragment("Stop 1", 2, 5, true, "", new PointF[0]) { SubmitCallback = (back, n, p, i) => { name = n; points = p; image = i; } };
+		SignatureCaptureFragment page = new SignatureCaptureFragment("Stop 1", 2, 5, true, "", new PointF[0]) { SubmitCallback = (back, enteredName, enteredPoints, enteredImage) => { name = enteredName; points = enteredPoints; image = enteredImage; } };
 		Open(page);
 
 		Host.Tap(Resource.Id.salva_button);
