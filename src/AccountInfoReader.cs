@@ -32,7 +32,7 @@ internal class AccountInfoReader
         // or the previous call's results on a reused one.
         if (reply.Length != 0)
         {
-            RecordReader2 reader = new RecordReader2(reply);
+            RecordSetReader reader = new RecordSetReader(reply);
 
             // The last row wins.
             while (reader.MoveNext())

@@ -22,7 +22,7 @@ internal class ActiveFlagLoader
         // An empty reply leaves IsActive unchanged and still returns true.
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 // With several rows, the last one decides the flag.

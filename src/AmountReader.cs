@@ -25,7 +25,7 @@ class AmountReader
         // An empty reply leaves Amount unchanged and still returns true.
         if (reply.Length != 0)
         {
-            RecordReader2 reader = new RecordReader2(reply);
+            RecordSetReader reader = new RecordSetReader(reply);
 
             while (reader.MoveNext())
             {

@@ -179,7 +179,7 @@ static class AppFlow
 		List<ItemInfo> units = new List<ItemInfo>();
 		try
 		{
-			RecordReader2 reader = new RecordReader2(trip);
+			RecordSetReader reader = new RecordSetReader(trip);
 			while (reader.MoveNext())
 			{
 				string key = reader.GetText("Key");

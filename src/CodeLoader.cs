@@ -21,7 +21,7 @@ internal class CodeLoader
         // An empty reply keeps the previous Code, which may come from the other overload.
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 Code = reader.GetText(StringResolver.Get(45797));
@@ -49,7 +49,7 @@ internal class CodeLoader
 
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 Code = reader.GetText(StringResolver.Get(45691));

@@ -21,7 +21,7 @@ internal class CountLoader
         // returns true.
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 Count = reader.GetInt32(StringResolver.Get(47758));

@@ -25,7 +25,7 @@ class CountReader
         // An empty reply leaves Count unchanged and still returns true.
         if (reply.Length != 0)
         {
-            RecordReader2 reader = new RecordReader2(reply);
+            RecordSetReader reader = new RecordSetReader(reply);
 
             // The last row wins.
             while (reader.MoveNext())

@@ -43,7 +43,7 @@ internal class ItemSyncService
         this.items.Clear();
         if (response.Length != 0)
         {
-            var dataReader = new RecordReader2(response);
+            var dataReader = new RecordSetReader(response);
             while (dataReader.MoveNext())
             {
                 ItemSyncService.ItemRecord item = default(ItemSyncService.ItemRecord);
@@ -355,7 +355,7 @@ internal class ProductListReader
         this.products.Clear();
         if (response.Length != 0)
         {
-            var dataReader = new RecordReader2(response);
+            var dataReader = new RecordSetReader(response);
             while (dataReader.MoveNext())
             {
                 string note = dataReader.GetText("Note");
@@ -416,7 +416,7 @@ internal class ActivityListReader
         this.activities.Clear();
         if (response.Length != 0)
         {
-            var dataReader = new RecordReader2(response);
+            var dataReader = new RecordSetReader(response);
             while (dataReader.MoveNext())
             {
                 var item = new ValueRecord();
@@ -493,7 +493,7 @@ internal class NoteListReader
         this.notes.Clear();
         if (response.Length != 0)
         {
-            var dataReader = new RecordReader2(response);
+            var dataReader = new RecordSetReader(response);
             while (dataReader.MoveNext())
             {
                 string message = dataReader.GetText("SaiMessaggio");
@@ -578,7 +578,7 @@ internal class ResultInfo
         }
         if (response.Length != 0)
         {
-            var dataReader = new RecordReader2(response);
+            var dataReader = new RecordSetReader(response);
             while (dataReader.MoveNext())
             {
                 this.number = dataReader.GetInt32("Cenario");

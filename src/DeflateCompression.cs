@@ -287,8 +287,8 @@ internal sealed class DeflateCompression
         public const int HeaderBits = 3;
         public const int StoredLengthMask = 56119;
         public const int StoredBlockHeader = 3;
-        public const int DynamicBlockHeader = 6;
-        public const int EmptyBlockHeader = 2;
+        public const int FixedBlockHeader = 6;
+        public const int DynamicBlockHeader = 2;
 
         private Stream stream;
         private BitWriter writer;
@@ -348,8 +348,8 @@ internal sealed class DeflateCompression
             }
             else
             {
-                writer.WriteBits(DynamicBlockHeader, HeaderBits);
-                IntPair endOfBlock = gi.d[256];
+                writer.WriteBits(FixedBlockHeader, HeaderBits);
+                IntPair endOfBlock = DeflateTables.FixedLiteralCodes[256];
                 writer.WriteReversedBits(endOfBlock.First, endOfBlock.Second);
             }
             if (isFinal)
@@ -379,8 +379,8 @@ internal sealed class DeflateCompression
             int[] distanceFrequencies;
             int extraBits;
             CountFrequencies(block, out literalFrequencies, out distanceFrequencies, out extraBits);
-            int[] literalLengths = gi.ajb(literalFrequencies);
-            int[] distanceLengths = gi.ajb(distanceFrequencies);
+            int[] literalLengths = DeflateTables.CodeLengths(literalFrequencies);
+            int[] distanceLengths = DeflateTables.CodeLengths(distanceFrequencies);
 
             // The stored cost counts four length bytes plus the data, plus header and padding
             // bits. For example, 100 bytes with 5 bits to the boundary cost 832 + 2 = 834 bits,
@@ -395,8 +395,8 @@ internal sealed class DeflateCompression
                 storedCost += 5 + writer.BitsToByteBoundary;
             }
 
-            int dynamicCost = gi.a(literalLengths, literalFrequencies) + gi.a(distanceLengths, distanceFrequencies) + extraBits;
-            int fixedCost = gi.b(literalFrequencies, distanceFrequencies) + extraBits;
+            int dynamicCost = DeflateTables.CodedBits(literalLengths, literalFrequencies) + DeflateTables.CodedBits(distanceLengths, distanceFrequencies) + extraBits;
+            int fixedCost = DeflateTables.FixedCodedBits(literalFrequencies, distanceFrequencies) + extraBits;
             // Fixed or stored at no more cost than the dynamic data alone rules out dynamic
             // without computing its trees. Otherwise the tree cost is added, and dynamic wins only
             // when it is strictly cheaper than both.
@@ -427,16 +427,16 @@ internal sealed class DeflateCompression
                 IntPair[] distanceCodes;
                 if (skipDynamic)
                 {
-                    writer.WriteBits(DynamicBlockHeader, HeaderBits);
-                    literalCodes = gi.d;
-                    distanceCodes = gi.e;
+                    writer.WriteBits(FixedBlockHeader, HeaderBits);
+                    literalCodes = DeflateTables.FixedLiteralCodes;
+                    distanceCodes = DeflateTables.FixedDistanceCodes;
                 }
                 else
                 {
-                    writer.WriteBits(EmptyBlockHeader, HeaderBits);
+                    writer.WriteBits(DynamicBlockHeader, HeaderBits);
                     WriteTrees(literalLengths, distanceLengths);
-                    literalCodes = gi.a(literalLengths);
-                    distanceCodes = gi.a(distanceLengths);
+                    literalCodes = DeflateTables.CanonicalCodes(literalLengths);
+                    distanceCodes = DeflateTables.CanonicalCodes(distanceLengths);
                 }
                 EncodeBlock(block, literalCodes, distanceCodes);
             }
@@ -516,7 +516,7 @@ internal sealed class DeflateCompression
             int[] allLengths = new int[literalCount + distanceCount];
             Array.Copy(literalLengths, 0, allLengths, 0, literalCount);
             Array.Copy(distanceLengths, 0, allLengths, literalCount, distanceCount);
-            int[] encoded = gi.a(allLengths, 0, allLengths.Length);
+            int[] encoded = DeflateTables.RunLengthEncode(allLengths, 0, allLengths.Length);
             for (int i = 0; i < encoded.Length; i++)
             {
                 // Symbols 16 and above are followed by their repeat value in encoded, which is
@@ -528,8 +528,8 @@ internal sealed class DeflateCompression
                 }
             }
 
-            int[] codeLengthLengths = gi.a(codeLengthFrequencies, 7);
-            int[] order = gi.g;
+            int[] codeLengthLengths = DeflateTables.CodeLengths(codeLengthFrequencies, 7);
+            int[] order = DeflateTables.CodeLengthOrder;
             int codeLengthCount = 19;
             // Code-length lengths are trimmed in transmission order down to no fewer than 4, which
             // is stored as count - 4 in 4 bits.
@@ -541,7 +541,7 @@ internal sealed class DeflateCompression
             int literalHeader = literalCount - 257;
             int distanceHeader = distanceCount - 1;
             int codeLengthHeader = codeLengthCount - 4;
-            IntPair[] codeLengthCodes = gi.a(codeLengthLengths);
+            IntPair[] codeLengthCodes = DeflateTables.CanonicalCodes(codeLengthLengths);
             writer.WriteBits(literalHeader, 5);
             writer.WriteBits(distanceHeader, 5);
             writer.WriteBits(codeLengthHeader, 4);
@@ -558,7 +558,7 @@ internal sealed class DeflateCompression
                 if (symbol >= 16)
                 {
                     i++;
-                    writer.WriteBits(encoded[i], gi.a(symbol));
+                    writer.WriteBits(encoded[i], DeflateTables.RepeatExtraBits(symbol));
                 }
             }
         }
@@ -573,13 +573,13 @@ internal sealed class DeflateCompression
             {
                 literalCount--;
             }
-            int[] literalEncoded = gi.a(literalLengths, 0, literalCount);
+            int[] literalEncoded = DeflateTables.RunLengthEncode(literalLengths, 0, literalCount);
             for (int i = 0; i < literalEncoded.Length; i++)
             {
                 codeLengthFrequencies[literalEncoded[i]]++;
                 if (literalEncoded[i] >= 16)
                 {
-                    repeatBits += gi.a(literalEncoded[i]);
+                    repeatBits += DeflateTables.RepeatExtraBits(literalEncoded[i]);
                     i++;
                 }
             }
@@ -589,20 +589,20 @@ internal sealed class DeflateCompression
             {
                 distanceCount--;
             }
-            int[] distanceEncoded = gi.a(distanceLengths, 0, distanceCount);
+            int[] distanceEncoded = DeflateTables.RunLengthEncode(distanceLengths, 0, distanceCount);
             for (int i = 0; i < distanceEncoded.Length; i++)
             {
                 codeLengthFrequencies[distanceEncoded[i]]++;
                 if (distanceEncoded[i] >= 16)
                 {
-                    repeatBits += gi.a(distanceEncoded[i]);
+                    repeatBits += DeflateTables.RepeatExtraBits(distanceEncoded[i]);
                     i++;
                 }
             }
 
-            int[] codeLengthLengths = gi.ajb(codeLengthFrequencies);
-            int codeLengthCost = gi.a(codeLengthFrequencies, codeLengthLengths);
-            int[] order = gi.g;
+            int[] codeLengthLengths = DeflateTables.CodeLengths(codeLengthFrequencies);
+            int codeLengthCost = DeflateTables.CodedBits(codeLengthFrequencies, codeLengthLengths);
+            int[] order = DeflateTables.CodeLengthOrder;
             int codeLengthCount = 19;
             while (codeLengthCount > 4 && codeLengthLengths[order[codeLengthCount - 1]] == 0)
             {
@@ -1087,12 +1087,12 @@ internal sealed class DeflateCompression
     public sealed class BlockBuffer
     {
         internal int count;
-        internal gj codes = new gj();
-        internal gj extras = new gj();
+        internal IntList codes = new IntList();
+        internal IntList extras = new IntList();
 
         public void AddLiteral(byte value)
         {
-            codes.a(value);
+            codes.Add(value);
             count++;
         }
 
@@ -1103,22 +1103,22 @@ internal sealed class DeflateCompression
         public void AddMatch(int distance, int length)
         {
             int lengthCode, lengthExtra, lengthExtraBits;
-            gi.a(length, out lengthCode, out lengthExtra, out lengthExtraBits);
+            DeflateTables.LengthCode(length, out lengthCode, out lengthExtra, out lengthExtraBits);
             int distanceCode, distanceExtra, distanceExtraBits;
-            gi.b(distance, out distanceCode, out distanceExtra, out distanceExtraBits);
-            codes.a(lengthCode);
-            codes.a(lengthExtra);
-            extras.a(lengthExtraBits);
-            codes.a(distanceCode);
-            codes.a(distanceExtra);
-            extras.a(distanceExtraBits);
+            DeflateTables.DistanceCode(distance, out distanceCode, out distanceExtra, out distanceExtraBits);
+            codes.Add(lengthCode);
+            codes.Add(lengthExtra);
+            extras.Add(lengthExtraBits);
+            codes.Add(distanceCode);
+            codes.Add(distanceExtra);
+            extras.Add(distanceExtraBits);
             // count grows by the match length, so it tracks input bytes rather than entries.
             count += length;
         }
 
         internal void AddEndOfBlock()
         {
-            codes.a(256);
+            codes.Add(256);
         }
     }
 

@@ -11,7 +11,7 @@ internal class DetailsLoader
 		if (!Dialogs.SendReceiveData(Request("ElencoCodici"), ref reply)) return false;
 
 		SessionState.MenuEntries.Clear();
-		var codes = new RecordReader2(reply);
+		var codes = new RecordSetReader(reply);
 		while (codes.MoveNext())
 		{
 			SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = (SessionState.Category)codes.GetInt32("Kind"), Label = codes.GetText("Label"), Hint = codes.GetText("Hint"), Unit = codes.GetText("Unit"), Note = codes.GetText("Note") });
@@ -20,7 +20,7 @@ internal class DetailsLoader
 		if (!Dialogs.SendReceiveData(Request("ElencoTesti"), ref reply)) return false;
 
 		SessionState.TextRecords.Clear();
-		var texts = new RecordReader2(reply);
+		var texts = new RecordSetReader(reply);
 		while (texts.MoveNext())
 		{
 			SessionState.TextRecords.Add(new SessionState.TextRecord { Title = texts.GetText("Title"), Subtitle = texts.GetText("Subtitle"), Body = texts.GetText("Body"), Footer = texts.GetText("Footer") });
@@ -29,7 +29,7 @@ internal class DetailsLoader
 		if (!Dialogs.SendReceiveData(Request("DettagliOpzioni"), ref reply)) return false;
 
 		ConfigStore.Items.Clear();
-		var reader = new RecordReader2(reply);
+		var reader = new RecordSetReader(reply);
 		while (reader.MoveNext())
 		{
 			var entry = new ConfigStore.ConfigEntry();

@@ -26,7 +26,7 @@ internal class ItemListLoader
 
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 // Each row becomes a new record; fields the reader does not fill keep the record's

@@ -24,7 +24,7 @@ internal class LocationListLoader
 
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             while (reader.MoveNext())
             {
                 var location = new ShortRecord();

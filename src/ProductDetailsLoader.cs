@@ -35,7 +35,7 @@ internal class ProductDetailsLoader
         // An empty reply returns true and keeps every property at its previous value.
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             // With several rows, each overwrites the properties, so only the last row survives.
             while (reader.MoveNext())
             {

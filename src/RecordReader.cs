@@ -30,7 +30,7 @@ class RecordReader
         if (reply.Length == 0)
             return false;
 
-        RecordReader2 reader = new RecordReader2(reply);
+        RecordSetReader reader = new RecordSetReader(reply);
 
         // Each row overwrites every field, so the last row wins.
         while (reader.MoveNext())

@@ -16,7 +16,7 @@ internal class RegionListFetcher
 		if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;
 
 		LocalizedText.ClearTranslations();
-		var reader = new RecordReader2(reply);
+		var reader = new RecordSetReader(reply);
 		while (reader.MoveNext())
 		{
 			LocalizedText.AddTranslation(reader.GetText("Ordine"), reader.GetText("Lingua"), reader.GetText("Testo"));

@@ -29,7 +29,7 @@ class ResponseReader
         // An empty reply counts as success, with the defaults left in place.
         if (reply.Length == 0)
             return true;
-        RecordReader2 reader = new RecordReader2(reply);
+        RecordSetReader reader = new RecordSetReader(reply);
 
         // Each row overwrites the outputs, so the last row wins.
         while (reader.MoveNext())

@@ -38,7 +38,7 @@ internal class ShipmentData
 
         if (reply.Length != 0)
         {
-            var reader = new RecordReader2(reply);
+            var reader = new RecordSetReader(reply);
             // If the server returns several rows, each overwrites the properties, so only the last
             // row is kept.
             while (reader.MoveNext())

@@ -27,7 +27,7 @@ internal class StatusFlagLoader
         // keeps its previous value.
         if (reply.Length == 0) return false;
 
-        var reader = new RecordReader2(reply);
+        var reader = new RecordSetReader(reply);
         while (reader.MoveNext())
         {
             // With several rows, the last one decides the flag.

@@ -25,7 +25,7 @@ class StatusResponseReader
 
         if (reply.Length > 0)
         {
-            RecordReader2 reader = new RecordReader2(reply);
+            RecordSetReader reader = new RecordSetReader(reply);
 
             // Each row overwrites every field, so when there are several rows the last one wins.
             while (reader.MoveNext())

@@ -1,7 +1,7 @@
 // Stand-in for the app's back-end: the record layout of the exchange. Requests come as the app's
 // RecordWriter writes them (row count, header length, header of name/kind pairs joined by the
 // separator its text builder puts around the app's hidden string 55692, then length-prefixed rows of length-prefixed UTF-8 values); replies go out as
-// the app's RecordReader2 reads them (the same layout, with '#' between header parts).
+// the app's RecordSetReader reads them (the same layout, with '#' between header parts).
 using System;
 using System.Collections.Generic;
 using System.Text;

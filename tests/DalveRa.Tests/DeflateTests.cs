@@ -115,7 +115,7 @@ public class DeflateTests
 				}
 				continue;
 			}
-			if (type == Encoder.DynamicBlockHeader)
+			if (type == Encoder.FixedBlockHeader)
 			{
 				Put(1, 2);
 				literals = Table(Enumerable.Range(0, 288).Select(s => s < 144 ? 8 : s < 256 ? 9 : s < 280 ? 7 : 8).ToArray());
@@ -123,7 +123,7 @@ public class DeflateTests
 			}
 			else
 			{
-				Assert.Equal(Encoder.EmptyBlockHeader, type);
+				Assert.Equal(Encoder.DynamicBlockHeader, type);
 				Put(2, 2);
 				int literalCount = Copy(5) + 257, distanceCount = Copy(5) + 1, codeLengthCount = Copy(4) + 4;
 				int[] codeLengthLengths = new int[19];
@@ -175,8 +175,8 @@ public class DeflateTests
 
 	[Theory]
 	[InlineData("random", Encoder.StoredBlockHeader)]
-	[InlineData("short", Encoder.DynamicBlockHeader)]
-	[InlineData("skewed", Encoder.EmptyBlockHeader)]
+	[InlineData("short", Encoder.FixedBlockHeader)]
+	[InlineData("skewed", Encoder.DynamicBlockHeader)]
 	public void ChoosesTheCheapestBlockAndInflatesBack(string kind, int header)
 	{
 		byte[] data = kind == "random" ? new byte[2000] : kind == "short" ? Encoding.ASCII.GetBytes("Consegna effettuata") : Letters(6000, "aaaabbbccd e", 1);

@@ -269,7 +269,7 @@ public class ExchangeTests : IDisposable
 		Assert.True(new FileDownloader().DownloadFile());
 
 		Sent(44102, 44128, 45967, 12, 45959, 3, 46015, "ABC", 46006, 7);
-		RecordReader2 saved = new RecordReader2(File.ReadAllBytes(Path.Combine(files, StringResolver.Get(45993))));
+		RecordSetReader saved = new RecordSetReader(File.ReadAllBytes(Path.Combine(files, StringResolver.Get(45993))));
 		Assert.True(saved.MoveNext());
 		Assert.Equal("content", saved.GetText(StringResolver.Get(44000)));
 

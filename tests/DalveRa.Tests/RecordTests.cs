@@ -6,7 +6,7 @@ using Xunit;
 
 public class RecordTests
 {
-	// Builds a reply in the layout RecordReader2 reads: row count, header length, "NAME#KIND#..." header,
+	// Builds a reply in the layout RecordSetReader reads: row count, header length, "NAME#KIND#..." header,
 	// then each row as its length followed by length-prefixed values.
 	internal static byte[] Reply(string[] names, int[] kinds, params string[][] rows)
 	{
@@ -99,7 +99,7 @@ public class RecordTests
 		byte[] data = Reply(new[] { "CODE", "QTY", "SMALL", "PRICE", "WHEN", "SPAN", "BIG" }, new[] { 1, 3, 2, 5, 7, 9, 3 },
 			new[] { "A1", "12", "3", "4.50", "2024;5;6;7;8;9", "1;2;3", "9000000000" },
 			new[] { "B2", "x", "", "bad", "2024;5", "", "" });
-		var reader = new RecordReader2(data);
+		var reader = new RecordSetReader(data);
 
 		Assert.True(reader.MoveNext());
 		Assert.Equal("A1", reader.GetText("code"));
@@ -123,13 +123,13 @@ public class RecordTests
 	[Fact]
 	public void ReaderAnswersUnknownNamesWithEmptyValues()
 	{
-		var reader = new RecordReader2(Reply(new[] { "FLAG" }, new[] { 6 }, new[] { "1" }));
+		var reader = new RecordSetReader(Reply(new[] { "FLAG" }, new[] { 6 }, new[] { "1" }));
 		Assert.True(reader.MoveNext());
 		Assert.True(reader.GetFlag("flag"));
 		Assert.Equal("", reader.GetText("missing"));
 		Assert.Empty(reader.GetBytes("missing"));
 		Assert.False(reader.GetFlag("missing"));
-		Assert.False(new RecordReader2(Reply(new[] { "FLAG" }, new[] { 6 })).MoveNext());
+		Assert.False(new RecordSetReader(Reply(new[] { "FLAG" }, new[] { 6 })).MoveNext());
 	}
 
 	[Fact]
@@ -137,11 +137,11 @@ public class RecordTests
 	{
 		byte[] badHeader = Reply(new[] { "A" }, new[] { 1 }, new[] { "x" });
 		BitConverter.GetBytes(badHeader.Length).CopyTo(badHeader, 4);
-		Assert.Throws<FormatException>(() => new RecordReader2(badHeader));
+		Assert.Throws<FormatException>(() => new RecordSetReader(badHeader));
 
 		byte[] badValue = Reply(new[] { "A" }, new[] { 1 }, new[] { "x" });
 		BitConverter.GetBytes(1000).CopyTo(badValue, badValue.Length - 5);
-		var reader = new RecordReader2(badValue);
+		var reader = new RecordSetReader(badValue);
 		Assert.Throws<FormatException>(() => reader.MoveNext());
 	}
 }

@@ -3,32 +3,32 @@ using System.Collections.Generic;
 /// <summary>
 /// Deflate (RFC 1951) code tables and Huffman helpers used by DeflateCompression.
 /// </summary>
-internal static class gi
+internal static class DeflateTables
 {
 	/// <summary>Fixed literal/length codes; [256] is end of block.</summary>
-	public static readonly IntPair[] d;
+	public static readonly IntPair[] FixedLiteralCodes;
 	/// <summary>Fixed distance codes.</summary>
-	public static readonly IntPair[] e;
+	public static readonly IntPair[] FixedDistanceCodes;
 	/// <summary>Transmission order of the code-length code lengths.</summary>
-	public static readonly int[] g = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
+	public static readonly int[] CodeLengthOrder = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
 
 	private static readonly int[] lengthBase = new int[29];
 	private static readonly int[] lengthExtra = new int[29];
 	private static readonly int[] distanceBase = new int[30];
 	private static readonly int[] distanceExtra = new int[30];
 
-	static gi()
+	static DeflateTables()
 	{
 		int[] fixedLengths = new int[288];
 		for (int i = 0; i < 288; i++)
 		{
 			fixedLengths[i] = i < 144 ? 8 : i < 256 ? 9 : i < 280 ? 7 : 8;
 		}
-		d = a(fixedLengths);
-		e = new IntPair[30];
+		FixedLiteralCodes = CanonicalCodes(fixedLengths);
+		FixedDistanceCodes = new IntPair[30];
 		for (int i = 0; i < 30; i++)
 		{
-			e[i] = new IntPair { First = i, Second = 5 };
+			FixedDistanceCodes[i] = new IntPair { First = i, Second = 5 };
 		}
 		lengthBase[0] = 3;
 		for (int i = 0; i < 29; i++)
@@ -52,13 +52,13 @@ internal static class gi
 	}
 
 	/// <summary>Huffman code lengths of at most 15 bits for the given frequencies.</summary>
-	public static int[] ajb(int[] frequencies)
+	public static int[] CodeLengths(int[] frequencies)
 	{
-		return a(frequencies, 15);
+		return CodeLengths(frequencies, 15);
 	}
 
 	/// <summary>Huffman code lengths of at most maxBits bits; unused symbols get 0.</summary>
-	public static int[] a(int[] frequencies, int maxBits)
+	public static int[] CodeLengths(int[] frequencies, int maxBits)
 	{
 		int n = frequencies.Length;
 		long[] weights = new long[2 * n];
@@ -126,7 +126,7 @@ internal static class gi
 	}
 
 	/// <summary>Canonical codes for the given code lengths: First is the code, Second its length.</summary>
-	public static IntPair[] a(int[] lengths)
+	public static IntPair[] CanonicalCodes(int[] lengths)
 	{
 		int[] lengthCount = new int[16];
 		foreach (int length in lengths)
@@ -153,7 +153,7 @@ internal static class gi
 	}
 
 	/// <summary>Number of bits the symbols take with the given lengths and frequencies.</summary>
-	public static int a(int[] lengths, int[] frequencies)
+	public static int CodedBits(int[] lengths, int[] frequencies)
 	{
 		int total = 0;
 		for (int i = 0; i < lengths.Length; i++)
@@ -164,16 +164,16 @@ internal static class gi
 	}
 
 	/// <summary>Number of bits the symbols take with the fixed codes.</summary>
-	public static int b(int[] literalFrequencies, int[] distanceFrequencies)
+	public static int FixedCodedBits(int[] literalFrequencies, int[] distanceFrequencies)
 	{
 		int total = 0;
 		for (int i = 0; i < literalFrequencies.Length; i++)
 		{
-			total += d[i].Second * literalFrequencies[i];
+			total += FixedLiteralCodes[i].Second * literalFrequencies[i];
 		}
 		for (int i = 0; i < distanceFrequencies.Length; i++)
 		{
-			total += e[i].Second * distanceFrequencies[i];
+			total += FixedDistanceCodes[i].Second * distanceFrequencies[i];
 		}
 		return total;
 	}
@@ -183,7 +183,7 @@ internal static class gi
 	/// previous 3-6 times), 17 (3-10 zeros) and 18 (11-138 zeros), each of these three followed
 	/// by its extra-bits value.
 	/// </summary>
-	public static int[] a(int[] lengths, int start, int count)
+	public static int[] RunLengthEncode(int[] lengths, int start, int count)
 	{
 		List<int> encoded = new List<int>();
 		int end = start + count;
@@ -218,13 +218,13 @@ internal static class gi
 	}
 
 	/// <summary>Extra-bit count of the code-length symbols 16, 17 and 18.</summary>
-	public static int a(int symbol)
+	public static int RepeatExtraBits(int symbol)
 	{
 		return symbol == 16 ? 2 : symbol == 17 ? 3 : 7;
 	}
 
 	/// <summary>Length code (257-285), extra value and extra-bit count of a match length of 3-258.</summary>
-	public static void a(int length, out int code, out int extra, out int extraBits)
+	public static void LengthCode(int length, out int code, out int extra, out int extraBits)
 	{
 		int index = 28;
 		while (lengthBase[index] > length)
@@ -237,7 +237,7 @@ internal static class gi
 	}
 
 	/// <summary>Distance code (0-29), extra value and extra-bit count of a distance of 1-32768.</summary>
-	public static void b(int distance, out int code, out int extra, out int extraBits)
+	public static void DistanceCode(int distance, out int code, out int extra, out int extraBits)
 	{
 		int index = 29;
 		while (distanceBase[index] > distance)

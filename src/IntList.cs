@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Growable list of ints that holds the codes and extra-bit counts of a deflate block.
 /// </summary>
-internal sealed class gj
+internal sealed class IntList
 {
 	private int[] items = new int[256];
 
@@ -17,7 +17,7 @@ internal sealed class gj
 		}
 	}
 
-	public void a(int value)
+	public void Add(int value)
 	{
 		if (Count == items.Length)
 		{

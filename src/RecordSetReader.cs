@@ -9,9 +9,9 @@ using DalveRa.Classi;
 /// Reads the layout RecordWriter.Serialize produces: row count, header length, '#'-separated
 /// name/kind header, then length-prefixed rows of length-prefixed fields.
 /// </summary>
-internal class RecordReader2
+internal class RecordSetReader
 {
-    public enum ValueKind
+    public enum FieldKind
     {
         String = 1,
         Int16 = 2,
@@ -27,12 +27,12 @@ internal class RecordReader2
     private int rowCount;
     private int fieldCount;
     private string[] names;
-    private ValueKind[] kinds;
+    private FieldKind[] kinds;
     private ArrayList values;
     private int position;
     private int startPosition;
 
-    public RecordReader2(byte[] data)
+    public RecordSetReader(byte[] data)
     {
         // An empty array leaves data and names null, so MoveNext and the getters then fail on
         // null; ToFlagBytes can return such an array.
@@ -54,11 +54,11 @@ internal class RecordReader2
         string[] parts = this.ToText(header).Split('#');
         // Integer division drops a trailing unpaired part; e.g. 5 parts give 2 fields.
         this.names = new string[parts.Length / 2];
-        this.kinds = new ValueKind[parts.Length / 2];
+        this.kinds = new FieldKind[parts.Length / 2];
         for (int index = 0, offset = 0; offset + 1 < parts.Length; index++, offset += 2)
         {
             this.names[index] = parts[offset];
-            this.kinds[index] = (ValueKind)Extensions_Stringhe.ToInt(parts[offset + 1]);
+            this.kinds[index] = (FieldKind)Extensions_Stringhe.ToInt(parts[offset + 1]);
         }
 
         this.fieldCount = this.names.Length;
