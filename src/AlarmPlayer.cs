@@ -7,7 +7,7 @@ class AlarmPlayer
 {
 	Android.App.Activity Main;
 
-	public void Start3(Android.App.Activity main)
+	public void Start(Android.App.Activity main)
 	{
 		Main = main;
 

@@ -9,7 +9,7 @@ class AlertNotifier
 
     bool IsMessagePresenceOpen;
 
-    public void Start5(Android.App.Activity main)
+    public void Start(Android.App.Activity main)
     {
         Main = main;
 

@@ -12,10 +12,10 @@ static class AppFlow
 {
 	public class CodeInfo
 	{
-		public string b { get; set; } = "";
-		public string c { get; set; } = "";
-		public string d { get; set; } = "";
-		public DateTime e { get; set; }
+		public string Code { get; set; } = "";
+		public string Description { get; set; } = "";
+		public string Operator { get; set; } = "";
+		public DateTime Date { get; set; }
 	}
 
 	public class ItemInfo
@@ -41,21 +41,21 @@ static class AppFlow
 		public string Vehicle { get; set; } = "";
 		public string Status { get; set; } = "";
 		public bool IsCancelled { get; set; }
-		public bool j { get; set; }
-		public bool k { get; set; }
-		public bool l { get; set; }
-		public string m { get; set; } = "";
-		public decimal n { get; set; }
-		public decimal o { get; set; }
-		public string x { get; set; } = "";
-		public short y { get; set; }
-		public string z { get; set; } = "";
-		public short aa { get; set; }
-		public string ab { get; set; } = "";
-		public short ac { get; set; }
-		public string ad { get; set; } = "";
-		public short ae { get; set; }
-		public List<string> ah { get; set; } = new List<string>();
+		public bool CashPayment { get; set; }
+		public bool OtherPayment { get; set; }
+		public bool DiscountPayment { get; set; }
+		public string Currency { get; set; } = "";
+		public decimal CashOnDelivery { get; set; }
+		public decimal Contribution { get; set; }
+		public string Code1 { get; set; } = "";
+		public short Quantity1 { get; set; }
+		public string Code2 { get; set; } = "";
+		public short Quantity2 { get; set; }
+		public string Code3 { get; set; } = "";
+		public short Quantity3 { get; set; }
+		public string Code4 { get; set; } = "";
+		public short Quantity4 { get; set; }
+		public List<string> ScanCodes { get; set; } = new List<string>();
 		public List<CodeInfo> Codes { get; set; } = new List<CodeInfo>();
 	}
 
@@ -235,29 +235,29 @@ static class AppFlow
 						Vehicle = reader.GetText("Vehicle"),
 						Status = reader.GetText("Status"),
 						IsCancelled = reader.GetFlag("IsCancelled"),
-						j = reader.GetFlag("Contanti"),
-						k = reader.GetFlag("AltriPagamenti"),
-						l = reader.GetFlag("Sconto"),
-						m = reader.GetText("Tariffa"),
-						n = reader.GetDecimal("Contrassegno"),
-						o = reader.GetDecimal("Contributo"),
-						x = reader.GetText("Codice1"),
-						y = reader.GetInt16("Quantita1"),
-						z = reader.GetText("Codice2"),
-						aa = reader.GetInt16("Quantita2"),
-						ab = reader.GetText("Codice3"),
-						ac = reader.GetInt16("Quantita3"),
-						ad = reader.GetText("Codice4"),
-						ae = reader.GetInt16("Quantita4"),
+						CashPayment = reader.GetFlag("Contanti"),
+						OtherPayment = reader.GetFlag("AltriPagamenti"),
+						DiscountPayment = reader.GetFlag("Sconto"),
+						Currency = reader.GetText("Tariffa"),
+						CashOnDelivery = reader.GetDecimal("Contrassegno"),
+						Contribution = reader.GetDecimal("Contributo"),
+						Code1 = reader.GetText("Codice1"),
+						Quantity1 = reader.GetInt16("Quantita1"),
+						Code2 = reader.GetText("Codice2"),
+						Quantity2 = reader.GetInt16("Quantita2"),
+						Code3 = reader.GetText("Codice3"),
+						Quantity3 = reader.GetInt16("Quantita3"),
+						Code4 = reader.GetText("Codice4"),
+						Quantity4 = reader.GetInt16("Quantita4"),
 					};
 					units.Add(item);
 					group.Items.Add(item);
 				}
 
-				if (reader.GetText("Codice").IsValorizzato()) item.ah.Add(reader.GetText("Codice"));
+				if (reader.GetText("Codice").IsValorizzato()) item.ScanCodes.Add(reader.GetText("Codice"));
 				if (reader.GetText("Staffa").IsValorizzato())
 				{
-					item.Codes.Add(new CodeInfo { b = reader.GetText("Staffa"), c = reader.GetText("StaffaDescrizione"), d = reader.GetText("StaffaOperatore"), e = reader.GetDateTime("StaffaData") });
+					item.Codes.Add(new CodeInfo { Code = reader.GetText("Staffa"), Description = reader.GetText("StaffaDescrizione"), Operator = reader.GetText("StaffaOperatore"), Date = reader.GetDateTime("StaffaData") });
 				}
 			}
 		}

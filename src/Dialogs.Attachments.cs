@@ -27,12 +27,12 @@ static partial class Dialogs
 	/// <summary>
 	/// PackAttachments as text, for the requests that carry it in a text field.
 	/// </summary>
-	public static string au(bool signed, Bitmap signature, List<Immagine> first, List<Immagine> second)
+	public static string PackAttachmentsText(bool signed, Bitmap signature, List<Immagine> first, List<Immagine> second)
 	{
 		return Convert.ToBase64String(PackAttachments(signed, signature, first, second));
 	}
 
-	public static byte[] ak(Bitmap image)
+	public static byte[] CompressJpeg(Bitmap image)
 	{
 		using (MemoryStream ms = new MemoryStream())
 		{
@@ -47,7 +47,7 @@ static partial class Dialogs
 		rows.ClearValues();
 		rows.SetInt16("Tipo", kind);
 		rows.SetText("Nome", name ?? "");
-		rows.SetBytes("Immagine", ak(image));
+		rows.SetBytes("Immagine", CompressJpeg(image));
 		rows.Pack();
 	}
 

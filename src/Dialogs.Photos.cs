@@ -15,7 +15,7 @@ static partial class Dialogs
 		foreach (Immagine image in images)
 		{
 			Bitmap bitmap = LoadImage(image);
-			if (bitmap != null) parts.Add(Convert.ToBase64String(ak(bitmap)));
+			if (bitmap != null) parts.Add(Convert.ToBase64String(CompressJpeg(bitmap)));
 		}
 		return string.Join(separator, parts);
 	}

@@ -31,19 +31,19 @@ static partial class Dialogs
 		return first + " " + second;
 	}
 
-	public static string ar(DateTime value)
+	public static string FormatDateTime(DateTime value)
 	{
 		return value.ToShortDateTimeString();
 	}
 
 	/// <summary>
-	/// A date given as text is shown like ar(DateTime); other text is shown as it is.
+	/// A date given as text is shown like FormatDateTime(DateTime); other text is shown as it is.
 	/// </summary>
-	public static string ar(string value)
+	public static string FormatDateTime(string value)
 	{
 		DateTime date;
 		if (DateTime.TryParse(value, out date))
-			return ar(date);
+			return FormatDateTime(date);
 		return value;
 	}
 }

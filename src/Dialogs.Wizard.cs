@@ -33,7 +33,7 @@ static partial class Dialogs
 	/// <summary>
 	/// The kind of the stop that holds the unit.
 	/// </summary>
-	public static string f(short unit)
+	public static string GetStopKind(short unit)
 	{
 		return AppFlow.GetGroup(unit).Kind;
 	}

@@ -6,13 +6,13 @@ using System.Globalization;
 /// </summary>
 static partial class Dialogs
 {
-    public static long r(string text)
+    public static long ParseLong(string text)
     {
         long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out long value);
         return value;
     }
 
-    public static byte t(string text)
+    public static byte ParseByte(string text)
     {
         byte.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out byte value);
         return value;

@@ -157,7 +157,7 @@ class PageEditor
 	private void BuildNormalSlots()
 	{
 		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
-		this.category = Dialogs.f(this.codes[0]);
+		this.category = Dialogs.GetStopKind(this.codes[0]);
 		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		// This is an else-if, so Description is added once even if both categories matched.
 		if (this.category == StringResolver.Get(53766))
@@ -174,7 +174,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(53818))
 			{
-				if (item.n != 0)
+				if (item.CashOnDelivery != 0)
 				{
 					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -229,13 +229,13 @@ class PageEditor
 			}
 		}
 		// Unlike the steps above, Accessories is not limited to one code. It is added when any of
-		// the four quantities on the first item is positive, for example y = 0, aa = 2 gives the
+		// the four quantities on the first item is positive, for example Quantity1 = 0, Quantity2 = 2 gives the
 		// step.
 		if (this.itemType == StringResolver.Get(53818))
 		{
 			if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 			{
-				if (item.y > 0 || item.aa > 0 || item.ac > 0 || item.ae > 0)
+				if (item.Quantity1 > 0 || item.Quantity2 > 0 || item.Quantity3 > 0 || item.Quantity4 > 0)
 				{
 					this.AddSlot(PageEditor.SectionKind.Accessories, true);
 				}
@@ -288,7 +288,7 @@ class PageEditor
 	private void BuildAlternateSlots()
 	{
 		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
-		this.category = Dialogs.f(this.codes[0]);
+		this.category = Dialogs.GetStopKind(this.codes[0]);
 		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		this.AddSlot(PageEditor.SectionKind.Title, true);
 		if (this.category == StringResolver.Get(54666))
@@ -303,7 +303,7 @@ class PageEditor
 		{
 			if (this.itemType == StringResolver.Get(54670))
 			{
-				if (item.n != 0)
+				if (item.CashOnDelivery != 0)
 				{
 					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Secondary)
 					{
@@ -361,7 +361,7 @@ class PageEditor
 		{
 			if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 			{
-				if (item.y > 0 || item.ac > 0 || item.aa > 0 || item.ae > 0)
+				if (item.Quantity1 > 0 || item.Quantity3 > 0 || item.Quantity2 > 0 || item.Quantity4 > 0)
 				{
 					this.AddSlot(PageEditor.SectionKind.Accessories, true);
 				}
@@ -413,7 +413,7 @@ class PageEditor
 	private void BuildExtendedSlots()
 	{
 		AppFlow.ItemInfo item = AppFlow.GetItem(this.codes[0]);
-		this.category = Dialogs.f(this.codes[0]);
+		this.category = Dialogs.GetStopKind(this.codes[0]);
 		this.itemType = AppFlow.GetItem(this.codes[0]).OperationType;
 		this.AddSlot(PageEditor.SectionKind.Label, true);
 		if (this.category == StringResolver.Get(56190))
@@ -507,7 +507,7 @@ class PageEditor
 			case PageEditor.SectionKind.Dimensions:
 				// The stored amounts are passed back in, so returning to this step shows the
 				// earlier input.
-				FragmentNavigator.ShowFragment(new SplitPaymentFragment(caption, position, this.slots.Count, item.m, item.n, item.o, item.j, item.k, item.l, this.firstAmount, this.secondAmount, this.thirdAmount) { Callback = new SplitPaymentFragment.ResultCallback(this.OnAmountsEntered) });
+				FragmentNavigator.ShowFragment(new SplitPaymentFragment(caption, position, this.slots.Count, item.Currency, item.CashOnDelivery, item.Contribution, item.CashPayment, item.OtherPayment, item.DiscountPayment, this.firstAmount, this.secondAmount, this.thirdAmount) { Callback = new SplitPaymentFragment.ResultCallback(this.OnAmountsEntered) });
 				return;
 			case PageEditor.SectionKind.Notes:
 				FragmentNavigator.ShowFragment(new CopiesPage(caption, position, this.slots.Count, this.copies) { uv = new CopiesPage.ib(this.OnCopiesEntered) });
@@ -536,12 +536,12 @@ class PageEditor
 			case PageEditor.SectionKind.Summary:
 				// The summary receives the live image lists and all stored values. Nothing is
 				// submitted here; the wizard only raises Changed after the summary is confirmed.
-				FragmentNavigator.ShowFragment(new SummaryPage(caption, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.x, item.z, item.ab, item.ad, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes) { wf = new SummaryPage.il(this.OnSummaryClosed) });
+				FragmentNavigator.ShowFragment(new SummaryPage(caption, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.Code1, item.Code2, item.Code3, item.Code4, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes) { wf = new SummaryPage.il(this.OnSummaryClosed) });
 				return;
 			case PageEditor.SectionKind.Accessories:
 				// The empty strings fill fixed argument positions of the fragment between each
 				// item quantity pair.
-				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), caption, position, this.slots.Count, this.useRowValues, item.ServiceCode, item.x, "", item.y, item.z, "", item.aa, item.ab, "", item.ac, item.ad, "", item.ae, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes, this.firstCode, this.firstMarker, this.firstCountA, this.firstCountB, this.secondCode, this.secondMarker, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdMarker, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthMarker, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
+				FragmentNavigator.ShowFragment(new CodeEntryFragment(LocalizedText.GetTranslation(StringResolver.Get(58161)), caption, position, this.slots.Count, this.useRowValues, item.ServiceCode, item.Code1, "", item.Quantity1, item.Code2, "", item.Quantity2, item.Code3, "", item.Quantity3, item.Code4, "", item.Quantity4, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes, this.firstCode, this.firstMarker, this.firstCountA, this.firstCountB, this.secondCode, this.secondMarker, this.secondCountA, this.secondCountB, this.thirdCode, this.thirdMarker, this.thirdCountA, this.thirdCountB, this.fourthCode, this.fourthMarker, this.fourthCountA, this.fourthCountB) { Submit = new CodeEntryFragment.SubmitCallback(this.OnCodesEntered) });
 				return;
 			default:
 				return;

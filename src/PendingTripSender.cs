@@ -10,7 +10,7 @@ class PendingTripSender
 {
     Android.App.Activity Main;
 
-    public void Start4(Android.App.Activity main)
+    public void Start(Android.App.Activity main)
     {
         Main = main;
 

@@ -139,7 +139,7 @@ internal class RecordSetReader
     }
     public byte GetByte(string name)
     {
-        return Dialogs.t(this.GetText(name));
+        return Dialogs.ParseByte(this.GetText(name));
     }
     public decimal GetDecimal(string name)
     {
@@ -160,7 +160,7 @@ internal class RecordSetReader
     }
     public long GetInt64(string name)
     {
-        return Dialogs.r(this.GetText(name));
+        return Dialogs.ParseLong(this.GetText(name));
     }
     public byte[] GetBytes(string name)
     {

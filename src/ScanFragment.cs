@@ -57,7 +57,7 @@ internal class ScanFragment : Android.App.Fragment
         var items = new List<HeaderItem>();
         // A row is checked when its code already appears in the scanned list passed in, so
         // reopening the screen keeps earlier progress.
-        foreach (string code in AppFlow.GetItem(orderIndex).ah)
+        foreach (string code in AppFlow.GetItem(orderIndex).ScanCodes)
         {
             var item = new HeaderItem();
             item.Checked = false;
@@ -118,7 +118,7 @@ internal class ScanFragment : Android.App.Fragment
         if (result != null && !String.IsNullOrEmpty(result.Text))
         {
             Boolean known = false;
-            foreach (String code in AppFlow.GetItem(orderIndex).ah)
+            foreach (String code in AppFlow.GetItem(orderIndex).ScanCodes)
             {
                 if (code == result.Text)
                 {
@@ -144,7 +144,7 @@ internal class ScanFragment : Android.App.Fragment
             // The adapter is rebuilt from the full expected list rather than toggling one row, so
             // the check marks always match scannedItems.
             var items = new List<HeaderItem>();
-            foreach (String code in AppFlow.GetItem(orderIndex).ah)
+            foreach (String code in AppFlow.GetItem(orderIndex).ScanCodes)
             {
                 var item = new HeaderItem();
                 item.Text = code;

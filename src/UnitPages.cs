@@ -87,11 +87,11 @@ class UnitLoadFragment : UnitPageFragment
 	protected override void ShowRows()
 	{
 		List<string> rows = new List<string>();
-		foreach (short id in unitIds) rows.Add(Dialogs.FormatUnitTitle(AppFlow.GetItem(id)) + " " + scanned[id].Count + "/" + AppFlow.GetItem(id).ah.Count);
+		foreach (short id in unitIds) rows.Add(Dialogs.FormatUnitTitle(AppFlow.GetItem(id)) + " " + scanned[id].Count + "/" + AppFlow.GetItem(id).ScanCodes.Count);
 		view.FindViewById<ListView>(Resource.Id.lv_unit_rows).Adapter = new ArrayAdapter<string>(activity, Android.Resource.Layout.SimpleSpinnerItem, rows);
 	}
 
-	protected override void Confirm() { CloseUnits(unitIds.FindAll(id => scanned[id].Count == AppFlow.GetItem(id).ah.Count)); }
+	protected override void Confirm() { CloseUnits(unitIds.FindAll(id => scanned[id].Count == AppFlow.GetItem(id).ScanCodes.Count)); }
 }
 
 /// <summary>

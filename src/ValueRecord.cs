@@ -4,69 +4,69 @@
 /// </summary>
 class ValueRecord
 {
-	string _firstValue;
-	string _secondValue;
-	string _thirdValue;
-	string _fourthValue;
-	string _fifthValue;
+	string _dataAssegnazione;
+	string _codiceScioperante;
+	string _scioperante;
+	string _istruzioni;
+	string _dataCompletamento;
 
-	public string FirstValue
+	public string DataAssegnazione
 	{
 		get
 		{
-			return this._firstValue;
+			return this._dataAssegnazione;
 		}
 		set
 		{
-			this._firstValue = value;
+			this._dataAssegnazione = value;
 		}
 	}
 
-	public string SecondValue
+	public string CodiceScioperante
 	{
 		get
 		{
-			return this._secondValue;
+			return this._codiceScioperante;
 		}
 		set
 		{
-			this._secondValue = value;
+			this._codiceScioperante = value;
 		}
 	}
 
-	public string ThirdValue
+	public string Scioperante
 	{
 		get
 		{
-			return this._thirdValue;
+			return this._scioperante;
 		}
 		set
 		{
-			this._thirdValue = value;
+			this._scioperante = value;
 		}
 	}
 
-	public string FourthValue
+	public string Istruzioni
 	{
 		get
 		{
-			return this._fourthValue;
+			return this._istruzioni;
 		}
 		set
 		{
-			this._fourthValue = value;
+			this._istruzioni = value;
 		}
 	}
 
-	public string FifthValue
+	public string DataCompletamento
 	{
 		get
 		{
-			return this._fifthValue;
+			return this._dataCompletamento;
 		}
 		set
 		{
-			this._fifthValue = value;
+			this._dataCompletamento = value;
 		}
 	}
 }

@@ -233,7 +233,7 @@ internal class CircleProgressView : Android.Views.View
         this.handler.RemoveMessages(0);
     }
 
-    public void Start2()
+    public void StartSpinning()
     {
         this.spinning = true;
         // This starts the frame loop. Each call posts its own message, and each message keeps
@@ -515,11 +515,11 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         {
             case true:
                 view.FindViewById<Android.Widget.ImageView>(Resource.Id.status_icon).SetImageResource(Resource.Drawable.status_open);
-                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33647)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33647)).ToUpper() + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.CreatedAt);
                 break;
             case false:
                 view.FindViewById<Android.Widget.ImageView>(Resource.Id.status_icon).SetImageResource(Resource.Drawable.status_closed);
-                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33438)).ToUpper() + StringResolver.Get(33435) + Dialogs.ar(item.CreatedAt);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33438)).ToUpper() + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.CreatedAt);
                 break;
         }
         // The else branch clears the text so a recycled row does not show the previous owner.
@@ -538,7 +538,7 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
         switch (item.IsCharging)
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.ar(item.Owner);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.Owner);
                 view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).SetTextColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33466)));
                 break;
             case false:

@@ -516,11 +516,11 @@ internal class CodeListFragment : Fragment
         {
             CodeListItem staffa = new CodeListItem();
 
-            staffa.a = FileStaffa.b;
-            staffa.b = FileStaffa.c;
-            // The third line is field d, then a separator, then the timestamp in day-month-year
+            staffa.a = FileStaffa.Code;
+            staffa.b = FileStaffa.Description;
+            // The third line is the operator, then a separator, then the timestamp in day-month-year
             // 24-hour form, for example "05-03-2024 14:30".
-            staffa.c = FileStaffa.d + StringResolver.Get(37906) + FileStaffa.e.ToString("dd-MM-yyyy HH:mm");
+            staffa.c = FileStaffa.Operator + StringResolver.Get(37906) + FileStaffa.Date.ToString("dd-MM-yyyy HH:mm");
 
             listaStaffa.Add(staffa);
         }

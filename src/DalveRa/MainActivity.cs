@@ -300,12 +300,12 @@ namespace DalveRa
 
             if (SessionState.IsDebug == false)
             {
-                new PendingTripSender().Start4(this);
+                new PendingTripSender().Start(this);
             }
 
             if (SessionState.IsPrinting == false)
             {
-                new AlertNotifier().Start5(this);
+                new AlertNotifier().Start(this);
             }
 
             if (SessionState.IsDemo == false)
@@ -315,7 +315,7 @@ namespace DalveRa
 
             if (SessionState.IsReadOnly == false)
             {
-                new AlarmPlayer().Start3(this);
+                new AlarmPlayer().Start(this);
             }
 
             if (IsGooglePlayServicesAvailable() == true)
@@ -503,7 +503,7 @@ namespace DalveRa
                 vErroreInterno = vErroreInterno.InnerException;
             }
 
-            new CredentialSubmitter().SubmitCredentials(StringResolver.Get(35518) + SessionState.Code, StringResolver.Get(35317), StringResolver.Get(35136) + vMessaggio + StringResolver.Get(35194) + vSorgente + StringResolver.Get(35190) + vStackTrace);
+            new CrashReportSender().SendCrashReport(StringResolver.Get(35518) + SessionState.Code, StringResolver.Get(35317), StringResolver.Get(35136) + vMessaggio + StringResolver.Get(35194) + vSorgente + StringResolver.Get(35190) + vStackTrace);
         }
 
         /// <summary>Metodo x la ricezione della posizione</summary>

@@ -225,7 +225,7 @@ public class AdaptersTests
 		Assert.Equal(new SkiaSharp.SKColor(0x88, 0x88, 0x88), half.GetPixel(25, 100));
 
 		ring.FrameDelay = 10;
-		Host.Run(ring.Start2);
+		Host.Run(ring.StartSpinning);
 		Assert.True(ring.IsSpinning);
 		Host.Run(ring.Stop);
 		Assert.False(ring.IsSpinning);

@@ -91,12 +91,12 @@ public class AppFlowTests : IDisposable
 		Assert.Equal("S2", AppFlow.GetGroup(3).Key);
 		Assert.Equal(new short[] { 1, 2 }, AppFlow.GetGroup(2).Items.Select(i => i.Number));
 		AppFlow.ItemInfo first = AppFlow.GetItem(1);
-		Assert.Equal(new[] { "C1", "C2" }, first.ah);
+		Assert.Equal(new[] { "C1", "C2" }, first.ScanCodes);
 		Assert.Equal(new TimeSpan(8, 30, 0), first.StartTime);
 		Assert.True(first.StartTime.IsOraValorizzata());
 		Assert.False(first.EndTime.IsOraValorizzata());
 		Assert.Equal(2, first.PackageCount);
-		Assert.Equal("B1|first|op|05-03-2026 14:30", string.Join("|", first.Codes[0].b, first.Codes[0].c, first.Codes[0].d, first.Codes[0].e.ToString("dd-MM-yyyy HH:mm")));
+		Assert.Equal("B1|first|op|05-03-2026 14:30", string.Join("|", first.Codes[0].Code, first.Codes[0].Description, first.Codes[0].Operator, first.Codes[0].Date.ToString("dd-MM-yyyy HH:mm")));
 		Assert.Null(AppFlow.GetItem(4));
 		Assert.Equal(new[] { "S1", "S2" }, AppFlow.Optimized.Select(g => g.Key));
 

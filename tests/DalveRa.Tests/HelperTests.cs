@@ -27,8 +27,8 @@ public class HelperTests
 		Assert.Equal(0, ((string)null).ToInt());
 		Assert.Equal((short)0, "70000".ToShort());
 		Assert.Equal(7, " 7".ToInt());
-		Assert.Equal((byte)0, Dialogs.t("256"));
-		Assert.Equal(1L << 40, Dialogs.r((1L << 40).ToString()));
+		Assert.Equal((byte)0, Dialogs.ParseByte("256"));
+		Assert.Equal(1L << 40, Dialogs.ParseLong((1L << 40).ToString()));
 		Assert.Equal(2.5m, 2.5m.ToString().ToDecimal());
 		Assert.True("S".ToBool());
 		Assert.True(" 1 ".ToBool());

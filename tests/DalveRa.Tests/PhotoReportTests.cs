@@ -32,7 +32,7 @@ public class PhotoReportTests : IDisposable
 			new AppFlow.ItemInfo
 			{
 				Number = 5, Code = "C5", Description = "Pallet",
-				Codes = { new AppFlow.CodeInfo { b = "B1", c = "Bracket", d = "op", e = new DateTime(2026, 3, 5, 14, 30, 0) } },
+				Codes = { new AppFlow.CodeInfo { Code = "B1", Description = "Bracket", Operator = "op", Date = new DateTime(2026, 3, 5, 14, 30, 0) } },
 			},
 		};
 	}

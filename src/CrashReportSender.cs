@@ -2,9 +2,9 @@
 /// Sends the crash report that MainActivity builds for an unhandled exception: the subject, the
 /// handler it is addressed to, and the body with the messages, sources and stack traces.
 /// </summary>
-class CredentialSubmitter
+class CrashReportSender
 {
-	public bool SubmitCredentials(string subject, string handler, string body)
+	public bool SendCrashReport(string subject, string handler, string body)
 	{
 		RecordWriter writer = new RecordWriter();
 		writer.DeclareText("Action", handler);

@@ -79,7 +79,7 @@ internal class ItemSyncService
         }
     }
 }
-internal class ReportExporter2
+internal class JobReportExporter
 {
     /// <summary>
     /// Returns true once the report is either saved to a file (no connection) or accepted by the
@@ -101,7 +101,7 @@ internal class ReportExporter2
         bytesWriter.DeclareText("CodiceFinito", finishedCode);
         bytesWriter.DeclareText("Note", notes);
         bytesWriter.DeclareText("Bobina", reel);
-        bytesWriter.DeclareText("DirImmagini", Dialogs.au(false, null, frontImages, backImages));
+        bytesWriter.DeclareText("DirImmagini", Dialogs.PackAttachmentsText(false, null, frontImages, backImages));
         if (!Dialogs.CheckConnection(activity))
         {
             // The GUID prefix gives each saved request its own file name, so repeated saves never
@@ -293,7 +293,7 @@ internal class ShipmentExporter
         bytesWriter.DeclareText(StringResolver.Get(46618), returnedVoucher4);
         // The images are handed over here, before the request is stored or sent. They must stay on
         // disk until one of those succeeds.
-        bytesWriter.DeclareText("DescBuono2", Dialogs.au(includeSignature, signature, frontImages, backImages));
+        bytesWriter.DeclareText("DescBuono2", Dialogs.PackAttachmentsText(includeSignature, signature, frontImages, backImages));
         bytesWriter.DeclareBytes("ListaPuntiFirma", signatureWriter.ToFlagBytes(true));
         if (!Dialogs.CheckConnection(activity))
         {
@@ -420,13 +420,13 @@ internal class ActivityListReader
             while (dataReader.MoveNext())
             {
                 var item = new ValueRecord();
-                item.FourthValue = dataReader.GetText("Istruzioni");
+                item.Istruzioni = dataReader.GetText("Istruzioni");
                 // Both dates are turned into display strings here, so ValueRecord carries text,
                 // not DateTime values.
-                item.FirstValue = DalveRa.Classi.Extensions_DateTime.ToShortDateTimeString(dataReader.GetDateTime("DataAssegnazione"));
-                item.SecondValue = dataReader.GetText("CodiceScioperante");
-                item.ThirdValue = dataReader.GetText("Scioperante");
-                item.FifthValue = DalveRa.Classi.Extensions_DateTime.ToShortDateTimeString(dataReader.GetDateTime("DataCompletamento"));
+                item.DataAssegnazione = DalveRa.Classi.Extensions_DateTime.ToShortDateTimeString(dataReader.GetDateTime("DataAssegnazione"));
+                item.CodiceScioperante = dataReader.GetText("CodiceScioperante");
+                item.Scioperante = dataReader.GetText("Scioperante");
+                item.DataCompletamento = DalveRa.Classi.Extensions_DateTime.ToShortDateTimeString(dataReader.GetDateTime("DataCompletamento"));
                 this.activities.Add(item);
             }
         }
@@ -629,7 +629,7 @@ internal class ImageUploader
         var bytesWriter = new RecordWriter();
         // The bitmap is converted to bytes before the request is built, and those bytes are stored
         // in the request.
-        var imageBytes = Dialogs.ak(image);
+        var imageBytes = Dialogs.CompressJpeg(image);
         bytesWriter.DeclareText("Action", "Hnd175");
         bytesWriter.DeclareInt32("IDSessione", SessionState.Index);
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);

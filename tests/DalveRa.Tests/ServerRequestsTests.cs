@@ -6,13 +6,13 @@ using System.Text.Json;
 using DalveRa.Structs;
 using Xunit;
 
-public class GettersTests : IDisposable
+public class ServerRequestsTests : IDisposable
 {
 	private readonly ServerStandIn server = new ServerStandIn();
 	private readonly string dataDir = AndroidHost.Host.Settings.DataDir;
 	private readonly string tempHome = Path.Combine(Path.GetTempPath(), "dalvera-home-" + Guid.NewGuid().ToString("N"));
 
-	public GettersTests()
+	public ServerRequestsTests()
 	{
 		AndroidHost.Host.Settings.DataDir = tempHome;
 		SessionState.Index = 12;
@@ -117,21 +117,21 @@ public class GettersTests : IDisposable
 	}
 
 	[Fact]
-	public void ReportExporter2SendsOrQueuesTheReportAndClosesTheStep()
+	public void JobReportExporterSendsOrQueuesTheReportAndClosesTheStep()
 	{
 		LoadTrip();
 
-		Assert.True(new ReportExporter2().ExportReport(activity, 5, "J1", "F1", "note", "reel", new List<Immagine>(), new List<Immagine>()));
+		Assert.True(new JobReportExporter().ExportReport(activity, 5, "J1", "F1", "note", "reel", new List<Immagine>(), new List<Immagine>()));
 
 		Sent("Action", "Hnd283", "PalmareAttivita", "5", "CodiceLavoro", "J1", "CodiceFinito", "F1", "Note", "note", "Bobina", "reel");
 		Assert.True(AppFlow.GetItem(5).Checked);
 		Assert.Equal(new[] { "S2" }, AppFlow.Optimized.Select(g => g.Key));
-		Assert.True(Disconnected(() => new ReportExporter2().ExportReport(activity, 6, "J2", "F2", "", "", new List<Immagine>(), new List<Immagine>())));
+		Assert.True(Disconnected(() => new JobReportExporter().ExportReport(activity, 6, "J2", "F2", "", "", new List<Immagine>(), new List<Immagine>())));
 		Assert.Single(Queued("_SpostaLavoro.sydalor"));
 		AppFlow.Reset();
 		Assert.True(AppFlow.PreparaViaggio());
 		Assert.Empty(AppFlow.Optimized);
-		Assert.False(Offline(() => new ReportExporter2().ExportReport(activity, 5, "", "", "", "", new List<Immagine>(), new List<Immagine>())));
+		Assert.False(Offline(() => new JobReportExporter().ExportReport(activity, 5, "", "", "", "", new List<Immagine>(), new List<Immagine>())));
 	}
 
 	[Fact]
@@ -145,7 +145,7 @@ public class GettersTests : IDisposable
 		};
 		Android.Graphics.Bitmap signature = Android.Graphics.Bitmap.CreateBitmap(4, 4, Android.Graphics.Bitmap.Config.Argb8888);
 		string photo = Path.Combine(tempHome, "photo.jpg");
-		File.WriteAllBytes(photo, Dialogs.ak(signature));
+		File.WriteAllBytes(photo, Dialogs.CompressJpeg(signature));
 		List<Immagine> photos = new List<Immagine> { new Immagine { Key = "p1", FileReferenceType = StringResolver.Get(55567), FilePath = photo } };
 
 		Assert.True(new ShipmentExporter().ExportShipment(activity, 5, "K", "REF", 1m, 2m, 3m, true, "info", null, signature, photos, new List<Immagine>(), packaging, new List<string> { "1,2", "3,4" }, 9, "Ann"));
@@ -178,7 +178,7 @@ public class GettersTests : IDisposable
 		DatedRecord product = products.Products.Single();
 		Assert.Equal(new object[] { "V1", 4, "me", note, new string('n', 100) + "...", "L" }, new object[] { product.ScannedValue, product.FormType, product.Remarks, product.Summary, product.Category, product.Owner });
 		ValueRecord activity = activities.Activities.Single();
-		Assert.Equal(new[] { "do", "C7", "S7" }, new[] { activity.FourthValue, activity.SecondValue, activity.ThirdValue });
+		Assert.Equal(new[] { "do", "C7", "S7" }, new[] { activity.Istruzioni, activity.CodiceScioperante, activity.Scioperante });
 		Assert.False(Offline(() => products.ReadProducts()));
 		Assert.Single(products.Products);
 	}
