@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 
 /// <summary>
-/// Background worker that MainActivity starts once (guard SessionState.IsReadOnly).
+/// Background worker that MainActivity starts once (guard SessionState.IsAlarmPlayerStarted).
 /// </summary>
 class AlarmPlayer
 {
@@ -16,6 +16,6 @@ class AlarmPlayer
 
 	void BackGround()
 	{
-		SessionState.IsReadOnly = true;
+		SessionState.IsAlarmPlayerStarted = true;
 	}
 }

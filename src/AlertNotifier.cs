@@ -20,9 +20,9 @@ class AlertNotifier
     {
         int secondi = 30;
 
-        SessionState.IsPrinting = true;
+        SessionState.IsAlertNotifierStarted = true;
 
-        secondi = ConfigStore.FindShortS();
+        secondi = ConfigStore.FindMessageInterval();
         if (secondi < 30)
         {
             secondi = 30;
@@ -34,7 +34,7 @@ class AlertNotifier
 
             Thread.Sleep(secondi * 1000);
 
-            if (SessionState.IsOnline == false)
+            if (SessionState.IsLoginShown == false)
             {
                 Messaggi();
             }
@@ -44,8 +44,8 @@ class AlertNotifier
 
     void Messaggi()
     {
-        if (SessionState.IsConfirmed == false && IsMessagePresenceOpen == true) return;
-        if (SessionState.IsConfirmed == true && SessionState.IsArchived == true) return;
+        if (SessionState.IsInBackground == false && IsMessagePresenceOpen == true) return;
+        if (SessionState.IsInBackground == true && SessionState.IsBackgroundNotified == true) return;
 
         if (Dialogs.CheckConnection(Main) == false) return;
 
@@ -63,7 +63,7 @@ class AlertNotifier
 
         }
 
-        if (SessionState.IsConfirmed)
+        if (SessionState.IsInBackground)
         {
             RichiestaConferma();
         }
@@ -76,7 +76,7 @@ class AlertNotifier
     void RichiestaConferma()
     {
         Dialogs.NotificaLiberoOConfermaAzione(Main, LocalizedText.GetTranslation(StringResolver.Get(52050)), LocalizedText.GetTranslation(StringResolver.Get(52078)), 2000);
-        SessionState.IsArchived = true;
+        SessionState.IsBackgroundNotified = true;
     }
 
     // Messaggio Presenze

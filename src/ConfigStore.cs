@@ -31,19 +31,19 @@ internal class ConfigStore
 
 		public OptionLevel FirstMode;
 
-		public OptionLevel SecondMode;
+		public OptionLevel PackagingMode;
 
-		public OptionLevel ThirdMode;
+		public OptionLevel MaterialMode;
 
 		public OptionLevel FourthMode;
 
-		public OptionLevel FifthMode;
+		public OptionLevel PaymentMode;
 
 		public OptionLevel SixthMode;
 
-		public OptionLevel SeventhMode;
+		public OptionLevel SignatureMode;
 
-		public OptionLevel EighthMode;
+		public OptionLevel PhotoMode;
 
 		public bool IsEnabled;
 
@@ -51,7 +51,7 @@ internal class ConfigStore
 
 		public bool IsActive;
 
-		public bool IsLocked;
+		public bool IsSendSuspended;
 
 		public DisplayMode Display;
 
@@ -63,9 +63,9 @@ internal class ConfigStore
 
 		public short ShortR;
 
-		public short ShortS;
+		public short MessageInterval;
 
-		public short ShortT;
+		public short TripCheckInterval;
 
 		public short ShortU;
 
@@ -77,7 +77,7 @@ internal class ConfigStore
 
 		public bool FlagY;
 
-		public OptionLevel ModeZ;
+		public OptionLevel UpdateMode;
 
 		public short ShortAa;
 
@@ -92,13 +92,13 @@ internal class ConfigStore
 	/// Most lookups return the first entry whose Key matches SessionState.Author, or the fixed
 	/// default when no entry matches. Duplicate keys after the first are ignored.
 	/// </summary>
-	public static OptionLevel FindModeF()
+	public static OptionLevel FindPaymentMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.FifthMode;
+				return entry.PaymentMode;
 			}
 		}
 		return OptionLevel.None;
@@ -116,25 +116,25 @@ internal class ConfigStore
 		return OptionLevel.None;
 	}
 
-	public static OptionLevel FindModeD()
+	public static OptionLevel FindMaterialMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.ThirdMode;
+				return entry.MaterialMode;
 			}
 		}
 		return OptionLevel.None;
 	}
 
-	public static OptionLevel FindModeC()
+	public static OptionLevel FindPackagingMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.SecondMode;
+				return entry.PackagingMode;
 			}
 		}
 		return OptionLevel.None;
@@ -164,25 +164,25 @@ internal class ConfigStore
 		return OptionLevel.None;
 	}
 
-	public static OptionLevel FindModeH()
+	public static OptionLevel FindSignatureMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.SeventhMode;
+				return entry.SignatureMode;
 			}
 		}
 		return OptionLevel.None;
 	}
 
-	public static OptionLevel FindModeI()
+	public static OptionLevel FindPhotoMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.EighthMode;
+				return entry.PhotoMode;
 			}
 		}
 		return OptionLevel.None;
@@ -270,13 +270,13 @@ internal class ConfigStore
 		return false;
 	}
 
-	public static bool FindLockedFlag()
+	public static bool FindSendSuspended()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.IsLocked;
+				return entry.IsSendSuspended;
 			}
 		}
 		return false;
@@ -294,25 +294,25 @@ internal class ConfigStore
 		return 0;
 	}
 
-	public static short FindShortT()
+	public static short FindTripCheckInterval()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.ShortT;
+				return entry.TripCheckInterval;
 			}
 		}
 		return 0;
 	}
 
-	public static short FindShortS()
+	public static short FindMessageInterval()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
 			if (entry.Key == SessionState.Author)
 			{
-				return entry.ShortS;
+				return entry.MessageInterval;
 			}
 		}
 		return 0;
@@ -383,11 +383,11 @@ internal class ConfigStore
 		return false;
 	}
 
-	public static OptionLevel FindModeZ()
+	public static OptionLevel FindUpdateMode()
 	{
 		foreach (ConfigEntry entry in entries)
 		{
-			return entry.ModeZ;
+			return entry.UpdateMode;
 		}
 		return OptionLevel.None;
 	}

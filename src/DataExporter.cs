@@ -22,8 +22,8 @@ class DataExporter
         writer.DeclareInt32(StringResolver.Get(43072), SessionState.Code);
         writer.DeclareText(StringResolver.Get(44954), Codice);
         writer.DeclareDateTime(StringResolver.Get(45762), DateTime.Now);
-        writer.DeclareDecimal(StringResolver.Get(43119), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(45073), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(43119), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(45073), SessionState.Longitude);
         writer.DeclareText(StringResolver.Get(45775), SessionState.Revision);
 
         return FileRW.WriteAllBytes(Guid.NewGuid().ToString() + StringResolver.Get(45069), writer.ToFlagBytes(true));

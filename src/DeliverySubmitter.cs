@@ -72,8 +72,8 @@ internal class DeliverySubmitter
         writer.DeclareText(StringResolver.Get(47431), SessionState.Code);
         writer.DeclareInt16(StringResolver.Get(47124), SessionState.Revision);
         writer.DeclareInt16(StringResolver.Get(47170), orderId);
-        writer.DeclareDecimal(StringResolver.Get(45920), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(45723), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(45920), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(45723), SessionState.Longitude);
         writer.DeclareDateTime(StringResolver.Get(45719), DateTime.Now);
         writer.DeclareText(StringResolver.Get(47231), firstText);
         writer.DeclareText(StringResolver.Get(47200), secondText);

@@ -15,8 +15,8 @@ internal class DeviceLogSender
         writer.DeclareInt16(StringResolver.Get(48637), SessionState.Revision);
         // Local device time, as in the status sender.
         writer.DeclareDateTime(StringResolver.Get(50868), DateTime.Now);
-        writer.DeclareDecimal(StringResolver.Get(50861), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(50904), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(50861), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(50904), SessionState.Longitude);
         if (file != null) writer.DeclareBytes(file, data);
 
         var reply = new byte[0];

@@ -16,8 +16,8 @@ internal class DeviceStatusSender
         writer.DeclareInt16(StringResolver.Get(47871), SessionState.Revision);
         // DateTime.Now is local time, so the value depends on the device's time zone.
         writer.DeclareDateTime(StringResolver.Get(48844), DateTime.Now);
-        writer.DeclareDecimal(StringResolver.Get(48837), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(48872), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(48837), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(48872), SessionState.Longitude);
 
         var reply = new byte[0];
         if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply)) return false;

@@ -58,15 +58,15 @@ static partial class Dialogs
 	/// </summary>
 	public static bool IsSendSuspended()
 	{
-		return ConfigStore.FindLockedFlag();
+		return ConfigStore.FindSendSuspended();
 	}
 
 	/// <summary>
-	/// Shows the trip's added and removed stops under the parked message (SessionState.Notes).
+	/// Shows the trip's added and removed stops under the parked message (SessionState.ParkedMessage).
 	/// </summary>
 	public static void ShowTripChanges(Activity activity, List<ModificaViaggio> changes)
 	{
-		TripListDialog dialog = new TripListDialog(activity, SessionState.Notes, changes);
+		TripListDialog dialog = new TripListDialog(activity, SessionState.ParkedMessage, changes);
 
 		activity.RunOnUiThread(() => dialog.Show(activity.FragmentManager, nameof(TripListDialog)));
 	}

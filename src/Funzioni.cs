@@ -196,7 +196,7 @@ internal class FragmentNavigator
     /// Replace affects only the container and leaves ListaStackFragment and PrimoFragment alone, so
     /// the list can end up naming pages that are no longer in the container.
     /// </summary>
-    public static void ShowHomeFragment()
+    public static void ShowSetupFragment()
     {
         FragmentTransaction FragInizTrans = MioManager.BeginTransaction();
         FragInizTrans.Replace(ContenitoreFragment, new SetupFragment());

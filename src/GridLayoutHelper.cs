@@ -39,28 +39,28 @@ class GridLayoutHelper
         convertLinearLayout(linear14, list);
 
         int maxHorBtn;
-        // When the title matches this string, the smaller of Count and Quantity is used; otherwise
+        // When the orientation matches this string, the smaller of ScreenHeight and ScreenWidth is used; otherwise
         // the larger.
-        if (SessionState.Title == StringResolver.Get(54117))
+        if (SessionState.Orientation == StringResolver.Get(54117))
         {
-            if (SessionState.Count > SessionState.Quantity)
+            if (SessionState.ScreenHeight > SessionState.ScreenWidth)
             {
-                maxHorBtn = SessionState.Quantity;
+                maxHorBtn = SessionState.ScreenWidth;
             }
             else
             {
-                maxHorBtn = SessionState.Count;
+                maxHorBtn = SessionState.ScreenHeight;
             }
         }
         else
         {
-            if (SessionState.Count > SessionState.Quantity)
+            if (SessionState.ScreenHeight > SessionState.ScreenWidth)
             {
-                maxHorBtn = SessionState.Count;
+                maxHorBtn = SessionState.ScreenHeight;
             }
             else
             {
-                maxHorBtn = SessionState.Quantity;
+                maxHorBtn = SessionState.ScreenWidth;
             }
         }
 
@@ -225,8 +225,8 @@ class GridLayoutHelper
         convertLinearLayout(linear14, list);
 
         // Three columns share the width left after an 86 dp margin, capped at 120 dp. With
-        // Quantity 1080 at density 3: (1080 - 258) / 3 = 274, which is under the 360 cap.
-        int maxHorBtn = (SessionState.Quantity - DpToPixels(86)) / 3;
+        // ScreenWidth 1080 at density 3: (1080 - 258) / 3 = 274, which is under the 360 cap.
+        int maxHorBtn = (SessionState.ScreenWidth - DpToPixels(86)) / 3;
         if (maxHorBtn > DpToPixels(120))
         {
             maxHorBtn = DpToPixels(120);
@@ -409,26 +409,26 @@ class GridLayoutHelper
 
         int maxHorBtn;
         // Same rule as the button grid, compared against a different string.
-        if (SessionState.Title == StringResolver.Get(55131))
+        if (SessionState.Orientation == StringResolver.Get(55131))
         {
-            if (SessionState.Count > SessionState.Quantity)
+            if (SessionState.ScreenHeight > SessionState.ScreenWidth)
             {
-                maxHorBtn = SessionState.Quantity;
+                maxHorBtn = SessionState.ScreenWidth;
             }
             else
             {
-                maxHorBtn = SessionState.Count;
+                maxHorBtn = SessionState.ScreenHeight;
             }
         }
         else
         {
-            if (SessionState.Count > SessionState.Quantity)
+            if (SessionState.ScreenHeight > SessionState.ScreenWidth)
             {
-                maxHorBtn = SessionState.Count;
+                maxHorBtn = SessionState.ScreenHeight;
             }
             else
             {
-                maxHorBtn = SessionState.Quantity;
+                maxHorBtn = SessionState.ScreenWidth;
             }
         }
 

@@ -191,7 +191,7 @@ internal class LabelReportBuilder
         // set instead of the number.
         if (item.OperationType == StringResolver.Get(56609))
         {
-            if (ConfigStore.FindModeC() != ConfigStore.OptionLevel.None)
+            if (ConfigStore.FindPackagingMode() != ConfigStore.OptionLevel.None)
             {
                 if (firstCounter != 0)
                 {
@@ -203,7 +203,7 @@ internal class LabelReportBuilder
                 }
             }
 
-            if (ConfigStore.FindModeD() != ConfigStore.OptionLevel.None)
+            if (ConfigStore.FindMaterialMode() != ConfigStore.OptionLevel.None)
             {
                 if (secondCounter != 0)
                 {

@@ -5,7 +5,7 @@ using Android.Runtime;
 
 internal class LocationServiceConnector
 {
-    public event EventHandler<BinderEventArgs> LocationChanged;
+    public event EventHandler<BinderEventArgs> ServiceConnected;
 
     protected LocationServiceConnection serviceConnection;
     public LocationTrackingService TrackingService
@@ -33,9 +33,9 @@ internal class LocationServiceConnector
     //----------------------------------------------------------------
     protected LocationServiceConnector() : base()
     {
-        if (this.LocationChanged == null)
+        if (this.ServiceConnected == null)
         {
-            this.LocationChanged = delegate (object sender, BinderEventArgs e) { };
+            this.ServiceConnected = delegate (object sender, BinderEventArgs e) { };
         }
 
         // Avvio del Servizio Foreground
@@ -70,6 +70,6 @@ internal class LocationServiceConnector
     {
         // Relay the event from the connection object.
         // Relay l'evento dall'oggetto di connessione.
-        this.LocationChanged(this, e);
+        this.ServiceConnected(this, e);
     }
 }

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 
 /// <summary>
-/// Background worker that MainActivity starts once (guard SessionState.IsDemo).
+/// Background worker that MainActivity starts once (guard SessionState.IsLocationWaiterStarted).
 /// </summary>
 class LocationWaiter
 {
@@ -16,6 +16,6 @@ class LocationWaiter
 
 	void BackGround()
 	{
-		SessionState.IsDemo = true;
+		SessionState.IsLocationWaiterStarted = true;
 	}
 }

@@ -16,7 +16,7 @@ class LogFileProcessor
 
     void BackGround()
     {
-        SessionState.IsSynced = true;
+        SessionState.IsLogFileProcessorStarted = true;
 
         do
         {

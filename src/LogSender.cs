@@ -18,8 +18,8 @@ class LogSender
         writer.DeclareText(StringResolver.Get(50464), SessionState.Revision);
         writer.DeclareDateTime(StringResolver.Get(51488), DateTime.Now);
 
-        writer.DeclareDecimal(StringResolver.Get(51545), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(51540), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(51545), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(51540), SessionState.Longitude);
 
         byte[] reply = new byte[0];
         if (!Dialogs.SendReceiveData(writer.ToFlagBytes(true), ref reply))

@@ -254,10 +254,10 @@ class TableAdapter : BaseAdapter<DetailRow>
 			case TipoRigaDettaglio.Evidenziata:
 			case TipoRigaDettaglio.Separazione:
 			case TipoRigaDettaglio.Vuota:
-				// When SessionState.Kilometers is 9.0 or more, larghezza_colonna_1 is used; below
+				// When SessionState.ScreenInches is 9.0 or more, larghezza_colonna_1 is used; below
 				// that, larghezza_colonna_x. The widths are converted from dp to pixels, so
 				// passing 120 gives 120 dp on any screen density.
-				if (SessionState.Kilometers >= 9.0)
+				if (SessionState.ScreenInches >= 9.0)
 				{
 					// All four row layouts must contain tv_addr, since its width is set for every
 					// type. The width is written into the existing LayoutParameters without

@@ -176,11 +176,11 @@ class PageEditor
 			{
 				if (item.CashOnDelivery != 0)
 				{
-					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindPaymentMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Dimensions, true);
 					}
-					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindPaymentMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Dimensions, false);
 					}
@@ -200,11 +200,11 @@ class PageEditor
 			{
 				if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 				{
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, true);
 					}
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, false);
 					}
@@ -217,11 +217,11 @@ class PageEditor
 			{
 				if (item.ServiceCode != StringResolver.Get(53820) && item.ServiceCode != StringResolver.Get(53823) && item.ServiceCode != StringResolver.Get(53810))
 				{
-					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindPackagingMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Packaging, true);
 					}
-					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindPackagingMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Packaging, false);
 					}
@@ -305,11 +305,11 @@ class PageEditor
 			{
 				if (item.CashOnDelivery != 0)
 				{
-					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindPaymentMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Dimensions, true);
 					}
-					if (ConfigStore.FindModeF() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindPaymentMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Dimensions, false);
 					}
@@ -329,11 +329,11 @@ class PageEditor
 			{
 				if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 				{
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, true);
 					}
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, false);
 					}
@@ -346,11 +346,11 @@ class PageEditor
 			{
 				if (item.ServiceCode != StringResolver.Get(54656) && item.ServiceCode != StringResolver.Get(54659) && item.ServiceCode != StringResolver.Get(54662))
 				{
-					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindPackagingMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Packaging, true);
 					}
-					if (ConfigStore.FindModeC() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindPackagingMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Packaging, false);
 					}
@@ -430,11 +430,11 @@ class PageEditor
 			{
 				if (item.ServiceCode != StringResolver.Get(55386) && item.ServiceCode != StringResolver.Get(57243) && item.ServiceCode != StringResolver.Get(57246))
 				{
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Secondary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Secondary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, true);
 					}
-					if (ConfigStore.FindModeD() == ConfigStore.OptionLevel.Primary)
+					if (ConfigStore.FindMaterialMode() == ConfigStore.OptionLevel.Primary)
 					{
 						this.AddSlot(PageEditor.SectionKind.Material, false);
 					}
@@ -449,7 +449,7 @@ class PageEditor
 				{
 					// Here Packaging is optional for any level other than None, including
 					// Secondary.
-					if (ConfigStore.FindModeC() != ConfigStore.OptionLevel.None)
+					if (ConfigStore.FindPackagingMode() != ConfigStore.OptionLevel.None)
 					{
 						this.AddSlot(PageEditor.SectionKind.Packaging, false);
 					}

@@ -21,9 +21,9 @@ class PendingTripSender
     {
         int secondi = 30;
 
-        SessionState.IsDebug = true;
+        SessionState.IsPendingTripSenderStarted = true;
 
-        secondi = ConfigStore.FindShortT();
+        secondi = ConfigStore.FindTripCheckInterval();
         if (secondi < 30)
         {
             secondi = 30;
@@ -194,7 +194,7 @@ class PendingTripSender
         {
 
         }
-        if (SessionState.IsConfirmed)
+        if (SessionState.IsInBackground)
         {
             CambioAutomaticoViaggio(LocalizedText.GetTranslation(StringResolver.Get(54950)), Cambi);
         }
@@ -222,14 +222,14 @@ class PendingTripSender
     {
         Dialogs.NotificaLiberoOConfermaAzione(Main, LocalizedText.GetTranslation(StringResolver.Get(55876)), LocalizedText.GetTranslation(StringResolver.Get(55555)), 1001);
 
-        SessionState.IsLocked = true;
-        SessionState.Notes = titolo;
+        SessionState.HasParkedMessage = true;
+        SessionState.ParkedMessage = titolo;
         SessionState.TripChanges = new List<ModificaViaggio>();
         foreach (ModificaViaggio m in modifiche)
         {
             SessionState.TripChanges.Add(m);
         }
-        SessionState.IsArchived = true;
+        SessionState.IsBackgroundNotified = true;
     }
 
     void FineViaggio()
@@ -245,7 +245,7 @@ class PendingTripSender
         {
 
         }
-        if (SessionState.IsConfirmed)
+        if (SessionState.IsInBackground)
         {
             FineViaggioAutomatico();
         }
@@ -265,10 +265,10 @@ class PendingTripSender
     {
         Dialogs.NotificaLiberoOConfermaAzione(Main, LocalizedText.GetTranslation(StringResolver.Get(55443)), LocalizedText.GetTranslation(StringResolver.Get(55518)), 1000);
 
-        SessionState.IsLocked = true;
-        SessionState.Notes = LocalizedText.GetTranslation(StringResolver.Get(55534));
+        SessionState.HasParkedMessage = true;
+        SessionState.ParkedMessage = LocalizedText.GetTranslation(StringResolver.Get(55534));
         SessionState.TripChanges = new List<ModificaViaggio>();
-        SessionState.IsArchived = true;
+        SessionState.IsBackgroundNotified = true;
     }
 
     void AggiornaLista()

@@ -38,8 +38,8 @@ class PhotoSubmitter
         writer.DeclareInt16(StringResolver.Get(43482), listino);
         writer.DeclareText(StringResolver.Get(43150), matricola);
         writer.DeclareText(StringResolver.Get(43205), targa);
-        writer.DeclareDecimal(StringResolver.Get(43140), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(43258), SessionState.Total);
+        writer.DeclareDecimal(StringResolver.Get(43140), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(43258), SessionState.Longitude);
         writer.DeclareBytes(StringResolver.Get(43579), imageBytes);
         writer.DeclareText(StringResolver.Get(43245), operatore);
         writer.DeclareText(StringResolver.Get(43038), Dialogs.JoinImages(listaImmagini, StringResolver.Get(43031)));

@@ -15,7 +15,7 @@ class PrimaryFragment : Fragment
 		FragmentNavigator.Initialize(FragmentManager, this);
 
 		view.FindViewById<Button>(Resource.Id.btn_home_browse).Click += (s, e) => FragmentNavigator.ShowFragment(new ItemBrowserFragment());
-		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
+		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowSetupFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
 		return view;
 	}

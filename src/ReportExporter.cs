@@ -20,12 +20,12 @@ class ReportExporter
         writer.DeclareInt32(StringResolver.Get(44714), SessionState.Index);
         writer.DeclareInt16(StringResolver.Get(44805), SessionState.Offset);
         writer.DeclareInt32(StringResolver.Get(43214), SessionState.Code);
-        writer.DeclareDateTime(StringResolver.Get(43361), SessionState.StartTime);
-        writer.DeclareDateTime(StringResolver.Get(43342), SessionState.EndTime);
-        writer.DeclareDecimal(StringResolver.Get(43219), SessionState.Price);
-        writer.DeclareDecimal(StringResolver.Get(44734), SessionState.Total);
-        writer.DeclareInt32(StringResolver.Get(43226), SessionState.Rating);
-        writer.DeclareInt32(StringResolver.Get(43168), SessionState.Priority);
+        writer.DeclareDateTime(StringResolver.Get(43361), SessionState.PositionTimeCet);
+        writer.DeclareDateTime(StringResolver.Get(43342), SessionState.PositionTimeUtc);
+        writer.DeclareDecimal(StringResolver.Get(43219), SessionState.Latitude);
+        writer.DeclareDecimal(StringResolver.Get(44734), SessionState.Longitude);
+        writer.DeclareInt32(StringResolver.Get(43226), SessionState.Speed);
+        writer.DeclareInt32(StringResolver.Get(43168), SessionState.Bearing);
         writer.DeclareText(StringResolver.Get(44737), SessionState.Revision);
 
         return FileRW.WriteAllBytes(Guid.NewGuid().ToString() + StringResolver.Get(44740), writer.ToFlagBytes(true));

@@ -22,7 +22,7 @@ class SecondaryFragment : Fragment
 		units.ItemClick += Units_ItemClick;
 		view.FindViewById<Button>(Resource.Id.btn_home_actions).Click += Actions_Click;
 		view.FindViewById<Button>(Resource.Id.btn_home_voice).Click += (s, e) => new DalveRa.VoiceInputDialog(Activity).Show(FragmentManager, null);
-		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
+		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowSetupFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
 		ShowUnits();
 		return view;

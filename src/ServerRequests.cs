@@ -94,8 +94,8 @@ internal class JobReportExporter
         bytesWriter.DeclareText("Password", SessionState.Code);
         bytesWriter.DeclareInt32("InviaSempreIMEI", SessionState.Revision);
         bytesWriter.DeclareInt16("PalmareAttivita", stepId);
-        bytesWriter.DeclareDecimal("Latitudine", SessionState.Price);
-        bytesWriter.DeclareDecimal("Longitudine", SessionState.Total);
+        bytesWriter.DeclareDecimal("Latitudine", SessionState.Latitude);
+        bytesWriter.DeclareDecimal("Longitudine", SessionState.Longitude);
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText("CodiceLavoro", jobCode);
         bytesWriter.DeclareText("CodiceFinito", finishedCode);
@@ -252,8 +252,8 @@ internal class ShipmentExporter
         bytesWriter.DeclareText("Password", SessionState.Code);
         bytesWriter.DeclareInt32("InviaSempreIMEI", SessionState.Revision);
         bytesWriter.DeclareInt16(StringResolver.Get(47434), stepId);
-        bytesWriter.DeclareDecimal("TipoBolla", SessionState.Price);
-        bytesWriter.DeclareDecimal("Soggetto", SessionState.Total);
+        bytesWriter.DeclareDecimal("TipoBolla", SessionState.Latitude);
+        bytesWriter.DeclareDecimal("Soggetto", SessionState.Longitude);
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText(StringResolver.Get(51877), code);
         bytesWriter.DeclareText(StringResolver.Get(46485), reference);
@@ -456,8 +456,8 @@ internal class PhotoUploader
         bytesWriter.DeclareText("Password", SessionState.Code);
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareText(StringResolver.Get(49032), photo);
-        bytesWriter.DeclareDecimal("Latitudine", SessionState.Price);
-        bytesWriter.DeclareDecimal("Longitudine", SessionState.Total);
+        bytesWriter.DeclareDecimal("Latitudine", SessionState.Latitude);
+        bytesWriter.DeclareDecimal("Longitudine", SessionState.Longitude);
         if (Dialogs.CheckConnection(activity))
         {
             var response = new byte[0];
@@ -655,14 +655,14 @@ internal class SnapshotSender
         bytesWriter.DeclareInt32("IDSessione", SessionState.Index);
         bytesWriter.DeclareInt32("Utente", SessionState.Offset);
         bytesWriter.DeclareText("Password", SessionState.Code);
-        bytesWriter.DeclareDecimal("Latitudine", SessionState.Price);
-        bytesWriter.DeclareDecimal("Longitudine", SessionState.Total);
-        bytesWriter.DeclareInt32("TipoPal", SessionState.Rating);
-        bytesWriter.DeclareInt32("TipoOperaz", SessionState.Priority);
+        bytesWriter.DeclareDecimal("Latitudine", SessionState.Latitude);
+        bytesWriter.DeclareDecimal("Longitudine", SessionState.Longitude);
+        bytesWriter.DeclareInt32("TipoPal", SessionState.Speed);
+        bytesWriter.DeclareInt32("TipoOperaz", SessionState.Bearing);
         bytesWriter.DeclareDateTime("TimeStamp", DateTime.Now);
         bytesWriter.DeclareDateTime("TimeStampUto", DateTime.Now.ToUniversalTime());
-        bytesWriter.DeclareDateTime("TimeStampInire", SessionState.StartTime);
-        bytesWriter.DeclareDateTime("TimeStampInireUto", SessionState.StartTime.ToUniversalTime());
+        bytesWriter.DeclareDateTime("TimeStampInire", SessionState.PositionTimeCet);
+        bytesWriter.DeclareDateTime("TimeStampInireUto", SessionState.PositionTimeCet.ToUniversalTime());
         bytesWriter.DeclareInt32("InviaSempreIMEI", SessionState.Revision);
         var response = new byte[0];
         return Dialogs.SendReceiveData(bytesWriter.ToFlagBytes(true), ref response);
@@ -713,8 +713,8 @@ internal class DiagnosticsSender
         // DateTime.UtcNow is read separately from DateTime.Now, so the two stamps can differ by
         // the time between the calls.
         bytesWriter.DeclareDateTime("TimeStampUto", DateTime.UtcNow);
-        bytesWriter.DeclareDecimal("SaiIMEI", SessionState.Price);
-        bytesWriter.DeclareDecimal("SaiICCID", SessionState.Total);
+        bytesWriter.DeclareDecimal("SaiIMEI", SessionState.Latitude);
+        bytesWriter.DeclareDecimal("SaiICCID", SessionState.Longitude);
         bytesWriter.DeclareText("SaiCellId", SessionState.Token);
         bytesWriter.DeclareText("LocationAreaCode", SessionState.Suffix);
         bytesWriter.DeclareInt32("TimingAdvance", timingAdvance);

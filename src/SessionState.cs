@@ -10,17 +10,17 @@ using DalveRa.Structs;
 internal class SessionState
 {
     private static Context appContext;
-    private static double kilometers = 0d;
-    private static int quantity = 0;
-    private static int count = 0;
-    private static double weight = 0d;
-    private static double width = 0d;
-    private static string title = string.Empty;
+    private static double screenInches = 0d;
+    private static int screenWidth = 0;
+    private static int screenHeight = 0;
+    private static double xDpi = 0d;
+    private static double yDpi = 0d;
+    private static string orientation = string.Empty;
     private static string description = string.Empty;
-    private static bool isConfirmed = false;
-    private static bool isArchived = false;
-    private static bool isLocked = false;
-    private static string notes = string.Empty;
+    private static bool isInBackground = false;
+    private static bool isBackgroundNotified = false;
+    private static bool hasParkedMessage = false;
+    private static string parkedMessage = string.Empty;
     private static List<ModificaViaggio> tripChanges = new List<ModificaViaggio>();
     private static string code = string.Empty;
     private static int index = 0;
@@ -43,12 +43,12 @@ internal class SessionState
     private static string suffix = string.Empty;
     private static bool isEnabled = false;
     private static string filter = string.Empty;
-    private static decimal price = 0m;
-    private static decimal total = 0m;
-    private static short rating = 0;
-    private static short priority = 0;
-    private static DateTime startTime = DalveRa.Classi.DataOra.Blank;
-    private static DateTime endTime = DalveRa.Classi.DataOra.Blank;
+    private static decimal latitude = 0m;
+    private static decimal longitude = 0m;
+    private static short speed = 0;
+    private static short bearing = 0;
+    private static DateTime positionTimeCet = DalveRa.Classi.DataOra.Blank;
+    private static DateTime positionTimeUtc = DalveRa.Classi.DataOra.Blank;
     private static int revision = 0;
     private static string author = string.Empty;
     private static short status = 0;
@@ -89,17 +89,17 @@ internal class SessionState
     /// </summary>
     private static List<SessionState.MenuEntry> menuEntries = new List<SessionState.MenuEntry>();
     private static List<SessionState.TextRecord> textRecords = new List<SessionState.TextRecord>();
-    private static bool isRegistered = false;
-    private static DateTime lastLogin = DalveRa.Classi.DataOra.Blank;
-    private static string alias = string.Empty;
+    private static bool isLocationEnabled = false;
+    private static DateTime locationEnabledTime = DalveRa.Classi.DataOra.Blank;
+    private static string locationSource = string.Empty;
     private static string secret = string.Empty;
-    private static DateTime lastSync = DalveRa.Classi.DataOra.Blank;
-    private static bool isOnline = false;
-    private static bool isSynced = false;
-    private static bool isDebug = false;
-    private static bool isPrinting = false;
-    private static bool isDemo = false;
-    private static bool isReadOnly = false;
+    private static DateTime statusChangedTime = DalveRa.Classi.DataOra.Blank;
+    private static bool isLoginShown = false;
+    private static bool isLogFileProcessorStarted = false;
+    private static bool isPendingTripSenderStarted = false;
+    private static bool isAlertNotifierStarted = false;
+    private static bool isLocationWaiterStarted = false;
+    private static bool isAlarmPlayerStarted = false;
 
     public static Context AppContext { get { return appContext; } set { appContext = value; } }
     /// <summary>
@@ -116,23 +116,23 @@ internal class SessionState
     public static string Suffix { get { return suffix; } set { suffix = value.ToUpper(); } }
     public static bool IsEnabled { get { return isEnabled; } set { isEnabled = value; } }
     public static string Filter { get { return filter; } set { filter = value.ToUpper(); } }
-    public static decimal Price { get { return price; } set { price = value; } }
-    public static decimal Total { get { return total; } set { total = value; } }
-    public static short Rating { get { return rating; } set { rating = value; } }
-    public static short Priority { get { return priority; } set { priority = value; } }
-    public static DateTime StartTime { get { return startTime; } set { startTime = value; } }
-    public static DateTime EndTime { get { return endTime; } set { endTime = value; } }
-    public static double Kilometers { get { return kilometers; } set { kilometers = value; } }
-    public static int Quantity { get { return quantity; } set { quantity = value; } }
-    public static int Count { get { return count; } set { count = value; } }
-    public static double Weight { get { return weight; } set { weight = value; } }
-    public static double Width { get { return width; } set { width = value; } }
-    public static string Title { get { return title; } set { title = value; } }
+    public static decimal Latitude { get { return latitude; } set { latitude = value; } }
+    public static decimal Longitude { get { return longitude; } set { longitude = value; } }
+    public static short Speed { get { return speed; } set { speed = value; } }
+    public static short Bearing { get { return bearing; } set { bearing = value; } }
+    public static DateTime PositionTimeCet { get { return positionTimeCet; } set { positionTimeCet = value; } }
+    public static DateTime PositionTimeUtc { get { return positionTimeUtc; } set { positionTimeUtc = value; } }
+    public static double ScreenInches { get { return screenInches; } set { screenInches = value; } }
+    public static int ScreenWidth { get { return screenWidth; } set { screenWidth = value; } }
+    public static int ScreenHeight { get { return screenHeight; } set { screenHeight = value; } }
+    public static double XDpi { get { return xDpi; } set { xDpi = value; } }
+    public static double YDpi { get { return yDpi; } set { yDpi = value; } }
+    public static string Orientation { get { return orientation; } set { orientation = value; } }
     public static string Description { get { return description; } set { description = value; } }
-    public static bool IsConfirmed { get { return isConfirmed; } set { isConfirmed = value; } }
-    public static bool IsArchived { get { return isArchived; } set { isArchived = value; } }
-    public static bool IsLocked { get { return isLocked; } set { isLocked = value; } }
-    public static string Notes { get { return notes; } set { notes = value; } }
+    public static bool IsInBackground { get { return isInBackground; } set { isInBackground = value; } }
+    public static bool IsBackgroundNotified { get { return isBackgroundNotified; } set { isBackgroundNotified = value; } }
+    public static bool HasParkedMessage { get { return hasParkedMessage; } set { hasParkedMessage = value; } }
+    public static string ParkedMessage { get { return parkedMessage; } set { parkedMessage = value; } }
     /// <summary>
     /// The setter replaces the list reference itself, so any copies held elsewhere keep pointing to
     /// the old list.
@@ -177,12 +177,12 @@ internal class SessionState
     public static List<SessionState.MenuEntry> MenuEntries { get { return menuEntries; } }
     public static List<SessionState.TextRecord> TextRecords { get { return textRecords; } }
 
-    public static bool IsOnline { get { return isOnline; } set { isOnline = value; } }
-    public static bool IsSynced { get { return isSynced; } set { isSynced = value; } }
-    public static bool IsDebug { get { return isDebug; } set { isDebug = value; } }
-    public static bool IsPrinting { get { return isPrinting; } set { isPrinting = value; } }
-    public static bool IsDemo { get { return isDemo; } set { isDemo = value; } }
-    public static bool IsReadOnly { get { return isReadOnly; } set { isReadOnly = value; } }
+    public static bool IsLoginShown { get { return isLoginShown; } set { isLoginShown = value; } }
+    public static bool IsLogFileProcessorStarted { get { return isLogFileProcessorStarted; } set { isLogFileProcessorStarted = value; } }
+    public static bool IsPendingTripSenderStarted { get { return isPendingTripSenderStarted; } set { isPendingTripSenderStarted = value; } }
+    public static bool IsAlertNotifierStarted { get { return isAlertNotifierStarted; } set { isAlertNotifierStarted = value; } }
+    public static bool IsLocationWaiterStarted { get { return isLocationWaiterStarted; } set { isLocationWaiterStarted = value; } }
+    public static bool IsAlarmPlayerStarted { get { return isAlarmPlayerStarted; } set { isAlarmPlayerStarted = value; } }
 
     /// <summary>
     /// Tolerance has no range check, so any int is accepted.
@@ -202,13 +202,13 @@ internal class SessionState
         origin = string.Empty; destination = string.Empty; customer = string.Empty; reference = string.Empty;
     }
 
-    public static bool IsRegistered { get { return isRegistered; } set { isRegistered = value; } }
-    public static DateTime LastLogin { get { return lastLogin; } set { lastLogin = value; } }
+    public static bool IsLocationEnabled { get { return isLocationEnabled; } set { isLocationEnabled = value; } }
+    public static DateTime LocationEnabledTime { get { return locationEnabledTime; } set { locationEnabledTime = value; } }
 
-    public static string Alias { get { return alias; } set { alias = value; } }
+    public static string LocationSource { get { return locationSource; } set { locationSource = value; } }
     public static string Secret { get { return secret; } set { secret = value; } }
 
-    public static DateTime LastSync { get { return lastSync; } set { lastSync = value; } }
+    public static DateTime StatusChangedTime { get { return statusChangedTime; } set { statusChangedTime = value; } }
 
     /// <summary>
     /// The explicit numbers 0 to 9 may be stored or compared as ints, so reordering the members

@@ -23,7 +23,7 @@ class SetupFragment : Android.App.Fragment
         base.OnCreate(savedInstanceState);
 
         Activity = (MainActivity)base.Activity;
-        SessionState.IsOnline = true;
+        SessionState.IsLoginShown = true;
     }
 
     [Obsolete]
@@ -158,7 +158,7 @@ class SetupFragment : Android.App.Fragment
         }
 
         // This is cleared only after a successful login, and OnCreate sets it back to true.
-        SessionState.IsOnline = false;
+        SessionState.IsLoginShown = false;
 
         // SyncState is set inside verifica_accesso, so this switch sees the mode chosen from the
         // server reply; any other value leaves this screen in place.
@@ -238,9 +238,9 @@ class SetupFragment : Android.App.Fragment
         // The update prompt appears only when an option level is set and the installed version is
         // lower than the server's. At the Secondary level the login stops and the update link
         // opens; at any other level it only shows a notice and continues.
-        if (ConfigStore.FindModeZ() != ConfigStore.OptionLevel.None && Extensions_Stringhe.ToInt(versione) < Extensions_Stringhe.ToInt(risposta.Token))
+        if (ConfigStore.FindUpdateMode() != ConfigStore.OptionLevel.None && Extensions_Stringhe.ToInt(versione) < Extensions_Stringhe.ToInt(risposta.Token))
         {
-            if (ConfigStore.FindModeZ() == ConfigStore.OptionLevel.Secondary)
+            if (ConfigStore.FindUpdateMode() == ConfigStore.OptionLevel.Secondary)
             {
                 Activity.RunOnUiThread(() => Dialogs.ShowNotice(Activity, LocalizedText.GetTranslation(StringResolver.Get(44631))));
                 // The pause keeps the notice on screen before the update link opens on top of it.

@@ -14,7 +14,7 @@ class TertiaryFragment : Fragment
 		View view = inflater.Inflate(Resource.Layout.tertiary_fragment, container, false);
 		FragmentNavigator.Initialize(FragmentManager, this);
 
-		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowHomeFragment();
+		view.FindViewById<Button>(Resource.Id.btn_home_logout).Click += (s, e) => FragmentNavigator.ShowSetupFragment();
 		GridLayoutHelper.LayoutButtonGrid(view);
 		return view;
 	}

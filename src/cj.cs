@@ -264,7 +264,7 @@ internal class ImageAttachFragment : Fragment
             return;
         }
 
-        if (ConfigStore.FindModeI() == ConfigStore.OptionLevel.Secondary)
+        if (ConfigStore.FindPhotoMode() == ConfigStore.OptionLevel.Secondary)
             if (_immaginiStaffa.Count == 0)
             {
                 Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation("foto non valorizzate"));
@@ -273,7 +273,7 @@ internal class ImageAttachFragment : Fragment
 
         // A signature counts as present when it has at least one point; the name and bitmap are
         // not checked.
-        if (ConfigStore.FindModeH() == ConfigStore.OptionLevel.Secondary)
+        if (ConfigStore.FindSignatureMode() == ConfigStore.OptionLevel.Secondary)
             if (_puntiFirma.Length == 0)
             {
                 Dialogs.ShowMessage(mainActivity, LocalizedText.GetTranslation("firma non valorizzata"));
@@ -354,7 +354,7 @@ internal class ImageAttachFragment : Fragment
         Button btnFirma = view.FindViewById<Button>(Resource.Id.btnSign);
 
         //Se è previsto lasciare Firmare
-        if (ConfigStore.FindModeH() == ConfigStore.OptionLevel.None)
+        if (ConfigStore.FindSignatureMode() == ConfigStore.OptionLevel.None)
         {
             btnFirma.Visibility = ViewStates.Gone;
         }
@@ -372,7 +372,7 @@ internal class ImageAttachFragment : Fragment
             }
         }
 
-        if (ConfigStore.FindModeI() == ConfigStore.OptionLevel.None)
+        if (ConfigStore.FindPhotoMode() == ConfigStore.OptionLevel.None)
         {
             btnPhoto.Visibility = ViewStates.Gone;
         }

@@ -59,16 +59,16 @@ namespace DalveRa
 
         public override void OnResume()
         {
-            // Up to a Quantity of 1024 the window fills Quantity less 40 by Count less 80, e.g.
-            // 720 and 1280 give 680 by 1200; above that it is fixed at 1000 wide and 90% of Count
+            // Up to a ScreenWidth of 1024 the window fills ScreenWidth less 40 by ScreenHeight less 80, e.g.
+            // 720 and 1280 give 680 by 1200; above that it is fixed at 1000 wide and 90% of ScreenHeight
             // high.
-            if (SessionState.Quantity <= 1024)
+            if (SessionState.ScreenWidth <= 1024)
             {
-                Dialog.Window.SetLayout(SessionState.Quantity - 40, SessionState.Count - 80);
+                Dialog.Window.SetLayout(SessionState.ScreenWidth - 40, SessionState.ScreenHeight - 80);
             }
             else
             {
-                Dialog.Window.SetLayout(1000, (int) (SessionState.Count * 0.9));
+                Dialog.Window.SetLayout(1000, (int) (SessionState.ScreenHeight * 0.9));
             }
 
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));

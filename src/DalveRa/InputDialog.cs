@@ -79,15 +79,15 @@ namespace DalveRa
 
         public override void OnResume()
         {
-            // Up to a Quantity of 1024 the window fills Quantity less 40 by Count less 80; above
-            // that it is 1000 wide and 90% of Count high.
-            if (SessionState.Quantity <= 1024)
+            // Up to a ScreenWidth of 1024 the window fills ScreenWidth less 40 by ScreenHeight less 80; above
+            // that it is 1000 wide and 90% of ScreenHeight high.
+            if (SessionState.ScreenWidth <= 1024)
             {
-                Dialog.Window.SetLayout(SessionState.Quantity - 40, SessionState.Count - 80);
+                Dialog.Window.SetLayout(SessionState.ScreenWidth - 40, SessionState.ScreenHeight - 80);
             }
             else
             {
-                Dialog.Window.SetLayout(1000, (int)(SessionState.Count * 0.9));
+                Dialog.Window.SetLayout(1000, (int)(SessionState.ScreenHeight * 0.9));
             }
 
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));

@@ -68,30 +68,30 @@ namespace DalveRa
             float widthInches = width / xdpi;
             float heightInches = height / ydpi;
 
-            SessionState.Kilometers = Math.Sqrt(widthInches * widthInches + heightInches * heightInches);
+            SessionState.ScreenInches = Math.Sqrt(widthInches * widthInches + heightInches * heightInches);
 
             if (width > height)
             {
                 RequestedOrientation = Android.Content.PM.ScreenOrientation.Landscape;
-                SessionState.Title = StringResolver.Get(33024);
+                SessionState.Orientation = StringResolver.Get(33024);
             }
             else
             {
                 RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
-                SessionState.Title = StringResolver.Get(33081);
+                SessionState.Orientation = StringResolver.Get(33081);
             }
 
             SetContentView(Resource.Layout.splash);
 
-            SessionState.Weight = xdpi;
-            SessionState.Width = ydpi;
-            SessionState.Quantity = width;
-            SessionState.Count = height;
+            SessionState.XDpi = xdpi;
+            SessionState.YDpi = ydpi;
+            SessionState.ScreenWidth = width;
+            SessionState.ScreenHeight = height;
 
-            SessionState.IsRegistered = false;
-            SessionState.LastLogin = DataOra.Blank;
+            SessionState.IsLocationEnabled = false;
+            SessionState.LocationEnabledTime = DataOra.Blank;
             SessionState.Secret = "";
-            SessionState.LastSync = DataOra.Blank;
+            SessionState.StatusChangedTime = DataOra.Blank;
 
             int statusBarColor = SessionState.AppContext.GetColor(Resource.Color.status_bar);
 
@@ -287,33 +287,33 @@ namespace DalveRa
                 if (vTempo.TotalSeconds > 10)
                 {
                     RunOnUiThread(ShowTimeoutLayout);
-                    RunOnUiThread(ShowFirstFragment);
+                    RunOnUiThread(ShowServerUnreachableFragment);
 
                     return;
                 }
             }
 
-            if (SessionState.IsSynced == false)
+            if (SessionState.IsLogFileProcessorStarted == false)
             {
                 new LogFileProcessor().Start(this);
             }
 
-            if (SessionState.IsDebug == false)
+            if (SessionState.IsPendingTripSenderStarted == false)
             {
                 new PendingTripSender().Start(this);
             }
 
-            if (SessionState.IsPrinting == false)
+            if (SessionState.IsAlertNotifierStarted == false)
             {
                 new AlertNotifier().Start(this);
             }
 
-            if (SessionState.IsDemo == false)
+            if (SessionState.IsLocationWaiterStarted == false)
             {
                 new LocationWaiter().Start(this);
             }
 
-            if (SessionState.IsReadOnly == false)
+            if (SessionState.IsAlarmPlayerStarted == false)
             {
                 new AlarmPlayer().Start(this);
             }
@@ -322,11 +322,11 @@ namespace DalveRa
             {
                 ThreadPool.QueueUserWorkItem(LocationUpdatesWorker);
 
-                SessionState.Alias = StringResolver.Get(34237);
+                SessionState.LocationSource = StringResolver.Get(34237);
                 SessionState.Secret = StringResolver.Get(34237);
             }
 
-            SessionState.IsOnline = true;
+            SessionState.IsLoginShown = true;
 
             while (true)
             {
@@ -349,9 +349,9 @@ namespace DalveRa
             {
                 // The connector's service connection arrives on the UI thread, so subscribing there,
                 // where the connector is first made, cannot miss it.
-                RunOnUiThread(() => LocationServiceConnector.Instance.LocationChanged += this.OnLocationServiceConnected);
+                RunOnUiThread(() => LocationServiceConnector.Instance.ServiceConnected += this.OnLocationServiceConnected);
 
-                SessionState.Alias = StringResolver.Get(34242);
+                SessionState.LocationSource = StringResolver.Get(34242);
                 SessionState.Secret = StringResolver.Get(34242);
             }
         }
@@ -410,17 +410,17 @@ namespace DalveRa
         {
             base.OnResume();
 
-            SessionState.IsConfirmed = false;
-            SessionState.IsArchived = false;
+            SessionState.IsInBackground = false;
+            SessionState.IsBackgroundNotified = false;
 
             LocalBroadcastManager.GetInstance(this).UnregisterReceiver(locationReceiver);
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(locationReceiver, new IntentFilter(StringResolver.Get(33797)));
 
-            if (SessionState.IsLocked == true)
+            if (SessionState.HasParkedMessage == true)
             {
                 RunOnUiThread(ShowSyncModeFragment);
 
-                if ((DalveRa.Classi.Extensions_Stringhe.IsValorizzato(SessionState.Notes) == false) && (SessionState.TripChanges.Count == 0))
+                if ((DalveRa.Classi.Extensions_Stringhe.IsValorizzato(SessionState.ParkedMessage) == false) && (SessionState.TripChanges.Count == 0))
                 {
                     // Nessun movimento
                 }
@@ -428,15 +428,15 @@ namespace DalveRa
                 {
                     if (SessionState.TripChanges.Count == 0)
                     {
-                        Dialogs.ShowMessage(this, SessionState.Notes);
+                        Dialogs.ShowMessage(this, SessionState.ParkedMessage);
                     }
                     else
                     {
                         Dialogs.ShowTripChanges(this, SessionState.TripChanges);
                     }
 
-                    SessionState.IsLocked = false;
-                    SessionState.Notes = "";
+                    SessionState.HasParkedMessage = false;
+                    SessionState.ParkedMessage = "";
                     SessionState.TripChanges = new List<Structs.ModificaViaggio>();
                 }
             }
@@ -446,20 +446,20 @@ namespace DalveRa
         {
             base.OnPause();
 
-            SessionState.IsConfirmed = true;
-            SessionState.IsArchived = false;
-            SessionState.IsLocked = false;
-            SessionState.Notes = "";
+            SessionState.IsInBackground = true;
+            SessionState.IsBackgroundNotified = false;
+            SessionState.HasParkedMessage = false;
+            SessionState.ParkedMessage = "";
             SessionState.TripChanges = new List<Structs.ModificaViaggio>();
         }
 
         [Obsolete]
         protected override void OnStop()
         {
-            SessionState.IsConfirmed = true;
-            SessionState.IsArchived = false;
-            SessionState.IsLocked = false;
-            SessionState.Notes = "";
+            SessionState.IsInBackground = true;
+            SessionState.IsBackgroundNotified = false;
+            SessionState.HasParkedMessage = false;
+            SessionState.ParkedMessage = "";
             SessionState.TripChanges = new List<Structs.ModificaViaggio>();
 
             if (isBound == true)
@@ -476,7 +476,7 @@ namespace DalveRa
         [Obsolete]
         public override void OnBackPressed()
         {
-            if (SessionState.IsOnline == true)
+            if (SessionState.IsLoginShown == true)
             {
                 base.OnBackPressed();
             }
@@ -515,23 +515,23 @@ namespace DalveRa
         /// <summary>Metodo chiamato quando il provider si disattiva (es. disabilitata localizzazione)</summary>
         public void OnProviderDisabled(object sender, ProviderDisabledEventArgs e)
         {
-            SessionState.IsRegistered = false;
-            SessionState.LastLogin = DateTime.Now;
+            SessionState.IsLocationEnabled = false;
+            SessionState.LocationEnabledTime = DateTime.Now;
         }
 
         /// <summary>Metodo chiamato quando il provider si attiva (es. riabilitata localizzazione)</summary>
         public void OnProviderEnabled(object sender, ProviderEnabledEventArgs e)
         {
-            SessionState.IsRegistered = true;
-            SessionState.LastLogin = DateTime.Now;
+            SessionState.IsLocationEnabled = true;
+            SessionState.LocationEnabledTime = DateTime.Now;
         }
 
         /// <summary>Metodo chiamato ogni volta che lo stato del provider cambia</summary>
         public void OnStatusChanged(object sender, StatusChangedEventArgs e)
         {
-            SessionState.LastSync = DateTime.Now;
+            SessionState.StatusChangedTime = DateTime.Now;
 
-            SessionState.Secret = SessionState.Alias;
+            SessionState.Secret = SessionState.LocationSource;
         }
 
         /// <summary>Metodo x la gestione della posizione</summary>
@@ -549,12 +549,12 @@ namespace DalveRa
                 return;
             }
 
-            SessionState.Price = (decimal)location.Latitude;
-            SessionState.Total = (decimal)location.Longitude;
-            SessionState.EndTime = Dialogs.GetUtcDateTime(location.Time);
-            SessionState.StartTime = Dialogs.GetCetDateTime(location.Time);
-            SessionState.IsRegistered = true;
-            SessionState.LastLogin = SessionState.EndTime;
+            SessionState.Latitude = (decimal)location.Latitude;
+            SessionState.Longitude = (decimal)location.Longitude;
+            SessionState.PositionTimeUtc = Dialogs.GetUtcDateTime(location.Time);
+            SessionState.PositionTimeCet = Dialogs.GetCetDateTime(location.Time);
+            SessionState.IsLocationEnabled = true;
+            SessionState.LocationEnabledTime = SessionState.PositionTimeUtc;
 
             if (location.HasSpeed == true)
             {
@@ -562,7 +562,7 @@ namespace DalveRa
             }
             else
             {
-                if (SessionState.Price == 0 || SessionState.Total == 0 || lastLatitude == 0 || lastLongitude == 0)
+                if (SessionState.Latitude == 0 || SessionState.Longitude == 0 || lastLatitude == 0 || lastLongitude == 0)
                 {
                     // Nessuna velocita disponibile
                 }
@@ -578,7 +578,7 @@ namespace DalveRa
                     {
                         try
                         {
-                            vVelocita = (Int16)Dialogs.CalculateSpeed((double)SessionState.Price, (double)SessionState.Total, (double)lastLatitude, (double)lastLongitude, vTempoUltimaPosizione);
+                            vVelocita = (Int16)Dialogs.CalculateSpeed((double)SessionState.Latitude, (double)SessionState.Longitude, (double)lastLatitude, (double)lastLongitude, vTempoUltimaPosizione);
                         }
                         catch
                         {
@@ -589,16 +589,16 @@ namespace DalveRa
 
             if (vVelocita >= 0 && vVelocita <= 150)
             {
-                SessionState.Rating = vVelocita;
+                SessionState.Speed = vVelocita;
             }
 
             if (location.HasBearing == true)
             {
-                SessionState.Priority = (Int16)location.Bearing;
+                SessionState.Bearing = (Int16)location.Bearing;
             }
             else
             {
-                if (SessionState.Price == 0 || SessionState.Total == 0 || lastLatitude == 0 || lastLongitude == 0)
+                if (SessionState.Latitude == 0 || SessionState.Longitude == 0 || lastLatitude == 0 || lastLongitude == 0)
                 {
                     // Nessun bearing disponibile
                 }
@@ -606,7 +606,7 @@ namespace DalveRa
                 {
                     try
                     {
-                        SessionState.Priority = (Int16)Dialogs.CalculateBearing((double)lastLatitude, (double)lastLongitude, (double)SessionState.Price, (double)SessionState.Total);
+                        SessionState.Bearing = (Int16)Dialogs.CalculateBearing((double)lastLatitude, (double)lastLongitude, (double)SessionState.Latitude, (double)SessionState.Longitude);
                     }
                     catch
                     {
@@ -614,8 +614,8 @@ namespace DalveRa
                 }
             }
 
-            lastLatitude = SessionState.Price;
-            lastLongitude = SessionState.Total;
+            lastLatitude = SessionState.Latitude;
+            lastLongitude = SessionState.Longitude;
             lastPositionTime = DateTime.Now.ToUniversalTime();
 
             if (Dialogs.IsSendSuspended() == true && SessionState.Revision == 0)
@@ -643,8 +643,8 @@ namespace DalveRa
 
             lastSentTime = DateTime.UtcNow;
 
-            lastSentLatitude = SessionState.Price;
-            lastSentLongitude = SessionState.Total;
+            lastSentLatitude = SessionState.Latitude;
+            lastSentLongitude = SessionState.Longitude;
         }
 
         /// <summary>Metodo x la gestione della posizione in background</summary>
@@ -747,9 +747,9 @@ namespace DalveRa
             SetContentView(Resource.Layout.main);
         }
 
-        private void ShowFirstFragment()
+        private void ShowServerUnreachableFragment()
         {
-            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new FirstFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
+            FragmentManager.BeginTransaction().Replace(Resource.Id.content, new ServerUnreachableFragment()).SetTransition(FragmentTransit.FragmentFade).Commit();
         }
 
         private void LocationUpdatesWorker(object state)

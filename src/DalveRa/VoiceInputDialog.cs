@@ -78,14 +78,14 @@ namespace DalveRa
         public override void OnResume()
         {
 
-            // Same sizing as the other windows, except the large-screen height is 80% of Count.
-            if (SessionState.Quantity <= 1024)
+            // Same sizing as the other windows, except the large-screen height is 80% of ScreenHeight.
+            if (SessionState.ScreenWidth <= 1024)
             {
-                Dialog.Window.SetLayout(SessionState.Quantity - 40, SessionState.Count - 80);
+                Dialog.Window.SetLayout(SessionState.ScreenWidth - 40, SessionState.ScreenHeight - 80);
             }
             else
             {
-                Dialog.Window.SetLayout(1000, (int)(SessionState.Count * 0.8));
+                Dialog.Window.SetLayout(1000, (int)(SessionState.ScreenHeight * 0.8));
             }
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
 

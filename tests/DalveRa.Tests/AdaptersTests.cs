@@ -20,8 +20,8 @@ public class AdaptersTests
 	public void ButtonGridRefillsRowsPadsTheLastAndHidesTheEmptyOnes()
 	{
 		Activity activity = DialogHostActivity.Start();
-		SessionState.Count = 1000;
-		SessionState.Quantity = 1000;
+		SessionState.ScreenHeight = 1000;
+		SessionState.ScreenWidth = 1000;
 		LinearLayout root = new LinearLayout(activity);
 		List<LinearLayout> rows = new List<LinearLayout>
 		{
@@ -46,8 +46,8 @@ public class AdaptersTests
 	public void DistributedButtonsFillRowsAndTheLastOneSpansTheGap()
 	{
 		Activity activity = DialogHostActivity.Start();
-		SessionState.Count = 1000;
-		SessionState.Quantity = 1000;
+		SessionState.ScreenHeight = 1000;
+		SessionState.ScreenWidth = 1000;
 		LinearLayout first = Row(activity, 1, 5), second = Row(activity, 2, 0), third = Row(activity, 3, 0);
 		View last = first.GetChildAt(4);
 
@@ -171,7 +171,7 @@ public class AdaptersTests
 		builder.AddEmptyRow();
 		builder.AddTextRow("Last", "End", false);
 
-		SessionState.Kilometers = 10;
+		SessionState.ScreenInches = 10;
 		List<View> rows = Rows(new TableAdapter(activity, builder.Rows, 140, 108));
 		Assert.Equal(5, rows.Count);
 		Assert.Equal(new[] { "Title", "Value" }, new[] { Text(rows[0], Resource.Id.tv_addr), Text(rows[0], Resource.Id.dest_1) });
@@ -180,7 +180,7 @@ public class AdaptersTests
 		Assert.Equal("", Text(rows[3], Resource.Id.tv_addr));
 		Assert.Equal(GridLayoutHelper.DpToPixels(140), rows[1].FindViewById(Resource.Id.tv_addr).LayoutParameters.Width);
 
-		SessionState.Kilometers = 5;
+		SessionState.ScreenInches = 5;
 		Assert.Equal(GridLayoutHelper.DpToPixels(108), Rows(new TableAdapter(activity, builder.Rows, 140, 108))[0].FindViewById(Resource.Id.tv_addr).LayoutParameters.Width);
 	}
 

@@ -179,8 +179,8 @@ public class AppFlowTests : IDisposable
 
 		Sent(server, "Action", "DettagliOpzioni", "IDSessione", "12", "Utente", "3", "Password", "ABC");
 		SessionState.Author = "A1";
-		Assert.Equal(ConfigStore.OptionLevel.Secondary, ConfigStore.FindModeZ());
-		Assert.Equal(45, ConfigStore.FindShortT());
+		Assert.Equal(ConfigStore.OptionLevel.Secondary, ConfigStore.FindUpdateMode());
+		Assert.Equal(45, ConfigStore.FindTripCheckInterval());
 		Assert.True(ConfigStore.FindFlagP());
 		Assert.Equal(ConfigStore.OptionLevel.Primary, ConfigStore.FindModeB());
 		SessionState.Author = "B2";

@@ -230,8 +230,8 @@ public class ExchangeTests : IDisposable
 	[Fact]
 	public void SendersPostTheirFieldsAndIgnoreTheReply()
 	{
-		SessionState.Price = 1.5m;
-		SessionState.Total = 20m;
+		SessionState.Latitude = 1.5m;
+		SessionState.Longitude = 20m;
 		server.Answer(52851, Row(52657, "ignored"));
 
 		Assert.True(new AlertSender().SendAlert("A-7"));
@@ -282,9 +282,9 @@ public class ExchangeTests : IDisposable
 	[Fact]
 	public void ExportersWriteTheRequestToANewFileInsteadOfSending()
 	{
-		SessionState.Price = 2.25m;
-		SessionState.Rating = 4;
-		SessionState.Priority = 1;
+		SessionState.Latitude = 2.25m;
+		SessionState.Speed = 4;
+		SessionState.Bearing = 1;
 
 		Assert.True(new DataExporter().ExportData(null, "D-1"));
 		Assert.True(new ReportExporter().ExportReport(null));

@@ -22,8 +22,8 @@ public class PhotoReportTests : IDisposable
 	{
 		WizardHostActivity.Start();
 		SessionState.Author = "drv";
-		SessionState.Quantity = 1080;
-		SessionState.Count = 2340;
+		SessionState.ScreenWidth = 1080;
+		SessionState.ScreenHeight = 2340;
 		ConfigStore.Items = new List<ConfigStore.ConfigEntry>();
 		SessionState.MenuEntries.Clear();
 		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Other, Label = "U1", Hint = "Dock" });
@@ -48,7 +48,7 @@ public class PhotoReportTests : IDisposable
 
 	private static void Require(ConfigStore.OptionLevel level)
 	{
-		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "drv", SeventhMode = level, EighthMode = level } };
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "drv", SignatureMode = level, PhotoMode = level } };
 	}
 
 	private void Open()

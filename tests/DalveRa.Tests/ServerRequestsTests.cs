@@ -217,8 +217,8 @@ public class ServerRequestsTests : IDisposable
 	{
 		Assert.True(new TimestampSender().SendTimestamp(31, new DateTime(2026, 3, 5, 14, 30, 0)));
 		Sent("Action", "Hnd169", "Proprieta1", "31", "CodCenarioInst", string.Join(StringResolver.Get(55823), 2026, 3, 5, 14, 30, 0));
-		SessionState.Rating = 50;
-		SessionState.Priority = 90;
+		SessionState.Speed = 50;
+		SessionState.Bearing = 90;
 		Assert.True(new SnapshotSender().SendSnapshot());
 		Sent("Action", "Hnd41", "TipoPal", "50", "TipoOperaz", "90", "InviaSempreIMEI", "7");
 		SessionState.Token = "cell";

@@ -14,12 +14,12 @@ public class StartTests : IDisposable
 	public StartTests()
 	{
 		Host.Reset();
-		SessionState.IsOnline = false;
-		SessionState.IsSynced = false;
-		SessionState.IsDebug = false;
-		SessionState.IsPrinting = false;
-		SessionState.IsDemo = false;
-		SessionState.IsReadOnly = false;
+		SessionState.IsLoginShown = false;
+		SessionState.IsLogFileProcessorStarted = false;
+		SessionState.IsPendingTripSenderStarted = false;
+		SessionState.IsAlertNotifierStarted = false;
+		SessionState.IsLocationWaiterStarted = false;
+		SessionState.IsAlarmPlayerStarted = false;
 	}
 
 	public void Dispose()
@@ -41,7 +41,7 @@ public class StartTests : IDisposable
 
 	static bool WorkersStarted()
 	{
-		return SessionState.IsSynced && SessionState.IsDebug && SessionState.IsPrinting && SessionState.IsDemo && SessionState.IsReadOnly;
+		return SessionState.IsLogFileProcessorStarted && SessionState.IsPendingTripSenderStarted && SessionState.IsAlertNotifierStarted && SessionState.IsLocationWaiterStarted && SessionState.IsAlarmPlayerStarted;
 	}
 
 	[Fact]
@@ -60,11 +60,11 @@ public class StartTests : IDisposable
 		Assert.IsType<SetupFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content));
 		Assert.Contains(server.RequestFiles, f => f.EndsWith("-" + StringResolver.Get(48155) + ".json"));
 		Assert.True(WorkersStarted());
-		Assert.True(SessionState.IsOnline);
+		Assert.True(SessionState.IsLoginShown);
 	}
 
 	[Fact]
-	public void WithTheServerDownTheStartTimesOutOnFirstFragment()
+	public void WithTheServerDownTheStartTimesOutOnTheServerUnreachableFragment()
 	{
 		ServerStandIn server = new ServerStandIn();
 		server.Dispose();
@@ -73,10 +73,10 @@ public class StartTests : IDisposable
 		string screen = WaitForScreen("FrameLayout #content", 25);
 
 		Assert.StartsWith("activity MainActivity", screen);
-		Assert.IsType<FirstFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content));
+		Assert.IsType<ServerUnreachableFragment>(Host.CurrentActivity.FragmentManager.FindFragmentById(Resource.Id.content));
 		Assert.DoesNotContain("#et_user", screen);
-		Assert.False(SessionState.IsSynced || SessionState.IsDebug || SessionState.IsPrinting || SessionState.IsDemo || SessionState.IsReadOnly);
-		Assert.False(SessionState.IsOnline);
+		Assert.False(SessionState.IsLogFileProcessorStarted || SessionState.IsPendingTripSenderStarted || SessionState.IsAlertNotifierStarted || SessionState.IsLocationWaiterStarted || SessionState.IsAlarmPlayerStarted);
+		Assert.False(SessionState.IsLoginShown);
 	}
 
 	[Fact]
@@ -138,16 +138,16 @@ public class StartTests : IDisposable
 
 			activity.HandleLocation(new Android.Locations.Location("gps") { Latitude = 45, Longitude = 9, Speed = 10, HasSpeed = true, Bearing = 200, HasBearing = true, Time = time });
 
-			Assert.Equal(36, SessionState.Rating);
-			Assert.Equal(200, SessionState.Priority);
-			Assert.Equal(new DateTime(2026, 1, 15, 10, 0, 0), SessionState.EndTime);
-			Assert.Equal(new DateTime(2026, 1, 15, 11, 0, 0), SessionState.StartTime);
+			Assert.Equal(36, SessionState.Speed);
+			Assert.Equal(200, SessionState.Bearing);
+			Assert.Equal(new DateTime(2026, 1, 15, 10, 0, 0), SessionState.PositionTimeUtc);
+			Assert.Equal(new DateTime(2026, 1, 15, 11, 0, 0), SessionState.PositionTimeCet);
 
 			Thread.Sleep(1000);
 			activity.HandleLocation(new Android.Locations.Location("gps") { Latitude = 45, Longitude = 9.000127, Time = time + 1000 });
 
-			Assert.InRange(SessionState.Rating, (short)20, (short)36);
-			Assert.InRange(SessionState.Priority, (short)89, (short)90);
+			Assert.InRange(SessionState.Speed, (short)20, (short)36);
+			Assert.InRange(SessionState.Bearing, (short)89, (short)90);
 		}
 		finally
 		{

@@ -265,7 +265,7 @@ public class WizardFlowTests : IDisposable
 		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Date, Label = "D1", Hint = "Delivered" });
 		SessionState.MenuEntries.Add(new SessionState.MenuEntry { Kind = SessionState.Category.Notes, Label = "N1", Hint = "Pallet" });
 		SessionState.Author = "OP";
-		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "OP", FifthMode = ConfigStore.OptionLevel.Secondary, ThirdMode = ConfigStore.OptionLevel.Secondary, SecondMode = ConfigStore.OptionLevel.Primary, FirstMode = ConfigStore.OptionLevel.Secondary } };
+		ConfigStore.Items = new List<ConfigStore.ConfigEntry> { new ConfigStore.ConfigEntry { Key = "OP", PaymentMode = ConfigStore.OptionLevel.Secondary, MaterialMode = ConfigStore.OptionLevel.Secondary, PackagingMode = ConfigStore.OptionLevel.Primary, FirstMode = ConfigStore.OptionLevel.Secondary } };
 		AppFlow.ItemInfo unit = new AppFlow.ItemInfo { Number = 1, Code = "U1", Description = "Shop", OperationType = StringResolver.Get(53818), CashPayment = true, OtherPayment = true, DiscountPayment = true, Currency = "EUR", CashOnDelivery = 50m, Contribution = 5m, Code1 = "N1", Quantity1 = 2 };
 		AppFlow.Units = new List<AppFlow.ItemInfo> { unit };
 		AppFlow.Groups = new List<AppFlow.OrderGroup> { new AppFlow.OrderGroup { Key = "S1", Kind = StringResolver.Get(53766), Items = { unit } } };

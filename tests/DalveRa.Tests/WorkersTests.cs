@@ -26,7 +26,7 @@ public class WorkersTests : IDisposable
 		Host.Settings.DataDir = device;
 		SessionState.Token = "";
 		SessionState.ResetState();
-		SessionState.IsSynced = SessionState.IsDebug = SessionState.IsPrinting = SessionState.IsDemo = SessionState.IsReadOnly = true;
+		SessionState.IsLogFileProcessorStarted = SessionState.IsPendingTripSenderStarted = SessionState.IsAlertNotifierStarted = SessionState.IsLocationWaiterStarted = SessionState.IsAlarmPlayerStarted = true;
 		AppFlow.Reset();
 	}
 
@@ -123,7 +123,7 @@ public class WorkersTests : IDisposable
 		if (!playServices)
 		{
 			Host.Run(() => LocationServiceConnector.Instance.TrackingService.OnProviderDisabled(Android.Locations.LocationManager.GpsProvider));
-			Assert.False(SessionState.IsRegistered);
+			Assert.False(SessionState.IsLocationEnabled);
 		}
 	}
 

@@ -5,7 +5,7 @@ using Android.Views;
 /// <summary>
 /// The page MainActivity shows when the server cannot be reached at start-up.
 /// </summary>
-class FirstFragment : Fragment
+class ServerUnreachableFragment : Fragment
 {
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 	{
