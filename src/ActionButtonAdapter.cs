@@ -9,8 +9,8 @@ using Android.Widget;
 /// </summary>
 class ActionButtonAdapter : BaseAdapter<ImageItem>
 {
-	public delegate void StatusCallback(string key);
-	public StatusCallback Callback;
+	public delegate void ImageRemovedHandler(string key);
+	public ImageRemovedHandler Callback;
 
 	private Activity context;
 	private List<ImageItem> items;
@@ -40,7 +40,7 @@ class ActionButtonAdapter : BaseAdapter<ImageItem>
 	{
 		View view = context.LayoutInflater.Inflate(Resource.Layout.list_item_image, null);
 		ImageItem item = items[position];
-		view.FindViewById<ImageView>(Resource.Id.image_thumb).SetImageBitmap(item.frame_image);
+		view.FindViewById<ImageView>(Resource.Id.image_thumb).SetImageBitmap(item.Thumbnail);
 		view.FindViewById<Button>(Resource.Id.image_remove).Click += (sender, e) =>
 		{
 			items.Remove(item);

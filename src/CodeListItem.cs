@@ -3,7 +3,7 @@
 /// </summary>
 class CodeListItem
 {
-	public string a { get; set; }
-	public string b { get; set; }
-	public string c { get; set; }
+	public string Codice { get; set; }
+	public string Descrizione { get; set; }
+	public string Dettaglio { get; set; }
 }

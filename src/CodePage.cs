@@ -5,13 +5,13 @@ using Android.Views;
 using Android.Widget;
 
 /// <summary>
-/// Wizard step for a free code. Next and previous pop the page and hand the text to wk; close
+/// Wizard step for a free code. Next and previous pop the page and hand the text to ResultCallback; close
 /// pops it without a result.
 /// </summary>
 class CodePage : Fragment
 {
-	public delegate void im(bool back, string code);
-	public im wk;
+	public delegate void CodeEnteredHandler(bool back, string code);
+	public CodeEnteredHandler ResultCallback;
 
 	private View view;
 	private string caption;
@@ -45,6 +45,6 @@ class CodePage : Fragment
 	{
 		string value = view.FindViewById<EditText>(Resource.Id.entry_value).Text;
 		FragmentNavigator.PopFragment();
-		wk(back, value);
+		ResultCallback(back, value);
 	}
 }

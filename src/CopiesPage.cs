@@ -7,12 +7,12 @@ using DalveRa.Classi;
 
 /// <summary>
 /// Wizard step for the number of copies. Next and previous pop the page and hand the number to
-/// uv; close pops it without a result.
+/// ResultCallback; close pops it without a result.
 /// </summary>
 class CopiesPage : Fragment
 {
-	public delegate void ib(bool back, int copies);
-	public ib uv;
+	public delegate void CopiesEnteredHandler(bool back, int copies);
+	public CopiesEnteredHandler ResultCallback;
 
 	private View view;
 	private string caption;
@@ -46,6 +46,6 @@ class CopiesPage : Fragment
 	{
 		int value = view.FindViewById<EditText>(Resource.Id.entry_value).Text.ToInt();
 		FragmentNavigator.PopFragment();
-		uv(back, value);
+		ResultCallback(back, value);
 	}
 }

@@ -15,12 +15,12 @@ static partial class Dialogs
 
 	public static void ShowMessage(Activity activity, string text)
 	{
-		activity.RunOnUiThread(() => new DalveRa.MessageDialog2(activity, text).Show(activity.FragmentManager, null));
+		activity.RunOnUiThread(() => new DalveRa.OkMessageDialog(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void ShowNotice(Activity activity, string text)
 	{
-		activity.RunOnUiThread(() => new MessageDialog3(activity, text).Show(activity.FragmentManager, null));
+		activity.RunOnUiThread(() => new NoticeDialog(activity, text).Show(activity.FragmentManager, null));
 	}
 
 	public static void ShowError(Activity activity)

@@ -514,7 +514,7 @@ class ImageCaptureFragment : Fragment
             item = new ImageItem
             {
                 Key = _immagine.Key,
-                frame_image = _immagine.BmpThumbNail
+                Thumbnail = _immagine.BmpThumbNail
 
             };
 
@@ -524,7 +524,7 @@ class ImageCaptureFragment : Fragment
         }
 
         ActionButtonAdapter ListaDocs = new ActionButtonAdapter(mainActivity, Lista_item_foto);
-        ListaDocs.Callback = new ActionButtonAdapter.StatusCallback(RimuoviImmagine);
+        ListaDocs.Callback = new ActionButtonAdapter.ImageRemovedHandler(RimuoviImmagine);
 
         mainActivity.RunOnUiThread(() =>
         {

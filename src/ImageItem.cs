@@ -6,5 +6,5 @@ using Android.Graphics;
 class ImageItem
 {
 	public string Key { get; set; }
-	public Bitmap frame_image { get; set; }
+	public Bitmap Thumbnail { get; set; }
 }

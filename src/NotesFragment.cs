@@ -6,12 +6,12 @@ using Android.Widget;
 
 /// <summary>
 /// Screen for a free-text note: it opens with the current note and hands the edited text back
-/// through sq on Save; Back leaves without a change.
+/// through ResultCallback on Save; Back leaves without a change.
 /// </summary>
 internal class NotesFragment : Fragment
 {
 	public delegate void NotesChangedHandler(string nota);
-	public NotesChangedHandler sq;
+	public NotesChangedHandler ResultCallback;
 
 	private View view;
 	private string nota;
@@ -37,8 +37,8 @@ internal class NotesFragment : Fragment
 		string testo = view.FindViewById<EditText>(Resource.Id.notes_text).Text;
 
 		FragmentNavigator.PopFragment();
-		if (sq != null)
-			sq(testo);
+		if (ResultCallback != null)
+			ResultCallback(testo);
 	}
 
 	private void Indietro_Click(object sender, EventArgs e)

@@ -510,7 +510,7 @@ class PageEditor
 				FragmentNavigator.ShowFragment(new SplitPaymentFragment(caption, position, this.slots.Count, item.Currency, item.CashOnDelivery, item.Contribution, item.CashPayment, item.OtherPayment, item.DiscountPayment, this.firstAmount, this.secondAmount, this.thirdAmount) { Callback = new SplitPaymentFragment.ResultCallback(this.OnAmountsEntered) });
 				return;
 			case PageEditor.SectionKind.Notes:
-				FragmentNavigator.ShowFragment(new CopiesPage(caption, position, this.slots.Count, this.copies) { uv = new CopiesPage.ib(this.OnCopiesEntered) });
+				FragmentNavigator.ShowFragment(new CopiesPage(caption, position, this.slots.Count, this.copies) { ResultCallback = new CopiesPage.CopiesEnteredHandler(this.OnCopiesEntered) });
 				return;
 			case PageEditor.SectionKind.Images:
 				FragmentNavigator.ShowFragment(new SignatureCaptureFragment(caption, position, this.slots.Count, this.current.Required, this.signatureName, this.signaturePoints) { SubmitCallback = new SignatureCaptureFragment.SignatureSubmitHandler(this.OnSignatureEntered) });
@@ -531,12 +531,12 @@ class PageEditor
 				FragmentNavigator.ShowFragment(new DescriptionPickerFragment(caption, position, this.slots.Count, this.category, this.descriptionValue) { SelectionCallback = new DescriptionPickerFragment.DescriptionSelectedHandler(this.OnDescriptionSelected) });
 				return;
 			case PageEditor.SectionKind.Weight:
-				FragmentNavigator.ShowFragment(new CodePage(caption, position, this.slots.Count, this.weightCode) { wk = new CodePage.im(this.OnWeightEntered) });
+				FragmentNavigator.ShowFragment(new CodePage(caption, position, this.slots.Count, this.weightCode) { ResultCallback = new CodePage.CodeEnteredHandler(this.OnWeightEntered) });
 				return;
 			case PageEditor.SectionKind.Summary:
 				// The summary receives the live image lists and all stored values. Nothing is
 				// submitted here; the wizard only raises Changed after the summary is confirmed.
-				FragmentNavigator.ShowFragment(new SummaryPage(caption, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.Code1, item.Code2, item.Code3, item.Code4, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes) { wf = new SummaryPage.il(this.OnSummaryClosed) });
+				FragmentNavigator.ShowFragment(new SummaryPage(caption, position, this.slots.Count, this.codes, this.mode, this.category, this.weightCode, this.firstAmount, this.secondAmount, this.thirdAmount, this.signatureName, this.signaturePoints, this.signatureImage, this.copies, this.packagingImages, this.materialImages, this.descriptionValue, this.titleValue, this.labelValue, this.supports, item.Code1, item.Code2, item.Code3, item.Code4, this.firstCode, this.secondCode, this.thirdCode, this.fourthCode, this.firstCountA, this.secondCountA, this.thirdCountA, this.fourthCountA, this.firstCountB, this.secondCountB, this.thirdCountB, this.fourthCountB, this.firstNotes, this.secondNotes, this.thirdNotes, this.fourthNotes) { ResultCallback = new SummaryPage.SummaryClosedHandler(this.OnSummaryClosed) });
 				return;
 			case PageEditor.SectionKind.Accessories:
 				// The empty strings fill fixed argument positions of the fragment between each

@@ -13,12 +13,12 @@ using PointF = System.Drawing.PointF;
 /// <summary>
 /// Last wizard step: shows what was entered as the units' report and, on confirm, submits the
 /// delivery of every unit (to the server, or to a file when offline). Only a submitted delivery
-/// pops the page and hands false to wf; previous hands true, close pops without a result.
+/// pops the page and hands false to ResultCallback; previous hands true, close pops without a result.
 /// </summary>
 class SummaryPage : Fragment
 {
-	public delegate void il(bool back);
-	public il wf;
+	public delegate void SummaryClosedHandler(bool back);
+	public SummaryClosedHandler ResultCallback;
 
 	private Activity activity;
 	private string caption;
@@ -91,7 +91,7 @@ class SummaryPage : Fragment
 		view.FindViewById<Button>(Resource.Id.wizard_previous).Click += (sender, e) =>
 		{
 			FragmentNavigator.PopFragment();
-			wf(true);
+			ResultCallback(true);
 		};
 		view.FindViewById<Button>(Resource.Id.wizard_select).Click += Confirm_Click;
 		GridLayoutHelper.HideIndicatorImages(view, position, count);
@@ -112,6 +112,6 @@ class SummaryPage : Fragment
 			}
 		}
 		FragmentNavigator.PopFragment();
-		wf(false);
+		ResultCallback(false);
 	}
 }

@@ -36,9 +36,9 @@ class TwoLineAdapter : BaseAdapter<CodeListItem>
 	{
 		View view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.list_item_two_line, null);
 		CodeListItem item = items[position];
-		view.FindViewById<TextView>(Resource.Id.two_line_code).Text = item.a;
-		view.FindViewById<TextView>(Resource.Id.two_line_description).Text = item.b;
-		view.FindViewById<TextView>(Resource.Id.two_line_detail).Text = item.c;
+		view.FindViewById<TextView>(Resource.Id.two_line_code).Text = item.Codice;
+		view.FindViewById<TextView>(Resource.Id.two_line_description).Text = item.Descrizione;
+		view.FindViewById<TextView>(Resource.Id.two_line_detail).Text = item.Dettaglio;
 		return view;
 	}
 }

@@ -61,7 +61,7 @@ namespace DalveRa
             List<AccountEntry> azioni = new List<AccountEntry>();
             foreach (ModificaViaggio Azione in Azioni)
             {
-                azioni.Add(new AccountEntry { a = Azione.Azione, b = Azione.Indirizzo });
+                azioni.Add(new AccountEntry { Title = Azione.Azione, Subtitle = Azione.Indirizzo });
             }
 
             view.FindViewById<ListView>(Resource.Id.listView).Adapter = new TitleSubtitleAdapter(context, azioni);

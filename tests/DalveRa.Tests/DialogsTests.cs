@@ -96,10 +96,10 @@ public class DialogsTests
 	}
 
 	[Fact]
-	public void MessageDialog2ShowsTheMessageAndConfirmsOnce()
+	public void OkMessageDialogShowsTheMessageAndConfirmsOnce()
 	{
 		int confirmed = 0;
-		DalveRa.MessageDialog2 dialog = new DalveRa.MessageDialog2(null, "Body") { OnConfirm = () => confirmed++ };
+		DalveRa.OkMessageDialog dialog = new DalveRa.OkMessageDialog(null, "Body") { OnConfirm = () => confirmed++ };
 		Open(dialog);
 
 		Assert.Equal("Body", Text(dialog, Resource.Id.textView1));
@@ -113,9 +113,9 @@ public class DialogsTests
 	}
 
 	[Fact]
-	public void MessageDialog3ShowsTheMessageAndItsButtonCloses()
+	public void NoticeDialogShowsTheMessageAndItsButtonCloses()
 	{
-		MessageDialog3 dialog = new MessageDialog3(null, "Body");
+		NoticeDialog dialog = new NoticeDialog(null, "Body");
 		Open(dialog);
 
 		Assert.Equal("Body", Text(dialog, Resource.Id.labelMessaggio));

@@ -71,7 +71,7 @@ public class WizardTests : IDisposable
 		Host.Run(() => FragmentNavigator.ShowFragment(page));
 	}
 
-	// A message shows in MessageDialog2, whose button closes it.
+	// A message shows in OkMessageDialog, whose button closes it.
 	internal static bool MessageShown(string end)
 	{
 		bool shown = Host.Describe().Contains(end + "\"");

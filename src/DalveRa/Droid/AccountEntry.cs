@@ -1,12 +1,12 @@
 namespace DalveRa.Droid
 {
 	/// <summary>
-	/// One row of a title/subtitle list: a is the title, b the subtitle.
+	/// One row of a title/subtitle list.
 	/// </summary>
 	class AccountEntry
 	{
-		public string a { get; set; }
+		public string Title { get; set; }
 
-		public string b { get; set; }
+		public string Subtitle { get; set; }
 	}
 }

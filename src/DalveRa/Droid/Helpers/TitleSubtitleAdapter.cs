@@ -32,8 +32,8 @@ namespace DalveRa.Droid.Helpers
 		{
 			View view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.list_item_title_subtitle, null);
 
-			view.FindViewById<TextView>(Resource.Id.row_title).Text = items[position].a;
-			view.FindViewById<TextView>(Resource.Id.row_subtitle).Text = items[position].b;
+			view.FindViewById<TextView>(Resource.Id.row_title).Text = items[position].Title;
+			view.FindViewById<TextView>(Resource.Id.row_subtitle).Text = items[position].Subtitle;
 
 			return view;
 		}

@@ -17,7 +17,7 @@ namespace DalveRa
     /// Modal message with a single button; the caller's message is shown as the body and the title
     /// comes from a translated string.
     /// </summary>
-    class MessageDialog2 : DialogFragment
+    class OkMessageDialog : DialogFragment
     {
         Activity context;
         View view;
@@ -26,7 +26,7 @@ namespace DalveRa
         public delegate void MessageConfirmHandler();
         public MessageConfirmHandler OnConfirm = null;
 
-        public MessageDialog2(Activity context, String message)
+        public OkMessageDialog(Activity context, String message)
         {
             this.context = context;
             this.message = message;

@@ -15,7 +15,7 @@ using static Android.Views.View;
 /// Modal message with a single confirm button. The title and button text are translated resources,
 /// and the body is the caller's text as given.
 /// </summary>
-internal class MessageDialog3 : DialogFragment
+internal class NoticeDialog : DialogFragment
 {
     private Activity _Activity;
 
@@ -23,7 +23,7 @@ internal class MessageDialog3 : DialogFragment
     private Button _button;
     private string _messaggio = "";
 
-    public MessageDialog3(Activity activity, string messaggio)
+    public NoticeDialog(Activity activity, string messaggio)
     {
         _Activity = activity;
 

@@ -240,7 +240,7 @@ internal class ImageAttachFragment : Fragment
         // entirely.
         FragmentNavigator.ShowFragment(new NotesFragment(_motivoStaffa)
         {
-            sq = new NotesFragment.NotesChangedHandler(set_Staffa_gestioneNote)
+            ResultCallback = new NotesFragment.NotesChangedHandler(set_Staffa_gestioneNote)
         });
     }
 
@@ -447,7 +447,7 @@ internal class ImageAttachFragment : Fragment
         foreach (var foto in _immaginiStaffa)
         {
             ImageItem staffafoto = new ImageItem();
-            staffafoto.frame_image = foto.BmpThumbNail;
+            staffafoto.Thumbnail = foto.BmpThumbNail;
             staffafoto.Key = foto.Key;
 
             fotostaffa.Add(staffafoto);
@@ -516,11 +516,11 @@ internal class CodeListFragment : Fragment
         {
             CodeListItem staffa = new CodeListItem();
 
-            staffa.a = FileStaffa.Code;
-            staffa.b = FileStaffa.Description;
+            staffa.Codice = FileStaffa.Code;
+            staffa.Descrizione = FileStaffa.Description;
             // The third line is the operator, then a separator, then the timestamp in day-month-year
             // 24-hour form, for example "05-03-2024 14:30".
-            staffa.c = FileStaffa.Operator + StringResolver.Get(37906) + FileStaffa.Date.ToString("dd-MM-yyyy HH:mm");
+            staffa.Dettaglio = FileStaffa.Operator + StringResolver.Get(37906) + FileStaffa.Date.ToString("dd-MM-yyyy HH:mm");
 
             listaStaffa.Add(staffa);
         }

@@ -389,11 +389,11 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
         view.FindViewById<Android.Widget.TextView>(Resource.Id.label_518).Text = LocalizedText.GetTranslation(StringResolver.Get(33495));
         view.FindViewById<Android.Widget.TextView>(Resource.Id.label_523).Text = LocalizedText.GetTranslation(StringResolver.Get(33521));
         view.FindViewById<Android.Widget.TextView>(Resource.Id.label_548).Text = LocalizedText.GetTranslation(StringResolver.Get(33498));
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_533).Text = item.a;
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_542).Text = item.b;
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_536).Text = item.c;
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_538).Text = item.e;
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_541).Text = item.h;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_533).Text = item.FirstText;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_542).Text = item.SecondText;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_536).Text = item.ThirdText;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_538).Text = item.FourthText;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.value_541).Text = item.FifthText;
         Android.Widget.Button deleteButton = view.FindViewById<Android.Widget.Button>(Resource.Id.delete_button);
         // A focusable button inside a ListView row stops the row from receiving item clicks.
         // Turning focus off keeps the row selectable while the button still takes its own taps.
@@ -406,11 +406,11 @@ internal class TaskAdapter : Android.Widget.BaseAdapter<SyncRecord>
 
 internal class SyncRecord : Java.Lang.Object
 {
-    public string a;
-    public string b;
-    public string c;
-    public string e;
-    public string h;
+    public string FirstText;
+    public string SecondText;
+    public string ThirdText;
+    public string FourthText;
+    public string FifthText;
 }
 
 internal class ContactAdapter : Android.Widget.BaseAdapter<NoteEntry>
@@ -561,24 +561,24 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
     }
 }
 
-internal class at
+internal class ObservableItem
 {
-    public bool a;
-    public string b;
-    public int c;
-    public int d;
+    public bool Done;
+    public string Text;
+    public int FirstCount;
+    public int SecondCount;
 }
 
 /// <summary>
 /// This adapter holds the caller's ObservableCollection itself, so Count and rows always read its
 /// current contents.
 /// </summary>
-internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
+internal class ObservableItemAdapter : Android.Widget.BaseAdapter<ObservableItem>
 {
-    private System.Collections.ObjectModel.ObservableCollection<at> items;
+    private System.Collections.ObjectModel.ObservableCollection<ObservableItem> items;
     private Android.App.Activity activity;
 
-    public ObservableItemAdapter(Android.App.Activity activity, System.Collections.ObjectModel.ObservableCollection<at> items)
+    public ObservableItemAdapter(Android.App.Activity activity, System.Collections.ObjectModel.ObservableCollection<ObservableItem> items)
     {
         this.activity = activity;
         this.items = items;
@@ -589,7 +589,7 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
         return position;
     }
 
-    public override at this[int position]
+    public override ObservableItem this[int position]
     {
         get
         {
@@ -607,7 +607,7 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
 
     public override Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent)
     {
-        at item = this.items[position];
+        ObservableItem item = this.items[position];
         Android.Views.View view = convertView;
         if (view == null)
         {
@@ -618,17 +618,17 @@ internal class ObservableItemAdapter : Android.Widget.BaseAdapter<at>
         LocalizedText.SetText(view, Resource.Id.label_523, StringResolver.Get(33347));
         LocalizedText.SetText(view, Resource.Id.label_557, StringResolver.Get(33352));
         LocalizedText.SetText(view, Resource.Id.label_507, StringResolver.Get(33390));
-        Dialogs.SetViewText(view, Resource.Id.value_542, item.a.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_536, item.b);
-        Dialogs.SetViewText(view, Resource.Id.value_538, item.c.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_544, item.c.ToString());
-        Dialogs.SetViewText(view, Resource.Id.value_534, item.d.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_542, item.Done.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_536, item.Text);
+        Dialogs.SetViewText(view, Resource.Id.value_538, item.FirstCount.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_544, item.FirstCount.ToString());
+        Dialogs.SetViewText(view, Resource.Id.value_534, item.SecondCount.ToString());
         // These visibility calls follow the value writes and are made for every row, so a recycled
         // row never keeps the previous item's visibility.
-        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.c));
-        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.d));
+        Dialogs.SetViewVisible(view, Resource.Id.group_491, Extensions_Int.IsValorizzato(item.FirstCount));
+        Dialogs.SetViewVisible(view, Resource.Id.group_482, Extensions_Int.IsValorizzato(item.SecondCount));
         // The icon and background are set in both branches so recycled rows do not mix states.
-        switch (item.a)
+        switch (item.Done)
         {
             case true:
                 view.FindViewById<Android.Widget.ImageView>(Resource.Id.item_icon).SetImageResource(Resource.Drawable.item_done);
