@@ -30,9 +30,9 @@ class ItemActionsFragment : Fragment
 
     //FRAGMENT EVENTS
     [Obsolete]
-    public override void OnCreate(Bundle p0)
+    public override void OnCreate(Bundle savedInstanceState)
     {
-        base.OnCreate(p0);
+        base.OnCreate(savedInstanceState);
         activity = (MainActivity)Activity;
     }
 

@@ -18,9 +18,9 @@ class ItemBrowserFragment : Fragment
 
     //FRAGMENT EVENTS
     [System.Obsolete]
-    public override void OnCreate(Bundle p0)
+    public override void OnCreate(Bundle savedInstanceState)
     {
-        base.OnCreate(p0);
+        base.OnCreate(savedInstanceState);
         activity = (MainActivity)Activity;
         // The list loads on a pool thread while the view is still being inflated; __refresh
         // reaches rootView only inside RunOnUiThread, which runs after OnCreateView has returned.
