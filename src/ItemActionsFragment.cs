@@ -102,7 +102,7 @@ class ItemActionsFragment : Fragment
         rootView.FindViewById<TextView>(IdSearchLabel).Text = LocalizedText.GetTranslation(StringResolver.Get(42442));
 
         // Button texts are set after inflation because __refresh reads them through rootView,
-        // which is null before line 51.
+        // which is null until the layout is inflated.
         __refresh();
 
         return rootView;

@@ -204,7 +204,7 @@ class SetupFragment : Android.App.Fragment
 
         // The settings are saved before the reference data loads, so they are kept even if a later
         // step fails.
-        var_2file(SessionState.Prefix, __et_user.Text, __et_codice.Text);
+        AreaParametri_Salva(SessionState.Prefix, __et_user.Text, __et_codice.Text);
 
         SessionState.Code = __et_codice.Text;
         SessionState.Index = risposta.UserCode;
@@ -371,7 +371,7 @@ class SetupFragment : Android.App.Fragment
     /// This writes the same three-field layout that AreaParametri_Apri reads back, with
     /// StringResolver.Get(43068) expected to be the ';' separator.
     /// </summary>
-    private void var_2file(string valore1, string valore2, string valore3) => FileRW.WriteAllText(StringResolver.Get(43010), valore1 + StringResolver.Get(43068) + valore2 + StringResolver.Get(43068) + valore3);
+    private void AreaParametri_Salva(string prefisso, string user, string codice) => FileRW.WriteAllText(StringResolver.Get(43010), prefisso + StringResolver.Get(43068) + user + StringResolver.Get(43068) + codice);
 
     private void AreaParametri_Apri(out string prefisso, out string user, out string codice)
     {
