@@ -522,23 +522,23 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
                 view.FindViewById<Android.Widget.TextView>(Resource.Id.status_header).Text = LocalizedText.GetTranslation(StringResolver.Get(33438)).ToUpper() + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.CreatedAt);
                 break;
         }
-        // The else branch clears the text so a recycled row does not show the previous owner.
+        // The else branch clears the text so a recycled row does not show the previous Longitudine.
         switch (item.ScannedValue == StringResolver.Get(33419))
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Text = LocalizedText.GetTranslation(StringResolver.Get(33421)) + StringResolver.Get(33435) + item.Owner;
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Text = LocalizedText.GetTranslation(StringResolver.Get(33421)) + StringResolver.Get(33435) + item.Longitudine;
                 break;
             case false:
                 view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Text = "";
                 break;
         }
-        view.FindViewById<Android.Widget.TextView>(Resource.Id.message_text).Text = item.Category;
+        view.FindViewById<Android.Widget.TextView>(Resource.Id.message_text).Text = item.ShortNote;
         // Both branches set the text colour as well as the text, because a recycled row would
         // otherwise keep the other state's colour.
-        switch (item.IsCharging)
+        switch (item.IsLatitudineNull)
         {
             case true:
-                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.Owner);
+                view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).Text = LocalizedText.GetTranslation(StringResolver.Get(33458)) + StringResolver.Get(33435) + Dialogs.FormatDateTime(item.Longitudine);
                 view.FindViewById<Android.Widget.TextView>(Resource.Id.status_flag).SetTextColor(Android.Graphics.Color.ParseColor(StringResolver.Get(33466)));
                 break;
             case false:
@@ -547,8 +547,8 @@ internal class StatusAdapter : Android.Widget.BaseAdapter<DatedRecord>
                 break;
         }
         // This runs after the text is set and decides whether that line is shown at all. It hides
-        // the line whenever Owner has no value, even if the branch above wrote text into it.
-        switch (Extensions_Stringhe.IsValorizzato(item.Owner))
+        // the line whenever Longitudine has no value, even if the branch above wrote text into it.
+        switch (Extensions_Stringhe.IsValorizzato(item.Longitudine))
         {
             case true:
                 view.FindViewById<Android.Widget.TextView>(Resource.Id.status_owner).Visibility = ViewStates.Visible;

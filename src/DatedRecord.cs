@@ -10,14 +10,14 @@ using AndroidX.LocalBroadcastManager.Content;
 internal class DatedRecord
 {
 		private string _ScannedValue;
-		private int _ScannedCateForm;
-		private DateTime _ScannedDateTime;
-		private string _ScannedLatitude;
-		private string _ScannedLongitude;
-		private string _ScannedBatteryLevel;
-		private bool _IsCharging;
-		private string _ScannedAccuracy;
-		private DateTime _ScannedAccuracyTimeStamp;
+		private int _PalmareCenario;
+		private DateTime _CreatedAt;
+		private string _Longitudine;
+		private string _ShortNote;
+		private string _Note;
+		private bool _IsLatitudineNull;
+		private string _DigitatoDa;
+		private DateTime _AccuracyTimeStamp;
 
 		public string ScannedValue
 		{
@@ -31,15 +31,15 @@ internal class DatedRecord
 				}
 		}
 
-		public int FormType
+		public int PalmareCenario
 		{
 				get
 				{
-						return this._ScannedCateForm;
+						return this._PalmareCenario;
 				}
 				set
 				{
-						this._ScannedCateForm = value;
+						this._PalmareCenario = value;
 				}
 		}
 
@@ -47,83 +47,83 @@ internal class DatedRecord
 		{
 				get
 				{
-						return this._ScannedDateTime;
+						return this._CreatedAt;
 				}
 				set
 				{
-						this._ScannedDateTime = value;
+						this._CreatedAt = value;
 				}
 		}
 
 		/// <summary>
-		/// Owner is backed by _ScannedLatitude and stored as text.
+		/// Longitudine is stored as text.
 		/// </summary>
-		public string Owner
+		public string Longitudine
 		{
 				get
 				{
-						return this._ScannedLatitude;
+						return this._Longitudine;
 				}
 				set
 				{
-						this._ScannedLatitude = value;
+						this._Longitudine = value;
 				}
 		}
 
 		/// <summary>
-		/// Category is backed by _ScannedLongitude and stored as text.
+		/// ShortNote is the note as cut for the list, stored as text.
 		/// </summary>
-		public string Category
+		public string ShortNote
 		{
 				get
 				{
-						return this._ScannedLongitude;
+						return this._ShortNote;
 				}
 				set
 				{
-						this._ScannedLongitude = value;
+						this._ShortNote = value;
 				}
 		}
 
 		/// <summary>
-		/// Summary is backed by _ScannedBatteryLevel as a string.
+		/// Note keeps the whole note as a string.
 		/// </summary>
-		public string Summary
+		public string Note
 		{
 				get
 				{
-						return this._ScannedBatteryLevel;
+						return this._Note;
 				}
 				set
 				{
-						this._ScannedBatteryLevel = value;
+						this._Note = value;
 				}
 		}
 
-		public bool IsCharging
+		public bool IsLatitudineNull
 		{
 				get
 				{
-						return this._IsCharging;
+						return this._IsLatitudineNull;
 				}
 				set
 				{
-						this._IsCharging = value;
+						this._IsLatitudineNull = value;
 				}
 		}
 
 		/// <summary>
-		/// Remarks is backed by _ScannedAccuracy as a string.
+		/// DigitatoDa is stored as a string.
 		/// </summary>
-		public string Remarks
+		public string DigitatoDa
 		{
 				get
 				{
-						return this._ScannedAccuracy;
+						return this._DigitatoDa;
 				}
 				set
 				{
-						this._ScannedAccuracy = value;
+						this._DigitatoDa = value;
 				}
 		}
 
@@ -131,11 +131,11 @@ internal class DatedRecord
 		{
 				get
 				{
-						return this._ScannedAccuracyTimeStamp;
+						return this._AccuracyTimeStamp;
 				}
 				set
 				{
-						this._ScannedAccuracyTimeStamp = value;
+						this._AccuracyTimeStamp = value;
 				}
 		}
 }

@@ -361,7 +361,7 @@ internal class ProductListReader
                 string note = dataReader.GetText("Note");
                 string shortNote = note;
                 // Long notes are cut for the list view. A 150-character note gives a 103-character
-                // Category (100 characters plus "..."), while Summary keeps the full text.
+                // ShortNote (100 characters plus "..."), while Note keeps the full text.
                 if (note.Length > 100)
                 {
                     shortNote = note.Substring(0, 100) + "...";
@@ -369,15 +369,14 @@ internal class ProductListReader
 
                 var item = new DatedRecord();
                 item.ScannedValue = dataReader.GetText(StringResolver.Get(53571));
-                item.FormType = dataReader.GetInt32("PalmareCenario");
+                item.PalmareCenario = dataReader.GetInt32("PalmareCenario");
                 item.CreatedAt = dataReader.GetDateTime("TimeStamp");
-                item.Remarks = dataReader.GetText("DigitatoDa");
-                item.Summary = note;
-                // IsCharging reflects whether the Latitudine text is null, not its value.
-                item.IsCharging = dataReader.IsNullText("Latitudine");
+                item.DigitatoDa = dataReader.GetText("DigitatoDa");
+                item.Note = note;
+                item.IsLatitudineNull = dataReader.IsNullText("Latitudine");
                 item.AccuracyTimeStamp = dataReader.GetDateTime(StringResolver.Get(53608));
-                item.Category = shortNote;
-                item.Owner = dataReader.GetText("Longitudine");
+                item.ShortNote = shortNote;
+                item.Longitudine = dataReader.GetText("Longitudine");
                 products.Add(item);
             }
         }
@@ -498,24 +497,23 @@ internal class NoteListReader
             {
                 string message = dataReader.GetText("SaiMessaggio");
                 string shortMessage = message;
-                // A message over 100 characters is shortened for Location. For example, 250
-                // characters become 100 plus "...", while Notes keeps the whole text.
+                // A message over 100 characters is shortened for ShortMessage. For example, 250
+                // characters become 100 plus "...", while Message keeps the whole text.
                 if (message.Length > 100)
                 {
                     shortMessage = message.Substring(0, 100) + "...";
                 }
 
                 var item = new VisibleRecord();
-                item.Count = dataReader.GetInt32("PalmareOperazione");
+                item.PalmareOperazione = dataReader.GetInt32("PalmareOperazione");
                 // Date and time come from the same field and are joined with a space into one
                 // display string.
-                item.Alias = dataReader.GetDateTime("DataOraMessaggio").ToShortDateString() + " " + dataReader.GetDateTime("DataOraMessaggio").ToShortTimeString();
+                item.DataOraMessaggio = dataReader.GetDateTime("DataOraMessaggio").ToShortDateString() + " " + dataReader.GetDateTime("DataOraMessaggio").ToShortTimeString();
                 item.Description = LocalizedText.GetTranslation("Terminale: ") + ", " + dataReader.GetText("Username");
-                // IsEditMode reflects whether the IstifMessaggio text is null.
-                item.IsEditMode = dataReader.IsNullText("IstifMessaggio");
+                item.IsIstifMessaggioNull = dataReader.IsNullText("IstifMessaggio");
                 item.CreatedTime = dataReader.GetDateTime(StringResolver.Get(50821));
-                item.Notes = message;
-                item.Location = shortMessage;
+                item.Message = message;
+                item.ShortMessage = shortMessage;
                 this.notes.Add(item);
             }
         }

@@ -4,41 +4,41 @@ using Android.Content;
 using AndroidX.LocalBroadcastManager.Content;
 
 /// <summary>
-/// Editable entry. IsEditMode starts false and CreatedTime is DateTime.MinValue until assigned.
+/// Message entry. IsIstifMessaggioNull starts false and CreatedTime is DateTime.MinValue until assigned.
 /// </summary>
 internal class VisibleRecord
 {
-	int _denominationCount = 0;
-	string _denominationName;
-	string _denominationValue;
-	string _quantity;
-	string _currentlyEditing;
-	bool _isEditMode = false;
+	int _palmareOperazione = 0;
+	string _dataOraMessaggio;
+	string _description;
+	string _shortMessage;
+	string _message;
+	bool _isIstifMessaggioNull = false;
 	DateTime _createdTime;
-	public int Count
+	public int PalmareOperazione
 	{
 		get
 		{
-			return this._denominationCount;
+			return this._palmareOperazione;
 		}
 		set
 		{
-			this._denominationCount = value;
+			this._palmareOperazione = value;
 		}
 	}
 
 	/// <summary>
-	/// Alias maps to _denominationName and Description to _denominationValue.
+	/// DataOraMessaggio holds the date and time as one display string.
 	/// </summary>
-	public string Alias
+	public string DataOraMessaggio
 	{
 		get
 		{
-			return this._denominationName;
+			return this._dataOraMessaggio;
 		}
 		set
 		{
-			this._denominationName = value;
+			this._dataOraMessaggio = value;
 		}
 	}
 
@@ -46,53 +46,53 @@ internal class VisibleRecord
 	{
 		get
 		{
-			return this._denominationValue;
+			return this._description;
 		}
 		set
 		{
-			this._denominationValue = value;
+			this._description = value;
 		}
 	}
 
 	/// <summary>
-	/// Location is backed by _quantity as text.
+	/// ShortMessage is the message as shortened for the list, stored as text.
 	/// </summary>
-	public string Location
+	public string ShortMessage
 	{
 		get
 		{
-			return this._quantity;
+			return this._shortMessage;
 		}
 		set
 		{
-			this._quantity = value;
+			this._shortMessage = value;
 		}
 	}
 
 	/// <summary>
-	/// Notes is backed by _currentlyEditing.
+	/// Message keeps the whole message.
 	/// </summary>
-	public string Notes
+	public string Message
 	{
 		get
 		{
-			return _currentlyEditing;
+			return _message;
 		}
 		set
 		{
-			_currentlyEditing = value;
+			_message = value;
 		}
 	}
 
-	public bool IsEditMode
+	public bool IsIstifMessaggioNull
 	{
 		get
 		{
-			return this._isEditMode;
+			return this._isIstifMessaggioNull;
 		}
 		set
 		{
-			this._isEditMode = value;
+			this._isIstifMessaggioNull = value;
 		}
 	}
 	public DateTime CreatedTime

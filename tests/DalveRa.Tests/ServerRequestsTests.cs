@@ -176,7 +176,7 @@ public class ServerRequestsTests : IDisposable
 
 		Sent("Action", "Hnd63", "IDSessione", "12", "Utente", "3", "Password", "ABC");
 		DatedRecord product = products.Products.Single();
-		Assert.Equal(new object[] { "V1", 4, "me", note, new string('n', 100) + "...", "L" }, new object[] { product.ScannedValue, product.FormType, product.Remarks, product.Summary, product.Category, product.Owner });
+		Assert.Equal(new object[] { "V1", 4, "me", note, new string('n', 100) + "...", "L" }, new object[] { product.ScannedValue, product.PalmareCenario, product.DigitatoDa, product.Note, product.ShortNote, product.Longitudine });
 		ValueRecord activity = activities.Activities.Single();
 		Assert.Equal(new[] { "do", "C7", "S7" }, new[] { activity.Istruzioni, activity.CodiceScioperante, activity.Scioperante });
 		Assert.False(Offline(() => products.ReadProducts()));
@@ -207,7 +207,7 @@ public class ServerRequestsTests : IDisposable
 		Sent("Action", "Hnd87");
 		VisibleRecord note = reader.Notes.Single();
 		Assert.Equal(new object[] { 8, message, new string('m', 100) + "...", new DateTime(2026, 3, 5, 14, 30, 0).ToShortDateString() + " " + new DateTime(2026, 3, 5, 14, 30, 0).ToShortTimeString() },
-			new object[] { note.Count, note.Notes, note.Location, note.Alias });
+			new object[] { note.PalmareOperazione, note.Message, note.ShortMessage, note.DataOraMessaggio });
 		Assert.EndsWith(", bob", note.Description);
 		Assert.False(Offline(() => reader.ReadNotes()));
 	}
