@@ -7,83 +7,82 @@ using AndroidX.LocalBroadcastManager.Content;
 /// </summary>
 internal class TextRecord
 {
-		private string _firstName;
-		private string _adminUsername;
-		private string _adminEmail;
-		private string _techTeam;
-		private string _sn;
-		private string _serviceControl;
-		private int _taskID = 0;
-		private int _jenisID = 0;
-		private int _bandingan = 0;
+		private string _firstText;
+		private string _secondText;
+		private string _thirdText;
+		private string _fourthText;
+		private string _fifthText;
+		private string _sixthText;
+		private int _firstCount = 0;
+		private int _secondCount = 0;
+		private int _thirdCount = 0;
 		private string _taskNumber;
-		private string _jenisPekerjaan;
-		private string _staffID;
-		private int _hexcolor = 0;
-		private int _daterunning;
-		private int _locationStatus;
-		private int _txnTimes;
-		private bool _allowEdit = false;
+		private string _eighthText;
+		private string _ninthText;
+		private int _fourthCount = 0;
+		private int _fifthCount;
+		private int _sixthCount;
+		private int _seventhCount;
+		private bool _isHeader = false;
 
 		public string FirstText
 		{
-				get { return this._firstName; }
-				set { this._firstName = value; }
+				get { return this._firstText; }
+				set { this._firstText = value; }
 		}
 
 		public string SecondText
 		{
-				get { return this._adminUsername; }
-				set { this._adminUsername = value; }
+				get { return this._secondText; }
+				set { this._secondText = value; }
 		}
 
 		public string ThirdText
 		{
-				get { return this._adminEmail; }
-				set { this._adminEmail = value; }
+				get { return this._thirdText; }
+				set { this._thirdText = value; }
 		}
 
 		public string FourthText
 		{
-				get { return this._techTeam; }
-				set { this._techTeam = value; }
+				get { return this._fourthText; }
+				set { this._fourthText = value; }
 		}
 		public string FifthText
 		{
-				get { return this._sn; }
-				set { this._sn = value; }
+				get { return this._fifthText; }
+				set { this._fifthText = value; }
 		}
 		public string SixthText
 		{
-				get { return this._serviceControl; }
-				set { this._serviceControl = value; }
+				get { return this._sixthText; }
+				set { this._sixthText = value; }
 		}
 		/// <summary>
-		/// FirstCount reads and writes _taskID, so a lookup by field name finds it under the task
-		/// ID field.
+		/// FirstCount reads and writes _firstCount, which starts at zero like the other counts.
 		/// </summary>
 		public int FirstCount
 		{
-				get { return this._taskID; }
-				set { this._taskID = value; }
+				get { return this._firstCount; }
+				set { this._firstCount = value; }
 		}
 
 		/// <summary>
-		/// SecondCount is backed by _jenisID.
+		/// SecondCount is backed by _secondCount.
 		/// </summary>
 		public int SecondCount
 		{
-				get { return this._jenisID; }
-				set { this._jenisID = value; }
+				get { return this._secondCount; }
+				set { this._secondCount = value; }
 		}
 
 		/// <summary>
-		/// ThirdCount is backed by _bandingan.
+		/// ThirdCount is backed by _thirdCount.
 		/// </summary>
 		public int ThirdCount
 		{
-				get { return this._bandingan; }
-				set { this._bandingan = value; }
+				get { return this._thirdCount; }
+				set { this._thirdCount = value; }
 		}
 
 		public string TaskNumber
@@ -99,17 +98,17 @@ internal class TextRecord
 		}
 
 		/// <summary>
-		/// EighthText is backed by _jenisPekerjaan and NinthText by _staffID.
+		/// EighthText is backed by _eighthText and NinthText by _ninthText.
 		/// </summary>
 		public string EighthText
 		{
 				get
 				{
-						return this._jenisPekerjaan;
+						return this._eighthText;
 				}
 				set
 				{
-						this._jenisPekerjaan = value;
+						this._eighthText = value;
 				}
 		}
 
@@ -117,46 +116,46 @@ internal class TextRecord
 		{
 				get
 				{
-						return this._staffID;
+						return this._ninthText;
 				}
 				set
 				{
-						this._staffID = value;
+						this._ninthText = value;
 				}
 		}
 
 		/// <summary>
-		/// FourthCount is backed by _hexcolor and keeps its zero default when never assigned.
+		/// FourthCount is backed by _fourthCount and keeps its zero default when never assigned.
 		/// </summary>
 		public int FourthCount
 		{
-				get { return this._hexcolor; }
-				set { this._hexcolor = value; }
+				get { return this._fourthCount; }
+				set { this._fourthCount = value; }
 		}
 		/// <summary>
-		/// FifthCount, SixthCount and SeventhCount map to _daterunning, _locationStatus and
-		/// _txnTimes in that order.
+		/// FifthCount, SixthCount and SeventhCount map to _fifthCount, _sixthCount and
+		/// _seventhCount in that order.
 		/// </summary>
 		public int FifthCount
 		{
-				get { return this._daterunning; }
-				set { this._daterunning = value; }
+				get { return this._fifthCount; }
+				set { this._fifthCount = value; }
 		}
 		public int SixthCount
 		{
-				get { return this._locationStatus; }
-				set { this._locationStatus = value; }
+				get { return this._sixthCount; }
+				set { this._sixthCount = value; }
 		}
 
 		public int SeventhCount
 		{
-				get { return this._txnTimes; }
-				set { this._txnTimes = value; }
+				get { return this._seventhCount; }
+				set { this._seventhCount = value; }
 		}
 
 		public bool IsHeader
 		{
-				get { return this._allowEdit; }
-				set { this._allowEdit = value; }
+				get { return this._isHeader; }
+				set { this._isHeader = value; }
 		}
 }
