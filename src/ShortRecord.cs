@@ -1,25 +1,25 @@
 /// <summary>
-/// Holder whose public names differ from their backing fields. Every field starts at its type
+/// Holder of one row of the location list. Every field starts at its type
 /// default: null for strings and zero for numbers.
 /// </summary>
 internal class ShortRecord
 {
 		int _locationID;
-		string _locationName;
-		short _jenisID;
-		string _jenisSQL;
-		int _spbMatchLocationID;
-		string _locationType;
-		string _statusLocation;
-		string _locGroup;
-		string _locCode;
-		string _serviceControl;
-		string _afterImage;
-		string _scanLocation;
+		string _code;
+		short _typeID;
+		string _secondLabel;
+		int _matchLocationID;
+		string _thirdLabel;
+		string _fourthLabel;
+		string _fifthLabel;
+		string _sixthLabel;
+		string _seventhLabel;
+		string _eighthLabel;
+		string _ninthLabel;
 		string _tenthLabel;
 
-		int _matchCondition;
-		int _isNodeUsingColor;
+		int _thirdNumber;
+		int _fourthNumber;
 		int _fifthNumber;
 		string _eleventhLabel;
 		string _twelfthLabel;
@@ -37,17 +37,17 @@ internal class ShortRecord
 				}
 		}
 		/// <summary>
-		/// Code reads and writes _locationName, not a code field.
+		/// Code is backed by _code.
 		/// </summary>
 		public string Code
 		{
 				get
 				{
-						return this._locationName;
+						return this._code;
 				}
 				set
 				{
-						this._locationName = value;
+						this._code = value;
 				}
 		}
 		/// <summary>
@@ -58,121 +58,121 @@ internal class ShortRecord
 		{
 				get
 				{
-						return this._jenisID;
+						return this._typeID;
 				}
 				set
 				{
-						this._jenisID = value;
+						this._typeID = value;
 				}
 		}
 		/// <summary>
-		/// SecondLabel is backed by _jenisSQL.
+		/// SecondLabel is backed by _secondLabel.
 		/// </summary>
 		public string SecondLabel
 		{
 				get
 				{
-						return this._jenisSQL;
+						return this._secondLabel;
 				}
 				set
 				{
-						this._jenisSQL = value;
+						this._secondLabel = value;
 				}
 		}
 		public int MatchLocationId
 		{
 				get
 				{
-						return this._spbMatchLocationID;
+						return this._matchLocationID;
 				}
 				set
 				{
-						this._spbMatchLocationID = value;
+						this._matchLocationID = value;
 				}
 		}
 		/// <summary>
-		/// ThirdLabel through SixthLabel map to _locationType, _statusLocation, _locGroup and
-		/// _locCode in that order.
+		/// ThirdLabel through SixthLabel map to _thirdLabel, _fourthLabel, _fifthLabel and
+		/// _sixthLabel in that order.
 		/// </summary>
 		public string ThirdLabel
 		{
 				get
 				{
-						return this._locationType;
+						return this._thirdLabel;
 				}
 				set
 				{
-						this._locationType = value;
+						this._thirdLabel = value;
 				}
 		}
 		public string FourthLabel
 		{
 				get
 				{
-						return this._statusLocation;
+						return this._fourthLabel;
 				}
 				set
 				{
-						this._statusLocation = value;
+						this._fourthLabel = value;
 				}
 		}
 		public string FifthLabel
 		{
 				get
 				{
-						return this._locGroup;
+						return this._fifthLabel;
 				}
 				set
 				{
-						this._locGroup = value;
+						this._fifthLabel = value;
 				}
 		}
 		public string SixthLabel
 		{
 				get
 				{
-						return this._locCode;
+						return this._sixthLabel;
 				}
 				set
 				{
-						this._locCode = value;
+						this._sixthLabel = value;
 				}
 		}
 		/// <summary>
-		/// SeventhLabel, EighthLabel and NinthLabel map to _serviceControl, _afterImage and
-		/// _scanLocation.
+		/// SeventhLabel, EighthLabel and NinthLabel map to _seventhLabel, _eighthLabel and
+		/// _ninthLabel.
 		/// </summary>
 		public string SeventhLabel
 		{
 				get
 				{
-						return this._serviceControl;
+						return this._seventhLabel;
 				}
 				set
 				{
-						this._serviceControl = value;
+						this._seventhLabel = value;
 				}
 		}
 		public string EighthLabel
 		{
 				get
 				{
-						return this._afterImage;
+						return this._eighthLabel;
 				}
 				set
 				{
-						this._afterImage = value;
+						this._eighthLabel = value;
 				}
 		}
 		public string NinthLabel
 		{
 				get
 				{
-						return this._scanLocation;
+						return this._ninthLabel;
 				}
 				set
 				{
-						this._scanLocation = value;
+						this._ninthLabel = value;
 				}
 		}
 		public string TenthLabel
@@ -190,26 +190,26 @@ internal class ShortRecord
 		{
 				get
 				{
-						return this._matchCondition;
+						return this._thirdNumber;
 				}
 				set
 				{
-						this._matchCondition = value;
+						this._thirdNumber = value;
 				}
 		}
 		/// <summary>
-		/// FourthNumber is stored as an int backed by _isNodeUsingColor, so callers pass numbers
+		/// FourthNumber is stored as an int backed by _fourthNumber, so callers pass numbers
 		/// rather than a bool.
 		/// </summary>
 		public int FourthNumber
 		{
 				get
 				{
-						return this._isNodeUsingColor;
+						return this._fourthNumber;
 				}
 				set
 				{
-						this._isNodeUsingColor = value;
+						this._fourthNumber = value;
 				}
 		}
 		public int FifthNumber
