@@ -1,30 +1,30 @@
 /// <summary>
-/// Holder in which each label property maps to a differently named field. Numbers are explicitly
+/// Holder of one row of the item list. Numbers are explicitly
 /// zeroed and strings stay null until set.
 /// </summary>
 internal class MappedRecord
 {
 		int _articleID = 0;
 		int _articleIDByCustomerID = 0;
-		string _articleCode;
+		string _code;
 		short _articleType = 0;
-		string _articleStatus;
-		int _locationID = 0;
-		int _spcid = 0;
-		int _partID = 0;
-		string _partName;
-		string _partNameEn;
-		string _lot;
-		string _nonInventory;
-		string _size;
-		string _modelCode;
-		string _partNumber;
-		string _currentUsageLocationID;
-		string _unit;
-		string _addrCode;
+		string _secondLabel;
+		int _thirdNumber = 0;
+		int _fourthNumber = 0;
+		int _fifthNumber = 0;
+		string _thirdLabel;
+		string _fourthLabel;
+		string _fifthLabel;
+		string _sixthLabel;
+		string _seventhLabel;
+		string _eighthLabel;
+		string _ninthLabel;
+		string _tenthLabel;
+		string _eleventhLabel;
+		string _twelfthLabel;
 		string _thirteenthLabel;
 		string _fourteenthLabel;
-		int _isNodeUsingColor = 0;
+		int _nodeColorMode = 0;
 
 		public int ArticleId
 		{
@@ -39,17 +39,17 @@ internal class MappedRecord
 		}
 
 		/// <summary>
-		/// Code is backed by _articleCode and SecondLabel by _articleStatus.
+		/// Code is backed by _code and SecondLabel by _secondLabel.
 		/// </summary>
 		public string Code
 		{
 				get
 				{
-						return this._articleCode;
+						return this._code;
 				}
 				set
 				{
-						this._articleCode = value;
+						this._code = value;
 				}
 		}
 
@@ -67,44 +67,44 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._articleStatus;
+						return this._secondLabel;
 				}
 				set
 				{
-						this._articleStatus = value;
+						this._secondLabel = value;
 				}
 		}
 
 		public int ThirdNumber
 		{
-				get { return this._locationID; }
-				set { this._locationID = value; }
+				get { return this._thirdNumber; }
+				set { this._thirdNumber = value; }
 		}
 
 		public int FourthNumber
 		{
-				get { return this._spcid; }
-				set { this._spcid = value; }
+				get { return this._fourthNumber; }
+				set { this._fourthNumber = value; }
 		}
 
 		public int FifthNumber
 		{
-				get { return this._partID; }
-				set { this._partID = value; }
+				get { return this._fifthNumber; }
+				set { this._fifthNumber = value; }
 		}
 
 		/// <summary>
-		/// ThirdLabel and FourthLabel map to _partName and _partNameEn.
+		/// ThirdLabel and FourthLabel map to _thirdLabel and _fourthLabel.
 		/// </summary>
 		public string ThirdLabel
 		{
 				get
 				{
-						return this._partName;
+						return this._thirdLabel;
 				}
 				set
 				{
-						this._partName = value;
+						this._thirdLabel = value;
 				}
 		}
 
@@ -112,27 +112,27 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._partNameEn;
+						return this._fourthLabel;
 				}
 				set
 				{
-						this._partNameEn = value;
+						this._fourthLabel = value;
 				}
 		}
 
 		/// <summary>
-		/// FifthLabel through NinthLabel map to _lot, _nonInventory, _size, _modelCode and
-		/// _partNumber in that order.
+		/// FifthLabel through NinthLabel map to _fifthLabel, _sixthLabel, _seventhLabel,
+		/// _eighthLabel and _ninthLabel in that order.
 		/// </summary>
 		public string FifthLabel
 		{
 				get
 				{
-						return this._lot;
+						return this._fifthLabel;
 				}
 				set
 				{
-						this._lot = value;
+						this._fifthLabel = value;
 				}
 		}
 
@@ -140,11 +140,11 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._nonInventory;
+						return this._sixthLabel;
 				}
 				set
 				{
-						this._nonInventory = value;
+						this._sixthLabel = value;
 				}
 		}
 
@@ -152,11 +152,11 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._size;
+						return this._seventhLabel;
 				}
 				set
 				{
-						this._size = value;
+						this._seventhLabel = value;
 				}
 		}
 
@@ -164,11 +164,11 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._modelCode;
+						return this._eighthLabel;
 				}
 				set
 				{
-						this._modelCode = value;
+						this._eighthLabel = value;
 				}
 		}
 
@@ -176,42 +176,42 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._partNumber;
+						return this._ninthLabel;
 				}
 				set
 				{
-						this._partNumber = value;
+						this._ninthLabel = value;
 				}
 		}
 
 		/// <summary>
-		/// TenthLabel holds _currentUsageLocationID as a string, while ThirdNumber is an int, so the
+		/// TenthLabel holds its value as a string, while ThirdNumber is an int, so the
 		/// two are not interchangeable.
 		/// </summary>
 		public string TenthLabel
 		{
 				get
 				{
-						return this._currentUsageLocationID;
+						return this._tenthLabel;
 				}
 				set
 				{
-						this._currentUsageLocationID = value;
+						this._tenthLabel = value;
 				}
 		}
 
 		/// <summary>
-		/// EleventhLabel and TwelfthLabel map to _unit and _addrCode.
+		/// EleventhLabel and TwelfthLabel map to _eleventhLabel and _twelfthLabel.
 		/// </summary>
 		public string EleventhLabel
 		{
 				get
 				{
-						return this._unit;
+						return this._eleventhLabel;
 				}
 				set
 				{
-						this._unit = value;
+						this._eleventhLabel = value;
 				}
 		}
 
@@ -219,11 +219,11 @@ internal class MappedRecord
 		{
 				get
 				{
-						return this._addrCode;
+						return this._twelfthLabel;
 				}
 				set
 				{
-						this._addrCode = value;
+						this._twelfthLabel = value;
 				}
 		}
 
@@ -252,17 +252,17 @@ internal class MappedRecord
 		}
 
 		/// <summary>
-		/// NodeColorMode is an int backed by _isNodeUsingColor, the same as ShortRecord's FourthNumber.
+		/// NodeColorMode is an int backed by _nodeColorMode.
 		/// </summary>
 		public int NodeColorMode
 		{
 				get
 				{
-						return this._isNodeUsingColor;
+						return this._nodeColorMode;
 				}
 				set
 				{
-						this._isNodeUsingColor = value;
+						this._nodeColorMode = value;
 				}
 		}
 }
