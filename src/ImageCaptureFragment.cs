@@ -43,7 +43,7 @@ class ImageCaptureFragment : Fragment
     private MainActivity mainActivity;
     private View view;
     private Uri mImageUri;
-    private Java.IO.File mediaFile;
+    private Java.IO.File mediaFolder;
     /// <summary>
     /// Title text, formed as the message plus StringsMessage.endchar plus the request type. When no
     /// type is given, the localized "document required" text is used in its place.
@@ -192,13 +192,13 @@ class ImageCaptureFragment : Fragment
 
         // Photos are written under the app-specific pictures directory, which is created the first
         // time it is needed.
-        mediaFile = new Java.IO.File(global::Android.App.Application.Context.GetExternalFilesDir(null), Android.OS.Environment.DirectoryPictures);
-        if (!mediaFile.Exists())
+        mediaFolder = new Java.IO.File(global::Android.App.Application.Context.GetExternalFilesDir(null), Android.OS.Environment.DirectoryPictures);
+        if (!mediaFolder.Exists())
         {
-            mediaFile.Mkdirs();
+            mediaFolder.Mkdirs();
         }
 
-        Java.IO.File _file = new Java.IO.File(mediaFile, String.Format("PhotoDoc_{0}.jpg", System.Guid.NewGuid())); 
+        Java.IO.File _file = new Java.IO.File(mediaFolder, String.Format("PhotoDoc_{0}.jpg", System.Guid.NewGuid())); 
         try
         {
           // The authority string has to match the FileProvider declared in the app manifest, or
