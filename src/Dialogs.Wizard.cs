@@ -49,7 +49,7 @@ static partial class Dialogs
 	/// True when the app may use the camera and store pictures; otherwise asks for both (request
 	/// 110, camera first) and returns false.
 	/// </summary>
-	public static bool CheckIntentDemand(Activity activity)
+	public static bool CheckCameraPermissions(Activity activity)
 	{
 		string[] permissions = { Manifest.Permission.Camera, Manifest.Permission.WriteExternalStorage };
 		if (ContextCompat.CheckSelfPermission(activity, permissions[0]) == Permission.Granted && ContextCompat.CheckSelfPermission(activity, permissions[1]) == Permission.Granted)

@@ -150,7 +150,7 @@ internal class ImageAttachFragment : Fragment
     private void btnPhotoCalata_Click(object sender, EventArgs e)
     {
         //Ritorna TRUE se c'erano permessi per fotografare e memorizzare le immagini
-        if (!Dialogs.CheckIntentDemand(mainActivity))
+        if (!Dialogs.CheckCameraPermissions(mainActivity))
         {
             return;
         }

@@ -187,7 +187,7 @@ class ImageCaptureFragment : Fragment
 
     private void Open_Documento_Click(object sender, EventArgs e)
     {
-        if (!Dialogs.CheckIntentDemand(mainActivity))
+        if (!Dialogs.CheckCameraPermissions(mainActivity))
             return;         
 
         // Photos are written under the app-specific pictures directory, which is created the first
