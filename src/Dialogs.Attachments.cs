@@ -51,10 +51,14 @@ static partial class Dialogs
 		rows.Pack();
 	}
 
+	/// <summary>
+	/// The picture upright, from its FileUri when it has one, else from its FilePath when that file
+	/// exists, whatever its reference type; null when that file does not exist.
+	/// </summary>
 	private static Bitmap LoadImage(Immagine image)
 	{
-		if (image.FileReferenceType == StringResolver.Get(55565)) return BitmapHelpers.LoadAndRotateBitmap(image.FileUri);
-		if (image.FileReferenceType == StringResolver.Get(55567) && FileRW.Exists(image.FilePath)) return BitmapHelpers.LoadAndRotateBitmap(image.FilePath);
+		if (image.FileUri != null) return BitmapHelpers.LoadAndRotateBitmap(image.FileUri);
+		if (FileRW.Exists(image.FilePath)) return BitmapHelpers.LoadAndRotateBitmap(image.FilePath);
 		return null;
 	}
 }

@@ -72,7 +72,7 @@ public class PhotoReportTests : IDisposable
 
 
 	[Fact]
-	public void AFullReportReachesTheServerWithItsLocationReasonAndSignature()
+	public void AFullReportReachesTheServerWithItsLocationReasonSignatureAndPhotos()
 	{
 		Require(ConfigStore.OptionLevel.Secondary);
 		Open();
@@ -97,6 +97,9 @@ public class PhotoReportTests : IDisposable
 		Assert.Equal("bent bracket", sent[43205]);
 		Assert.Equal("Rossi", sent[43245]);
 		Assert.Equal(new byte[] { 0xFF, 0xD8 }, Convert.FromBase64String(sent[43579]).Take(2));
+		string[] sentPhotos = sent[43038].Split(StringResolver.Get(43031));
+		Assert.Equal(2, sentPhotos.Length);
+		Assert.All(sentPhotos, photo => Assert.Equal(640, Android.Graphics.BitmapFactory.DecodeStream(new MemoryStream(Convert.FromBase64String(photo))).Width));
 		Assert.False(page.IsAdded);
 		foreach (string photo in photos) File.Delete(photo);
 	}

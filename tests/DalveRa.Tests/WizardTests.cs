@@ -305,7 +305,7 @@ public class WizardFlowTests : IDisposable
 	}
 
 	[Fact]
-	public void TheWizardSubmitsTheDeliveryToTheServer()
+	public void TheWizardSubmitsTheDeliveryWithItsSignatureAndDocumentToTheServer()
 	{
 		GoThroughTheWizard();
 
@@ -314,6 +314,7 @@ public class WizardFlowTests : IDisposable
 		Assert.Single(server.RequestFiles, f => f.EndsWith("-" + StringResolver.Get(47681) + ".json"));
 		ServerStandIn.Sent sent = server.LastRequest();
 		Assert.Equal(new[] { "1", "D1", "50", "0", "W7", "Rossi", "0" }, new[] { 47170, 47231, 49584, 49603, 48185, 48178, 48175 }.Select(id => sent[id]));
+		Assert.Equal(new[] { "0", "1" }, sent.Table(48580).EnumerateArray().Select(row => row.GetProperty("TIPO").ToString()));
 	}
 
 	[Fact]
